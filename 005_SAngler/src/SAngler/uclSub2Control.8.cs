@@ -1,0 +1,42 @@
+using System.Drawing.Imaging;
+using System.IO.Ports;
+using System.Management;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
+using ImagingAggregateProject.Processors.DataProcessers;
+
+namespace SAngler
+{
+  public partial class uclSub2Control : UserControl
+  {
+    /// <summary>
+    /// Values run from 0 to 7 in declaration order, so reordering members changes the index each
+    /// name yields.
+    /// </summary>
+    private enum emCategoryColumn : int
+    {
+      Category,
+      Button,
+      FileNum,
+      CounterFile,
+      I0,
+      I1,
+      Average,
+      Transmittance
+    }
+
+    private enum emCategoryRow : int
+    {
+      Dark,
+      Air,
+      Cell,
+      Background,
+      Sample,
+      /// <summary>
+      /// Count is not a category; its value, 5, equals the number of rows above it, so it must stay
+      /// last.
+      /// </summary>
+      Count
+    }
+  }
+}

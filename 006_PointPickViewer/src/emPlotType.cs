@@ -1,0 +1,16 @@
+namespace PointPickViewer
+{
+    /// <summary>
+    /// Members after None take the values 1 to 5 in order; reordering them changes any stored
+    /// numbers.
+    /// </summary>
+    public enum emPlotType
+    {
+        None = 0,
+        ImgAverage,
+        DatAverage,
+        Subtract,
+        AnalysisLn,
+        AbsSubtract,
+    }
+}
