@@ -7,27 +7,27 @@ using System.Windows.Forms;
 using System.IO;
 using System.Runtime.CompilerServices;
 
-namespace ImgAggrPrj_2
+namespace clsImgAggrPrj
 {
     /// <summary>
     /// Shared helpers for file checks, natural-order file listing, Shift_JIS reading, message boxes
     /// and number formatting. Methods that fail return false or an empty result and leave the
     /// reason in ERR_MSG, read through getErrMsg.
     /// </summary>
-    public class clsCommon
+    public static class clsCommonUtil
     {
         /// <summary>
         /// Holds the last error text. The check and file methods reset it to empty at entry, so
         /// read it right after the call that failed.
         /// </summary>
-        string ERR_MSG = "";
+        static string ERR_MSG = "";
 
-        public string getErrMsg()
+        public static string getErrMsg()
         {
             return ERR_MSG;
         }
 
-        public string convEncoding(string src, Encoding destEnc)
+        public static string convEncoding(string src, Encoding destEnc)
         {
             Encoding srcEnc;
 
@@ -49,7 +49,7 @@ namespace ImgAggrPrj_2
         /// target is cut from the left. Example: ("7","0",3) gives "007", and ("12345","0",3) gives
         /// "345".
         /// </summary>
-        public string getDisitNumPadding(string target, string padding, int disit)
+        public static string getDisitNumPadding(string target, string padding, int disit)
         {
             string ret = "";
             for (int i = 0; i < disit; i++)
@@ -68,7 +68,7 @@ namespace ImgAggrPrj_2
         /// Builds a format string with iDecPlace fixed decimals. For 3 it gives "0.000"; for 0 or
         /// less it gives "0".
         /// </summary>
-        public string getFormatStrDecimalValue(int iDecPlace)
+        public static string getFormatStrDecimalValue(int iDecPlace)
         {
             string ret = "0";
 
@@ -81,7 +81,7 @@ namespace ImgAggrPrj_2
             return ret;
         }
 
-        public bool chkSaveFile(string file)
+        public static bool chkSaveFile(string file)
         {
             bool ret = true;
 
@@ -121,7 +121,7 @@ namespace ImgAggrPrj_2
         /// kind selects the buttons: 0 OK, 1 OKCancel, 2 RetryCancel, 3 YesNo, 4 YesNoCancel. 3 and
         /// 4 use the Question icon, and any other value falls back to OK with Warning.
         /// </summary>
-        public DialogResult showMsg(string msg, int kind = 0)
+        public static DialogResult showMsg(string msg, int kind = 0)
         {
             MessageBoxButtons msgButton = MessageBoxButtons.OK;
             MessageBoxIcon msgIcon = MessageBoxIcon.Warning;
@@ -152,7 +152,7 @@ namespace ImgAggrPrj_2
             return MessageBox.Show(msg, "", msgButton, msgIcon);
         }
 
-        public bool chkFileExists(string file)
+        public static bool chkFileExists(string file)
         {
 
             ERR_MSG = "";
@@ -165,7 +165,7 @@ namespace ImgAggrPrj_2
             return true;
         }
 
-        public bool chkDirExists(string path)
+        public static bool chkDirExists(string path)
         {
             ERR_MSG = "";
 
@@ -179,7 +179,7 @@ namespace ImgAggrPrj_2
             return true;
         }
 
-        public bool deleteFile(string file)
+        public static bool deleteFile(string file)
         {
             bool ret = true;
 
@@ -208,7 +208,7 @@ namespace ImgAggrPrj_2
             return ret;
         }
 
-        public bool createFile(string path)
+        public static bool createFile(string path)
         {
             bool ret = false;
             try
@@ -239,7 +239,7 @@ namespace ImgAggrPrj_2
             return ret;
         }
 
-        public bool createDirectory(string path)
+        public static bool createDirectory(string path)
         {
             bool ret = true;
 
@@ -276,17 +276,17 @@ namespace ImgAggrPrj_2
             return ret;
         }
 
-        public string getFileName(string path)
+        public static string getFileName(string path)
         {
             return System.IO.Path.GetFileName(path); 
         }
 
-        public string getDirectoryName(string path)
+        public static string getDirectoryName(string path)
         {
             return System.IO.Path.GetDirectoryName(path);
         }
 
-        public string getFileNameWithoutExtension(string file)
+        public static string getFileNameWithoutExtension(string file)
         {
             return System.IO.Path.GetFileNameWithoutExtension(file); 
         }
@@ -295,7 +295,7 @@ namespace ImgAggrPrj_2
         /// Rejoins folder and bare name, e.g. "C:\d\a.txt" gives "C:\d\a". chkPathEnd adds the
         /// separator only when the folder part is not empty.
         /// </summary>
-        public string getFilePathWithoutExtension(string filePath)
+        public static string getFilePathWithoutExtension(string filePath)
         {
             string filePathNoExt = getDirectoryName(filePath);
             string fileNameNoExt = getFileName(filePath);
@@ -308,7 +308,7 @@ namespace ImgAggrPrj_2
             return ret;
         }
 
-        public string getFileExtension(string file)
+        public static string getFileExtension(string file)
         {
             string fileExt = "";
 
@@ -318,7 +318,7 @@ namespace ImgAggrPrj_2
             return fileExt;
         }
 
-        public string getFileNumStr(int fileNum)
+        public static string getFileNumStr(int fileNum)
         {
             string fileNumber = fileNum.ToString();
 
@@ -339,7 +339,7 @@ namespace ImgAggrPrj_2
         /// Reads every line, including empty ones, as Shift_JIS. retArr is cleared first, so on
         /// failure it holds only the lines read before the error.
         /// </summary>
-        public bool getFileContents(string file, ref List<string> retArr)
+        public static bool getFileContents(string file, ref List<string> retArr)
         {
             bool ret = false;
 
@@ -381,10 +381,35 @@ namespace ImgAggrPrj_2
         }
 
         /// <summary>
+        /// Reads the whole file as bytes. On failure retArr is left as it was and sErrMsg holds the reason.
+        /// </summary>
+        public static bool GetFileContentsToByte(string sFile, ref byte[] retArr, ref string sErrMsg)
+        {
+            try
+            {
+                retArr = File.ReadAllBytes(sFile);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                sErrMsg = ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// True for a usable number: neither NaN nor infinite.
+        /// </summary>
+        public static bool checkDoubleValueEnable(double dValue)
+        {
+            return !(double.IsNaN(dValue) || double.IsInfinity(dValue));
+        }
+
+        /// <summary>
         /// Appends a backslash unless one is already there. An empty path stays empty so that a
         /// bare file name is not turned into a root path.
         /// </summary>
-        public string chkPathEnd(string path)
+        public static string chkPathEnd(string path)
         {
             if (path.Length > 0)
             {
@@ -400,7 +425,7 @@ namespace ImgAggrPrj_2
         /// Returns bare file names in natural order. Each extension becomes the pattern
         /// "*"+ext+"?"; a file that matches more than one pattern is listed once per match.
         /// </summary>
-        public bool getFileList(string path, string[] arr_Extensions,
+        public static bool getFileList(string path, string[] arr_Extensions,
                                   ref List<string> retList)
         {
             retList.Clear();
@@ -447,7 +472,7 @@ namespace ImgAggrPrj_2
             return ret;
         }
 
-        public bool sortList(List<string> arrList, ref List<string> retList, ref string retErr)
+        public static bool sortList(List<string> arrList, ref List<string> retList, ref string retErr)
         {
             bool ret = sortList(arrList.ToArray(), ref retList, ref retErr);
 
@@ -458,7 +483,7 @@ namespace ImgAggrPrj_2
         /// Sorts the given array in place, so the caller's array order changes too. The List
         /// overload passes a copy, so its list is left as it was.
         /// </summary>
-        public bool sortList(string[] arrList, ref List<string> retList, ref string retErr)
+        public static bool sortList(string[] arrList, ref List<string> retList, ref string retErr)
         {
             bool ret = true;
 
@@ -481,7 +506,7 @@ namespace ImgAggrPrj_2
             return ret;
         }
 
-        public List<string> getListStrToFile(string path, string file)
+        public static List<string> getListStrToFile(string path, string file)
         {
             return getListStrToFile(path + file);
             
@@ -491,7 +516,7 @@ namespace ImgAggrPrj_2
         /// Returns trimmed, non-empty lines from a Shift_JIS file. Any read error yields an empty
         /// list, the same result as an empty file; only ERR_MSG tells them apart.
         /// </summary>
-        public List<string> getListStrToFile(string file)
+        public static List<string> getListStrToFile(string file)
         {
             List<string> retList = new List<string>();
 
@@ -546,7 +571,7 @@ namespace ImgAggrPrj_2
         /// Same as getFileList but keeps full paths. Natural order is then decided by the whole
         /// path string.
         /// </summary>
-        public bool getFileListFullPath(string path, string[] arr_Extensions,
+        public static bool getFileListFullPath(string path, string[] arr_Extensions,
                                        ref List<string> retList)
         {
             retList.Clear();
@@ -583,7 +608,7 @@ namespace ImgAggrPrj_2
             return ret;
         }
 
-        public string getDate(string day, string time)
+        public static string getDate(string day, string time)
         {
             return getDay(day) + " " + getTime(time);
         }
@@ -592,26 +617,26 @@ namespace ImgAggrPrj_2
         /// day and time are DateTime format strings. The date comes from Today and the time from
         /// Now, which are read separately.
         /// </summary>
-        public string getDay(string day)
+        public static string getDay(string day)
         {
             DateTime dt = DateTime.Today;
 
             return dt.ToString(day);
         }
 
-        public string getTime(string time)
+        public static string getTime(string time)
         {
             DateTime dt = DateTime.Now;
 
             return dt.ToString(time);
         }
 
-        public string getMemoryInfo()
+        public static string getMemoryInfo()
         {
             return string.Format("{0:#,0}", System.GC.GetTotalMemory(false));
         }
 
-        public double getLogValue(double value, bool log)
+        public static double getLogValue(double value, bool log)
         {
             double tmp = value;
 
@@ -629,7 +654,7 @@ namespace ImgAggrPrj_2
         /// iRound: 0 round, 1 ceiling, 2 floor; any other value only scales and unscales. Example:
         /// (1.2345, 2, 1) gives 124/100 = 1.24.
         /// </summary>
-        public double getRoundNumeric(double dNum, int iDecPlace, int iRound)
+        public static double getRoundNumeric(double dNum, int iDecPlace, int iRound)
         {
             double retNum = dNum;
 
@@ -661,7 +686,7 @@ namespace ImgAggrPrj_2
         /// Returns floor(log10|v|), e.g. 1234 gives 3 and 0.05 gives -2. A zero input gives
         /// negative infinity, and its int cast is not a meaningful exponent.
         /// </summary>
-        public int getDecimalPlaceToValue(double dValue)
+        public static int getDecimalPlaceToValue(double dValue)
         {
             // 値から指数を求める
             int iPow = 0;
@@ -680,7 +705,7 @@ namespace ImgAggrPrj_2
         /// <param name="iDecPlace"></param>
         /// <param name="retDecimal"></param>
         /// <param name="retPowDigit"></param>
-        public void getNumericDigitPower(double dNum, int iDecPlace, ref double retDecimal, ref int retPowDigit)
+        public static void getNumericDigitPower(double dNum, int iDecPlace, ref double retDecimal, ref int retPowDigit)
         {
             // Splits dNum into a mantissa and a power of ten, e.g. (12345, 2) gives 1.23 and 4.
             // Rounding can carry the mantissa to 10, as with 9.996 at 2 places, which gives 10 and
@@ -726,7 +751,7 @@ namespace ImgAggrPrj_2
         /// </summary>
         /// <param name="sDecimal"></param>
         /// <returns></returns>
-        private string getStrNumericDecFormatZero(string sDecimal)
+        private static string getStrNumericDecFormatZero(string sDecimal)
         {
             string retStr = sDecimal;
             
@@ -767,7 +792,7 @@ namespace ImgAggrPrj_2
         /// <summary>
         /// 実数値を指定された書式(sFormat)による文字列として戻す
         /// </summary>
-        public string getStrNumericDouble(double dValue, string sNullStr, string sFormat="")
+        public static string getStrNumericDouble(double dValue, string sNullStr, string sFormat="")
         {
             string retStr = sNullStr;
             if(!double.IsNaN(dValue))
@@ -791,7 +816,7 @@ namespace ImgAggrPrj_2
         /// <param name="iDecPlace"> 小数点以下丸め桁数 </param>
         /// <param name="bPower"> true = 最後にべき乗数を付け数値を整形する / false = べき乗数を付けない </param>
         /// <returns>   数値整形結果文字列 </returns>
-        public string getStrNumericDecimalPower(double dNum, int iDecPlace, bool bPower)
+        public static string getStrNumericDecimalPower(double dNum, int iDecPlace, bool bPower)
         {
             string ret = "";
 
@@ -873,7 +898,7 @@ namespace ImgAggrPrj_2
         /// Unlike getStrNumericDecimalPower, this keeps trailing zeros and writes "*10^" with no
         /// space. Large values use a power only when bPower is set; small values always do.
         /// </summary>
-        public string getNumericFactorialNotation(double dNum, int iDecPlace, bool bPower=false)
+        public static string getNumericFactorialNotation(double dNum, int iDecPlace, bool bPower=false)
         {
             string ret = "";
 
@@ -929,7 +954,7 @@ namespace ImgAggrPrj_2
             return ret;
         }
 
-        public string getFormatToString(int iDecPlace)
+        public static string getFormatToString(int iDecPlace)
         {
             string ret = "";
 
@@ -951,14 +976,14 @@ namespace ImgAggrPrj_2
         /// One nanometre is ten ångström; the parameter names are swapped relative to the direction
         /// of conversion.
         /// </summary>
-        public double convNmToA(double dA)
+        public static double convNmToA(double dA)
         {
             double res = dA * 10;
 
             return res;
         }
 
-        public double convAToNm(double dNm)
+        public static double convAToNm(double dNm)
         {
             double res = dNm / 10;
 
@@ -968,14 +993,14 @@ namespace ImgAggrPrj_2
         /// <summary>
         /// Divides by 2π. The parameter names are swapped relative to the method names.
         /// </summary>
-        public double convSToQ(double dQ)
+        public static double convSToQ(double dQ)
         {
             double res = dQ / (2 * Math.PI);
 
             return res;
         }
 
-        public double convQToS(double dS)
+        public static double convQToS(double dS)
         {
             double res = (2 * Math.PI) * dS ;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 // Windows API https://www.pinvoke.net/default.aspx/shlwapi/StrCmpLogicalW.html
 
-namespace ImgAggrPrj_2
+namespace clsImgAggrPrj
 {
     /// <summary>
     /// Natural order comparison through the Windows shell, so it runs only on Windows.
