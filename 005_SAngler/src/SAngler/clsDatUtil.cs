@@ -245,12 +245,12 @@ namespace SAngler
         /// DarkCh: " counts; any other mode or an unreadable file returns null. For repeated rows
         /// the last one wins.
         /// </summary>
-        public static clsImgAggrPrj.clsCounterCh GetChInfoToDatFile(string sDatFile, int iMode)
+        public static clsCounterCh GetChInfoToDatFile(string sDatFile, int iMode)
         {
-            clsImgAggrPrj.clsCounterCh retCh = null;
-            clsImgAggrPrj.clsCounterCh retCh1 = null;
-            clsImgAggrPrj.clsCounterCh retCh2 = null;
-            clsImgAggrPrj.clsCounterCh retDark = null;
+            clsCounterCh retCh = null;
+            clsCounterCh retCh1 = null;
+            clsCounterCh retCh2 = null;
+            clsCounterCh retDark = null;
 
             string[] arrContents = null;
             string sErr = "";
@@ -919,9 +919,9 @@ namespace SAngler
         /// count that does not parse is stored as -1. Example: "[I0]120\t[I1]45" sets I0 = 120 and
         /// I1 = 45.
         /// </summary>
-        public static clsImgAggrPrj.clsCounterCh GetChCount(string sCount)
+        public static clsCounterCh GetChCount(string sCount)
         {
-            clsImgAggrPrj.clsCounterCh clsRetCh = new clsCounterCh();
+            clsCounterCh clsRetCh = new clsCounterCh();
 
             string[] arrs = sCount.Split('\t');
             Regex rxCh = new Regex(@"\[.+?\]");

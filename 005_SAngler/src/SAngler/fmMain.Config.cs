@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Al = System.Windows.Forms.AnchorStyles;
-using CLS_LOG = clsImgAggrPrj.clsTraceLog;
 
 namespace SAngler
 {
@@ -17,7 +16,6 @@ namespace SAngler
   using System.IO;
   using clsTools;
   using static clsImgAggrPrj.clsCommonUtil;
-  using static clsImgAggrPrj.clsConf;
   using clsImgAggrPrj.Scripting.PyAccess;
   using SyncLib;
   using clsLogWriter;

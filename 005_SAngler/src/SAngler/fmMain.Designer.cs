@@ -499,7 +499,7 @@ namespace SAngler
 			if (!bReset)
 			{
 				this.uclCtrlW.Init(this, this.uclAbs, this.CLS_SETUP, this.CLS_LOG,
-					   clsAbsWBase.emAbsBaseType.W, this.m_bDebug,
+					   emAbsBaseType.Water, this.m_bDebug,
 					   ref this.m_cCategoryData, ref m_arrCounterFile);
 			}
 			this.uclCtrlW.Left = 0;
@@ -512,7 +512,7 @@ namespace SAngler
 			if (!bReset)
 			{
 				this.uclCtrlGc.Init(this, this.uclAbsGc, this.CLS_SETUP, this.CLS_LOG,
-					   clsAbsWBase.emAbsBaseType.Gc, this.m_bDebug,
+					   emAbsBaseType.Gc, this.m_bDebug,
 					   ref this.m_cCategoryData, ref m_arrCounterFile);
 			}
 			this.uclCtrlGc.Left = 0;

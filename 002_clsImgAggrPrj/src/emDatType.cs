@@ -1,16 +1,16 @@
-namespace PointPickViewer
+namespace clsImgAggrPrj
 {
     /// <summary>
     /// Members after None take the values 1 to 5 in order; reordering them changes any stored
     /// numbers.
     /// </summary>
-    public enum emPlotType
+    public enum emDatType
     {
         None = 0,
-        ImgAverage,
+        Average,
         DatAverage,
-        Subtract,
-        AnalysisLn,
-        AbsSubtract,
+        Subtract,       // ユーザ定義
+        Analysis,       // 線形近似
+        Abs,           // ユーザ定義
     }
 }

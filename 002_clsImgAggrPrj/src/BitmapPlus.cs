@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 
-namespace AzimuthalIntensityHistogram
+namespace clsImgAggrPrj
 {
 	/// <summary>
 	/// Bitmapを高速にアクセスするためのクラス.

@@ -1,4 +1,4 @@
-namespace ImgAggrPrj_2
+namespace clsImgAggrPrj
 {
     /// <summary>
     /// A pair of bounds where NaN means unset. Nothing orders Min and Max.
