@@ -609,6 +609,11 @@ namespace clsImgAggrPrj
                 for (int iCnt = 0; iCnt < this.m_arrIFDInfo.Count; iCnt++)
                 {
                     stIFDData stData = this.m_arrIFDInfo[iCnt];
+                    if (stData.stTag.iId == IFD_TAG[IFD_TAG_INDEX_SAMPLEFORMAT].iId)
+                    {
+                        // 下で書く画素の型に合わせる
+                        stData.iData = GetSampleFormat(this.DataType);
+                    }
                     byRes = BitConverter.GetBytes((Int16)(stData.stTag.iId));
                     byArr[iPos] = byRes[0];
                     byArr[iPos + 1] = byRes[1];
@@ -652,15 +657,14 @@ namespace clsImgAggrPrj
                         switch (this.DataType)
                         {
                             case emDataType.Int:
+                            case emDataType.Long:
                                 byRes = BitConverter.GetBytes(Convert.ToInt32(this.m_arrData[y][x]));
                                 break;
                             case emDataType.UnsignedInt:
                                 byRes = BitConverter.GetBytes(Convert.ToUInt32(this.m_arrData[y][x]));
                                 break;
-                            case emDataType.Float:
-                                byRes = BitConverter.GetBytes((float)this.m_arrData[y][x]);
-                                break;
                             default:
+                                byRes = BitConverter.GetBytes((float)this.m_arrData[y][x]);
                                 break;
                         }
                         for (int iCnt = 0; iCnt < byRes.Length; iCnt++)
@@ -717,6 +721,23 @@ namespace clsImgAggrPrj
             return val;
         }
         
+        /// <summary>
+        /// GetDataType の逆: SetImgByteData が画素を書く型の SampleFormat (1 UInt32, 2 Int32, 3 Float)。
+        /// </summary>
+        private int GetSampleFormat(emDataType emType)
+        {
+            switch (emType)
+            {
+                case emDataType.UnsignedInt:
+                    return 1;
+                case emDataType.Int:
+                case emDataType.Long:
+                    return 2;
+                default:
+                    return 3;
+            }
+        }
+
         private emDataType GetDataType(int iSampleFormat)
         {
             emDataType emRes = emDataType.None;
