@@ -320,11 +320,11 @@ namespace clsImgAggrPrj
 					clsDatDataParamEx cTmp = dat.arrData[i];
 
 					strTmp = cTmp.cDat.dCol1.ToString() + this.SUBTRACT_OUTPUT_SPLIT;
-					// Col2 is the mean of the summed intensities. Col3 is the square root of the
-					// summed squared errors and is not divided by the count. Example: errors 3 and
-					// 4 give 5.
+					// Col2 is the mean of the summed intensities and Col3 the error of that mean,
+					// the square root of the summed squared errors divided by the count. Example:
+					// errors 3 and 4 give 2.5.
 					strTmp += (cTmp.cDat.dCol2 / cTmp.iCount).ToString() + this.SUBTRACT_OUTPUT_SPLIT;
-					strTmp += Math.Sqrt(cTmp.cDat.dCol3).ToString();
+					strTmp += (Math.Sqrt(cTmp.cDat.dCol3) / cTmp.iCount).ToString();
 					sw.WriteLine(strTmp);
 				}
 

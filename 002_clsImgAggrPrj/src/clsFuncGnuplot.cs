@@ -249,8 +249,9 @@ namespace clsImgAggrPrj
                 m_Sw = m_Pr.StandardInput;
 
                 // With the default constructor arguments the window is moved to 0,0 with size 0 by
-                // 0.
-                MoveWindow(m_Pr.MainWindowHandle, m_iMainLeft, m_iMainTop, m_iMainWidth, m_iMainHeight, 1);
+                // 0. user32 exists on Windows only.
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    MoveWindow(m_Pr.MainWindowHandle, m_iMainLeft, m_iMainTop, m_iMainWidth, m_iMainHeight, 1);
                 bRet = true;
             }
             catch (Exception e)
@@ -367,7 +368,7 @@ namespace clsImgAggrPrj
         public bool hideWindow()
         {
             bool bRet = false;
-            bRet = CloseWindow(m_Pr.MainWindowHandle);
+            bRet = Environment.OSVersion.Platform != PlatformID.Win32NT || CloseWindow(m_Pr.MainWindowHandle);
             return bRet;
         }
 

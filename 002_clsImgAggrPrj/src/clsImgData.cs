@@ -271,7 +271,7 @@ namespace clsImgAggrPrj
         /// excluded. If every pixel is 0 or below, Min on an empty sequence throws and the method
         /// returns false.
         /// </summary>
-        protected bool setDataMaxMin()
+        public bool setDataMaxMin()
         {
             bool bRet = false;
             try

@@ -70,7 +70,6 @@ namespace clsImgAggrPrj
             this.arrData = cBase.arrData;
             m_arrIFDInfo.Clear();
             SetIFDTag();
-            InitData();
             SetIFDInfo(this.Width, this.Height, (int)this.Offset, this.DataType,"",0);
         }
 
@@ -296,7 +295,7 @@ namespace clsImgAggrPrj
                             {
                                 dMaxDot = dPixData;
                             }
-                            if (dMinDot > dPixData)
+                            if (dMinDot > dPixData || dMinDot == 0)
                             {
                                 dMinDot = dPixData;
                             }
@@ -682,6 +681,22 @@ namespace clsImgAggrPrj
             }
 
             return byArr;
+        }
+
+        /// <summary>
+        /// iWidth x iHeight の arr を、画素 4 byte (リトルエンディアン) で iOffset から置く TIFF にする。
+        /// IFD は SetIFDInfo で作り直す。
+        /// </summary>
+        public byte[] SetImgByteData(int iWidth, int iHeight, int iOffset, string sImgDiscription, double[][] arr)
+        {
+            this.Width = iWidth;
+            this.Height = iHeight;
+            this.Offset = iOffset;
+            this.DataByte = 4;
+            this.ByteOrder = 0;
+            this.arrData = arr;
+            SetIFDInfo(iWidth, iHeight, iOffset, this.DataType, sImgDiscription, sImgDiscription.Length);
+            return SetImgByteData();
         }
 
         private double GetPixelData(emDataType emType,byte[] byArr)

@@ -1,4 +1,4 @@
-namespace ThreadController
+namespace clsImgAggrPrj
 {
     /// <summary>
     /// スレッドプールの設定情報。

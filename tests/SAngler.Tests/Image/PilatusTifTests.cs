@@ -1,40 +1,115 @@
+using System;
 using System.IO;
 using clsImgAggrPrj;
 using Xunit;
 
 namespace SAngler.Tests
 {
-    public class PilatusTifTests
+    public class PilatusTifTests : IDisposable
     {
-        [Fact]
-        public void WrittenTiffIsReadBackWithItsSizeAndPixels()
+        private readonly string m_sDir = Path.Combine(Path.GetTempPath(), "saxs_test_" + Path.GetRandomFileName());
+
+        public PilatusTifTests()
         {
-            double[][] data = new double[3][];
-            for (int y = 0; y < 3; y++)
+            Directory.CreateDirectory(m_sDir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_sDir, true);
+        }
+
+        /// <summary>
+        /// A Pilatus-style TIFF made byte by byte: IFD at 8, signed 32-bit pixels (SampleFormat 2) at 4096.
+        /// </summary>
+        private string WritePilatusTif(string sName, int[][] arrPix)
+        {
+            int iH = arrPix.Length, iW = arrPix[0].Length;
+            byte[] byArr = new byte[4096 + iW * iH * 4];
+            byArr[0] = byArr[1] = (byte)'I';
+            byArr[2] = 42;
+            byArr[4] = 8;
+            int[,] arrEntry = { { 0x100, 4, iW }, { 0x101, 4, iH }, { 0x102, 3, 32 }, { 0x111, 4, 4096 }, { 0x153, 3, 2 } };
+            BitConverter.GetBytes((short)arrEntry.GetLength(0)).CopyTo(byArr, 8);
+            for (int i = 0; i < arrEntry.GetLength(0); i++)
             {
-                data[y] = new double[4];
-                for (int x = 0; x < 4; x++)
+                BitConverter.GetBytes((short)arrEntry[i, 0]).CopyTo(byArr, 10 + i * 12);
+                BitConverter.GetBytes((short)arrEntry[i, 1]).CopyTo(byArr, 12 + i * 12);
+                BitConverter.GetBytes(1).CopyTo(byArr, 14 + i * 12);
+                BitConverter.GetBytes(arrEntry[i, 2]).CopyTo(byArr, 18 + i * 12);
+            }
+            for (int y = 0; y < iH; y++)
+            {
+                for (int x = 0; x < iW; x++)
                 {
-                    data[y][x] = y * 10 + x;
+                    BitConverter.GetBytes(arrPix[y][x]).CopyTo(byArr, 4096 + (y * iW + x) * 4);
                 }
             }
-            clsPilatusTif src = new clsPilatusTif(new string[] { "a.tif" }, 4, 3, 4 * 3 * 4 + 4096, 23, 0, 4096, 4,
-                emDataType.Int, emDataType.Int, data, "test");
-            string file = Path.Combine(Path.GetTempPath(), "saxs_test_" + Path.GetRandomFileName() + ".tif");
-            File.WriteAllBytes(file, src.SetImgByteData());
-            try
+            string sFile = Path.Combine(m_sDir, sName);
+            File.WriteAllBytes(sFile, byArr);
+            return sFile;
+        }
+
+        [Fact]
+        public void PilatusTiffFramesAreReadSummedAndAveraged()
+        {
+            int[][] arrPix = { new[] { -1, 5, 2 }, new[] { 7, 0, 3 } };
+            string[] arrFile = { WritePilatusTif("a.tif", arrPix), WritePilatusTif("b.tif", arrPix) };
+
+            clsPilatusTif cSum = new clsPilatusTif();
+            foreach (string sFile in arrFile)
             {
-                clsPilatusTif img = new clsPilatusTif();
-                Assert.True(img.SetImageFile(file), img.ErrMsg);
-                Assert.Equal(4, img.Width);
-                Assert.Equal(3, img.Height);
-                Assert.Equal(21.0, img.arrData[2][1]);
-                Assert.Equal(23.0, img.DataMax);
+                using (clsPilatusTif cTif = new clsPilatusTif())
+                {
+                    Assert.True(cTif.SetImageFile(sFile, emDataType.emDataUnKnown), cTif.ErrMsg);
+                    Assert.Equal(3, cTif.Width);
+                    Assert.Equal(2, cTif.Height);
+                    Assert.Equal(emDataType.Int, cTif.DataType);
+                    Assert.Equal(-1.0, cTif.arrData[0][0]);
+                    Assert.Equal(7.0, cTif.DataMax);
+                    Assert.Equal(2.0, cTif.DataMin);
+                    Assert.True(cSum.SumImgData(cTif), cSum.ErrMsg);
+                }
             }
-            finally
-            {
-                File.Delete(file);
-            }
+            Assert.Equal(10.0, cSum.getImgData(1, 0));
+            Assert.Equal(14.0, cSum.DataMax);
+            Assert.Equal(arrFile, cSum.FileList);
+
+            cSum.AveImgData(cSum.FileCount);
+            Assert.Equal(5.0, cSum.getImgData(1, 0));
+            Assert.Equal(7.0, cSum.DataMax);
+            Assert.Equal(2.0, cSum.DataMin);
+        }
+
+        [Fact]
+        public void TiffWrittenInBothFormsIsReadBack()
+        {
+            double[][] arrData = { new[] { 0.0, 1, 2, 3 }, new[] { 10.0, 11, 12, 13 }, new[] { 20.0, 21, 22, 23 } };
+            clsPilatusTif cSrc = new clsPilatusTif(new[] { "a.tif" }, 4, 3, 4 * 3 * 4 + 4096, 23, 0, 4096, 4,
+                emDataType.Int, emDataType.Int, arrData, "test");
+            string sFile = Path.Combine(m_sDir, "w1.tif");
+            File.WriteAllBytes(sFile, cSrc.SetImgByteData());
+
+            clsPilatusTif cImg = new clsPilatusTif();
+            Assert.True(cImg.SetImageFile(sFile), cImg.ErrMsg);
+            Assert.Equal(4, cImg.Width);
+            Assert.Equal(3, cImg.Height);
+            Assert.Equal(21.0, cImg.arrData[2][1]);
+            Assert.Equal(23.0, cImg.DataMax);
+
+            // AzimuthalIntensityHistogram: an image converted through clsImgData, written by the 5-argument form
+            clsPilatusTif cConv = new clsPilatusTif((clsImgData)cImg) { DataType = emDataType.Float };
+            cConv.SetOutputModel("AzimuthalIntensityHistogram");
+            cConv.setImgData(1, 2, 0.5);
+            string sFile2 = Path.Combine(m_sDir, "w2.tif");
+            File.WriteAllBytes(sFile2, cConv.SetImgByteData(cConv.Width, cConv.Height, (int)cConv.Offset, "", cConv.arrData));
+
+            clsPilatusTif cBack = new clsPilatusTif();
+            Assert.True(cBack.SetImageFile(sFile2), cBack.ErrMsg);
+            Assert.Equal(emDataType.Float, cBack.DataType);
+            Assert.Equal(4, cBack.Width);
+            Assert.Equal(0.5, cBack.arrData[2][1]);
+            Assert.Equal(13.0, cBack.arrData[1][3]);
         }
     }
 }
