@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 
-using RemoteTrace;
 
 using System.Windows.Forms.DataVisualization.Charting;
 using CommonDef;

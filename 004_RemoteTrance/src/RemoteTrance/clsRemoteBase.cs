@@ -6,7 +6,8 @@ namespace RemoteTrance
 {
     /// <summary>
     /// Codes are grouped by hundreds (form, monitor, data, plot). None (-1) matches the default
-    /// Command of the event arguments.
+    /// Command of the event arguments. The programs name the same codes differently: a name that
+    /// one program sends and another handles has the handler's value.
     /// </summary>
     public enum emRemoteTraceCommand : int
     {
@@ -17,7 +18,39 @@ namespace RemoteTrance
         MonitorStop = 199,
         DataSend = 201,
         DataOutput = 202,
-        DrawPlot = 301
+        DrawPlot = 301,
+
+        // PointPickViewer (受信側)
+        ID_NONE = None,
+        ID_SHOW_FORM = FormShow,
+        ID_CLOSE_FORM = FormClose,
+        ID_MONITOR_START = MonitorStart,
+        ID_MONITOR_STOP = MonitorStop,
+        ID_START_SEND_DATA = DataSend,
+        ID_SEND_OUTPUT_DATA = DataOutput,
+        ID_DRAWING_POINTPICK = DrawPlot,
+        ID_EXECUTE = 401,
+
+        // SAngler (受信側): SUBTRACT は AzimuthalIntensityHistogram の TRACE_DATA を受ける
+        SUBTRACT = DataSend,
+        MASK = 203,
+        SIGNIFICANT = 204,
+        SIGNIFICANT_RANGE = 205,
+        CONSIDER = 206,
+        AVERAGE = 207,
+
+        // SAngler / AzimuthalIntensityHistogram (送信側)
+        TRACE_DATA = DataSend,
+        ViewerClose = FormClose,
+
+        // PointPickViewer デバッグ送信
+        SendPltDat = DataSend,
+        PathPget = 901,
+        Reset = 902,
+        IsRunnning = 903,
+        Finished = 904,
+        Shutdown = 905,
+        ErrCatch = 906
     }
 
     /// <summary>
@@ -188,35 +221,11 @@ namespace RemoteTrance
         public emRemoteTraceCommand GetCommandToString(string sCommand)
         {
             emRemoteTraceCommand tempCommand = emRemoteTraceCommand.None;
-            // The comparison uses the enum member name, such as "DataSend", not the numeric code.
-            // It is case-sensitive, any unknown text gives None, and a null argument throws.
-            if (sCommand.Equals(emRemoteTraceCommand.DataOutput.ToString()))
+            // The comparison uses an enum member name, such as "DataSend" or "TRACE_DATA", not the
+            // numeric code. It is case-sensitive, any unknown text gives None, and a null argument throws.
+            if (Enum.IsDefined(typeof(emRemoteTraceCommand), sCommand))
             {
-                tempCommand = emRemoteTraceCommand.DataOutput;
-            }
-            else if (sCommand.Equals(emRemoteTraceCommand.DataSend.ToString()))
-            {
-                tempCommand = emRemoteTraceCommand.DataSend;
-            }
-            else if (sCommand.Equals(emRemoteTraceCommand.FormClose.ToString()))
-            {
-                tempCommand = emRemoteTraceCommand.FormClose;
-            }
-            else if (sCommand.Equals(emRemoteTraceCommand.FormShow.ToString()))
-            {
-                tempCommand = emRemoteTraceCommand.FormShow;
-            }
-            else if (sCommand.Equals(emRemoteTraceCommand.MonitorStart.ToString()))
-            {
-                tempCommand = emRemoteTraceCommand.MonitorStart;
-            }
-            else if (sCommand.Equals(emRemoteTraceCommand.MonitorStop.ToString()))
-            {
-                tempCommand = emRemoteTraceCommand.MonitorStop;
-            }
-            else if (sCommand.Equals(emRemoteTraceCommand.DrawPlot.ToString()))
-            {
-                tempCommand = emRemoteTraceCommand.DrawPlot;
+                tempCommand = (emRemoteTraceCommand)Enum.Parse(typeof(emRemoteTraceCommand), sCommand);
             }
 
             return tempCommand;

@@ -74,7 +74,7 @@ namespace RemoteTrance
                 m_clientChannel = new IpcClientChannel();
 
                 //チャンネルの登録
-                if (RegistChannel(m_clientChannel, true))
+                if (RegistChannel(m_clientChannel, false))
                 {
                     // GetObject only builds a proxy and does not contact the server. A missing
                     // server shows up as an exception on the first DataTrance call, not here.

@@ -73,7 +73,7 @@ namespace RemoteTrance
                 m_servChannel = new IpcServerChannel(props, provider);
 
                 //チャンネルの登録
-                if (RegistChannel(m_servChannel, true))
+                if (RegistChannel(m_servChannel, false))
                 {
 
                     //IPC用のURIを保存

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using clsImgAggrPrj;
-using RemoteTrace;
 using System.Windows.Forms.DataVisualization.Charting;
 
 namespace SAngler

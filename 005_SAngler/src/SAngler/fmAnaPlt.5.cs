@@ -1,5 +1,4 @@
 using clsImgAggrPrj;
-using RemoteTrace;
 using SAngler.Properties;
 using System;
 using System.Collections.Generic;

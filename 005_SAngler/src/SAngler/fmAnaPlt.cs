@@ -8,7 +8,6 @@ using System.Reflection.Emit;
 using Label = System.Windows.Forms.Label;
 using System.Drawing; // image
 using System.Windows.Forms.DataVisualization.Charting; // Add for Chart
-using RemoteTrace; // StackTrace
 using clsImgAggrPrj; // Color selection
 using System.IO; // file*
 using System.Threading; // for thread*

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
 using clsImgAggrPrj;
-using RemoteTrace;
 using System.Threading;
 using static SAngler.fmSetEnv;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;

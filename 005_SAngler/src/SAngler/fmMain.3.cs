@@ -3,7 +3,6 @@ using clsSAnglerCore;
 using DataAccess;
 using EnumPr;
 using InterFace;
-using RemoteTrace;
 using SAngler.CLS_FUNC;
 using SAngler.CLS_FUNC.AVERAGING;
 using SAngler.CLS_FUNC.INTEGRATION;

@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using clsImgAggrPrj;
-using RemoteTrace;
 using System.Diagnostics;
 
 namespace SAngler

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using clsImgAggrPrj;
 using Python.Runtime;
-using RemoteTrace;
 
 namespace SAngler
 {

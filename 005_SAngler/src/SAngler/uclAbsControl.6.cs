@@ -1,7 +1,6 @@
 using System;
 using clsImgAggrPrj;
 using System.Windows.Forms;
-using RemoteTrace;
 
 namespace SAngler
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Linq.Expressions;
 
 using clsImgAggrPrj;
-using RemoteTrace;
 
 using System.Windows.Forms.DataVisualization.Charting;
 using static System.Math;

@@ -5,7 +5,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel;
-using RemoteTrace;
 using clsImgAggrPrj;
 
 namespace SAngler

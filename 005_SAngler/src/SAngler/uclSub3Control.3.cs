@@ -4,11 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using RemoteTrace;
 using clsImgAggrPrj;
 using System.Drawing.Printing;
 using System.Diagnostics.Contracts;
-using RemoteTrace;
 using Settings;
 
 namespace SAngler

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 
 using clsImgAggrPrj;
-using RemoteTrace;
 using SAngler.Properties;
 
 namespace SAngler

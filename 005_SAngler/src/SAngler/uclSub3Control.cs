@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.IO;
 using clsImgAggrPrj;
-using RemoteTrace;
 
 namespace SAngler
 {
