@@ -709,7 +709,7 @@ namespace SAngler
         //---------------------------------------------------
         //　SetValue
         //---------------------------------------------------
-        public void SetCh(string sColName, double dCh, double dChSubDark)
+        public void SetCh(string sColName, double dCh, double dChSubDark = 0.0)
         {
             stChCount stCur = new stChCount( sColName, dCh, dChSubDark);
             int iPos = this.indexOfCh( sColName);
