@@ -1,20 +1,39 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
-// Windows API https://www.pinvoke.net/default.aspx/shlwapi/StrCmpLogicalW.html
 
 namespace clsImgAggrPrj
 {
     /// <summary>
-    /// Natural order comparison through the Windows shell, so it runs only on Windows.
+    /// Natural order comparison: runs of digits compare by their value (name2 before name10),
+    /// other characters one by one without regard to case.
     /// </summary>
     public class LogicalStringComparer : IComparer, IComparer<string>
     {
-        [DllImport("shlwapi.dll", CharSet = CharSet.Unicode, ExactSpelling = true)]
-        private static extern int StrCmpLogicalW(string x, string y);
         public int Compare(string x, string y)
         {
-            return StrCmpLogicalW(x, y);
+            int i = 0, j = 0;
+            while (i < x.Length && j < y.Length)
+            {
+                if (char.IsDigit(x[i]) && char.IsDigit(y[j]))
+                {
+                    // 数字の並びは値で比べる (桁数、次に文字)
+                    int iStart = i, jStart = j;
+                    while (i < x.Length && char.IsDigit(x[i])) i++;
+                    while (j < y.Length && char.IsDigit(y[j])) j++;
+                    string sNumX = x.Substring(iStart, i - iStart).TrimStart('0');
+                    string sNumY = y.Substring(jStart, j - jStart).TrimStart('0');
+                    int iNum = sNumX.Length != sNumY.Length ? sNumX.Length.CompareTo(sNumY.Length) : string.CompareOrdinal(sNumX, sNumY);
+                    if (iNum != 0) return iNum;
+                }
+                else
+                {
+                    int iChr = char.ToUpperInvariant(x[i]).CompareTo(char.ToUpperInvariant(y[j]));
+                    if (iChr != 0) return iChr;
+                    i++;
+                    j++;
+                }
+            }
+            return (x.Length - i).CompareTo(y.Length - j);
         }
         public int Compare(object x, object y)
         {
