@@ -6,6 +6,9 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
 
 namespace clsImgAggrPrj
 {
@@ -81,7 +84,7 @@ namespace clsImgAggrPrj
             return ret;
         }
 
-        public static bool chkSaveFile(string file)
+        public static bool chkSaveFile(string file, ref string retErr)
         {
             bool ret = true;
 
@@ -114,15 +117,18 @@ namespace clsImgAggrPrj
                 ERR_MSG = "It is contains characters which must not be used. [" + err_char + "]";
             }
 
+            retErr = ERR_MSG;
             return ret;
         }
 
         /// <summary>
-        /// kind selects the buttons: 0 OK, 1 OKCancel, 2 RetryCancel, 3 YesNo, 4 YesNoCancel. 3 and
-        /// 4 use the Question icon, and any other value falls back to OK with Warning.
+        /// kind selects the buttons: 0 OK, 1 OKCancel, 2 RetryCancel, 3 YesNo, 4 YesNoCancel, 5 YesNo
+        /// with No as the default button. 3 to 5 use the Question icon, and any other value falls
+        /// back to OK with Warning.
         /// </summary>
-        public static DialogResult showMsg(string msg, int kind = 0)
+        public static DialogResult showMsg(string sMessage, int kind = 0)
         {
+            MessageBoxDefaultButton msgDefault = MessageBoxDefaultButton.Button1;
             MessageBoxButtons msgButton = MessageBoxButtons.OK;
             MessageBoxIcon msgIcon = MessageBoxIcon.Warning;
 
@@ -148,9 +154,40 @@ namespace clsImgAggrPrj
                 msgButton = MessageBoxButtons.YesNoCancel;
                 msgIcon = MessageBoxIcon.Question;
             }
+            else if (kind == 5)
+            {
+                msgButton = MessageBoxButtons.YesNo;
+                msgIcon = MessageBoxIcon.Question;
+                msgDefault = MessageBoxDefaultButton.Button2;
+            }
 
-            return MessageBox.Show(msg, "", msgButton, msgIcon);
+            return MessageBox.Show(sMessage, "", msgButton, msgIcon, msgDefault);
         }
+
+        /// <summary>
+        /// The message kinds the programs pass as enums (emMsgType, emMessageBoxButton, MSG_TYPE,
+        /// clsConst.emMsgFlg, Utility.eMsgBox ...) hold the kind number of showMsg(string, int) as
+        /// their value. MessageBoxIcon values show OK with Warning, as kind 0.
+        /// </summary>
+        public static DialogResult showMsg(string sMessage, Enum emType)
+        {
+            return showMsg(sMessage, Convert.ToInt32(emType));
+        }
+
+        /// <summary>
+        /// Shows the given buttons; any choice beyond OK alone gets the Question icon.
+        /// </summary>
+        public static DialogResult showMsg(string sMessage, MessageBoxButtons emButton)
+        {
+            return MessageBox.Show(sMessage, "", emButton, emButton == MessageBoxButtons.OK ? MessageBoxIcon.Warning : MessageBoxIcon.Question);
+        }
+
+        /// <summary>
+        /// Message kinds nested in clsCommonUtil, valued as the kind numbers of showMsg.
+        /// </summary>
+        public enum MSG_TYPE { ERR = 0, YESNO = 3 }
+        public enum enumMsgStyle { Critical = 0 }
+        public enum emStatusBar { None = 0 }
 
         public static bool chkFileExists(string file)
         {
@@ -179,7 +216,7 @@ namespace clsImgAggrPrj
             return true;
         }
 
-        public static bool deleteFile(string file)
+        public static bool deleteFile(string file, ref string retErr)
         {
             bool ret = true;
 
@@ -205,6 +242,7 @@ namespace clsImgAggrPrj
                 ERR_MSG = ex.Message;
                 ret = false;
             }
+            retErr = ret ? "" : ERR_MSG;
             return ret;
         }
 
@@ -239,7 +277,7 @@ namespace clsImgAggrPrj
             return ret;
         }
 
-        public static bool createDirectory(string path)
+        public static bool createDirectory(string path, ref string retErr)
         {
             bool ret = true;
 
@@ -273,6 +311,7 @@ namespace clsImgAggrPrj
                     di = null;
                 }
             }
+            retErr = ret ? "" : ERR_MSG;
             return ret;
         }
 
@@ -339,12 +378,12 @@ namespace clsImgAggrPrj
         /// Reads every line, including empty ones, as Shift_JIS. retArr is cleared first, so on
         /// failure it holds only the lines read before the error.
         /// </summary>
-        public static bool getFileContents(string file, ref List<string> retArr)
+        public static bool getFileContents(string file, ref string[] retLines, ref string retErr)
         {
             bool ret = false;
 
             ERR_MSG = "";
-            retArr.Clear();
+            List<string> retArr = new List<string>();
 
             StreamReader sr = null;
             string line;
@@ -377,6 +416,8 @@ namespace clsImgAggrPrj
                 }
             }
 
+            retLines = retArr.ToArray();
+            retErr = ERR_MSG;
             return ret;
         }
 
@@ -422,11 +463,12 @@ namespace clsImgAggrPrj
         }
 
         /// <summary>
-        /// Returns bare file names in natural order. Each extension becomes the pattern
-        /// "*"+ext+"?"; a file that matches more than one pattern is listed once per match.
+        /// Returns bare file names (full paths with bFullPath) in natural order. Each extension
+        /// becomes the pattern "*"+ext+"?"; a file that matches more than one pattern is listed
+        /// once per match.
         /// </summary>
-        public static bool getFileList(string path, string[] arr_Extensions,
-                                  ref List<string> retList)
+        public static bool getFileList(string path, string[] arr_Extensions, bool bFullPath,
+                                  ref List<string> retList, ref string retErr)
         {
             retList.Clear();
             ERR_MSG = "";
@@ -445,7 +487,7 @@ namespace clsImgAggrPrj
                     string[] arrFiles = System.IO.Directory.GetFiles(path, pattern);
 
                     // 得られたファイル名に [path]を付けない ( pathは削除する ) 
-                    for (int n = 0; n < arrFiles.Length; n++)
+                    for (int n = 0; n < arrFiles.Length && !bFullPath; n++)
                     {
                         arrFiles[n] = Path.GetFileName(arrFiles[n]);
                     }
@@ -469,6 +511,7 @@ namespace clsImgAggrPrj
                 ERR_MSG = ex.Message;
             }
 
+            retErr = ERR_MSG;
             return ret;
         }
 
@@ -508,7 +551,8 @@ namespace clsImgAggrPrj
 
         public static List<string> getListStrToFile(string path, string file)
         {
-            return getListStrToFile(path + file);
+            string sErr = "";
+            return getListStrToFile(path + file, ref sErr);
             
         }
 
@@ -516,9 +560,10 @@ namespace clsImgAggrPrj
         /// Returns trimmed, non-empty lines from a Shift_JIS file. Any read error yields an empty
         /// list, the same result as an empty file; only ERR_MSG tells them apart.
         /// </summary>
-        public static List<string> getListStrToFile(string file)
+        public static List<string> getListStrToFile(string file, ref string retErr)
         {
             List<string> retList = new List<string>();
+            ERR_MSG = "";
 
             retList.Clear();
 
@@ -563,7 +608,8 @@ namespace clsImgAggrPrj
                 }
             }
 
-           
+
+            retErr = ERR_MSG;
             return retList;
         }
 
@@ -654,7 +700,7 @@ namespace clsImgAggrPrj
         /// iRound: 0 round, 1 ceiling, 2 floor; any other value only scales and unscales. Example:
         /// (1.2345, 2, 1) gives 124/100 = 1.24.
         /// </summary>
-        public static double getRoundNumeric(double dNum, int iDecPlace, int iRound)
+        public static double getRoundNumeric(double dNum, int iDecPlace, int iRound = 0)
         {
             double retNum = dNum;
 
@@ -1005,6 +1051,342 @@ namespace clsImgAggrPrj
             double res = (2 * Math.PI) * dS ;
 
             return res;
+        }
+
+        /// <summary>
+        /// Checks an entered file (bFile) or folder path. Returns 0 when it exists as that kind,
+        /// else the emFileDirErrCode flags: Blank|NotExist for an empty entry, Invalid|NotExist for a
+        /// path where nothing exists, Invalid|NotFileOrPath for a path of the other kind.
+        /// </summary>
+        public static int CheckFileDirEntry(string sEntry, bool bFile)
+        {
+            if (sEntry == null || sEntry.Trim().Length == 0)
+            {
+                return (int)(emFileDirErrCode.Blank | emFileDirErrCode.NotExist);
+            }
+            bool bIsFile = File.Exists(sEntry);
+            if (!bIsFile && !Directory.Exists(sEntry))
+            {
+                return (int)(emFileDirErrCode.Invalid | emFileDirErrCode.NotExist);
+            }
+            if (bIsFile != bFile)
+            {
+                return (int)(emFileDirErrCode.Invalid | emFileDirErrCode.NotFileOrPath);
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// True when the result of CheckFileDirEntry holds the given error.
+        /// </summary>
+        public static bool GetFileDirError(int iErrCode, emFileDirErrCode emErr)
+        {
+            return (iErrCode & (int)emErr) != 0;
+        }
+
+        /// <summary>
+        /// True while a minimum (bMin) or maximum search still holds its start value
+        /// (double.MaxValue / double.MinValue), that is when no value was found.
+        /// </summary>
+        public static bool checkDoubleValueMaxMin(double dValue, bool bMin)
+        {
+            return bMin ? dValue >= double.MaxValue : dValue <= double.MinValue;
+        }
+
+        /// <summary>
+        /// True when an existing file or folder is entered.
+        /// </summary>
+        public static bool checkEntryPath(string sPath, ref string retErr)
+        {
+            retErr = "";
+            if (!chkFileExists(sPath) && !chkDirExists(sPath))
+            {
+                retErr = "Error: Specified path does not exist.\r\n   [" + sPath + "]";
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Compares the file's extension with sExt, given with or without its dot, ignoring case.
+        /// </summary>
+        public static bool checkFileExtension(string sFile, string sExt)
+        {
+            if (!sExt.StartsWith("."))
+            {
+                sExt = "." + sExt;
+            }
+            return string.Equals(Path.GetExtension(sFile), sExt, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// Puts the pair in order, so that dMax is not below dMin.
+        /// </summary>
+        public static void checkMaxMin(ref double dMax, ref double dMin)
+        {
+            if (dMax < dMin)
+            {
+                double dTmp = dMax;
+                dMax = dMin;
+                dMin = dTmp;
+            }
+        }
+
+        /// <summary>
+        /// Drops the floating-point error of a computed value by keeping 15 significant digits,
+        /// e.g. 0.1 * 3 gives 0.3. NaN and infinities are returned as they are.
+        /// </summary>
+        public static double correctErrorValue(double dValue)
+        {
+            if (!checkDoubleValueEnable(dValue))
+            {
+                return dValue;
+            }
+            return double.Parse(dValue.ToString("G15", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+        }
+
+        public static bool deleteDirectory(string sPath, bool bRecursive, ref string retErr)
+        {
+            retErr = "";
+            try
+            {
+                if (!chkDirExists(sPath))
+                {
+                    retErr = "Error: Specified folder does not exist.\r\n   [" + sPath + "]";
+                    return false;
+                }
+                Directory.Delete(sPath, bRecursive);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                retErr = ex.Message;
+                return false;
+            }
+        }
+
+        private static readonly Random RANDOM = new Random();
+
+        /// <summary>
+        /// A random string of iLength letters and digits.
+        /// </summary>
+        public static string generatePassword(int iLength)
+        {
+            const string CHARS = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
+            StringBuilder sb = new StringBuilder();
+            lock (RANDOM)
+            {
+                for (int i = 0; i < iLength; i++)
+                {
+                    sb.Append(CHARS[RANDOM.Next(CHARS.Length)]);
+                }
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Rounds an axis end outwards on its leading digit: up for a maximum (bMax), down for a
+        /// minimum, e.g. 3.7 gives 4 and 0.0123 gives 0.01. Zero, NaN and infinities stay.
+        /// </summary>
+        public static double getBuffMaxMin(bool bMax, double dValue)
+        {
+            if (dValue == 0 || !checkDoubleValueEnable(dValue))
+            {
+                return dValue;
+            }
+            double dPow = Math.Pow(10, Math.Floor(Math.Log10(Math.Abs(dValue))));
+            double dRate = correctErrorValue(dValue / dPow);
+            return correctErrorValue((bMax ? Math.Ceiling(dRate) : Math.Floor(dRate)) * dPow);
+        }
+
+        /// <summary>
+        /// Id as letters: 1 to 26 give A to Z; higher ids get the count of full 26-blocks as a
+        /// prefix (27 gives "1A", 52 gives "1Z").
+        /// </summary>
+        public static string getIdAlphabetStr(int iId, bool bLower)
+        {
+            int iMod = iId % 26;
+            if (iMod == 0)
+            {
+                iMod = 26;
+            }
+            string sRet = ((char)(iMod + 64)).ToString();
+            if (iId != iMod)
+            {
+                sRet = ((iId - iMod) / 26).ToString() + sRet;
+            }
+            return bLower ? sRet.ToLower() : sRet;
+        }
+
+        /// <summary>
+        /// Grid step for an axis: the first of 1, 2, 5 times a power of ten that gives at most
+        /// 10 steps over the span (span 37 gives 5). 0 for an empty or invalid span.
+        /// </summary>
+        public static double getIntervalMaxMin(double dMax, double dMin)
+        {
+            double dSpan = Math.Abs(dMax - dMin);
+            if (dSpan == 0 || !checkDoubleValueEnable(dSpan))
+            {
+                return 0;
+            }
+            double dPow = Math.Pow(10, Math.Floor(Math.Log10(dSpan)) - 1);
+            foreach (double dStep in new double[] { 1, 2, 5 })
+            {
+                if (dSpan / (dStep * dPow) <= 10)
+                {
+                    return correctErrorValue(dStep * dPow);
+                }
+            }
+            return correctErrorValue(10 * dPow);
+        }
+
+        /// <summary>
+        /// How far dMin lies above the multiple of dInterval below it (0.3 on a step of 1 gives
+        /// 0.3). Axis offsets of -this put the grid lines on multiples of the step.
+        /// </summary>
+        public static double getOffsetValue(double dInterval, double dMin)
+        {
+            if (dInterval == 0 || !checkDoubleValueEnable(dInterval) || !checkDoubleValueEnable(dMin))
+            {
+                return 0;
+            }
+            return correctErrorValue(dMin - Math.Floor(correctErrorValue(dMin / dInterval)) * dInterval);
+        }
+
+        /// <summary>
+        /// A colour sample: cSample filled inside a grey frame, iMargin pixels from the edge of an
+        /// iWidth x iHeight bitmap of cBack.
+        /// </summary>
+        public static Bitmap getSampleBitmap(Color cBack, Color cSample, int iWidth = 15, int iHeight = 10, int iMargin = 1)
+        {
+            Bitmap bmp = new Bitmap(iWidth, iHeight);
+            using (Graphics g = Graphics.FromImage(bmp))
+            using (SolidBrush br = new SolidBrush(cSample))
+            {
+                g.Clear(cBack);
+                Rectangle rc = new Rectangle(iMargin, iMargin, iWidth - 2 * iMargin - 1, iHeight - 2 * iMargin - 1);
+                g.FillRectangle(br, rc);
+                g.DrawRectangle(Pens.Gray, rc);
+            }
+            return bmp;
+        }
+
+        /// <summary>
+        /// Cuts the text to at most iLimit characters.
+        /// </summary>
+        public static string getStrCharacterLimit(string sText, int iLimit)
+        {
+            return sText.Length > iLimit ? sText.Substring(0, Math.Max(iLimit, 0)) : sText;
+        }
+
+        /// <summary>
+        /// Starts sExe with sArgs; a relative name is looked up beside this program first, as
+        /// Windows does. A .exe of the suite is run through mono when this runs under Mono. With
+        /// bWait it waits for the end and returns the standard output and error (retErr). retPid is
+        /// the id of the started process.
+        /// </summary>
+        public static bool startProcess(string sExe, string sArgs, bool bWait, ref int retPid, ref string retOut, ref string retErr)
+        {
+            try
+            {
+                sExe = sExe.Replace('\\', Path.DirectorySeparatorChar);
+                string sLocal = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, sExe);
+                if (File.Exists(sLocal))
+                {
+                    sExe = sLocal;
+                }
+                ProcessStartInfo psi = new ProcessStartInfo(sExe, sArgs);
+                if (Type.GetType("Mono.Runtime") != null && checkFileExtension(sExe, ".exe"))
+                {
+                    psi = new ProcessStartInfo("mono", "\"" + sExe + "\" " + sArgs);
+                }
+                psi.UseShellExecute = false;
+                psi.CreateNoWindow = bWait;
+                psi.RedirectStandardOutput = bWait;
+                psi.RedirectStandardError = bWait;
+                Process prc = Process.Start(psi);
+                retPid = prc.Id;
+                if (bWait)
+                {
+                    // 標準エラーは別に読み、どちらかが詰まって止まらないようにする
+                    System.Threading.Tasks.Task<string> tErr = prc.StandardError.ReadToEndAsync();
+                    retOut = prc.StandardOutput.ReadToEnd();
+                    prc.WaitForExit();
+                    retErr = tErr.Result;
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                retErr = ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The running process with this id, or null.
+        /// </summary>
+        public static Process getProcess(int iPid)
+        {
+            try
+            {
+                Process prc = Process.GetProcessById(iPid);
+                return prc.HasExited ? null : prc;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        public static bool checkProcessByPid(int iPid)
+        {
+            return getProcess(iPid) != null;
+        }
+
+        public static void closeProcess(int iPid)
+        {
+            Process prc = getProcess(iPid);
+            if (prc != null)
+            {
+                prc.Kill();
+                prc.WaitForExit(5000);
+            }
+        }
+
+        /// <summary>
+        /// True when a process of this program name (with or without ".exe") runs. Under Mono a
+        /// program runs as "mono", so its command line (/proc) is searched for the name as well.
+        /// </summary>
+        public static bool chkProcess(string sName)
+        {
+            string sBase = Path.GetFileNameWithoutExtension(sName);
+            int iSelf = Process.GetCurrentProcess().Id;
+            foreach (Process prc in Process.GetProcesses())
+            {
+                try
+                {
+                    if (prc.ProcessName.Equals(sBase, StringComparison.OrdinalIgnoreCase)
+                        || (prc.Id != iSelf && File.ReadAllText("/proc/" + prc.Id + "/cmdline").Contains(sBase)))
+                    {
+                        return true;
+                    }
+                }
+                catch (Exception)
+                {
+                    // 終了済みのプロセス、/proc の無い環境
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Brings the window with this handle to the front when it belongs to this program (see
+        /// clsGuiUtil.activeForm); windows of other programs are left as they are.
+        /// </summary>
+        public static void activeProcess(IntPtr hWnd)
+        {
+            clsGuiUtil.activeForm(hWnd);
         }
     }
 

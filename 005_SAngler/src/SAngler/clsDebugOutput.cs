@@ -154,7 +154,7 @@ namespace SAngler
             {
                 // The directory is created from the path exactly as passed, while the checked form
                 // is what gets stored.
-                bFlg = clsCommonUtil.createDirectory(sPath, out sMsg);
+                bFlg = clsCommonUtil.createDirectory(sPath, ref sMsg);
             }
             if (!bFlg)
             {

@@ -630,7 +630,7 @@ namespace SAngler
             if (bDel)
             {
                 sMsg = "";
-                if (!clsCommonUtil.deleteDirectory(this.WorkPath, true, out sMsg))
+                if (!clsCommonUtil.deleteDirectory(this.WorkPath, true, ref sMsg))
                 {
                     clsCommonUtil.showMsg(sMsg);
                 }

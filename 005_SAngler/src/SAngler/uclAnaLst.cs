@@ -208,7 +208,7 @@ namespace SAngler
             /// 並び替え
             string sDir = "";
             List<string> arrSortName = new List<string>();
-            clsCommonUtil.sortList(cInfo.arrFile, out arrSortName, out sDir);
+            clsCommonUtil.sortList(cInfo.arrFile, ref arrSortName, ref sDir);
             this.lstFile.Items.Clear();
             this.lstFile.Items.AddRange(arrSortName.ToArray());
         }

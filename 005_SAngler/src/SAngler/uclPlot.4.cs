@@ -929,7 +929,7 @@ namespace SAngler
                 string strErr = "";
                 // Dropped files are sorted before the plot is built; if the sort fails, the
                 // message is shown and nothing is added.
-                if (!clsCommonUtil.sortList(arrDropFiles, out list, out strErr))
+                if (!clsCommonUtil.sortList(arrDropFiles, ref list, ref strErr))
                 {
                     clsCommonUtil.showMsg(strErr, clsConst.emMsgFlg.DEFAULT);
                     return;
@@ -1071,7 +1071,7 @@ namespace SAngler
         /// <param name="e"></param>
         private void btnListClear_Click(object sender, EventArgs e)
         {
-            if (clsCommonUtil.showMsg("Clear the plot?", clsConst.emMsgFlg.OKCANCEL) == DialogResult.Yes)
+            if (clsCommonUtil.showMsg("Clear the plot?", clsConst.emMsgFlg.OKCANCEL) == DialogResult.OK)
             {
                 // Erase graph
                 chtMain.Series.Clear();

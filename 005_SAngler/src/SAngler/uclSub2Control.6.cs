@@ -770,7 +770,7 @@ namespace SAngler
             if (sFileDir.Length == 1)
             {
                 string sMsg = "";
-                if (clsImgAggrPrj.clsCommonUtil.checkEntryPath(sFileDir[0], out sMsg))
+                if (clsImgAggrPrj.clsCommonUtil.checkEntryPath(sFileDir[0], ref sMsg))
                 {
                     // ディレクトリ選択されたらそれを代入
                     sPath = clsImgAggrPrj.clsCommonUtil.chkPathEnd((sFileDir[0]).Trim());
