@@ -1232,7 +1232,7 @@ namespace clsImgAggrPrj
             double dPow = Math.Pow(10, Math.Floor(Math.Log10(dSpan)) - 1);
             foreach (double dStep in new double[] { 1, 2, 5 })
             {
-                if (dSpan / (dStep * dPow) <= 10)
+                if (correctErrorValue(dSpan / (dStep * dPow)) <= 10)
                 {
                     return correctErrorValue(dStep * dPow);
                 }
@@ -1250,7 +1250,8 @@ namespace clsImgAggrPrj
             {
                 return 0;
             }
-            return correctErrorValue(dMin - Math.Floor(correctErrorValue(dMin / dInterval)) * dInterval);
+            double dRate = correctErrorValue(dMin / dInterval);
+            return correctErrorValue((dRate - Math.Floor(dRate)) * dInterval);
         }
 
         /// <summary>
@@ -1296,7 +1297,7 @@ namespace clsImgAggrPrj
                     sExe = sLocal;
                 }
                 ProcessStartInfo psi = new ProcessStartInfo(sExe, sArgs);
-                if (Type.GetType("Mono.Runtime") != null && checkFileExtension(sExe, ".exe"))
+                if (Type.GetType("Mono.Runtime") != null && checkFileExtension(sExe, ".exe") && File.Exists(sExe))
                 {
                     psi = new ProcessStartInfo("mono", "\"" + sExe + "\" " + sArgs);
                 }
