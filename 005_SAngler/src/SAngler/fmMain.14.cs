@@ -7,7 +7,6 @@ using System.Drawing;
 using clsImgAggrPrj;
 using RemoteTrace;
 using System.Threading;
-using static SAngler.fmSetEnv;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 
 namespace SAngler

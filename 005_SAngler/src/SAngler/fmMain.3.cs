@@ -1,30 +1,11 @@
 using clsImgAggrPrj;
-using clsSAnglerCore;
-using DataAccess;
-using EnumPr;
-using InterFace;
-using RemoteTrace;
-using SAngler.CLS_FUNC;
-using SAngler.CLS_FUNC.AVERAGING;
-using SAngler.CLS_FUNC.INTEGRATION;
-using SAngler.CLS_FUNC.CALIBRATION;
-using SAngler.CLS_FUNC.MASK;
-using SAngler.CLS_SETUP;
-using SAngler.CLS_UTIL;
-using SAngler.CLS_UTIL.GUI;
-using SAngler.CONTROL;
-using clsDetecterGapCreater;
-using SAnglerCore;
-using CLS_COMMON.CLS;
 using System;
 using System.IO.Pipes;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using System.Windows.Threading;
 using System.Net.NetworkInformation;
 using static System.Net.Mime.MediaTypeNames;
 using System.Diagnostics.Eventing.Reader;
-using CLS_COMMON.CLS.TIFFLIB;
 
 namespace SAngler
 {

@@ -14,42 +14,6 @@ namespace SAngler
 {
     public partial class fmMain : clsInvisibleForm
     {
-        private clsSetup CLS_SETUP;
-
-        private stAveragingInfo m_stAveragingInfo;
-        private stAverageAutorunInfo m_stAutorunInfo;
-
-        clsSubtractCondition1Info m_cAutoSubtract1Cond;
-        clsSubtractCondition3Info m_cAutoSubtract3Cond;
-
-        private stSetDetector m_stCalibrationDetector;
-        NumericUpDown ntbDistance;
-        NumericUpDown ntbWaveLength;
-        NumericUpDown ntbVertical;
-        NumericUpDown ntbHorizontal;
-        NumericUpDown ntbCenterY;
-        NumericUpDown ntbCenterX;
-        private ComboBox cmbCalibrant;
-
-
-        private RadioButton rdbDetcAdd;
-        private RadioButton rdbDetcAve;
-        private TextBox txtDetcOutput;
-        private TextBox txtDetcInput;
-        private ComboBox cmbDetcOutputFileType;
-
-        public clsImgAggrPrj.emAbsBaseType ConversionFactorType { get; set; }
-        public double ConversionFactor { get; set; }
-
-        public clsImgAggrPrj.clsSubtractFile Air { get; set; }
-        public clsImgAggrPrj.clsSubtractFile Cell { get; set; }
-        public clsImgAggrPrj.clsSubtractFile Background { get; set; }
-        private String _sDetcOutputPath;
-        private emDetcOutputType _emDetcOutputType;
-        private String _sDetcOutputImageExtention;
-
-        private clsCategoryDataAll m_cCategoryData;
-        private List<string> m_arrCounterFile;
 
         /// <summary>
         /// Autorun用のSubtract1の条件を作成する。

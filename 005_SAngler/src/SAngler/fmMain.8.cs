@@ -1,5 +1,4 @@
 using clsImgAggrPrj;
-using FileBuildHashTable;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -3,24 +3,17 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Al = System.Windows.Forms.AnchorStyles;
-using CLS_LOG = clsImgAggrPrj.clsTraceLog;
 
 namespace SAngler
 {
   using clsImgAggrPrj;
-  using clsImgAggrPrj.Scripting;
   using System.Drawing.Drawing2D;
   using System.Linq;
   using System.Drawing.Imaging;
   using System.Runtime.InteropServices;
   using System.Diagnostics;
   using System.IO;
-  using clsTools;
   using static clsImgAggrPrj.clsCommonUtil;
-  using static clsImgAggrPrj.clsConf;
-  using clsImgAggrPrj.Scripting.PyAccess;
-  using SyncLib;
-  using clsLogWriter;
 
   partial class fmMain
   {
