@@ -806,7 +806,7 @@ namespace SAngler
                                                                                , (float)(bcY))
                                                                     , DIST, PIXEL_X, PIXEL_Y, 1, SIZEX, SIZEY);
                     double dTmpSita = slope.GetTwoTheta(HOKAN_RADI);
-                    Point[] arrPt = slope.GetCoordinateArr(dr, dTmpSita / 2, this.CALIBRATION_SECTOR_DEF);
+                    Point[] arrPt = slope.GetCoordinateArr(dr, dTmpSita / 2, CALIBRATION_SECTOR_DEF);
 
                     uclPict.SetRangeRingInfo(DBX, DBY, dr, ringY, ringX, SIZEX, SIZEY, arrPt);
                 }

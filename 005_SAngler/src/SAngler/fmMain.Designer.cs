@@ -15,7 +15,7 @@ namespace SAngler
 	{
 		private void InitDetector()
 		{
-			SAngler.fmMain.InitDetectorName(fmMain.emSelectTab.Detector);
+			this.InitDetectorName(fmMain.emSelectTab.Detector);
 			this.pnlDetcCustom.Enabled = false;
 			this.ntbDetcWidth.Maximum = new decimal(2147483647);
 			this.ntbDetcWidth.Minimum = 0.0m;
@@ -38,9 +38,9 @@ namespace SAngler
 			this.rdbDetcAve.Checked = true;
 			this.cmbDetcFileType.Items.Clear();
 			this.cmbDetcOutputFileType_SetItem();
-			SAngler.fmMain.lblImageExtension_SetText(this.lblDetcInputFileType, "", true);
-			SAngler.fmMain.lblImageExtension_SetText(this.lblDetcOutputFileType, "", true);
-			SAngler.fmMain.lblFileNum_SetText(this.lblDetcTargetNum, 0, true);
+			this.lblImageExtension_SetText(this.lblDetcInputFileType, "", true);
+			this.lblImageExtension_SetText(this.lblDetcOutputFileType, "", true);
+			this.lblFileNum_SetText(this.lblDetcTargetNum, 0, true);
 			this.lblDetcInputFileType.Visible = m_bDebug;
 			this.ttpBtn.SetToolTip(this.btnDetcInputBrowse, "Browse");
 			this.ttpBtn.SetToolTip(this.btnDetcOutputBrowse, "Browse");
@@ -58,9 +58,9 @@ namespace SAngler
 			this.txtMskAddMask.Text = "";
 			this.btnMskModRange.Visible = false;
 			this.btnMskModRange.Enabled = false;
-			this.lblMskDetcName.ForeColor = SAngler.fmMain.COLOR_SETTING_STRING;
-			this.lblMskDetcModel.ForeColor = SAngler.fmMain.COLOR_SETTING_STRING;
-			this.lblMskDetcFileType.ForeColor = SAngler.fmMain.COLOR_SETTING_STRING;
+			this.lblMskDetcName.ForeColor = this.COLOR_SETTING_STRING;
+			this.lblMskDetcModel.ForeColor = this.COLOR_SETTING_STRING;
+			this.lblMskDetcFileType.ForeColor = this.COLOR_SETTING_STRING;
 			this.lblMskDetcName.Text = SAngler.fmMain.DEF_STR;
 			this.lblMskDetcModel.Text = SAngler.fmMain.DEF_STR;
 			this.lblMskDetcFileType.Text = SAngler.fmMain.DEF_STR;
@@ -89,7 +89,7 @@ namespace SAngler
 			this.ntbMskGreater.Enabled = false;
 			this.pnlMskRange.Enabled = false;
 			this.dgvMskRange_SetEnable(this.pnlMskRange.Enabled);
-			SAngler.fmMain.ARR_MASK_RANGE.Clear();
+			this.ARR_MASK_RANGE.Clear();
 			this.dgvMskRange.Columns[0].Resizable = DataGridViewTriState.False;
 			this.dgvMskRange.Columns[2].Resizable = DataGridViewTriState.False;
 			this.ttpBtn.SetToolTip(this.btnMskImgBrowse, "Browse");
@@ -156,9 +156,9 @@ namespace SAngler
 
 		private void InitCalibration()
 		{
-			this.lblCalDetcName.ForeColor = SAngler.fmMain.COLOR_SETTING_STRING;
-			this.lblCalDetcModel.ForeColor = SAngler.fmMain.COLOR_SETTING_STRING;
-			this.lblCalDetcFileType.ForeColor = SAngler.fmMain.COLOR_SETTING_STRING;
+			this.lblCalDetcName.ForeColor = this.COLOR_SETTING_STRING;
+			this.lblCalDetcModel.ForeColor = this.COLOR_SETTING_STRING;
+			this.lblCalDetcFileType.ForeColor = this.COLOR_SETTING_STRING;
 			this.lblCalDetcName.Text = SAngler.fmMain.DEF_STR;
 			this.lblCalDetcModel.Text = SAngler.fmMain.DEF_STR;
 			this.lblCalDetcFileType.Text = SAngler.fmMain.DEF_STR;
@@ -285,7 +285,7 @@ namespace SAngler
 
 		private void InitAveraging()
 		{
-			this.lblCounterFileNum.ForeColor = SAngler.fmMain.COLOR_SETTING_STRING;
+			this.lblCounterFileNum.ForeColor = this.COLOR_SETTING_STRING;
 
 			this.cmbFacility.Items.Clear();
 			this.cmbFacility.Text = SAngler.fmMain.DEF_STR;
@@ -296,11 +296,11 @@ namespace SAngler
 
 			this.cmbNormCol.Text = SAngler.fmMain.DEF_STR;
 			this.cmbNormCol.Items.Clear();
-			SAngler.fmMain.cmbSelectIndex(this.cmbNormCol, -1);
+			this.cmbSelectIndex(this.cmbNormCol, -1);
 
 			DgvClear(this.dgvAveRangeList);
 			this.lstAveRangeItem.Items.Clear();
-			SAngler.fmMain.lblFileNum_SetText(this.lblAveFileNum, 0, true);
+			this.lblFileNum_SetText(this.lblAveFileNum, 0, true);
 
 			this.txtAveInputPath.Text = "";
 			this.pnlAveMaskFile.Enabled = true;
@@ -316,7 +316,7 @@ namespace SAngler
 			this.ntbAveSignificant.Enabled = this.ckbAveSignificant.Checked;
 
 			this.cmbAveOutCol.Text = SAngler.fmMain.DEF_STR;
-			SAngler.fmMain.cmbSelectIndex(this.cmbAveOutCol, -1);
+			this.cmbSelectIndex(this.cmbAveOutCol, -1);
 			this.txtAveOutputPath.Text = "";
 
 			this.lblAveHSampleThickness.Text = "Sample\r\nThickness [cm]";
@@ -366,8 +366,8 @@ namespace SAngler
 			this.txtPrcAllAve.Text = "";
 
 			this.cmbSubDark.Items.Clear();
-			this.cmbSubDark.Items.AddRange(SAngler.fmMain.CMBITEM_SUBDARK);
-			SAngler.fmMain.cmbSelectIndex(this.cmbSubDark, 0);
+			this.cmbSubDark.Items.AddRange(this.CMBITEM_SUBDARK);
+			this.cmbSelectIndex(this.cmbSubDark, 0);
 
 			this.dgvAveRangeList.Columns[2].Resizable = DataGridViewTriState.False;
 			this.dgvAveRangeList.Columns[3].Resizable = DataGridViewTriState.False;
@@ -402,7 +402,7 @@ namespace SAngler
 
 			string[] arr = null;
 			arr = clsGuiUtil.getCounterCmbItemArr(this.m_arrCounterFile.ToArray());
-			clsGuiUtil.dgv_setCmbItem(this.dgvCategory, arr, 3, "Counter", 50, SAngler.fmMain.COLOR_DGV_COUNTER_NON);
+			clsGuiUtil.dgv_setCmbItem(this.dgvCategory, arr, 3, "Counter", 50, this.COLOR_DGV_COUNTER_NON);
 
 			this.lstImageFile.Items.Clear();
 
@@ -422,10 +422,10 @@ namespace SAngler
 			this.ttpBtn.SetToolTip(this.btnAveOutBrowse, "Browse");
 			this.ttpBtn.SetToolTip(this.btnPrcEigerTargetReload, "Reload");
 
-			SAngler.fmMain.lblFileNum_SetText(this.lblCounterFileNum, 0, true);
+			this.lblFileNum_SetText(this.lblCounterFileNum, 0, true);
 
 			this.cmbAveMulti.Text = SAngler.fmMain.DEF_STR;
-			SAngler.fmMain.cmbSelectIndex(this.cmbAveMulti, -1);
+			this.cmbSelectIndex(this.cmbAveMulti, -1);
 
 			this.lblAvePixcel.Text = SAngler.fmMain.DEF_STR;
 			this.lblAvePitch.Text = "1.00000";

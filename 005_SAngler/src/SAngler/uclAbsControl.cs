@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using clsImgAggrPrj;
-using ccImgAggr;
 
 namespace SAngler
 {

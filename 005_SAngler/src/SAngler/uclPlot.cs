@@ -98,18 +98,6 @@ namespace SAngler
     /// 開閉アニメーション位置
     /// </summary>
     private int m_iOpenCloseAnimationNow = -1;
-    /// <summary>
-    /// 範囲選択ズーム判定
-    /// </summary>
-    struct stChartAreaInfo
-    {
-      /// <summary> 0…縮小判定</summary>
-      public bool m_bZoomOut;
-      /// <summary> 平均グラフエリア座標（ピクセル）</summary>
-      public System.Drawing.PointF AXIS_POS_AVE;
-      /// <summary> 差分グラフエリア座標（ピクセル）</summary>
-      public System.Drawing.PointF AXIS_POS_SUB;
-    };
 
     #endregion
 
@@ -222,7 +210,6 @@ namespace SAngler
     /* ----- コントロール ----- */
     #region ■ コントロール
 
-    private System.ComponentModel.IContainer components;
     private System.Windows.Forms.Button btnListClear;
     private System.Windows.Forms.Panel pnlAction;
     private System.Windows.Forms.Label label16;

@@ -1,10 +1,5 @@
-using clsCounterToDat;
-using clsCounterToDatDalreria;
 using clsImgAggrPrj;
-using Ixronor.Image;
 using Python.Runtime;
-using SAngler.gymEiger;
-using SAngler.SubtractModule;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

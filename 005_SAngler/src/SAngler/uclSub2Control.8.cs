@@ -3,7 +3,6 @@ using System.IO.Ports;
 using System.Management;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using ImagingAggregateProject.Processors.DataProcessers;
 
 namespace SAngler
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using clsImgAggrPrj;
 using System.Drawing.Printing;
 using System.Diagnostics.Contracts;
-using Settings;
 
 namespace SAngler
 {

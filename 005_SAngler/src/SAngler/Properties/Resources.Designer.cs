@@ -1,4 +1,4 @@
-namespace ImgAggrPrj_2.Properties {
+namespace SAngler.Properties {
     /// <summary>
     ///   ローカライズされた文字列などを検索するための、厳密に型指定されたリソース クラスです。
     /// </summary>
@@ -26,7 +26,7 @@ namespace ImgAggrPrj_2.Properties {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ImgAggrPrj_2.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("SAngler.Properties.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -56,7 +56,27 @@ namespace ImgAggrPrj_2.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
-        
+
+        /// <summary>
+        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
+        /// </summary>
+        internal static System.Drawing.Bitmap formula_sub2 {
+            get {
+                object obj = ResourceManager.GetObject("formula_sub2", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
+        /// </summary>
+        internal static System.Drawing.Bitmap formula_sub3 {
+            get {
+                object obj = ResourceManager.GetObject("formula_sub3", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
         /// <summary>
         ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
         /// </summary>
@@ -76,13 +96,23 @@ namespace ImgAggrPrj_2.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
-        
+
         /// <summary>
         ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
         /// </summary>
         internal static System.Drawing.Bitmap ico_anaLog01 {
             get {
                 object obj = ResourceManager.GetObject("ico_anaLog01", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
+        /// </summary>
+        internal static System.Drawing.Bitmap ico_anaNKra01 {
+            get {
+                object obj = ResourceManager.GetObject("ico_anaNKra01", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -110,13 +140,23 @@ namespace ImgAggrPrj_2.Properties {
         /// <summary>
         ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
         /// </summary>
-        internal static System.Drawing.Bitmap ico_circle {
+        internal static System.Drawing.Bitmap ico_close {
             get {
-                object obj = ResourceManager.GetObject("ico_circle", resourceCulture);
+                object obj = ResourceManager.GetObject("ico_close", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
-        
+
+        /// <summary>
+        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
+        /// </summary>
+        internal static System.Drawing.Bitmap ico_down {
+            get {
+                object obj = ResourceManager.GetObject("ico_down", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
         /// <summary>
         ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
         /// </summary>
@@ -126,7 +166,7 @@ namespace ImgAggrPrj_2.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
-        
+
         /// <summary>
         ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
         /// </summary>
@@ -136,123 +176,13 @@ namespace ImgAggrPrj_2.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
-        
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_newlayer {
-            get {
-                object obj = ResourceManager.GetObject("ico_newlayer", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
 
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_next {
-            get {
-                object obj = ResourceManager.GetObject("ico_next", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_prev {
-            get {
-                object obj = ResourceManager.GetObject("ico_prev", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
         /// <summary>
         ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
         /// </summary>
         internal static System.Drawing.Bitmap ico_right {
             get {
                 object obj = ResourceManager.GetObject("ico_right", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_ToolBright {
-            get {
-                object obj = ResourceManager.GetObject("ico_ToolBright", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_ToolBright1 {
-            get {
-                object obj = ResourceManager.GetObject("ico_ToolBright1", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_ToolCircle {
-            get {
-                object obj = ResourceManager.GetObject("ico_ToolCircle", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_ToolDot {
-            get {
-                object obj = ResourceManager.GetObject("ico_ToolDot", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_ToolLine {
-            get {
-                object obj = ResourceManager.GetObject("ico_ToolLine", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_ToolPolygon {
-            get {
-                object obj = ResourceManager.GetObject("ico_ToolPolygon", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_ToolReset {
-            get {
-                object obj = ResourceManager.GetObject("ico_ToolReset", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-
-        /// <summary>
-        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
-        /// </summary>
-        internal static System.Drawing.Bitmap ico_ToolSquare {
-            get {
-                object obj = ResourceManager.GetObject("ico_ToolSquare", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -270,9 +200,29 @@ namespace ImgAggrPrj_2.Properties {
         /// <summary>
         ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
         /// </summary>
+        internal static System.Drawing.Bitmap ico_up {
+            get {
+                object obj = ResourceManager.GetObject("ico_up", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
+        /// </summary>
         internal static System.Drawing.Bitmap img_back {
             get {
                 object obj = ResourceManager.GetObject("img_back", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   System.Drawing.Bitmap 型のローカライズされたリソースを検索します。
+        /// </summary>
+        internal static System.Drawing.Bitmap phi {
+            get {
+                object obj = ResourceManager.GetObject("phi", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
