@@ -6,7 +6,6 @@ using System.IO;
 using System.Drawing;
 using clsImgAggrPrj;
 using System.Threading;
-using static SAngler.fmSetEnv;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 
 namespace SAngler
