@@ -354,7 +354,7 @@ namespace SAngler
             }
 
             // 画像ファイルの種別を取得(D2Aでは、emLoadData.TIF固定)
-            emDataImage emDateImageMode = emDataImage.NONE;
+            emDataImage emDateImageMode = emDataImage.None;
 
             // Only the first input file decides the image type. Both .stl and .osc map to STL, any
             // other extension stays NONE, and the comparison is case-sensitive.
@@ -371,7 +371,7 @@ namespace SAngler
                     emDateImageMode = emDataImage.STL;
                     break;
                 case ".cbf":
-                    emDateImageMode = emDataImage.CBF;
+                    emDateImageMode = emDataImage.Cbf;
                     break;
             }
 

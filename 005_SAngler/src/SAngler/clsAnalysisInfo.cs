@@ -1,5 +1,5 @@
 using System;
-using emAnaPltMode = SAngler.AnalysisPanel.HeatMap.emAnaPltMode;
+using emAnaPltMode = SAngler.emAnaPltMode;
 
 namespace SAngler
 {

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 
 using clsImgAggrPrj;
+using emDataType = SAngler.emAutoDataType;
 
 namespace SAngler
 {

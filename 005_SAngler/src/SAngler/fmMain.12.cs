@@ -86,15 +86,15 @@ namespace SAngler
 
 			switch (tabMain.SelectedIndex)
 			{
-				case (int)UI_TAB.Detector:      SetTab_Detector();               break;
-				case (int)UI_TAB.Mask:          SetTab_MaskCalibration((int)UI_TAB.Mask);        break;
-				case (int)UI_TAB.Calibration:   SetTab_MaskCalibration((int)UI_TAB.Calibration); break;
-				case (int)UI_TAB.Average:       SetTab_AveSub((int)UI_TAB.Average);              break;
-				case (int)UI_TAB.Subtract:      SetTab_AveSub((int)UI_TAB.Subtract);             break;
-				case (int)UI_TAB.SubtractLC:    SetTab_AveSub((int)UI_TAB.SubtractLC);           break;
-				case (int)UI_TAB.SubtractPixel: SetTab_AveSub((int)UI_TAB.SubtractPixel);        break;
-				case (int)UI_TAB.Absorption:    SetTab_Abs();                    break;
-				case (int)UI_TAB.AbsorptionGC:  SetTab_AbsGc();                  break;
+				case (int)emTabMainIndex.Detector:      SetTab_Detector();               break;
+				case (int)emTabMainIndex.Mask:          SetTab_MaskCalibration((int)emTabMainIndex.Mask);        break;
+				case (int)emTabMainIndex.Calibration:   SetTab_MaskCalibration((int)emTabMainIndex.Calibration); break;
+				case (int)emTabMainIndex.Averaging:       SetTab_AveSub((int)emTabMainIndex.Averaging);              break;
+				case (int)emTabMainIndex.Subtract_1:      SetTab_AveSub((int)emTabMainIndex.Subtract_1);             break;
+				case (int)emTabMainIndex.Subtract_2:    SetTab_AveSub((int)emTabMainIndex.Subtract_2);           break;
+				case (int)emTabMainIndex.Subtract_3: SetTab_AveSub((int)emTabMainIndex.Subtract_3);        break;
+				case (int)emTabMainIndex.AbsW:    SetTab_Abs();                    break;
+				case (int)emTabMainIndex.AbsGc:  SetTab_AbsGc();                  break;
 			}
 
 			#region End Process

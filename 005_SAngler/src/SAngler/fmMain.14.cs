@@ -713,7 +713,7 @@ namespace SAngler
                         tmLinkageTimeout.Enabled = false;
                         m_bLinkageTimeoutEnabled = false;
 
-                        if (CLS_AUTO.procAutoAve() == emErrorStatus.Error)
+                        if (CLS_AUTO.procAutoAve() == (int)emErrorStatus.Error)
                         {
                             tmLinkageInterval.Enabled = false;
                             m_bLinkageIntervalEnabled = false;
@@ -946,7 +946,7 @@ namespace SAngler
             lblMskReflectUniformity.Visible = bVisible;
         }
 
-        private void lblDetector_SetText(emSelectTab emSelect, stSetDetector stDetector)
+        private void lblDetector_SetText(emTabMainIndex emSelect, stSetDetector stDetector)
         {
             lblDetector_SetText(emSelect, stDetector.sId, stDetector.sModel, stDetector.lWidth, stDetector.lHeight, stDetector.sImgExtension);
         }
@@ -955,7 +955,7 @@ namespace SAngler
         /// Returns without touching the labels when any id or the extension is null or empty. When
         /// called from a worker thread, the label updates are marshalled to the UI thread.
         /// </summary>
-        private void lblDetector_SetText(emSelectTab emSelect,
+        private void lblDetector_SetText(emTabMainIndex emSelect,
             string sFileTypeId, string sDetectorTypeId, long lWidth, long lHeight, string sImgExtension)
         {
             string sName = DEF_STR;
@@ -980,7 +980,7 @@ namespace SAngler
             {
                 switch (emSelect)
                 {
-                    case emSelectTab.Mask:
+                    case emTabMainIndex.Mask:
                         this.Invoke(new MethodInvoker(delegate ()
                         {
                             this.lblMskDetcName.Text = sName + " " + sPxSize;
@@ -995,7 +995,7 @@ namespace SAngler
                         }));
                         break;
 
-                    case emSelectTab.Calibration:
+                    case emTabMainIndex.Calibration:
                         this.Invoke(new MethodInvoker(delegate ()
                         {
                             this.lblCalDetcName.Text = sName + " " + sPxSize;
@@ -1018,13 +1018,13 @@ namespace SAngler
             {
                 switch (emSelect)
                 {
-                    case emSelectTab.Mask:
+                    case emTabMainIndex.Mask:
                         this.lblMskDetcName.Text = sName + " " + sPxSize;
                         this.lblMskDetcModel.Text = sModel;
                         this.lblMskDetcFileType.Text = sFileType;
                         break;
 
-                    case emSelectTab.Calibration:
+                    case emTabMainIndex.Calibration:
                         this.lblCalDetcName.Text = sName + " " + sPxSize;
                         this.lblCalDetcModel.Text = sModel;
                         this.lblCalDetcFileType.Text = sFileType;

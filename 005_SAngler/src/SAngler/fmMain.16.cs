@@ -73,28 +73,12 @@ namespace SAngler
 			Multi
 		}
 
-		private enum emMskRageColumn
+		private enum DGVC_RANGE
 		{
-			Check,
-			Start,
-			Pastern,
-			Last
-		}
-
-		/// <summary>
-		/// The member order follows the tab order, so cast values line up with tab indices.
-		/// </summary>
-		private enum emSelectTab
-		{
-			Detector,
-			Mask,
-			Calibration,
-			Averaging,
-			Subtract1,
-			Subtract2,
-			Subtract3,
-			AbsW,
-			AbsGc
+			CHK,
+			LEFT_UP,
+			SEPARATE,
+			RIGHT_BOTTOM
 		}
 
 		private enum emSubAveListColumn

@@ -300,14 +300,14 @@ namespace SAngler
         /// コンボボックス設定関数
         /// </summary>
         /// <param name="emSelect">選択タブ</param>
-        private void InitDetectorName(emSelectTab emSelect)
+        private void InitDetectorName(emTabMainIndex emSelect)
         {
             ComboBox cmbName = null;
             ComboBox cmbModel = null;
 
             switch (emSelect)
             {
-                case emSelectTab.Config:
+                case emTabMainIndex.Detector:
                     cmbName = cmbDetcName;
                     cmbModel = cmbDetcModel;
                     break;

@@ -15,7 +15,7 @@ namespace SAngler
 	{
 		private void InitDetector()
 		{
-			this.InitDetectorName(fmMain.emSelectTab.Detector);
+			this.InitDetectorName(emTabMainIndex.Detector);
 			this.pnlDetcCustom.Enabled = false;
 			this.ntbDetcWidth.Maximum = new decimal(2147483647);
 			this.ntbDetcWidth.Minimum = 0.0m;

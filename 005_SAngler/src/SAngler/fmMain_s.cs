@@ -213,7 +213,7 @@ namespace SAngler
                 }
 
                 // 選択画像情報欄を更新
-                this.lblDetector_SetText(emSelectTab.Mask, m_stCalibrationDetector);
+                this.lblDetector_SetText(emTabMainIndex.Mask, m_stCalibrationDetector);
 
                 // Maskの有効範囲に関するラジオボタンのチェックを更新
                 this.SetEnableMskModRange();
@@ -321,7 +321,7 @@ namespace SAngler
             try
             {
                 // 選択画像情報欄を更新
-                this.lblDetector_SetText(emSelectTab.Calibration, m_stCalibrationDetector);
+                this.lblDetector_SetText(emTabMainIndex.Calibration, m_stCalibrationDetector);
 
                 // Calibrantデータを取得
                 iIdx = -1;
@@ -872,7 +872,7 @@ namespace SAngler
             try
             {
                 // 検出器
-                lblDetector_SetText(emSelectTab.Averaging, m_stCalibrationDetector);
+                lblDetector_SetText(emTabMainIndex.Averaging, m_stCalibrationDetector);
 
                 string s置換 = "",
                     sType = "",
