@@ -344,14 +344,15 @@ namespace SAngler
             {
                 case emFileCategory.None:
                 case emFileCategory.Dark:
-                case emFileCategory.Absorption:
+                case emFileCategory.Air:
+                case emFileCategory.Cell:
+                case emFileCategory.Background:
                 case emFileCategory.Sample:
                 case emFileCategory.Gc:
-                case emFileCategory.Composition:
-                case emFileCategory.Identification:
+                case emFileCategory.Water:
                     sRet = this.Category.ToString();
-                    // With bOmit set, Sample becomes "Samp" and Gc becomes "GC"; the other listed
-                    // names stay as they are.
+                    // With bOmit set, Background becomes "Back", Sample "Samp" and Gc "GC"; the
+                    // other listed names stay as they are.
                     if( bOmit)
                     {
                         switch( Category)

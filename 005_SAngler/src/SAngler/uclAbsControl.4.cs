@@ -518,9 +518,9 @@ namespace SAngler
             // form.
             m_cAbsData.CategoryData.SetCounterFileInfo( arrCounterFile, FORM_MAIN.IsHdfData );
 
-            var cnt0Id = -1;
+            var cnt0Id = "";
             var cnt0Name = "";
-            var cnt1Id = -1;
+            var cnt1Id = "";
             var cnt1Name = "";
 
             // A null counter definition leaves its name empty. The column index is then looked up

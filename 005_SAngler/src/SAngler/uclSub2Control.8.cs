@@ -12,19 +12,19 @@ namespace SAngler
     /// Values run from 0 to 7 in declaration order, so reordering members changes the index each
     /// name yields.
     /// </summary>
-    private enum emCategoryColumn : int
+    private enum emEditCategoryColIndex : int
     {
       Category,
-      Button,
-      FileNum,
+      Files,
+      Count,
       CounterFile,
-      I0,
-      I1,
-      Average,
-      Transmittance
+      Corrected,
+      Corrected2,
+      Result,
+      Trance
     }
 
-    private enum emCategoryRow : int
+    private enum emEditCategoryDgvIndex : int
     {
       Dark,
       Air,

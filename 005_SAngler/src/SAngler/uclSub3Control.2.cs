@@ -409,6 +409,7 @@ namespace SAngler
                                     if (0 < arrPlotInfo.Count)
                                     {
                                         UCL_PLOT.SetPlotDataParam(arrPlotInfo.ToArray());
+                                        arrPlotInfo.Clear();
                                     }
                                     if (UCL_PLOT.CheckExcerptValueType(emPlotType.Subtract))
                                     {
@@ -534,15 +535,9 @@ namespace SAngler
         {
             emFileCategory emCategory = emFileCategory.None;
 
-            if ((0 <= iIndex) && (iIndex < 3))
+            // Rows 0 to 3 are Dark, Air, Cell and Background. A negative index stays None.
+            if (0 <= iIndex)
             {
-                emCategory = (emFileCategory)iIndex;
-            }
-            else if (3 <= iIndex)
-            {
-                // Rows 0 to 2 map straight onto category values 0 to 2, and rows from 3 up map one
-                // value higher, so row 3 gives category value 4 and value 3 never comes from a
-                // row. A negative index stays None.
                 emCategory = (emFileCategory)iIndex + 1;
             }
 

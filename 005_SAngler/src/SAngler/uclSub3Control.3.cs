@@ -803,13 +803,13 @@ namespace SAngler
             if (e.ColumnIndex == 3 || e.ColumnIndex == 4)
             {
                 double dVal = 0;
-                // The sample list is rewritten only for dgSmplFile, and only when the parsed value
+                // The sample list is rewritten only for dgvSample, and only when the parsed value
                 // differs from the captured one. A NaN capture never compares equal, so any
                 // parsable value counts as a change.
                 if (double.TryParse(dgv[e.ColumnIndex, e.RowIndex].Value.ToString(), out dVal) == true
                     && dVal != m_dBeforeEnter)
                 {
-                    if (dgv.Name.Equals("dgSmplFile") == true)
+                    if (dgv.Name.Equals("dgvSample") == true)
                     {
                         this.SetArrSubSampleList();
                     }

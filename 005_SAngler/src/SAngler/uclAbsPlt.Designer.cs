@@ -1,4 +1,4 @@
-namespace ImgAggrPrj_2
+namespace SAngler
 {
     partial class uclAbsPlt
     {
@@ -28,41 +28,61 @@ namespace ImgAggrPrj_2
         /// </summary>
         private void InitializeComponent()
         {
+            this.chtAbs = new System.Windows.Forms.DataVisualization.Charting.Chart();
             this.grpResult = new System.Windows.Forms.GroupBox();
             this.btnSetAverage = new System.Windows.Forms.Button();
-            this.txtAveFactor = new System.Windows.Forms.TextBox();
+            this.uclCf = new SAngler.uclNumericUpDownControl();
             this.label4 = new System.Windows.Forms.Label();
             this.ntbPltFactor = new System.Windows.Forms.NumericUpDown();
             this.label3 = new System.Windows.Forms.Label();
             this.txtIntercept = new System.Windows.Forms.TextBox();
-            this.lblRngQ = new System.Windows.Forms.Label();
+            this.ntbRngMin = new System.Windows.Forms.NumericUpDown();
+            this.lblRngTo = new System.Windows.Forms.Label();
+            this.ntbRngMax = new System.Windows.Forms.NumericUpDown();
             this.label2 = new System.Windows.Forms.Label();
             this.lblResultFile = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
             this.lblResultDate = new System.Windows.Forms.Label();
             this.label6 = new System.Windows.Forms.Label();
             this.grpResult.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chtAbs)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ntbPltFactor)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ntbRngMin)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ntbRngMax)).BeginInit();
             this.SuspendLayout();
+            // 
+            // chtAbs
+            // 
+            this.chtAbs.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.chtAbs.Location = new System.Drawing.Point(3, 3);
+            this.chtAbs.Name = "chtAbs";
+            this.chtAbs.Size = new System.Drawing.Size(544, 472);
+            this.chtAbs.TabIndex = 1;
             // 
             // grpResult
             // 
             this.grpResult.Controls.Add(this.lblResultDate);
             this.grpResult.Controls.Add(this.label6);
             this.grpResult.Controls.Add(this.btnSetAverage);
-            this.grpResult.Controls.Add(this.txtAveFactor);
+            this.grpResult.Controls.Add(this.uclCf);
             this.grpResult.Controls.Add(this.label4);
             this.grpResult.Controls.Add(this.ntbPltFactor);
             this.grpResult.Controls.Add(this.label3);
             this.grpResult.Controls.Add(this.txtIntercept);
-            this.grpResult.Controls.Add(this.lblRngQ);
+            this.grpResult.Controls.Add(this.ntbRngMin);
+            this.grpResult.Controls.Add(this.lblRngTo);
+            this.grpResult.Controls.Add(this.ntbRngMax);
             this.grpResult.Controls.Add(this.label2);
             this.grpResult.Controls.Add(this.lblResultFile);
             this.grpResult.Controls.Add(this.label1);
+            this.grpResult.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.grpResult.Font = new System.Drawing.Font("MS UI Gothic", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
             this.grpResult.Location = new System.Drawing.Point(3, 481);
             this.grpResult.Name = "grpResult";
-            this.grpResult.Size = new System.Drawing.Size(544, 109);
+            this.grpResult.Size = new System.Drawing.Size(544, 130);
             this.grpResult.TabIndex = 0;
             this.grpResult.TabStop = false;
             this.grpResult.Text = "Result";
@@ -72,7 +92,7 @@ namespace ImgAggrPrj_2
             // btnSetAverage
             // 
             this.btnSetAverage.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.btnSetAverage.Location = new System.Drawing.Point(363, 81);
+            this.btnSetAverage.Location = new System.Drawing.Point(475, 98);
             this.btnSetAverage.Name = "btnSetAverage";
             this.btnSetAverage.Size = new System.Drawing.Size(55, 23);
             this.btnSetAverage.TabIndex = 31;
@@ -80,18 +100,12 @@ namespace ImgAggrPrj_2
             this.btnSetAverage.UseVisualStyleBackColor = true;
             this.btnSetAverage.Click += new System.EventHandler(this.btnSetAverage_Click);
             // 
-            // txtAveFactor
+            // uclCf
             // 
-            this.txtAveFactor.BackColor = System.Drawing.SystemColors.GradientInactiveCaption;
-            this.txtAveFactor.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.txtAveFactor.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.txtAveFactor.Location = new System.Drawing.Point(257, 83);
-            this.txtAveFactor.Name = "txtAveFactor";
-            this.txtAveFactor.ReadOnly = true;
-            this.txtAveFactor.Size = new System.Drawing.Size(100, 19);
-            this.txtAveFactor.TabIndex = 30;
-            this.txtAveFactor.TabStop = false;
-            this.txtAveFactor.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.uclCf.Location = new System.Drawing.Point(257, 67);
+            this.uclCf.Name = "uclCf";
+            this.uclCf.Size = new System.Drawing.Size(130, 53);
+            this.uclCf.TabIndex = 30;
             // 
             // label4
             // 
@@ -112,8 +126,6 @@ namespace ImgAggrPrj_2
             this.ntbPltFactor.TabIndex = 28;
             this.ntbPltFactor.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.ntbPltFactor.ValueChanged += new System.EventHandler(this.ntbPltFactor_ValueChanged);
-            this.ntbPltFactor.Enter += new System.EventHandler(this.control_Enter);
-            this.ntbPltFactor.Leave += new System.EventHandler(this.ntb_Leave);
             // 
             // label3
             // 
@@ -138,16 +150,37 @@ namespace ImgAggrPrj_2
             this.txtIntercept.TabStop = false;
             this.txtIntercept.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
-            // lblRngQ
+            // ntbRngMin
             // 
-            this.lblRngQ.AutoSize = true;
-            this.lblRngQ.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.lblRngQ.ForeColor = System.Drawing.Color.MediumBlue;
-            this.lblRngQ.Location = new System.Drawing.Point(80, 59);
-            this.lblRngQ.Name = "lblRngQ";
-            this.lblRngQ.Size = new System.Drawing.Size(58, 16);
-            this.lblRngQ.TabIndex = 25;
-            this.lblRngQ.Text = "lblRngQ";
+            this.ntbRngMin.DecimalPlaces = 5;
+            this.ntbRngMin.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
+            this.ntbRngMin.Location = new System.Drawing.Point(80, 58);
+            this.ntbRngMin.Name = "ntbRngMin";
+            this.ntbRngMin.Size = new System.Drawing.Size(80, 19);
+            this.ntbRngMin.TabIndex = 25;
+            this.ntbRngMin.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.ntbRngMin.ValueChanged += new System.EventHandler(this.ntbRng_ValueChanged);
+            // 
+            // lblRngTo
+            // 
+            this.lblRngTo.AutoSize = true;
+            this.lblRngTo.Font = new System.Drawing.Font("MS UI Gothic", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
+            this.lblRngTo.Location = new System.Drawing.Point(163, 59);
+            this.lblRngTo.Name = "lblRngTo";
+            this.lblRngTo.Size = new System.Drawing.Size(14, 16);
+            this.lblRngTo.TabIndex = 34;
+            this.lblRngTo.Text = "-";
+            // 
+            // ntbRngMax
+            // 
+            this.ntbRngMax.DecimalPlaces = 5;
+            this.ntbRngMax.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
+            this.ntbRngMax.Location = new System.Drawing.Point(180, 58);
+            this.ntbRngMax.Name = "ntbRngMax";
+            this.ntbRngMax.Size = new System.Drawing.Size(80, 19);
+            this.ntbRngMax.TabIndex = 35;
+            this.ntbRngMax.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.ntbRngMax.ValueChanged += new System.EventHandler(this.ntbRng_ValueChanged);
             // 
             // label2
             // 
@@ -206,12 +239,16 @@ namespace ImgAggrPrj_2
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.BackColor = System.Drawing.SystemColors.GradientInactiveCaption;
+            this.Controls.Add(this.chtAbs);
             this.Controls.Add(this.grpResult);
             this.Name = "uclAbsPlt";
             this.Size = new System.Drawing.Size(791, 636);
             this.grpResult.ResumeLayout(false);
             this.grpResult.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.chtAbs)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ntbPltFactor)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ntbRngMin)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ntbRngMax)).EndInit();
             this.ResumeLayout(false);
 
         }
@@ -221,15 +258,17 @@ namespace ImgAggrPrj_2
         private System.Windows.Forms.GroupBox grpResult;
         private System.Windows.Forms.Label lblResultFile;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Label lblRngQ;
+        private System.Windows.Forms.NumericUpDown ntbRngMin;
+        private System.Windows.Forms.Label lblRngTo;
+        private System.Windows.Forms.NumericUpDown ntbRngMax;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.NumericUpDown ntbPltFactor;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.TextBox txtIntercept;
-        private System.Windows.Forms.TextBox txtAveFactor;
+        private uclNumericUpDownControl uclCf;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.Button btnSetAverage;
-        private uclRangeGraph uclRange;
+        private System.Windows.Forms.DataVisualization.Charting.Chart chtAbs;
         private System.Windows.Forms.Label lblResultDate;
         private System.Windows.Forms.Label label6;
     }

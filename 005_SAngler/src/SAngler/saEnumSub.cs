@@ -1,0 +1,67 @@
+namespace SAngler
+{
+    /// <summary>
+    /// Subtraction3 のカテゴリ一覧（dgvCategory）の列。値は uclSub3Control.5.cs の列の並び順と一致する。
+    /// </summary>
+    public enum emSubCategoryTaskDataCategory
+    {
+        Category = 0,
+        Entry,
+        Num,
+        CounterNoCmb,
+        I0Ave,
+        I1Ave,
+        Ch1Ave,
+        Transmitance,
+    }
+
+    /// <summary>絶対強度化で差分に掛ける規格化列（cmbNormCol の先頭項目）</summary>
+    public enum emAbsNormColumn
+    {
+        None = 0,
+    }
+
+    /// <summary>GC の NIST データへの合わせ方（".abs" の ScaleSetting）</summary>
+    public enum emAbsGcFit
+    {
+        /// <summary>Q 範囲での比 I(GC)/I(NIST) の平均</summary>
+        Range = 0,
+    }
+
+    /// <summary>設定ファイルの UsePsv（1: PSV から Phi、0: Factor を直接）</summary>
+    public enum emUsePsv
+    {
+        NO = 0,
+    }
+
+    /// <summary>表示する小数点以下の桁数（getFormatToString に渡す）</summary>
+    public enum emScaleData
+    {
+        /// <summary>I1/I0 の平均</summary>
+        質量 = 3,
+        /// <summary>透過率・係数</summary>
+        透過率 = 5,
+    }
+
+    /// <summary>小数点以下の桁数</summary>
+    public static class FormatNum
+    {
+        public const int Num3 = 3;
+        public const int Num5 = 5;
+        public const int Num7 = 7;
+    }
+
+    /// <summary>カテゴリ平均に使う施設・カウンタ列の情報</summary>
+    public struct stAverageInfo
+    {
+        public string sFacilityId;
+        public string sCol0Id;
+        public string sCol0Name;
+        public int iCol0Index;
+        public string sCol1Id;
+        public string sCol1Name;
+        public int iCol1Index;
+        public string[] arrCounterFile;
+        public double dAverage;
+    }
+}
