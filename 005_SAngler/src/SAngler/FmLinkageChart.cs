@@ -1416,7 +1416,7 @@ namespace SAngler
 
                 string sPath = clsCommonUtil.chkPathEnd(m_cOutput.sPath) + m_cOutput.sCollectFile;
                 // 画面をキャプチャする
-                CLS_OUTPUT.SaveControlImage(chtMain, bmImage, emPageMode.Land, sPath);
+                CLS_OUTPUT.SaveControlImage(chtMain, bmImage, (int)emPageMode.Land, sPath);
 
                 // Antialiasing
                 chtMain.AntiAliasing = AntiAliasingStyles.None;

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 using System.IO;
 
-namespace ImgAggrPrj_2
+namespace SAngler
 {
     /// <summary>
     /// Writes tab-separated logs and a chart picture. Every public writer clears ErrMsg first,
@@ -85,25 +85,26 @@ namespace ImgAggrPrj_2
             get { return m_sErrMsg;         }
         }
 
-        private clsCommon CLS_COMMON    = new clsCommon();
-
         private clsSetup  CLS_SETUP     = null;
 
         private string  m_sErrMsg       = "";
         private bool    m_bDebug        = false;
+        private string  m_sApplication  = "";
+        private string  m_sVersion      = "";
         
         /// <summary>
         /// cSet must not be null. It supplies SAVE_FILE_EXTENSION for every file name.
         /// </summary>
-        public clsAnalysisOutput(clsSetup cSet, bool bDebug = false)
+        public clsAnalysisOutput(clsSetup cSet, string sApplication, string sVersion, bool bDebug = false)
         {                        
             CLS_SETUP   = cSet;
+            m_sApplication = sApplication;
+            m_sVersion  = sVersion;
             m_bDebug    = bDebug;
         }
 
         ~clsAnalysisOutput()
         {
-            CLS_COMMON  = null;
             CLS_SETUP   = null;
         }
         /// <summary>
@@ -111,7 +112,7 @@ namespace ImgAggrPrj_2
         /// index, so arrList must have at least arrResult.Count entries. An empty arrList throws at
         /// index 0, which is caught and returned as false.
         /// </summary>
-        public bool outputCollectGuinierResult(string date, string path, clsAnaOutput cData)
+        public bool OutputCollectGuinierResult(string path, clsAnaOutput cData)
         {
             bool            bRet                = false;
 
@@ -127,18 +128,18 @@ namespace ImgAggrPrj_2
                 // This throws when arrList is empty, before any file is opened.
                 int iClassIdx                   = getOutputClassIndex(cData.arrList[0].emClass);
 
-                sFile                           = CLS_COMMON.chkPathEnd(path);
-                sFile                          += CLS_COMMON.getFileNameWithoutExtension(cData.sCollectFile);
+                sFile                           = clsCommonUtil.chkPathEnd(path);
+                sFile                          += clsCommonUtil.getFileNameWithoutExtension(cData.sCollectFile);
 
                 sFile                          += CLS_SETUP.SAVE_FILE_EXTENSION[0];
 
                 // The directory is created on demand. If that fails, the helper's message is kept
                 // and no file is touched.
-                if(!CLS_COMMON.chkDirExists(path) )
+                if(!clsCommonUtil.chkDirExists(path) )
                 {
-                    if(!CLS_COMMON.createDirectory(path))
+                    if(!clsCommonUtil.createDirectory(path, ref m_sErrMsg))
                     {
-                        m_sErrMsg = CLS_COMMON.getErrMsg();
+                        m_sErrMsg = clsCommonUtil.getErrMsg();
 
                         return bRet;
                     }
@@ -147,7 +148,8 @@ namespace ImgAggrPrj_2
                 // The existing file is overwritten (append is false) and written in Shift_JIS.
                 sw = new StreamWriter(sFile, false, System.Text.Encoding.GetEncoding("shift_jis"));
 
-                sw.WriteLine("# Date: " +date);
+                sw.WriteLine("# Date: " +DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+                sw.WriteLine("# " + m_sApplication + " Version: " + m_sVersion);
                 sw.WriteLine("# Type: Guinier Result");
 
                 sw.WriteLine("# No.\tFile");
@@ -155,7 +157,7 @@ namespace ImgAggrPrj_2
                 {
                     // Sample numbers are zero-padded to 3 digits here but to 2 digits in the
                     // analysis log. For example, sample 7 is written as "007" here and "07" there.
-                    sWriteS = "# " +CLS_COMMON.getDisitNumPadding((i+1).ToString(), "0", 3);
+                    sWriteS = "# " +clsCommonUtil.getDisitNumPadding((i+1).ToString(), "0", 3);
                     sWriteS = sWriteS + "\t" +cData.arrList[i].sFileName;
 
                     sw.WriteLine(sWriteS);
@@ -167,23 +169,23 @@ namespace ImgAggrPrj_2
 
                 for(int i=0; i<cData.arrResult.Count; i++)
                 {
-                    sWriteS  = CLS_COMMON.getDisitNumPadding((i+1).ToString(), "0", 3);
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].cRangeXsq.Min, "",   CLS_COMMON.getFormatToString(DIGIT_RANGE));
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].cRangeXsq.Max, "",   CLS_COMMON.getFormatToString(DIGIT_RANGE));
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].cRangeX.Min, "",    CLS_COMMON.getFormatToString(DIGIT_RANGE));
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].cRangeX.Max, "",    CLS_COMMON.getFormatToString(DIGIT_RANGE));
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].cSRgLimit.Min, "",  CLS_COMMON.getFormatToString(DIGIT_SRGLIMIT));
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].cSRgLimit.Max, "",  CLS_COMMON.getFormatToString(DIGIT_SRGLIMIT));
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].dConc, "",          CLS_COMMON.getFormatToString(DIGIT_CONC_FACTOR));
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].dRg, "",            CLS_COMMON.getFormatToString(DIGIT_RG));
+                    sWriteS  = clsCommonUtil.getDisitNumPadding((i+1).ToString(), "0", 3);
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].cRangeXsq.Min, "",   clsCommonUtil.getFormatToString(DIGIT_RANGE));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].cRangeXsq.Max, "",   clsCommonUtil.getFormatToString(DIGIT_RANGE));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].cRangeX.Min, "",    clsCommonUtil.getFormatToString(DIGIT_RANGE));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].cRangeX.Max, "",    clsCommonUtil.getFormatToString(DIGIT_RANGE));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].cSRgLimit.Min, "",  clsCommonUtil.getFormatToString(DIGIT_SRGLIMIT));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].cSRgLimit.Max, "",  clsCommonUtil.getFormatToString(DIGIT_SRGLIMIT));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dConc, "",          clsCommonUtil.getFormatToString(DIGIT_CONC_FACTOR));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dRg, "",            clsCommonUtil.getFormatToString(DIGIT_RG));
                     // Errors are written in fixed scientific form with two decimals. For example,
                     // 0.000123 is written as 1.23E-4.
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].dDRg, "",           "0.00E+0");
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].dI0, "",            CLS_COMMON.getFormatToString(DIGIT_I0));
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].dDI0, "",           "0.00E+0");
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].dI0PerC, "",        CLS_COMMON.getFormatToString(DIGIT_I0));
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].dDI0PerC, "",       "0.00E+0");
-                    sWriteS += "\t" +CLS_COMMON.getStrNumericDouble(cData.arrResult[i].dQuality, "",       "0.00");
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dDRg, "",           "0.00E+0");
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dI0, "",            clsCommonUtil.getFormatToString(DIGIT_I0));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dDI0, "",           "0.00E+0");
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dI0PerC, "",        clsCommonUtil.getFormatToString(DIGIT_I0));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dDI0PerC, "",       "0.00E+0");
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dQuality, "",       "0.00");
                     sWriteS += "\t" +cData.arrResult[i].iAggregated.ToString();
     
                     sw.WriteLine(sWriteS);
@@ -213,7 +215,7 @@ namespace ImgAggrPrj_2
         /// first sample, so every sample must have at least that many points. In Guinier mode
         /// arrResult must be index-parallel to arrList.
         /// </summary>
-        public bool outputCollectAnalysisData(string date, string path, emStdState emState, clsAnaOutput cData)
+        public bool OutputCollectAnalysisData(string path, emStdState emState, clsAnaOutput cData)
         {            
             bool            bRet                = false;
 
@@ -231,16 +233,16 @@ namespace ImgAggrPrj_2
 
                 int iClassIdx                   = getOutputClassIndex(cData.arrList[0].emClass);
 
-                sFile                           = CLS_COMMON.chkPathEnd(path);
-                sFile                          += CLS_COMMON.getFileNameWithoutExtension(cData.sCollectFile);
+                sFile                           = clsCommonUtil.chkPathEnd(path);
+                sFile                          += clsCommonUtil.getFileNameWithoutExtension(cData.sCollectFile);
 
                 sFile                          += CLS_SETUP.SAVE_FILE_EXTENSION[0];
 
-                if(!CLS_COMMON.chkDirExists(path) )
+                if(!clsCommonUtil.chkDirExists(path) )
                 {
-                    if(!CLS_COMMON.createDirectory(path))
+                    if(!clsCommonUtil.createDirectory(path, ref m_sErrMsg))
                     {
-                        m_sErrMsg = CLS_COMMON.getErrMsg();
+                        m_sErrMsg = clsCommonUtil.getErrMsg();
 
                         return bRet;
                     }
@@ -248,9 +250,10 @@ namespace ImgAggrPrj_2
 
                 sw = new StreamWriter(sFile, false, System.Text.Encoding.GetEncoding("shift_jis"));
 
-                sw.WriteLine("# Date: " +date);
+                sw.WriteLine("# Date: " +DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+                sw.WriteLine("# " + m_sApplication + " Version: " + m_sVersion);
                 sw.WriteLine("# Type: Analysis Log");
-                sw.WriteLine("# Plot Type: " +getClassName(cData.arrList[0].emClass));
+                sw.WriteLine("# Plot Type: " +GetClassName(cData.arrList[0].emClass));
                 sw.WriteLine("# X axis OutputType: " +cData.arrList[0].sOutputType);
 
                 sWriteS = getStateNameStandard(emState);
@@ -261,10 +264,10 @@ namespace ImgAggrPrj_2
                 sw.WriteLine("# No.\tFile\tFactor\tConc");
                 for(int i=0; i<cData.arrList.Count; i++)
                 {
-                    sWriteS  = "# " +CLS_COMMON.getDisitNumPadding((i+1).ToString(), "0", 2);
+                    sWriteS  = "# " +clsCommonUtil.getDisitNumPadding((i+1).ToString(), "0", 2);
                     sWriteS += "\t" +cData.arrList[i].sFileName;
-                    sWriteS += "\t" +cData.arrList[i].cShowData.dFactor.ToString(CLS_COMMON.getFormatStrDecimalValue(DIGIT_CONC_FACTOR));
-                    sWriteS += "\t" +cData.arrList[i].cShowData.dConc.ToString(CLS_COMMON.getFormatStrDecimalValue(DIGIT_CONC_FACTOR));
+                    sWriteS += "\t" +cData.arrList[i].cShowData.dFactor.ToString(clsCommonUtil.getFormatStrDecimalValue(DIGIT_CONC_FACTOR));
+                    sWriteS += "\t" +cData.arrList[i].cShowData.dConc.ToString(clsCommonUtil.getFormatStrDecimalValue(DIGIT_CONC_FACTOR));
     
                     sw.WriteLine(sWriteS);
                 }
@@ -323,7 +326,7 @@ namespace ImgAggrPrj_2
         /// Writes one sample to its own file. The file name gets a plot suffix such as "_gui". An
         /// unknown mode gets no suffix. cResult may be null, and then no line columns are written.
         /// </summary>
-        public bool outputIndivAnalysisData(string date, string path, emStdState emState, clsAnalysisInfo cData, clsAnaGuiResult cResult)
+        public bool OutputIndivAnalysisData(string path, emStdState emState, clsAnalysisInfo cData, clsAnaGuiResult cResult)
         {            
             bool            bRet                = false;
 
@@ -344,20 +347,20 @@ namespace ImgAggrPrj_2
                 // -99 is the "unknown mode" sentinel from getOutputClassIndex.
                 if(iClassIdx != -99)
                 {
-                    sFileExtension              = getFileClass(cData.emClass);
+                    sFileExtension              = GetFileClass(cData.emClass);
                     string sXLabel              = ARR_OUTPUT_X_LABEL[iClassIdx];
                 }
 
-                sFile                           = CLS_COMMON.chkPathEnd(path);
-                sFile                          += CLS_COMMON.getFileNameWithoutExtension(cData.sFileName);
+                sFile                           = clsCommonUtil.chkPathEnd(path);
+                sFile                          += clsCommonUtil.getFileNameWithoutExtension(cData.sFileName);
 
                 sFile                          += sFileExtension +CLS_SETUP.SAVE_FILE_EXTENSION[0];
 
-                if(!CLS_COMMON.chkDirExists(path) )
+                if(!clsCommonUtil.chkDirExists(path) )
                 {
-                    if(!CLS_COMMON.createDirectory(path))
+                    if(!clsCommonUtil.createDirectory(path, ref m_sErrMsg))
                     {
-                        m_sErrMsg = CLS_COMMON.getErrMsg();
+                        m_sErrMsg = clsCommonUtil.getErrMsg();
 
                         return bRet;
                     }
@@ -365,9 +368,10 @@ namespace ImgAggrPrj_2
 
                 sw = new StreamWriter(sFile, false, System.Text.Encoding.GetEncoding("shift_jis"));
 
-                sw.WriteLine("# Date: " +date);
+                sw.WriteLine("# Date: " +DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
+                sw.WriteLine("# " + m_sApplication + " Version: " + m_sVersion);
                 sw.WriteLine("# Type: Analysis Log");
-                sw.WriteLine("# Plot Type: " +getClassName(cData.emClass));
+                sw.WriteLine("# Plot Type: " +GetClassName(cData.emClass));
                 sw.WriteLine("# X axis OutputType: " +cData.sOutputType);
 
                 sWriteS = getStateNameStandard(emState);
@@ -375,8 +379,8 @@ namespace ImgAggrPrj_2
                 sw.WriteLine("# File: " +cData.sFileName);
                 
                 dF[0] = cData.cShowData.dFactor;
-                sw.WriteLine("# Factor: " +cData.cShowData.dFactor.ToString(CLS_COMMON.getFormatStrDecimalValue(DIGIT_CONC_FACTOR)));
-                sw.WriteLine("# Conc: " +cData.cShowData.dConc.ToString(CLS_COMMON.getFormatStrDecimalValue(DIGIT_CONC_FACTOR)));
+                sw.WriteLine("# Factor: " +cData.cShowData.dFactor.ToString(clsCommonUtil.getFormatStrDecimalValue(DIGIT_CONC_FACTOR)));
+                sw.WriteLine("# Conc: " +cData.cShowData.dConc.ToString(clsCommonUtil.getFormatStrDecimalValue(DIGIT_CONC_FACTOR)));
                 sw.WriteLine("");
 
                 
@@ -516,7 +520,7 @@ namespace ImgAggrPrj_2
                     string sFileIdx = "";
                     if(iFileMax > 1)
                     {
-                        sFileIdx = "_" +CLS_COMMON.getDisitNumPadding((i+1).ToString(), "0", 2);
+                        sFileIdx = "_" +clsCommonUtil.getDisitNumPadding((i+1).ToString(), "0", 2);
                     }
                     
                     string sLabel           = OUTPUT_INDIV_LABEL[iClassIdx];
@@ -578,8 +582,8 @@ namespace ImgAggrPrj_2
                     // The first column is written a second time as X1, because the label has both
                     // X and X1 columns.
                     sStr   += cOrg.arrData[iIdx].dFirst.ToString()       +"\t";
-                    sStr   += CLS_COMMON.getStrNumericDouble(cOrg.arrData[iIdx].dLogI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
-                    sStr   += CLS_COMMON.getStrNumericDouble(cOrg.arrData[iIdx].dLogSigma, OUTPUT_LOGLN_NEGATIVE, "");
+                    sStr   += clsCommonUtil.getStrNumericDouble(cOrg.arrData[iIdx].dLogI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
+                    sStr   += clsCommonUtil.getStrNumericDouble(cOrg.arrData[iIdx].dLogSigma, OUTPUT_LOGLN_NEGATIVE, "");
 
                     if(dFactor != 1.0)
                     {
@@ -589,8 +593,8 @@ namespace ImgAggrPrj_2
                         sStr   += cShow.arrData[iIdx].dSigma.ToString()    +"\t";
                         sStr   += cShow.arrData[iIdx].dFirst.ToString()    +"\t";
 
-                        sStr   += CLS_COMMON.getStrNumericDouble(cShow.arrData[iIdx].dLogI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
-                        sStr   += CLS_COMMON.getStrNumericDouble(cShow.arrData[iIdx].dLogSigma, OUTPUT_LOGLN_NEGATIVE, "");                    
+                        sStr   += clsCommonUtil.getStrNumericDouble(cShow.arrData[iIdx].dLogI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
+                        sStr   += clsCommonUtil.getStrNumericDouble(cShow.arrData[iIdx].dLogSigma, OUTPUT_LOGLN_NEGATIVE, "");                    
                     }
 
                     break;
@@ -625,8 +629,8 @@ namespace ImgAggrPrj_2
                     // In Guinier mode the fourth column holds the squared X value instead of
                     // repeating X.
                     sStr   += cOrg.arrData[iIdx].dFirstSq.ToString()     +"\t";
-                    sStr   += CLS_COMMON.getStrNumericDouble(cOrg.arrData[iIdx].dLnI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
-                    sStr   += CLS_COMMON.getStrNumericDouble(cOrg.arrData[iIdx].dLnSigma, OUTPUT_LOGLN_NEGATIVE, "");
+                    sStr   += clsCommonUtil.getStrNumericDouble(cOrg.arrData[iIdx].dLnI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
+                    sStr   += clsCommonUtil.getStrNumericDouble(cOrg.arrData[iIdx].dLnSigma, OUTPUT_LOGLN_NEGATIVE, "");
 
                     if(dFactor != 1.0)
                     {
@@ -636,8 +640,8 @@ namespace ImgAggrPrj_2
                         sStr   += cShow.arrData[iIdx].dSigma.ToString()    +"\t";
                         sStr   += cShow.arrData[iIdx].dFirstSq.ToString()  +"\t";
 
-                        sStr   += CLS_COMMON.getStrNumericDouble(cShow.arrData[iIdx].dLnI, OUTPUT_LOGLN_NEGATIVE, "")     +"\t";
-                        sStr   += CLS_COMMON.getStrNumericDouble(cShow.arrData[iIdx].dLnSigma, OUTPUT_LOGLN_NEGATIVE, "")    ;                    
+                        sStr   += clsCommonUtil.getStrNumericDouble(cShow.arrData[iIdx].dLnI, OUTPUT_LOGLN_NEGATIVE, "")     +"\t";
+                        sStr   += clsCommonUtil.getStrNumericDouble(cShow.arrData[iIdx].dLnSigma, OUTPUT_LOGLN_NEGATIVE, "")    ;                    
                     }
                     break;
             }
@@ -668,8 +672,8 @@ namespace ImgAggrPrj_2
                         sStr += cDatas[i].cOrgData.arrData[iIdx].dI.ToString()           +"\t";
                         sStr += cDatas[i].cOrgData.arrData[iIdx].dSigma.ToString()       +"\t";
                         sStr += cDatas[i].cOrgData.arrData[iIdx].dFirst.ToString()       +"\t";
-                        sStr += CLS_COMMON.getStrNumericDouble(cDatas[i].cOrgData.arrData[iIdx].dLogI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
-                        sStr += CLS_COMMON.getStrNumericDouble(cDatas[i].cOrgData.arrData[iIdx].dLogSigma, OUTPUT_LOGLN_NEGATIVE, "");
+                        sStr += clsCommonUtil.getStrNumericDouble(cDatas[i].cOrgData.arrData[iIdx].dLogI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
+                        sStr += clsCommonUtil.getStrNumericDouble(cDatas[i].cOrgData.arrData[iIdx].dLogSigma, OUTPUT_LOGLN_NEGATIVE, "");
 
                         if(cDatas[i].cShowData.dFactor != 1.0)
                         {
@@ -679,8 +683,8 @@ namespace ImgAggrPrj_2
                             sStr += cDatas[i].cShowData.arrData[iIdx].dSigma.ToString()    +"\t";
                             sStr += cDatas[i].cShowData.arrData[iIdx].dFirst.ToString()    +"\t";
 
-                            sStr += CLS_COMMON.getStrNumericDouble(cDatas[i].cShowData.arrData[iIdx].dLogI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
-                            sStr += CLS_COMMON.getStrNumericDouble(cDatas[i].cShowData.arrData[iIdx].dLogSigma, OUTPUT_LOGLN_NEGATIVE, "");                    
+                            sStr += clsCommonUtil.getStrNumericDouble(cDatas[i].cShowData.arrData[iIdx].dLogI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
+                            sStr += clsCommonUtil.getStrNumericDouble(cDatas[i].cShowData.arrData[iIdx].dLogSigma, OUTPUT_LOGLN_NEGATIVE, "");                    
                         } 
                     }
  
@@ -732,8 +736,8 @@ namespace ImgAggrPrj_2
                         sStr    += cDatas[i].cOrgData.arrData[iIdx].dI.ToString()        +"\t";
                         sStr    += cDatas[i].cOrgData.arrData[iIdx].dSigma.ToString()    +"\t";
                         sStr    += cDatas[i].cOrgData.arrData[iIdx].dFirstSq.ToString()  +"\t";
-                        sStr    += CLS_COMMON.getStrNumericDouble(cDatas[i].cOrgData.arrData[iIdx].dLnI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
-                        sStr    += CLS_COMMON.getStrNumericDouble(cDatas[i].cOrgData.arrData[iIdx].dLnSigma, OUTPUT_LOGLN_NEGATIVE, "");
+                        sStr    += clsCommonUtil.getStrNumericDouble(cDatas[i].cOrgData.arrData[iIdx].dLnI, OUTPUT_LOGLN_NEGATIVE, "") +"\t";
+                        sStr    += clsCommonUtil.getStrNumericDouble(cDatas[i].cOrgData.arrData[iIdx].dLnSigma, OUTPUT_LOGLN_NEGATIVE, "");
 
                         if(cDatas[i].cShowData.dFactor != 1.0)
                         {
@@ -743,8 +747,8 @@ namespace ImgAggrPrj_2
                             sStr    += cDatas[i].cShowData.arrData[iIdx].dSigma.ToString()    +"\t";
                             sStr    += cDatas[i].cShowData.arrData[iIdx].dFirstSq.ToString()  +"\t";
 
-                            sStr   += CLS_COMMON.getStrNumericDouble(cDatas[i].cShowData.arrData[iIdx].dLnI, OUTPUT_LOGLN_NEGATIVE, "")     +"\t";
-                            sStr   += CLS_COMMON.getStrNumericDouble(cDatas[i].cShowData.arrData[iIdx].dLnSigma, OUTPUT_LOGLN_NEGATIVE, "");                    
+                            sStr   += clsCommonUtil.getStrNumericDouble(cDatas[i].cShowData.arrData[iIdx].dLnI, OUTPUT_LOGLN_NEGATIVE, "")     +"\t";
+                            sStr   += clsCommonUtil.getStrNumericDouble(cDatas[i].cShowData.arrData[iIdx].dLnSigma, OUTPUT_LOGLN_NEGATIVE, "");                    
                         }
 
                         // cResults is indexed per sample here, so in Guinier mode it must have at
@@ -778,7 +782,7 @@ namespace ImgAggrPrj_2
         /// case) is saved as JPEG. This method disposes bmpInfo, so the caller must not use it
         /// afterwards.
         /// </summary>
-        public void saveControlImage(Control c, Bitmap bmpInfo, int iSpace, string file)
+        public void SaveControlImage(Control c, Bitmap bmpInfo, int iSpace, string file)
         {
             int iW          = c.Size.Width;             
             int iH          = c.Size.Height;             
@@ -787,7 +791,7 @@ namespace ImgAggrPrj_2
 
             ImageFormat ifm = ImageFormat.Jpeg;             
 
-            string sExt     = CLS_COMMON.getFileExtension(file);
+            string sExt     = clsCommonUtil.getFileExtension(file);
 
             if(sExt.Equals(".jpg") )
             {
@@ -902,7 +906,7 @@ namespace ImgAggrPrj_2
             return iClassIdx;
         }
 
-        public string getClassName(emAnaPltMode emMode)
+        public string GetClassName(emAnaPltMode emMode)
         {
 	        string sRet = "";
 
@@ -924,7 +928,7 @@ namespace ImgAggrPrj_2
             return sRet;
         }
 
-        public string getFileClass(emAnaPltMode emClass)
+        public string GetFileClass(emAnaPltMode emClass)
         {
 	        string sRet     = "";
 	        int iClassIdx   = getOutputClassIndex(emClass);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace ImgAggrPrj_2
+namespace SAngler
 {
     /// <summary>
     /// Point list of one profile plus cached ranges per transform; NaN in a range means it has not
@@ -117,7 +117,7 @@ namespace ImgAggrPrj_2
         /// returns false when none match. The list is cleared first, so earlier contents are always
         /// lost. A NaN bound matches nothing.
         /// </summary>
-        public bool getArrDataToRange(clsDblRange cRangeX, ref List<stAnalysisData> retArrData)
+        public bool GetArrDataToRange(clsDblRange cRangeX, ref List<stAnalysisData> retArrData)
         {
             retArrData.Clear();
             bool bRet = false;
@@ -144,7 +144,7 @@ namespace ImgAggrPrj_2
         /// window, plus the X of the points where the minimum and maximum occur. Both outputs are
         /// NaN and the result is false when no point falls in the window.
         /// </summary>
-        public bool getMaxMinToRangeX(clsDblRange cRangeX, emMaxMinType emType, ref clsDblRange retMaxMinX, ref clsDblRange retMaxMin)
+        public bool GetMaxMinToRangeX(clsDblRange cRangeX, emMaxMinType emType, ref clsDblRange retMaxMinX, ref clsDblRange retMaxMin)
         {
             bool bRet = false;
 
@@ -255,9 +255,20 @@ namespace ImgAggrPrj_2
         }
 
         /// <summary>
-        /// Same as getMaxMinToRangeX, but the window and the returned X range are in X squared.
+        /// 全点での指定列の最小・最大（点がないときは NaN）
         /// </summary>
-        public bool getMaxMinToRangeXSq(clsDblRange cRangeXSq, emMaxMinType emType, ref clsDblRange retMaxMinX, ref clsDblRange retMaxMin)
+        public clsDblRange GetMaxMin(emMaxMinType emType)
+        {
+            clsDblRange cX = null;
+            clsDblRange cRet = null;
+            GetMaxMinToRangeX(new clsDblRange(Double.NegativeInfinity, Double.PositiveInfinity), emType, ref cX, ref cRet);
+            return cRet;
+        }
+
+        /// <summary>
+        /// Same as GetMaxMinToRangeX, but the window and the returned X range are in X squared.
+        /// </summary>
+        public bool GetMaxMinToRangeXSq(clsDblRange cRangeXSq, emMaxMinType emType, ref clsDblRange retMaxMinX, ref clsDblRange retMaxMin)
         {
             bool bRet = false;
 
@@ -410,7 +421,7 @@ namespace ImgAggrPrj_2
             return iRetRet;
         }
 
-        public double getAxisXValueToIndex(int idx)
+        public double GetAxisXValueToIndex(int idx)
         {
             double dRetVal = Double.NaN;
 
@@ -422,7 +433,7 @@ namespace ImgAggrPrj_2
             return dRetVal;
         }
 
-        public int getIndexToAxisXSqVal(double dVal)
+        public int GetIndexToAxisXSqVal(double dVal)
         {
             int iRetRet = -1;
 
@@ -439,7 +450,7 @@ namespace ImgAggrPrj_2
 
             return iRetRet;
         }
-        public int getIndexToAxisXSqVal(string sVal)
+        public int GetIndexToAxisXSqVal(string sVal)
         {
             int iRetRet     = -1;
             double dVal     = Double.NaN;
@@ -466,23 +477,23 @@ namespace ImgAggrPrj_2
         /// Converts an X-squared window to the indices of the points nearest its ends, stored as
         /// doubles in a clsDblRange. Each end is -1 when there is no data.
         /// </summary>
-        public void getIndexRangeToAxisXSqRange(clsDblRange cRngXSq, ref clsDblRange cRetRng)
+        public void GetIndexRangeToAxisXSqRange(clsDblRange cRngXSq, ref clsDblRange cRetRng)
         {
-            this.getIndexRangeToAxisXSqRange(cRngXSq.Min, cRngXSq.Max, ref cRetRng);
+            this.GetIndexRangeToAxisXSqRange(cRngXSq.Min, cRngXSq.Max, ref cRetRng);
         }
-        public void getIndexRangeToAxisXSqRange(double dRngXSqMin, double dRngXSqMax, ref clsDblRange cRetRng)
+        public void GetIndexRangeToAxisXSqRange(double dRngXSqMin, double dRngXSqMax, ref clsDblRange cRetRng)
         {
             cRetRng = new clsDblRange(double.NaN, double.NaN);
 
-            int iRngIdxMin = this.getIndexToAxisXSqVal(dRngXSqMin);
-            int iRngIdxMax = this.getIndexToAxisXSqVal(dRngXSqMax);
+            int iRngIdxMin = this.GetIndexToAxisXSqVal(dRngXSqMin);
+            int iRngIdxMax = this.GetIndexToAxisXSqVal(dRngXSqMax);
 
             cRetRng = new clsDblRange(iRngIdxMin, iRngIdxMax);
         }
 
 
 
-        public double getAxisXSqValueToIndex(int idx)
+        public double GetAxisXSqValueToIndex(int idx)
         {
             double dRetVal = Double.NaN;
 
