@@ -6,7 +6,7 @@ namespace clsImgAggrPrj {
 	/// Copyable list entry whose No is written as an XML attribute and whose FileName is written as
 	/// an element.
 	/// </summary>
-	public class clsRangeItem : ICloneable {
+	public class clsFileItem : ICloneable {
 		[XmlAttribute(AttributeName = "no")]
 		public string No { get; set; }
 
@@ -17,13 +17,13 @@ namespace clsImgAggrPrj {
 		/// Starts both fields as empty strings rather than null, so they can be serialized and
 		/// compared without null checks.
 		/// </summary>
-		public clsRangeItem() {
+		public clsFileItem() {
 			No = "";
 			FileName = "";
 		}
 
-		public clsRangeItem Clone() {
-			clsRangeItem ret = new clsRangeItem();
+		public clsFileItem Clone() {
+			clsFileItem ret = new clsFileItem();
 			ret.No = No;
 			ret.FileName = FileName;
 
