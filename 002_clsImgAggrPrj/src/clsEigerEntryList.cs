@@ -17,5 +17,13 @@ namespace clsImgAggrPrj
         /// <summary>Frames as "file TAB datalist TAB index"</summary>
         [XmlElement("Item")]
         public List<string> Items { get; set; } = new List<string>();
+
+        /// <summary>
+        /// Number of frames.
+        /// </summary>
+        public int GetItemNum()
+        {
+            return Items.Count;
+        }
     }
 }

@@ -737,7 +737,7 @@ namespace SAngler
             retErr += "- Please select the [Facility].\r\n";
             info = false;
           }
-          else if (!CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(cmbFacility.SelectedItem.ToString(), emFacilitySearch.ID, out facility))
+          else if (!CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(cmbFacility.SelectedItem.ToString(), emFacilitySearch.Name, ref facility))
           {
             retErr += "- Failed to get the configuration file. [Facility].\r\n";
             info = false;

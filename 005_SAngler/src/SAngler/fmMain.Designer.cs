@@ -592,7 +592,7 @@ namespace SAngler
 				this.FacilityName = "";
 				clsFacility fac = new clsFacility();
 				if (this.CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(this.CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.FacilityId,
-					clsConfigInfo.emFacilitySearch.Id, out fac))
+					emFacilitySearch.Id, ref fac))
 				{
 					this.FacilityName = fac.Name;
 				}
@@ -605,7 +605,7 @@ namespace SAngler
 				{
 					counterInfo = null;
 					if (this.CLS_SETUP.CLS_CONF_PRC.getCounterFileInfo(this.CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.Col0,
-						clsConfigInfo.emCounterFileSearch.Id, out counterInfo))
+						emCounterFileSearch.Id, ref counterInfo))
 					{
 						this.Col0Name = counterInfo.Name;
 					}
@@ -614,7 +614,7 @@ namespace SAngler
 				{
 					counterInfo = null;
 					if (this.CLS_SETUP.CLS_CONF_PRC.getCounterFileInfo(this.CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.Col1,
-						clsConfigInfo.emCounterFileSearch.Id, out counterInfo))
+						emCounterFileSearch.Id, ref counterInfo))
 					{
 						this.Col1Name = counterInfo.Name;
 					}

@@ -329,7 +329,7 @@ namespace SAngler
             retArrLog.Add(" - OutputType: " + CLS_SETUP.CLS_CONF_PRC.getOutputType(m_stAveragingInfo.OutputType));
 
 
-            clsFileType fileType = CLS_SETUP.CLS_CONF_PRC.getFileType(CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.FileType, emFileTypeSearch.Name);
+            clsFileType fileType = CLS_SETUP.CLS_CONF_PRC.getFileType(CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.FileType, emFileTypeSearch.Id);
             if (fileType != null)
             {
                 retArrLog.Add(" - FileType: " + fileType.Name);
