@@ -50,12 +50,12 @@ namespace SAngler.Tests
                 cPrc.CALIBRATION_INFO.PixWidth = 0.172;
                 cPrc.CALIBRATION_INFO.DetectorType = "PILATUS_300K";
                 string sCal = Path.Combine(sDir, "a.cal");
-                Assert.True(cPrc.saveSystem(sDir + Path.DirectorySeparatorChar), cPrc.ErrMsg);
+                Assert.True(cPrc.saveSystem(clsCommonUtil.chkPathEnd(sDir)), cPrc.ErrMsg);
                 Assert.True(cPrc.saveConfig(sDir), cPrc.ErrMsg);
                 Assert.True(cPrc.saveCalibration(sCal), cPrc.ErrMsg);
 
                 clsConfigProcess cLoad = new clsConfigProcess();
-                Assert.True(cLoad.loadSystem(Path.Combine(sDir, "system.xml")), cLoad.ErrMsg);
+                Assert.True(cLoad.loadSystem(clsCommonUtil.chkPathEnd(sDir) + "system.xml"), cLoad.ErrMsg);
                 Assert.True(cLoad.loadConfig(sDir), cLoad.ErrMsg);
                 Assert.True(cLoad.loadCalibration(sCal), cLoad.ErrMsg);
                 Assert.Equal(3, cLoad.SYSTEM_INFO.MaxParallelism);
