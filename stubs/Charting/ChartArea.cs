@@ -227,7 +227,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (!double.IsNaN(hi)) { dHi = hi; }
             if (dHi <= dLo) { double d = dLo == 0 ? 1 : Math.Abs(dLo) * 0.1; if (!double.IsNaN(lo)) { dHi = dLo + d; } else { dLo = dHi - d; } }
 
-            double step = IsLogarithmic ? 1 : Nice((dHi - dLo) / 5);
+            double step = IsLogarithmic ? 1 : Nice((dHi - dLo) / 10);
             if (double.IsNaN(lo)) { lo = Math.Floor(dLo / step) * step; }
             if (double.IsNaN(hi)) { hi = Math.Ceiling(dHi / step) * step; }
             if (hi <= lo) { if (double.IsNaN(T(m_dMin))) { lo = hi - step; } else { hi = lo + step; } }
