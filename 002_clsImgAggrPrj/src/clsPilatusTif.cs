@@ -70,7 +70,6 @@ namespace clsImgAggrPrj
             this.arrData = cBase.arrData;
             m_arrIFDInfo.Clear();
             SetIFDTag();
-            InitData();
             SetIFDInfo(this.Width, this.Height, (int)this.Offset, this.DataType,"",0);
         }
 
@@ -296,7 +295,7 @@ namespace clsImgAggrPrj
                             {
                                 dMaxDot = dPixData;
                             }
-                            if (dMinDot > dPixData)
+                            if (dMinDot > dPixData || dMinDot == 0)
                             {
                                 dMinDot = dPixData;
                             }
@@ -609,6 +608,11 @@ namespace clsImgAggrPrj
                 for (int iCnt = 0; iCnt < this.m_arrIFDInfo.Count; iCnt++)
                 {
                     stIFDData stData = this.m_arrIFDInfo[iCnt];
+                    if (stData.stTag.iId == IFD_TAG[IFD_TAG_INDEX_SAMPLEFORMAT].iId)
+                    {
+                        // 下で書く画素の型に合わせる
+                        stData.iData = GetSampleFormat(this.DataType);
+                    }
                     byRes = BitConverter.GetBytes((Int16)(stData.stTag.iId));
                     byArr[iPos] = byRes[0];
                     byArr[iPos + 1] = byRes[1];
@@ -652,15 +656,14 @@ namespace clsImgAggrPrj
                         switch (this.DataType)
                         {
                             case emDataType.Int:
+                            case emDataType.Long:
                                 byRes = BitConverter.GetBytes(Convert.ToInt32(this.m_arrData[y][x]));
                                 break;
                             case emDataType.UnsignedInt:
                                 byRes = BitConverter.GetBytes(Convert.ToUInt32(this.m_arrData[y][x]));
                                 break;
-                            case emDataType.Float:
-                                byRes = BitConverter.GetBytes((float)this.m_arrData[y][x]);
-                                break;
                             default:
+                                byRes = BitConverter.GetBytes((float)this.m_arrData[y][x]);
                                 break;
                         }
                         for (int iCnt = 0; iCnt < byRes.Length; iCnt++)
@@ -678,6 +681,22 @@ namespace clsImgAggrPrj
             }
 
             return byArr;
+        }
+
+        /// <summary>
+        /// iWidth x iHeight の arr を、画素 4 byte (リトルエンディアン) で iOffset から置く TIFF にする。
+        /// IFD は SetIFDInfo で作り直す。
+        /// </summary>
+        public byte[] SetImgByteData(int iWidth, int iHeight, int iOffset, string sImgDiscription, double[][] arr)
+        {
+            this.Width = iWidth;
+            this.Height = iHeight;
+            this.Offset = iOffset;
+            this.DataByte = 4;
+            this.ByteOrder = 0;
+            this.arrData = arr;
+            SetIFDInfo(iWidth, iHeight, iOffset, this.DataType, sImgDiscription, sImgDiscription.Length);
+            return SetImgByteData();
         }
 
         private double GetPixelData(emDataType emType,byte[] byArr)
@@ -717,6 +736,23 @@ namespace clsImgAggrPrj
             return val;
         }
         
+        /// <summary>
+        /// GetDataType の逆: SetImgByteData が画素を書く型の SampleFormat (1 UInt32, 2 Int32, 3 Float)。
+        /// </summary>
+        private int GetSampleFormat(emDataType emType)
+        {
+            switch (emType)
+            {
+                case emDataType.UnsignedInt:
+                    return 1;
+                case emDataType.Int:
+                case emDataType.Long:
+                    return 2;
+                default:
+                    return 3;
+            }
+        }
+
         private emDataType GetDataType(int iSampleFormat)
         {
             emDataType emRes = emDataType.None;
