@@ -498,7 +498,7 @@ namespace SAngler
 			if (!bReset)
 			{
 				this.uclCtrlW.Init(this, this.uclAbs, this.CLS_SETUP, this.CLS_LOG,
-					   clsAbsWBase.emAbsBaseType.W, this.m_bDebug,
+					   emAbsBaseType.Water, this.m_bDebug,
 					   ref this.m_cCategoryData, ref m_arrCounterFile);
 			}
 			this.uclCtrlW.Left = 0;
@@ -511,7 +511,7 @@ namespace SAngler
 			if (!bReset)
 			{
 				this.uclCtrlGc.Init(this, this.uclAbsGc, this.CLS_SETUP, this.CLS_LOG,
-					   clsAbsWBase.emAbsBaseType.Gc, this.m_bDebug,
+					   emAbsBaseType.Gc, this.m_bDebug,
 					   ref this.m_cCategoryData, ref m_arrCounterFile);
 			}
 			this.uclCtrlGc.Left = 0;
@@ -591,7 +591,7 @@ namespace SAngler
 				this.FacilityName = "";
 				clsFacility fac = new clsFacility();
 				if (this.CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(this.CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.FacilityId,
-					clsConfigInfo.emFacilitySearch.Id, out fac))
+					emFacilitySearch.Id, ref fac))
 				{
 					this.FacilityName = fac.Name;
 				}
@@ -604,7 +604,7 @@ namespace SAngler
 				{
 					counterInfo = null;
 					if (this.CLS_SETUP.CLS_CONF_PRC.getCounterFileInfo(this.CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.Col0,
-						clsConfigInfo.emCounterFileSearch.Id, out counterInfo))
+						emCounterFileSearch.Id, ref counterInfo))
 					{
 						this.Col0Name = counterInfo.Name;
 					}
@@ -613,7 +613,7 @@ namespace SAngler
 				{
 					counterInfo = null;
 					if (this.CLS_SETUP.CLS_CONF_PRC.getCounterFileInfo(this.CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.Col1,
-						clsConfigInfo.emCounterFileSearch.Id, out counterInfo))
+						emCounterFileSearch.Id, ref counterInfo))
 					{
 						this.Col1Name = counterInfo.Name;
 					}
