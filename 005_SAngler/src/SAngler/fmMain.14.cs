@@ -972,7 +972,7 @@ namespace SAngler
                 return;
             }
 
-            CLS_SETUP.GetDetectorName(sFileTypeId, out sName, out sPxSize);
+            CLS_SETUP.GetDetectorName(sFileTypeId, ref sName, ref sPxSize);
             sFileType = GetDetectorFileType(sImgExtension);
             sModel = CLS_SETUP.GetDetectorModel(sDetectorTypeId, lWidth, lHeight);
 
