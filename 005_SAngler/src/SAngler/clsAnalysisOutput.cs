@@ -9,6 +9,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 using System.IO;
+using clsImgAggrPrj;
 
 namespace SAngler
 {
