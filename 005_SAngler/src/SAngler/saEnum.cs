@@ -175,18 +175,6 @@ namespace SAngler
         Ave,
     }
 
-    /// <summary>平均化した画像データの形式</summary>
-    public enum emDataImage
-    {
-        None = 0,
-        Tiff,
-        Img,
-        Cbf,
-        D2A,
-        STL,
-        Aggregate,
-    }
-
     /// <summary>連携処理の結果（procAutoAve の戻り値 -1:エラー, 0:継続, 9:終了）</summary>
     public enum emErrorStatus
     {
