@@ -2483,7 +2483,7 @@ namespace SAngler
                         else if (CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.LinkageAutorg == 1)
                         {
                             // Autorgファイルの作成
-                            bAutorg = cAutorg.Autorg_kek(cResultAna.sFileName);
+                            bAutorg = cAutorg.Autorg_talvitec(cResultAna.sFileName);
                             cResultGui.emAutorg = emAutorgAppIndex.Autorg_kek;
                         }
                         

@@ -440,7 +440,7 @@ namespace SAngler
 
         stErrItem[] arrErrItems = null;
 
-        if(clsProc.AveragingProcess(cSample, bParallel, out arrLog, out arrErrItems))
+        if(clsProc.AveragingProcess(cSample, bParallel, ref arrLog, ref arrErrItems))
         {
           if(arrErrItems != null && arrErrItems.Length > 0)
           {
@@ -702,7 +702,7 @@ namespace SAngler
 
         // The sample category is taken after the Individual entries, as set up in
         // SetCategorySample.
-        if(clsProc.AveragingProcess(arCategory[i + iStartIndex], true, out arrLogErr, out arrErrItems))
+        if(clsProc.AveragingProcess(arCategory[i + iStartIndex], true, ref arrLogErr, ref arrErrItems))
         {
           arrLog.AddRange(arrLogErr.ToArray());
 
@@ -750,7 +750,7 @@ namespace SAngler
           // Plot Range
           string sFileName = "";
           string sRowCount = "";
-          uclPlt.SetPlotFile(arrProcess[i].ProcessName, out arrPlotParam, out sFileName, out sRowCount);
+          uclPlt.SetPlotFile(arrProcess[i].ProcessName, ref arrPlotParam, ref sFileName, ref sRowCount);
           // A non-empty row count means the plot file has data, so the plot is reset before new
           // parameters are applied.
           if(sRowCount.Length != 0)

@@ -329,9 +329,9 @@ namespace SAngler
 			#region Control lock
 			// Buttons and calibration controls are locked while the image loads and unlocked at
 			// the end. Any early return after this point leaves them locked.
-			LockBtn(               locked:false, bDrawBtn:false, bPaintBtn:false);
-			LockCalControl(        locked:false                                 );
-			uclPict.LockControl(   locked:false                                 );
+			LockBtn(false, false, false);
+			LockCalControl(false);
+			uclPict.LockControl(false);
 			ckbRefDisplay.Enabled      = false;
 			ckbRefSurveyPoint.Enabled  = false;
 			this.Refresh();
@@ -471,9 +471,9 @@ namespace SAngler
 
 
 			#region 画像処理後のコントロール設定
-			LockBtn(               locked:true, bDrawBtn:false, bPaintBtn:false);
-			LockCalControl(        locked:true                                 );
-			uclPict.LockControl(   locked:true                                 );
+			LockBtn(true, false, false);
+			LockCalControl(true);
+			uclPict.LockControl(true);
 			this.Refresh();
 			#endregion
 		}

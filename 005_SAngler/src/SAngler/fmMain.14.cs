@@ -490,7 +490,7 @@ namespace SAngler
             // closing hangs on the UI thread.
             if (clsCommonUtil.chkProcess(APP_AUTORG_TALVITEC))
             {
-                clsFuncAutorg cFuncAutorg = new clsFuncAutorg(true);
+                clsFuncAutorg cFuncAutorg = new clsFuncAutorg(true, "");
                 cFuncAutorg.CloseAutorg_talvitec_server();
 
                 do

@@ -236,7 +236,7 @@ namespace SAngler {
                             PointF mcurCenter = new PointF(pstBefore.Center.X, pstBefore.Center.Y);
                             if (this.REFINE_CALIBRAION.bCenter) {
                                 double gwEvR2 = 0d;
-                                if (!this.RefineCenter(pstBefore, cRefCali, ref gwEvR2, ref mcurCenter)) {
+                                if (!this.RefineCenter(pstBefore, cRefCali, out gwEvR2, out mcurCenter)) {
                                     bRefineOk = false;
                                     sInfo = "Refine Center Err!";
                                     break;

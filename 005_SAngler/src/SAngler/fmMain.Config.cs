@@ -110,7 +110,7 @@ namespace SAngler
     /// flg enables or disables the detector, mask, calibration and averaging controls. auto=true
     /// leaves btnAveAuto as it is. other=true always refreshes the averaging category data.
     /// </summary>
-    public void LockBtn(bool flg, bool auto, bool other)
+    public void LockBtn(bool flg = true, bool auto = false, bool other = false)
     {
       // btnMskSave is set here only when an image is loaded, but the block below sets it again
       // without that check.
@@ -965,7 +965,7 @@ namespace SAngler
             double dCount = 0.0d;
             // CounterFile[0] is indexed without a check, so the facility must define at least one
             // counter file.
-            if (cCounterFileInfo.GetCounterInfoPlus(sCheckFileName, cFacility.CounterFile[0].Id, out dCount))
+            if (cCounterFileInfo.GetCounterInfoPlus(sCheckFileName, cFacility.CounterFile[0].Id, ref dCount))
             {
               b = true;
             }

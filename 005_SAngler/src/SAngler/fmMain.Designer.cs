@@ -95,7 +95,7 @@ namespace SAngler
 			this.ttpBtn.SetToolTip(this.btnMskImgBrowse, "Browse");
 			this.ttpBtn.SetToolTip(this.btnMskMaskBrowse, "Browse");
 			this.ttpBtn.SetToolTip(this.btnMskAddMaskBrowse, "Browse");
-			this.DrawMskSampleRange(draw: false);
+			this.DrawMskSampleRange(false);
 			this.lblMskAddMaskHeader.Visible = false;
 			this.pnlMskAddMask.Enabled = false;
 			this.pnlMskAddMask.Visible = false;
@@ -289,10 +289,10 @@ namespace SAngler
 
 			this.cmbFacility.Items.Clear();
 			this.cmbFacility.Text = SAngler.fmMain.DEF_STR;
-			fmMain.cmbSelectIndex(this.cmbFacility, -1);
+			this.cmbSelectIndex(this.cmbFacility, -1);
 			this.cmbAveCounterFile.Items.Clear();
 			this.cmbAveCounterFile.Text = SAngler.fmMain.DEF_STR;
-			fmMain.cmbSelectIndex(this.cmbAveCounterFile, -1);
+			this.cmbSelectIndex(this.cmbAveCounterFile, -1);
 
 			this.cmbNormCol.Text = SAngler.fmMain.DEF_STR;
 			this.cmbNormCol.Items.Clear();
@@ -645,7 +645,7 @@ namespace SAngler
 
 						this.m_cCategoryData.SetCategoryDataInfo(cate.Category, cate);
 						this.m_cCategoryData.SetCounterFile(cate.Category, cate.CounterNo, cate.CounterFile,
-							this.IsHdfData, out arrOut);
+							this.IsHdfData, ref arrOut);
 						if (arrOut.Length > 0)
 						{
 							sMsg = string.Format("No data was found in the counter file.[{0}]\r\n", cate.Category);

@@ -550,7 +550,7 @@ namespace SAngler
 		/// <summary>
 		/// AutoRg-KEKプロセスファイル名
 		/// </summary>
-		private const string APP_AUTORG_KEK = "autorg_kek.exe";
+		private const string APP_AUTORG_TALVITEC = "autorg_talvitec.exe";
 		/// <summary>
 		/// AutoRg-KEK用バッチプロセスファイル名
 		/// </summary>
@@ -2701,7 +2701,7 @@ namespace SAngler
 			LINKAGE_EXTERNAL_EXE.bLinkageGnuplot	= false;					// Gnuplotを運用停止
 			// This is the only one of the three links left enabled. Changing this line turns the
 			// AutorgKek linkage off for every run that goes through SetLinkageFlg.
-			LINKAGE_EXTERNAL_EXE.bLinkageAutorgKek	= true;						// AutorgKekの連携を有効にする
+			LINKAGE_EXTERNAL_EXE.bLinkageAutorgTalvitec	= true;						// AutorgKekの連携を有効にする
             #endregion
             #endregion
         }

@@ -130,13 +130,13 @@ namespace SAngler
     }
 
     /// <summary>
-    /// autorg アプリの種類。値は表示名配列 AUTORG_APP（"autorg", "autorg_kek"）の添字。
-    /// autorg_talvitec は autorg_kek の旧名。
+    /// autorg アプリの種類。値は解析画面の表示名配列 AUTORG_APP（"", "autorg", "autorg_kek"）の添字。
+    /// autorg_talvitec と autorg_kek は同じアプリの別名。
     /// </summary>
     public enum emAutorgAppIndex
     {
-        None = -1,
-        Autorg = 0,
+        None = 0,
+        Autorg,
         Autorg_kek,
         Autorg_talvitec = Autorg_kek,
     }

@@ -81,7 +81,7 @@ namespace SAngler
             // panel keeps its own values.
             m_stLinkageExternalExe = new stLinkageExternalExe(stLinkageExe.bLinkageGnuplot,
                                                               stLinkageExe.bLinkageAtsas,
-                                                              stLinkageExe.bLinkageAutorgKek
+                                                              stLinkageExe.bLinkageAutorgTalvitec
                                                               );
 
             m_bDebug = bDebug;
