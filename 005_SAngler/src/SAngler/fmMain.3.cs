@@ -26,9 +26,9 @@ namespace SAngler
             eigerHdfConverterToolStripMenuItem.Click += new System.EventHandler(eigerHdfConverterToolStripMenuItem_Click);
             // With an empty CustomFunc list the for loop would not run anyway. The guard only
             // skips the loop setup.
-            if (CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count > 0)
+            if (CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count > 0)
             {
-                for (int i = 0; i < CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count; i++)
+                for (int i = 0; i < CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count; i++)
                 {
                     // This indexes toolsMenuItem by position for every entry in
                     // CLS_CONF_PRC.SYSTEM_INFO.CustomFunc, so toolsMenuItem must hold at least

@@ -182,7 +182,7 @@ namespace SAngler
 
             // Buttons are locked while the rings are drawn and unlocked afterwards.
             LockBtn(false, false, false);
-            uclPict.ShowRefineRing();
+            uclPict.ShowRefineRing(Color.Empty);
             LockBtn(true, false, false);
         }
         #endregion

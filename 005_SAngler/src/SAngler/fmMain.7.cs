@@ -134,7 +134,7 @@ namespace SAngler
 
             // The input is still scanned with the calibration detector's extension, even though
             // only the output settings are stored here.
-            string[] tmp = GetDetcTargetFile(txtDetcInput.Text.Trim(), m_stCalibrationDetector.sImgExtension);
+            GetDetcTargetFile(txtDetcInput.Text.Trim(), m_stCalibrationDetector.sImgExtension);
             _sDetcOutputPath = txtDetcOutput.Text.Trim();
             // cmbDetcOutputFileType must have a selected item, or ToString on null throws.
             _sDetcOutputImageExtention = cmbDetcOutputFileType.SelectedItem.ToString();

@@ -132,6 +132,8 @@ namespace SAngler
 		/// デフォルト文字列
 		/// </summary>
 		private const string	DEF_STR		= "---";
+		/// <summary>空文字列</summary>
+		private const string	STR_EMPTY	= "";
 
 		/// <summary>
 		/// 以下、Eiger 外部ツール連携用設定値

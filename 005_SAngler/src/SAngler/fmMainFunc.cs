@@ -171,7 +171,7 @@ namespace SAngler
                 // by the disposed dialog.
                 m_cCategoryData = fm.CategoryData.Clone();
                 
-                bool blRefineMode = fm.RefineMode;
+                bool blRefineMode = fm.RefineMode.Equals(emMonitorRefine.Prefix);
                 m_stAutorunInfo.sPrefix = fm.RefinePrefix;
 
                 ConversionFactor = fm.ConversionFactor;
@@ -236,7 +236,7 @@ namespace SAngler
                     sFile = m_arrCounterFile[iCounterNo];
                 }
                 m_cAutorunBaseSample.CounterFile = sFile;
-                m_cAutorunBaseSample.SetFile();
+                m_cAutorunBaseSample.SetFile(new string[0]);
 
                 // A clone is stored so later changes to m_cAutorunBaseSample do not alter the
                 // category data entry at index 0.
@@ -284,7 +284,7 @@ namespace SAngler
 
             // A new autorun log is created for each start, so log lines from a previous session go
             // to a separate object.
-            _AutorunProcess = new clsCommonLog(LOGFILE_AUTORUN_STR);
+            _AutorunProcess = new clsCommonLog(LOGFILE_AUTORUN_STR, true);
             _AutorunProcess.SetPath(Path.Combine(CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.SysLogPath, LOGFILE_AUTORUN_STR));
             _AutorunProcess.WriteLines(arrMsg);
             m_arrAutoSendFile.Clear();
@@ -399,14 +399,13 @@ namespace SAngler
             // Counter file information is set only when normalizing is checked and the category
             // data has a facility.
             if (ckbNormlize.Checked && m_cCategoryData.CheckFacility()) {
-                string[] arrErr =
-                    m_cCategoryData.SetCounterFileInfo(m_arrCounterFile.ToArray(), IsHdfData);
+                m_cCategoryData.SetCounterFileInfo(m_arrCounterFile.ToArray(), IsHdfData);
             }
 
             // Display Parameter
             secResult.Clear();
             SetAveSettingLog(ref secResult);
-            CLS_LOG.HandleMessage(secResult.ToArray(), false);
+            CLS_LOG.HandleMessage(secResult.ToArray(), false, true, m_bDebug);
             // Buttons are locked during processing and unlocked by LockBtn() below whether or not
             // prcAveraging succeeds.
             LockBtn(false);
@@ -416,7 +415,7 @@ namespace SAngler
             if (prcAveraging())
             {
                 uclPlt.SetPlotColor();
-                uclPlt.DrawPlotFileList(uclPlt.PlotTabSelectIndex);
+                uclPlt.DrawPlotFileList(uclPlt.PlotTabSelectIndex, false);
 
                 if (CLS_SETUP.ARR_NO_STANDARD_INFO != null)
                 {

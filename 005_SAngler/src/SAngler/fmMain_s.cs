@@ -798,7 +798,7 @@ namespace SAngler
             {
                 header = "Item";
             }
-            this.dgvAveRangeList.Columns[(int)EMColumnIndexRangeListAve.FILE].HeaderText = header;
+            this.dgvAveRangeList.Columns[(int)emAveRangeListColumn.File].HeaderText = header;
 
             grpPrcEigerAll.Visible = IsHdfData;
             grpPrcEigerAll.Enabled = IsHdfData;
@@ -935,7 +935,7 @@ namespace SAngler
                     int iIdx = GetCmbIdxFileType(CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.FileType);
                     if (iIdx >= 0)
                     {
-                        CATEGORY_DEVICE_INFO cDevice
+                        clsFileType cDevice
                                             = CLS_SETUP.CLS_CONF_PRC.DETECTOR_INFO.FileType[iIdx];
 
                         // 機種を表示

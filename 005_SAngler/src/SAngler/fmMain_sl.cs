@@ -1143,7 +1143,7 @@ namespace SAngler
         /// 処理状態設定
         /// </summary>
         /// <param name="status">status.</param>
-        private void SetStatus(string status)
+        public void SetStatus(string status)
         {
             ToolStripStatusLabel_SetText(tsStatus, status);
         }

@@ -243,4 +243,20 @@ namespace SAngler
         /// <summary>横</summary>
         Land = 0,
     }
+    /// <summary>数値を文字列にするときの小数点以下の桁数</summary>
+    public static class FormatNum
+    {
+        public const int Num3 = 3;
+        public const int Num5 = 5;
+        public const int Num7 = 7;
+    }
+
+    /// <summary>区分一覧の値を表示するときの小数点以下の桁数</summary>
+    public enum emScaleData
+    {
+        /// <summary>カウント平均</summary>
+        質量 = 3,
+        /// <summary>透過率・倍率・濃度</summary>
+        透過率 = 5,
+    }
 }

@@ -518,9 +518,9 @@ namespace SAngler
             // form.
             m_cAbsData.CategoryData.SetCounterFileInfo( arrCounterFile, FORM_MAIN.IsHdfData );
 
-            var cnt0Id = -1;
+            var cnt0Id = "";
             var cnt0Name = "";
-            var cnt1Id = -1;
+            var cnt1Id = "";
             var cnt1Name = "";
 
             // A null counter definition leaves its name empty. The column index is then looked up
@@ -945,7 +945,7 @@ namespace SAngler
         /// <summary>
         /// When bDef is true, DEF_STR is shown and iFileNum is ignored.
         /// </summary>
-        private void lblFileNum_SetText( Label lbl, int iFileNum, bool bDef )
+        private void lblFileNum_SetText( Label lbl, int iFileNum, bool bDef = false )
         {
             var sText = DEF_STR;
             if ( !bDef )

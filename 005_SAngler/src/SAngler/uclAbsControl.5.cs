@@ -471,7 +471,7 @@ namespace SAngler
             this.dgvCategory[7, iRow].Style.ForeColor = cFont;
         }
 
-        private void dgvCategory_SetAll(emAbsBaseType emBase, bool bDef)
+        private void dgvCategory_SetAll(emAbsBaseType emBase, bool bDef = false)
         {
             clsCategoryDataInfo cCategory = null;
 

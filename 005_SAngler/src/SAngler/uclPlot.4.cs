@@ -1344,7 +1344,7 @@ namespace SAngler
             string[] arrHeaderLine = GetOutputHeaderLine(cPlot, strSaveDate);
             string retMsg = "";
             string resultErrMsg = "";
-            if (SaveOutputExData(strFile, arrHeaderLine, cPlot, out resultErrMsg))
+            if (SaveOutputExData(strFile, arrHeaderLine, cPlot, ref resultErrMsg))
             {
                 retMsg = "Complete!";
             }

@@ -674,7 +674,7 @@ namespace SAngler
                     }
 
                     /* ファイル数をセットする */
-                    lblFileNum_SetText(lblImageFileNum, lstImageFile, cData.Files.Length);
+                    lblFileNum_SetText(lblImageFileNum, lstImageFile, cData.Files.Length, false);
                 }
 
                 if (cData != null)
