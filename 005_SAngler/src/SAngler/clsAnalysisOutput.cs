@@ -177,17 +177,17 @@ namespace SAngler
                     sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].cRangeX.Max, "",    clsCommonUtil.getFormatToString(DIGIT_RANGE));
                     sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].cSRgLimit.Min, "",  clsCommonUtil.getFormatToString(DIGIT_SRGLIMIT));
                     sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].cSRgLimit.Max, "",  clsCommonUtil.getFormatToString(DIGIT_SRGLIMIT));
-                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dConc, "",          clsCommonUtil.getFormatToString(DIGIT_CONC_FACTOR));
-                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dRg, "",            clsCommonUtil.getFormatToString(DIGIT_RG));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].Conc, "",          clsCommonUtil.getFormatToString(DIGIT_CONC_FACTOR));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].Rg, "",            clsCommonUtil.getFormatToString(DIGIT_RG));
                     // Errors are written in fixed scientific form with two decimals. For example,
                     // 0.000123 is written as 1.23E-4.
-                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dDRg, "",           "0.00E+0");
-                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dI0, "",            clsCommonUtil.getFormatToString(DIGIT_I0));
-                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dDI0, "",           "0.00E+0");
-                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dI0PerC, "",        clsCommonUtil.getFormatToString(DIGIT_I0));
-                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dDI0PerC, "",       "0.00E+0");
-                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].dQuality, "",       "0.00");
-                    sWriteS += "\t" +cData.arrResult[i].iAggregated.ToString();
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].DRg, "",           "0.00E+0");
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].I0, "",            clsCommonUtil.getFormatToString(DIGIT_I0));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].DI0, "",           "0.00E+0");
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].I0PerC, "",        clsCommonUtil.getFormatToString(DIGIT_I0));
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].DI0PerC, "",       "0.00E+0");
+                    sWriteS += "\t" +clsCommonUtil.getStrNumericDouble(cData.arrResult[i].Quality, "",       "0.00");
+                    sWriteS += "\t" +cData.arrResult[i].Aggregated.ToString();
     
                     sw.WriteLine(sWriteS);
                 }
@@ -287,7 +287,7 @@ namespace SAngler
                     // not read here.
                     if(cData.arrList[i].emClass.Equals(emAnaPltMode.Guinier) )
                     {
-                        bLine = cData.arrResult[i].bLineEnable;
+                        bLine = cData.arrResult[i].LineEnable;
                     }
                     bL[i] = bLine;
                     dF[i] = cData.arrList[i].cShowData.dFactor;
@@ -395,7 +395,7 @@ namespace SAngler
                 // Both checks use cResult and bLineEnable.
                 if(cData.emClass.Equals(emAnaPltMode.Guinier) && cResult != null)
                 {
-                    bL[0] = cResult.bLineEnable;
+                    bL[0] = cResult.LineEnable;
                 }
                 sWriteS = getOutputLabel(cData.emClass, dF, bL, 1);
                 sw.WriteLine(sWriteS);
@@ -411,17 +411,17 @@ namespace SAngler
                         // Only rows 0 and 1 hold the fitted line's start and end points. Every
                         // later row writes "0" so that the column count stays the same on every
                         // row.
-                        if(cResult != null && cResult.bLineEnable)
+                        if(cResult != null && cResult.LineEnable)
                         {
                             if(i == 0)
                             {
-                                sLineFromX = cResult.cLineFromPos.X.ToString();
-                                sLineFromY = cResult.cLineFromPos.Y.ToString();
+                                sLineFromX = cResult.LineFromPos.X.ToString();
+                                sLineFromY = cResult.LineFromPos.Y.ToString();
                             }
                             else if(i == 1)
                             {
-                                sLineFromX = cResult.cLineToPos.X.ToString();
-                                sLineFromY = cResult.cLineToPos.Y.ToString();
+                                sLineFromX = cResult.LineToPos.X.ToString();
+                                sLineFromY = cResult.LineToPos.Y.ToString();
                             }
 
                             sWriteS += "\t" +sLineFromX +"\t" +sLineFromY;
@@ -754,17 +754,17 @@ namespace SAngler
 
                         // cResults is indexed per sample here, so in Guinier mode it must have at
                         // least as many entries as cDatas.
-                        if(cResults[i].bLineEnable)
+                        if(cResults[i].LineEnable)
                         {
                             if(iIdx == 0)
                             {
-                                sLineFromX = cResults[i].cLineFromPos.X.ToString();
-                                sLineFromY = cResults[i].cLineFromPos.Y.ToString();
+                                sLineFromX = cResults[i].LineFromPos.X.ToString();
+                                sLineFromY = cResults[i].LineFromPos.Y.ToString();
                             }
                             else if(iIdx == 1)
                             {
-                                sLineFromX = cResults[i].cLineToPos.X.ToString();
-                                sLineFromY = cResults[i].cLineToPos.Y.ToString();
+                                sLineFromX = cResults[i].LineToPos.X.ToString();
+                                sLineFromY = cResults[i].LineToPos.Y.ToString();
                             }
 
                             sStr    += "\t" +sLineFromX +"\t";
