@@ -780,9 +780,6 @@ namespace SAngler
         private System.Drawing.Color PILATUS_OVER_COLOR = System.Drawing.Color.Yellow;      // 上限オーバーフローカラー
         private System.Drawing.Color MASK_COLOR = System.Drawing.Color.SpringGreen;         // マスクカラー
 
-        /// <summary>プロジェクトのimage処理をサポートするclassのインスタンス</summary>
-        private clsCommon CLS_COMMON = new clsCommon();
-
         /// <summary>エラー内容を記録</summary>
         private string m_sErrMsg = "";
 
@@ -810,7 +807,6 @@ namespace SAngler
         ~clsImagcsDataDispIntensitye()
         {
             CLS_SETUP = null;
-            CLS_COMMON = null;
         }
 
         /// <summary>clsImagcsDataDispIntensitye clsの諸value(下方参照)取得property</summary>
@@ -858,7 +854,7 @@ namespace SAngler
         /// </summary>
         public clsImagcsDataDispIntensitye Clone()
         {
-            // This is a shallow copy. CLS_SETUP and CLS_COMMON are shared with the source.
+            // This is a shallow copy. CLS_SETUP is shared with the source.
             return (clsImagcsDataDispIntensitye)MemberwiseClone();
         }
         // <summary> ICloneableインタフェースで継承したメソッドを定義。内部は上記Cloneメソッドと同じです </summary>
