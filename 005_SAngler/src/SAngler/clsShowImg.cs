@@ -611,7 +611,7 @@ namespace SAngler
             path.AddEllipse(left, top, width, height);
 
             Bitmap bmp = getBitmapKind(iBitmap);
-            Bitmap new_bmp = drawCircleAreaMain(clr, path, bmp);
+            Bitmap new_bmp = DrawCircleAreaMain(clr, path, bmp);
 
             bmp.Dispose() ;
             bmp = null ;
