@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using clsImgAggrPrj;
+
+namespace SAngler
+{
+    /// <summary>
+    /// Eiger の処理単位（平均化の順番と、ファイルごとか平均か）
+    /// </summary>
+    public struct stEigerProcessUnit
+    {
+        /// <summary>処理単位（ビット：Individual, AllAverage）</summary>
+        public emProcessUnit ProcessUnit;
+        /// <summary>読み込む HDF ファイル・データリスト・番号</summary>
+        public clsEigerHdfOrder Order;
+    }
+
+    /// <summary>
+    /// 平均化の処理単位（出力1件ごとの画像群）を作り、自動実行で処理済みのファイルを覚える
+    /// </summary>
+    public class clsProcessUnitFunc
+    {
+        /// <summary>ファイルごとの処理単位</summary>
+        public stAveragingProcess[] ProcessUnitIndiv { get; private set; } = new stAveragingProcess[0];
+        /// <summary>範囲ごとの平均の処理単位</summary>
+        public stAveragingProcess[] ProcessUnitCollect { get; private set; } = new stAveragingProcess[0];
+        /// <summary>Dark の処理単位</summary>
+        public stAveragingProcess DarkUnit { get; private set; }
+        /// <summary>Eiger の処理単位</summary>
+        public stEigerProcessUnit[] EigerProcessUnit { get; private set; } = new stEigerProcessUnit[0];
+        /// <summary>自動実行中か（処理済みのファイルを除く）</summary>
+        public bool OnAutorun { get; set; }
+        /// <summary>エラー内容</summary>
+        public string ErrMsg { get; private set; } = "";
+
+        /// <summary>処理済みのファイル</summary>
+        private List<string> m_arrProcessed = new List<string>();
+        /// <summary>処理済みのファイル</summary>
+        public string[] ProcessedFile { get { return m_arrProcessed.ToArray(); } }
+
+        /// <summary>
+        /// 処理単位を作る。範囲ごとに、Process のビット 1 ならファイルごと、ビット 2 なら範囲の平均。
+        /// 「全て平均」のときは全範囲の画像を1つにまとめる。自動実行中は入力フォルダの画像
+        /// （接頭辞があればその名前のもの）のうち、まだ処理していないものをファイルごとに処理する。
+        /// </summary>
+        /// <param name="cPython">Eiger 読み込み（HDF のとき）</param>
+        /// <param name="sImgExt">画像の拡張子</param>
+        /// <param name="stInfo">平均化条件</param>
+        /// <param name="cDark">Dark の区分データ</param>
+        /// <param name="sPrefix">自動実行で対象にするファイル名の接頭辞</param>
+        /// <param name="sAutorunLog">自動実行のログファイル</param>
+        /// <param name="retParam">HDF ファイルのパラメータ</param>
+        public bool MakeArrProcessUnit(clsEigerHdfPythonFunc cPython, string sImgExt, stAveragingInfo stInfo, clsCategoryDataInfo cDark,
+                                       string sPrefix, string sAutorunLog, ref clsEigerHdfParameter[] retParam)
+        {
+            ErrMsg = "";
+            ClearProcessUnit();
+            try
+            {
+                stAveragingProcess stDark = new stAveragingProcess();
+                stDark.ProcessName = "Dark";
+                stDark.Files = (cDark != null && cDark.Files != null) ? cDark.Files : new string[0];
+                stDark.Unit = emProcessUnit.AllAverage;
+                DarkUnit = stDark;
+
+                List<stAveragingProcess> arrIndiv = new List<stAveragingProcess>();
+                List<stAveragingProcess> arrCollect = new List<stAveragingProcess>();
+                List<string> arrAll = new List<string>();
+                clsConfigProcess cConf = new clsConfigProcess();
+
+                if (OnAutorun)
+                {
+                    foreach (string sFile in Directory.GetFiles(stInfo.InputPath, "*" + sImgExt))
+                    {
+                        string sName = Path.GetFileName(sFile);
+                        if (sPrefix != null && sPrefix.Length > 0 && !sName.StartsWith(sPrefix)) continue;
+                        if (m_arrProcessed.Contains(sFile)) continue;
+                        arrIndiv.Add(MakeUnit(Path.GetFileNameWithoutExtension(sFile), new string[] { sFile }, emProcessUnit.Individual));
+                    }
+                    arrIndiv.Sort((a, b) => string.CompareOrdinal(a.Files[0], b.Files[0]));
+                }
+                else if (stInfo.Ranges != null)
+                {
+                    foreach (clsRangeSpecification cRange in stInfo.Ranges)
+                    {
+                        List<string> arrFile = new List<string>();
+                        foreach (clsFileItem cItem in cRange.RangeItem)
+                        {
+                            arrFile.Add(Path.IsPathRooted(cItem.FileName) ? cItem.FileName : Path.Combine(stInfo.InputPath, cItem.FileName));
+                        }
+                        if (arrFile.Count == 0) continue;
+                        if (cConf.getPrcIndiv(cRange.Process))
+                        {
+                            foreach (string sFile in arrFile)
+                            {
+                                arrIndiv.Add(MakeUnit(Path.GetFileNameWithoutExtension(sFile), new string[] { sFile }, emProcessUnit.Individual));
+                            }
+                        }
+                        if (cConf.getPrcAverage(cRange.Process))
+                        {
+                            arrCollect.Add(MakeUnit(cRange.Name, arrFile.ToArray(), emProcessUnit.AllAverage));
+                        }
+                        arrAll.AddRange(arrFile);
+                    }
+                    if (stInfo.ProcessAll == 1 && arrAll.Count > 0)
+                    {
+                        arrCollect.Add(MakeUnit(Path.GetFileNameWithoutExtension(stInfo.PrcAllAveName), arrAll.ToArray(), emProcessUnit.AllAverage));
+                    }
+                }
+                ProcessUnitIndiv = arrIndiv.ToArray();
+                ProcessUnitCollect = arrCollect.ToArray();
+            }
+            catch (Exception ex)
+            {
+                ErrMsg = ex.Message;
+                return false;
+            }
+            return true;
+        }
+
+        private stAveragingProcess MakeUnit(string sName, string[] arrFile, emProcessUnit emUnit)
+        {
+            stAveragingProcess st = new stAveragingProcess();
+            st.ProcessName = sName;
+            st.Files = arrFile;
+            st.Unit = emUnit;
+            return st;
+        }
+
+        /// <summary>処理単位の数（HDF のときは Eiger の処理単位の数）</summary>
+        public int GetProcessUnitNum(bool bHdf)
+        {
+            return bHdf ? EigerProcessUnit.Length : ProcessUnitIndiv.Length + ProcessUnitCollect.Length;
+        }
+
+        /// <summary>ファイルごとの処理単位の数</summary>
+        public int GetProcessUnitNumIndex()
+        {
+            return ProcessUnitIndiv.Length;
+        }
+
+        /// <summary>範囲の平均の処理単位の数</summary>
+        public int GetProcessUnitNumCollect()
+        {
+            return ProcessUnitCollect.Length;
+        }
+
+        /// <summary>処理済みのファイルを追加</summary>
+        public void SetProcessedFile(string sFile)
+        {
+            if (!m_arrProcessed.Contains(sFile)) m_arrProcessed.Add(sFile);
+        }
+
+        /// <summary>処理済みのファイルを追加</summary>
+        public void SetProcessedFile(string[] arrFile)
+        {
+            foreach (string sFile in arrFile) SetProcessedFile(sFile);
+        }
+
+        /// <summary>処理済みのファイルを消す</summary>
+        public void ClearProcessedFile()
+        {
+            m_arrProcessed.Clear();
+        }
+
+        /// <summary>処理単位を消す</summary>
+        public void ClearProcessUnit()
+        {
+            ProcessUnitIndiv = new stAveragingProcess[0];
+            ProcessUnitCollect = new stAveragingProcess[0];
+            EigerProcessUnit = new stEigerProcessUnit[0];
+            DarkUnit = new stAveragingProcess() { ProcessName = "", Files = new string[0], Unit = emProcessUnit.None };
+        }
+    }
+}
