@@ -945,7 +945,7 @@ namespace SAngler
         /// <summary>
         /// When bDef is true, DEF_STR is shown and iFileNum is ignored.
         /// </summary>
-        private void lblFileNum_SetText( Label lbl, int iFileNum, bool bDef )
+        private void lblFileNum_SetText( Label lbl, int iFileNum, bool bDef = false )
         {
             var sText = DEF_STR;
             if ( !bDef )
