@@ -33,35 +33,4 @@ namespace SAngler
     {
         NO = 0,
     }
-
-    /// <summary>表示する小数点以下の桁数（getFormatToString に渡す）</summary>
-    public enum emScaleData
-    {
-        /// <summary>I1/I0 の平均</summary>
-        質量 = 3,
-        /// <summary>透過率・係数</summary>
-        透過率 = 5,
-    }
-
-    /// <summary>小数点以下の桁数</summary>
-    public static class FormatNum
-    {
-        public const int Num3 = 3;
-        public const int Num5 = 5;
-        public const int Num7 = 7;
-    }
-
-    /// <summary>カテゴリ平均に使う施設・カウンタ列の情報</summary>
-    public struct stAverageInfo
-    {
-        public string sFacilityId;
-        public string sCol0Id;
-        public string sCol0Name;
-        public int iCol0Index;
-        public string sCol1Id;
-        public string sCol1Name;
-        public int iCol1Index;
-        public string[] arrCounterFile;
-        public double dAverage;
-    }
 }

@@ -44,12 +44,12 @@ namespace SAngler
                     m_cAbsData.CategoryData.SetCounterFileInfo(CounterFiles.ToArray(), FORM_MAIN.IsHdfData);
                 }
             }
-            lblFileNum_SetText(lblCounterFileNum, CounterFiles.Count, false);
+            lblFileNum_SetText(lblCounterFileNum, CounterFiles.Count);
 
             // Order matters: the counter file column is filled and the grid redrawn before the
             // per-row enable check, which reads the category data these calls show.
             dgvCategory_CounterFileSet();
-            dgvCategory_SetAll(m_emBaseType, true);
+            dgvCategory_SetAll(m_emBaseType);
             SetControlToCounterFileData();
             //ファイルカテゴリ情報、背景色を灰色の対応
             for (int i = 0; i < m_arrDgvRowEnable.Length; i++)
