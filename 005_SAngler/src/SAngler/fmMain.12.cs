@@ -54,6 +54,42 @@ namespace SAngler
 		{
 			AnalysisToolToolStripMenuItem.DropDownItems[0].Enabled = !CLS_SETUP.AUTORUN_ON;
 		}
+
+		private void closeToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			this.Close();
+		}
+
+		private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			List<string> lstWriters = new List<string>();
+			lstWriters.Add("Written by T. Example and M. Sample ");
+			lstWriters.Add("Copyright (C) Example Scattering Group, Example Lab, 2015 - ");
+			if (LINKAGE_EXTERNAL_EXE.bLinkageGnuplot)
+			{
+				lstWriters.Add("");
+				lstWriters.Add("");
+				lstWriters.Add("This system used GNUPLOT for the calibration process. ");
+				lstWriters.Add("GNUPLOT Copyright (C) 1986 -1993, 1998, 2004, 2007 ");
+				lstWriters.Add("Thomas Williams, Colin Kelley ");
+			}
+			if (LINKAGE_EXTERNAL_EXE.bLinkageAtsas)
+			{
+				lstWriters.Add("");
+				lstWriters.Add("");
+				lstWriters.Add("This system links the \"autorg.exe\" of ATSAS. ");
+				lstWriters.Add("ATSAS Copyright (C) ATSAS Team, EMBL, ");
+				lstWriters.Add("Hamburg Outstation, 2007-2014 ");
+				lstWriters.Add("If you used \"autorg\", you have to cite: ");
+				lstWriters.Add("Petoukhov <font italic>et al</font>. (2012) <font italic>J. Appl. Cryst.</font> 45. 342-350.");
+				lstWriters.Add(@" http://dx.doi.org/10.1107/S0021889812007662 ");
+			}
+
+			fmAbout fmAbtForm = new fmAbout(CLS_LOG, COLOR_SETTING_STRING, APPLICATION, VERSION, lstWriters.ToArray());
+			fmAbtForm.Text = "About";
+			fmAbtForm.ShowDialog(this);
+			fmAbtForm.Dispose();
+		}
 		#endregion
 
 
