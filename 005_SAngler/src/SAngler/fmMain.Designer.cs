@@ -15,7 +15,7 @@ namespace SAngler
 	{
 		private void InitDetector()
 		{
-			this.InitDetectorName(fmMain.emSelectTab.Detector);
+			this.InitDetectorName(emTabMainIndex.Detector);
 			this.pnlDetcCustom.Enabled = false;
 			this.ntbDetcWidth.Maximum = new decimal(2147483647);
 			this.ntbDetcWidth.Minimum = 0.0m;
@@ -95,7 +95,7 @@ namespace SAngler
 			this.ttpBtn.SetToolTip(this.btnMskImgBrowse, "Browse");
 			this.ttpBtn.SetToolTip(this.btnMskMaskBrowse, "Browse");
 			this.ttpBtn.SetToolTip(this.btnMskAddMaskBrowse, "Browse");
-			this.DrawMskSampleRange(draw: false);
+			this.DrawMskSampleRange(false);
 			this.lblMskAddMaskHeader.Visible = false;
 			this.pnlMskAddMask.Enabled = false;
 			this.pnlMskAddMask.Visible = false;
@@ -289,10 +289,10 @@ namespace SAngler
 
 			this.cmbFacility.Items.Clear();
 			this.cmbFacility.Text = SAngler.fmMain.DEF_STR;
-			fmMain.cmbSelectIndex(this.cmbFacility, -1);
+			this.cmbSelectIndex(this.cmbFacility, -1);
 			this.cmbAveCounterFile.Items.Clear();
 			this.cmbAveCounterFile.Text = SAngler.fmMain.DEF_STR;
-			fmMain.cmbSelectIndex(this.cmbAveCounterFile, -1);
+			this.cmbSelectIndex(this.cmbAveCounterFile, -1);
 
 			this.cmbNormCol.Text = SAngler.fmMain.DEF_STR;
 			this.cmbNormCol.Items.Clear();
@@ -498,7 +498,7 @@ namespace SAngler
 			if (!bReset)
 			{
 				this.uclCtrlW.Init(this, this.uclAbs, this.CLS_SETUP, this.CLS_LOG,
-					   clsAbsWBase.emAbsBaseType.W, this.m_bDebug,
+					   emAbsBaseType.Water, this.m_bDebug,
 					   ref this.m_cCategoryData, ref m_arrCounterFile);
 			}
 			this.uclCtrlW.Left = 0;
@@ -511,7 +511,7 @@ namespace SAngler
 			if (!bReset)
 			{
 				this.uclCtrlGc.Init(this, this.uclAbsGc, this.CLS_SETUP, this.CLS_LOG,
-					   clsAbsWBase.emAbsBaseType.Gc, this.m_bDebug,
+					   emAbsBaseType.Gc, this.m_bDebug,
 					   ref this.m_cCategoryData, ref m_arrCounterFile);
 			}
 			this.uclCtrlGc.Left = 0;
@@ -591,7 +591,7 @@ namespace SAngler
 				this.FacilityName = "";
 				clsFacility fac = new clsFacility();
 				if (this.CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(this.CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.FacilityId,
-					clsConfigInfo.emFacilitySearch.Id, out fac))
+					emFacilitySearch.Id, ref fac))
 				{
 					this.FacilityName = fac.Name;
 				}
@@ -604,7 +604,7 @@ namespace SAngler
 				{
 					counterInfo = null;
 					if (this.CLS_SETUP.CLS_CONF_PRC.getCounterFileInfo(this.CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.Col0,
-						clsConfigInfo.emCounterFileSearch.Id, out counterInfo))
+						emCounterFileSearch.Id, ref counterInfo))
 					{
 						this.Col0Name = counterInfo.Name;
 					}
@@ -613,7 +613,7 @@ namespace SAngler
 				{
 					counterInfo = null;
 					if (this.CLS_SETUP.CLS_CONF_PRC.getCounterFileInfo(this.CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.Col1,
-						clsConfigInfo.emCounterFileSearch.Id, out counterInfo))
+						emCounterFileSearch.Id, ref counterInfo))
 					{
 						this.Col1Name = counterInfo.Name;
 					}
@@ -645,7 +645,7 @@ namespace SAngler
 
 						this.m_cCategoryData.SetCategoryDataInfo(cate.Category, cate);
 						this.m_cCategoryData.SetCounterFile(cate.Category, cate.CounterNo, cate.CounterFile,
-							this.IsHdfData, out arrOut);
+							this.IsHdfData, ref arrOut);
 						if (arrOut.Length > 0)
 						{
 							sMsg = string.Format("No data was found in the counter file.[{0}]\r\n", cate.Category);
