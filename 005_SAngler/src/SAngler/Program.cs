@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Diagnostics;
+using System.IO;
 using System.Runtime.InteropServices;
 
 namespace SAngler
@@ -55,6 +56,11 @@ namespace SAngler
 
             // get all processes by executable name
             Process[] procBy = Process.GetProcessesByName(proc.ProcessName);
+            // Under Mono the other copies go by the runtime's name; their command line names this program.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                procBy = Array.FindAll(Process.GetProcesses(), IsSameProgram);
+            }
 
             // Matching is by process name only, so another program with the same executable name
             // also counts as a running copy.
@@ -69,13 +75,33 @@ namespace SAngler
                     // Only the first other process with the same name is restored, even if several
                     // are running; its main window handle may be zero if it has no visible window
                     // yet.
-                    ShowWindow(prev.MainWindowHandle, SW_NORMAL);
-                    SetForegroundWindow(prev.MainWindowHandle);
+                    // USER32 exists on Windows only; elsewhere this copy just ends.
+                    if (Environment.OSVersion.Platform != PlatformID.Unix)
+                    {
+                        ShowWindow(prev.MainWindowHandle, SW_NORMAL);
+                        SetForegroundWindow(prev.MainWindowHandle);
+                    }
                     return true;
                 }
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// Whether process p is a Mono process running this program.
+        /// </summary>
+        private static bool IsSameProgram(Process p)
+        {
+            try
+            {
+                return p.ProcessName.StartsWith("mono")
+                    && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(Path.GetFileName(Application.ExecutablePath));
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
     }
 }

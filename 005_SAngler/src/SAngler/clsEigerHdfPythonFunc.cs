@@ -94,6 +94,7 @@ namespace SAngler
 
             _Debug = bDebug;
 
+            ConfirmPythonEngine();
             using (Py.GIL())
             {
                 dynamic sys = Py.Import("sys");

@@ -78,8 +78,17 @@ namespace SAngler
         /// </summary>
         public void GetProcessorInfo()
         {
-            ManagementClass mc = new ManagementClass("Win32_Processor");
-            ManagementObjectCollection moc = mc.GetInstances();
+            ManagementObjectCollection moc;
+            try
+            {
+                moc = new ManagementClass("Win32_Processor").GetInstances();
+            }
+            catch (NotImplementedException)
+            {
+                // WMI is not implemented under Mono: one entry with the logical processor count.
+                _sysInfo = new stSystemInfo[] { new stSystemInfo((uint)Environment.ProcessorCount, (uint)Environment.ProcessorCount, "") };
+                return;
+            }
 
             uint CoreNum = 0;
             uint LogicalProcessor = 0;

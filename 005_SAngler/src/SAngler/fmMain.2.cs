@@ -2,6 +2,7 @@ using Python.Runtime;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -170,9 +171,6 @@ namespace SAngler
       //--------------------------------------------
       Environment.CurrentDirectory = Application.StartupPath;
       string sPath = clsCommonUtil.chkPathEnd(Application.StartupPath);
-      // Forward slashes become backslashes, so the work path and the log paths built from it use
-      // Windows separators.
-      sPath = sPath.Replace("/", "\\");
       _CurrentPath = sPath;
       WorkPath = string.Format("{0}{1}", _CurrentPath, STR_TEMP_DIR);
       if (!clsCommonUtil.chkDirExists(WorkPath))
@@ -192,18 +190,13 @@ namespace SAngler
       try
       {
         string sEnv = Environment.GetEnvironmentVariable(STR_ENV_VAR_PYTHONNET_PYDLL);
-        string sPyDll = STR_PYTHON_DLL;
+        // The Python library named in the environment, else in the setting, else the embedded one.
+        string sPyDll = ConfigurationManager.AppSettings[STR_ENV_VAR_PYTHONNET_PYDLL] ?? STR_PYTHON_DLL;
         _sBeforeEnvironmentalVariables = STR_EMPTY;
         if (sEnv != null && sEnv.Length > 0)
         {
           _sBeforeEnvironmentalVariables = sEnv;
-          if (!sEnv.Equals(sPyDll))
-          {
-            // Appends the prior PYTHONNET_PYDLL value after a ';' only when it differs from the
-            // bundled DLL name. The += also repeats sPyDll, so the stored value starts with the
-            // bundled name twice.
-            sPyDll += sPyDll + ";" + _sBeforeEnvironmentalVariables;
-          }
+          sPyDll = sEnv;
         }
         // Python.NET reads PYTHONNET_PYDLL when its runtime starts, so this must be set before any
         // Python call in this process. It is scoped to the process only.
