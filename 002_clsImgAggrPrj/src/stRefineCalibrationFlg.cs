@@ -1,4 +1,4 @@
-namespace ImgAggrPrj_2
+namespace clsImgAggrPrj
 {
     /// <summary>
     /// Selects which calibration values a refinement step may adjust; bTilts covers both plate
