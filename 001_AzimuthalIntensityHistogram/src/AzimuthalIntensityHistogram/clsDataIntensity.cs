@@ -438,7 +438,7 @@ namespace AzimuthalIntensityHistogram
                 var sExt = clsCommonUtil.getFileExtension(arrFile[0]);
                 _arrFiles = new List<string>(arrFile);
 
-                cimg.ImageObjectList = new object[1];
+                cimg.ImageObjectList = new clsImgData[1];
                 switch (sExt)
                 {
                     case ".tif":
@@ -642,7 +642,7 @@ namespace AzimuthalIntensityHistogram
                 var sExt = clsCommonUtil.getFileExtension(arrFile[0]);
                 _arrFiles = new List<string>(arrFile);
 
-                cimg.ImageObjectList = new object[1];
+                cimg.ImageObjectList = new clsImgData[1];
                 switch (sExt)
                 {
                     case ".tif":

@@ -238,7 +238,7 @@ namespace AzimuthalIntensityHistogram
             ErrTrace = "";
 
             List<Point> listPoint = new List<Point>();
-            double dDist = radius * (cSlope.PxDist * cSlope.PxPitch);
+            double dDist = radius * cSlope.PxDist;
 
             try
             {

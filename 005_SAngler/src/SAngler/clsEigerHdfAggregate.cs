@@ -147,7 +147,7 @@ namespace SAngler
                     clsAggregateData cAgg = new clsAggregateData();
                     // 集計データの算出
                     if (cAgg.SetAggregateDist(imgData, arrPt, MaskData, (i + 1), iItemNum, 0
-                        , dSignificant, false, out sTemp, out sWarn, out sStatus))
+                        , dSignificant, false, ref sTemp, ref sWarn, ref sStatus))
                     {
                         arrOut.Add(cAgg);
                     }

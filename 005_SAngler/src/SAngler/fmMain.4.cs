@@ -847,7 +847,7 @@ namespace SAngler
             CLS_SETUP.CLS_IMG_OPE.ImageObjectList = null;
             if (cImg.SetSumImageData(cEiger))
             {
-                CLS_SETUP.CLS_IMG_OPE.ImageObjectList = new object[1];
+                CLS_SETUP.CLS_IMG_OPE.ImageObjectList = new clsImgAggrPrj.clsImgData[1];
                 ((object[])CLS_SETUP.CLS_IMG_OPE.ImageObjectList)[0] = cImg.SumImageData;
                 bRet = true;
             }
