@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
 using clsImgAggrPrj;
-using RemoteTrace;
 using System.Threading;
 using static SAngler.fmSetEnv;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
@@ -630,7 +629,7 @@ namespace SAngler
             if (bDel)
             {
                 sMsg = "";
-                if (!clsCommonUtil.deleteDirectory(this.WorkPath, true, out sMsg))
+                if (!clsCommonUtil.deleteDirectory(this.WorkPath, true, ref sMsg))
                 {
                     clsCommonUtil.showMsg(sMsg);
                 }
