@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace clsImgAggrPrj
@@ -60,7 +61,8 @@ namespace clsImgAggrPrj
         }
 
         /// <summary>
-        /// 散乱角 2·dTheta の円環上の iNum 点の画素座標 (中心から見た画像上の方位角を 0 から等分)。
+        /// 散乱角 2·dTheta の円環上の iNum 点の画素座標 (中心から見た画像上の方位角を 0 から等分。
+        /// 円錐が検出器と交わらない方位は除く)。
         /// 位置は dTheta と傾きから決まるので、dRadius (傾きのない円の半径) の単位は呼び出し側の
         /// ものでよい (AzimuthalIntensityHistogram は距離、SAngler は画素)。
         /// </summary>
@@ -69,15 +71,18 @@ namespace clsImgAggrPrj
         /// <param name="iNum">点数</param>
         public Point[] GetCoordinateArr(double dRadius, double dTheta, int iNum)
         {
-            Point[] arrRet = new Point[Math.Max(iNum, 0)];
-            for (int i = 0; i < arrRet.Length; i++)
+            List<Point> arrRet = new List<Point>();
+            for (int i = 0; i < iNum; i++)
             {
-                double dAngle = 2 * Math.PI * i / arrRet.Length;
+                double dAngle = 2 * Math.PI * i / iNum;
                 double dR = GetRadius(dAngle, 2 * dTheta);
-                arrRet[i] = new Point((int)Math.Round(m_pfCenter.X + dR * Math.Cos(dAngle)),
-                                      (int)Math.Round(m_pfCenter.Y + dR * Math.Sin(dAngle)));
+                if (!double.IsNaN(dR))
+                {
+                    arrRet.Add(new Point((int)Math.Round(m_pfCenter.X + dR * Math.Cos(dAngle)),
+                                         (int)Math.Round(m_pfCenter.Y + dR * Math.Sin(dAngle))));
+                }
             }
-            return arrRet;
+            return arrRet.ToArray();
         }
 
         /// <summary>
