@@ -783,7 +783,7 @@ namespace SAngler
 
             for (int i = 0; i < ARR_REFINE_CALI_D.Count; i++)
             {
-                RefineCalibration item = ARR_REFINE_CALI_D[i];
+                stRefineCalibrantInfo item = ARR_REFINE_CALI_D[i];
                 if (item.bEnable)
                 {
                     // This is Bragg's law. q = 2π/d, θ = asin(λq/4π), and the radius on the

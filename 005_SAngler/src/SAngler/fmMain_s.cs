@@ -935,7 +935,7 @@ namespace SAngler
                     int iIdx = GetCmbIdxFileType(CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.FileType);
                     if (iIdx >= 0)
                     {
-                        clsFileType cDevice
+                        clsImgAggrPrj.clsFileType cDevice
                                             = CLS_SETUP.CLS_CONF_PRC.DETECTOR_INFO.FileType[iIdx];
 
                         // 機種を表示
