@@ -6,17 +6,6 @@ using clsImgAggrPrj;
 namespace SAngler
 {
     /// <summary>
-    /// Eiger の処理単位（平均化の順番と、ファイルごとか平均か）
-    /// </summary>
-    public struct stEigerProcessUnit
-    {
-        /// <summary>処理単位（ビット：Individual, AllAverage）</summary>
-        public emProcessUnit ProcessUnit;
-        /// <summary>読み込む HDF ファイル・データリスト・番号</summary>
-        public clsEigerHdfOrder Order;
-    }
-
-    /// <summary>
     /// 平均化の処理単位（出力1件ごとの画像群）を作り、自動実行で処理済みのファイルを覚える
     /// </summary>
     public class clsProcessUnitFunc
@@ -28,7 +17,7 @@ namespace SAngler
         /// <summary>Dark の処理単位</summary>
         public stAveragingProcess DarkUnit { get; private set; }
         /// <summary>Eiger の処理単位</summary>
-        public stEigerProcessUnit[] EigerProcessUnit { get; private set; } = new stEigerProcessUnit[0];
+        public clsEigerHdfOrder[] EigerProcessUnit { get; private set; } = new clsEigerHdfOrder[0];
         /// <summary>自動実行中か（処理済みのファイルを除く）</summary>
         public bool OnAutorun { get; set; }
         /// <summary>エラー内容</summary>
@@ -169,7 +158,7 @@ namespace SAngler
         {
             ProcessUnitIndiv = new stAveragingProcess[0];
             ProcessUnitCollect = new stAveragingProcess[0];
-            EigerProcessUnit = new stEigerProcessUnit[0];
+            EigerProcessUnit = new clsEigerHdfOrder[0];
             DarkUnit = new stAveragingProcess() { ProcessName = "", Files = new string[0], Unit = emProcessUnit.None };
         }
     }

@@ -725,18 +725,16 @@ namespace SAngler
         }
 
         /// <summary>clsShowImg リザルト画面の横方向サイズを返す</summary>
-        public double GetScaleWidth()
+        public int GetScaleWidth()
         {
-            // The full result size at the current zoom. For example, 487 * 1.5 = 730.5.
-            double dScale = WidthBase * ShowScale;
-            return dScale;
+            // The full result size at the current zoom, truncated. For example, 487 * 1.5 = 730.
+            return (int)(WidthBase * ShowScale);
         }
 
         /// <summary>clsShowImg リザルト画面の高さ方向サイズを返す</summary>
-        public double GetScaleHeight()
+        public int GetScaleHeight()
         {
-            double dScale = HeightBase * ShowScale;
-            return dScale;
+            return (int)(HeightBase * ShowScale);
         }
 
         /// <summary>clsShowImg エラー内容返す</summary>
