@@ -788,7 +788,7 @@ namespace SAngler
         {
             System.ComponentModel.BackgroundWorker worker = (System.ComponentModel.BackgroundWorker)sender;
 
-            if (CheckRunProcCancel(worker, e) == false)
+            if (checkRunProcCancel(worker, e) == false)
             {
                 SetStatus(m_sStatusMsg + "Interrupted.", 0, false);
                 return;
@@ -829,7 +829,7 @@ namespace SAngler
         {
             System.ComponentModel.BackgroundWorker worker = (System.ComponentModel.BackgroundWorker)sender;
 
-            if (CheckRunProcCancel(worker, e) == false)
+            if (checkRunProcCancel(worker, e) == false)
             {
                 SetStatus(m_sStatusMsg + "Interrupted.", 0, false);
                 return;
