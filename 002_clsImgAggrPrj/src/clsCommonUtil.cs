@@ -52,7 +52,7 @@ namespace clsImgAggrPrj
         /// target is cut from the left. Example: ("7","0",3) gives "007", and ("12345","0",3) gives
         /// "345".
         /// </summary>
-        public static string getDisitNumPadding(string target, string padding, int disit)
+        public static string getDisitNumPadding(this string target, string padding, int disit)
         {
             string ret = "";
             for (int i = 0; i < disit; i++)

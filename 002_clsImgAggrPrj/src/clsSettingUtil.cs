@@ -11,6 +11,25 @@ namespace clsImgAggrPrj
     {
         private static readonly clsSetting CLS_SETTING = new clsSetting();
 
+        /// <summary>
+        /// Converts a radius on the detector into the x value of the output type (the order of
+        /// clsConfigProcess.CONFIG_OUTPUT_TYPE: Q [1/nm], Q [1/A], 2Theta [deg]). The radius and the
+        /// distance share one length scale, and the wavelength is in Angstrom.
+        /// </summary>
+        public static double getOutputTypeValueToR(emOutputType emType, double dRadius, double dDistance, double dWaveLength)
+        {
+            double dTwoTheta = System.Math.Atan(dRadius / dDistance);
+            switch ((int)emType)
+            {
+                case 0:
+                    return 10 * 4 * System.Math.PI * System.Math.Sin(dTwoTheta / 2) / dWaveLength;
+                case 1:
+                    return 4 * System.Math.PI * System.Math.Sin(dTwoTheta / 2) / dWaveLength;
+                default:
+                    return CLS_SETTING.getDegreeFromRadian(dTwoTheta);
+            }
+        }
+
         public static double getRadianFromDegree(double degree)
         {
             return CLS_SETTING.getRadianFromDegree(degree);

@@ -7,7 +7,7 @@ namespace SAngler.Tests
 {
     public class ImgAggrTests
     {
-        // Units as SAngler's fmMain.10 passes them: config lengths (cm) × 10^7, tilts in degrees.
+        // Units as SAngler's fmMain.10 passes them: config lengths (mm) × 10^7 (Å), tilts in degrees.
         private static clsSlopeCoordinate Slope(PointF pfCenter, double dDistCm, double dPixCm, double dPitch, double dH, double dV)
         {
             return new clsSlopeCoordinate(pfCenter, dDistCm * 1e7, dPixCm * 1e7, dPixCm * 1e7, dPitch, dH, dV);
@@ -102,6 +102,16 @@ namespace SAngler.Tests
             }
             // The tilt deforms the ring: it is no longer a circle of radius 250.
             Assert.True(dMax - dMin > 10);
+        }
+
+        [Fact]
+        public void RingRadiusIsWrittenAsQOrTwoThetaOfTheOutputType()
+        {
+            // Radius equal to the distance: 2θ = 45°, q = 4π sin(22.5°) / λ with λ = 1.5 Å.
+            double dQ = 4 * Math.PI * Math.Sin(Math.PI / 8) / 1.5;
+            Assert.Equal(dQ * 10, clsSettingUtil.getOutputTypeValueToR((emOutputType)0, 2e7, 2e7, 1.5), 9);
+            Assert.Equal(dQ, clsSettingUtil.getOutputTypeValueToR((emOutputType)1, 2e7, 2e7, 1.5), 9);
+            Assert.Equal(45.0, clsSettingUtil.getOutputTypeValueToR((emOutputType)2, 2e7, 2e7, 1.5), 9);
         }
     }
 }
