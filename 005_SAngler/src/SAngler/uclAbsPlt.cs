@@ -43,12 +43,6 @@ namespace SAngler
             InitializeComponent();
         }
 
-        /// <summary>変換係数（CF）</summary>
-        public double ConversionFactor
-        {
-            get { return m_dConversionFactor; }
-        }
-
         /// ****************************************************************
         /// <summary>
         /// コントロール初期化
