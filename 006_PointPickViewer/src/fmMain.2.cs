@@ -8,8 +8,6 @@ using System.Runtime.InteropServices;
 using System.IO;
 
 using clsImgAggrPrj;
-using RemoteTrace;
-using CLS_CONFPRC;
 
 namespace PointPickViewer
 {

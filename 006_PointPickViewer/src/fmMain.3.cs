@@ -8,7 +8,6 @@ using System.Linq;
 using System.Drawing.Printing;
 
 using clsImgAggrPrj;
-using RemoteTrace;
 
 
 using System.Windows.Forms.DataVisualization.Charting;

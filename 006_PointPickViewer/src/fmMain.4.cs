@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 
-using RemoteTrace;
 
 using System.Windows.Forms.DataVisualization.Charting;
-using CommonDef;
 using System.Runtime.CompilerServices;
 using System.Collections.Concurrent;
 using clsImgAggrPrj;

@@ -27,7 +27,6 @@ namespace PointPickViewer
         #endregion
 
         #region プライベート変数
-        private System.Windows.Forms.Timer tmDraw;
         #endregion
 
         #region プライベートフィールド
@@ -155,7 +154,7 @@ namespace PointPickViewer
                 bool bPlot = false;
                 bool bRawDap = false;
 
-                if ((iMode & (int)enkOutputMode.PLOT) > 0)
+                if ((iMode & (int)emOutput3DMode.Image) > 0)
                 {
                     bPlot = OutputPlot(ref sWk);
                     if (sWk.Length > 0)
@@ -165,7 +164,7 @@ namespace PointPickViewer
                 }
 
                 sWk = "";
-                if ((iMode & (int)enkOutputMode.RAW_DAP) > 0)
+                if ((iMode & (int)emOutput3DMode.Data) > 0)
                 {
                     bRawDap = Output3dData(ref sWk);
                     if (sWk.Length > 0)

@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 
-using Imaging.AggrInterfaces.AggrConst;
 
 namespace PointPickViewer
 {

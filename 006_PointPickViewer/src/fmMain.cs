@@ -264,6 +264,54 @@ namespace PointPickViewer
 		private DataGridViewTextBoxColumn clNo;
 		private DataGridViewTextBoxColumn clFile;
 
+		/// <summary>
+		/// グラフ表示切替（ビットマスク）：1 = PointPick, 2 = Transmittance
+		/// </summary>
+		public enum emGraphSwitch
+		{
+			g_PointPick = 1,
+			g_Transmittance = 2,
+			Both = 3,
+		}
+
+		/// <summary>
+		/// 最後に出力したファイルと日時
+		/// </summary>
+		public struct stFileInfo
+		{
+			public string sFileName;
+			public string sDate;
+
+			public stFileInfo(string sFileName, string sDate)
+			{
+				this.sFileName = sFileName;
+				this.sDate = sDate;
+			}
+		}
+
+		/// <summary>
+		/// 設定メニューから起動するプログラムの情報。Pid は未起動のとき -1。
+		/// </summary>
+		public class clsProcessStartInfo
+		{
+			public string MenuName { get; private set; }
+			public string Exe { get; private set; }
+			public string Args { get; private set; }
+			public int Pid { get; set; } = -1;
+
+			public clsProcessStartInfo(string sMenuName, string sExe, string sArgs)
+			{
+				this.MenuName = sMenuName;
+				this.Exe = sExe;
+				this.Args = sArgs;
+			}
+		}
+
+		/// <summary>
+		/// リモートコマンドを UI スレッドで実行するためのデリゲート
+		/// </summary>
+		private delegate void RemoteTraceDelegate();
+
 		public fmMain(string[] args)
 		{
 			InitializeComponent();
@@ -417,12 +465,14 @@ namespace PointPickViewer
 				else if (Regex.IsMatch(sArg, "^Interval="))
 				{
 					sValue = sArg.Replace("Interval=", "").Trim();
-					// A non-numeric Interval leaves m_iDrawInterval at -1 rather than keeping the
-					// default of 10.
+					// Interval comes in milliseconds and is counted here in ticks of
+					// TIME_DRAW_INTERVAL, at least one. A non-numeric Interval leaves
+					// m_iDrawInterval at -1 rather than keeping the default of 10.
 					if (!int.TryParse(sValue, out m_iDrawInterval))
 					{
 						m_iDrawInterval = -1;
 					}
+					else m_iDrawInterval = Math.Max(1, m_iDrawInterval / TIME_DRAW_INTERVAL);
 				}
 				else if (Regex.IsMatch(sArg, "^MonitorPath="))
 				{
@@ -462,11 +512,12 @@ namespace PointPickViewer
 				{
 					sValue = sArg.Replace("Debug=", "").Trim();
 					int iDebugMode = 0;
+					if (sValue.ToLower().Equals("true")) sValue = "1";
 
 					if (int.TryParse(sValue, out iDebugMode))
 					{
-						// Any positive integer turns debug on. Zero, a negative number or
-						// non-numeric text leaves it off.
+						// Any positive integer, or True, turns debug on. Zero, a negative
+						// number or other text leaves it off.
 						if (iDebugMode > 0)
 						{
 							m_bDebug = true;
@@ -639,7 +690,7 @@ namespace PointPickViewer
 			this.lblOutputType.Left = this.lblH_OutputType.Left+ this.lblH_OutputType.Width+ 2;
 			this.lblPoint.Left = this.lblH_Point.Left + this.lblH_Point.Width + 2;
 
-			SetPickInfo();
+			SetPickInfo(m_emOutputType, m_dPoint);
 
 			//列ヘッダの中央ぞろえ
 			dgvFileList.ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -714,7 +765,7 @@ namespace PointPickViewer
 			m_iMainPlotMax = (int)this.ntbPlotMax.Value;
 			lblPlotMax_SetText(m_iMainPlotMax);
 			lblDisplayRange_SetText(m_stMainLimitRangeIndex);
-			lblRangeX_SetText(m_cMainXRange);
+			lblRangeX_SetText(m_cMainXRange, false);
 
 			this.tsMem.Visible = this.m_bDebug;
 			this.grpDebug.Enabled = this.m_bDebug;
@@ -738,7 +789,7 @@ namespace PointPickViewer
 			this.cmbDebugCommand.Text = DEF_STR;
 
 			this.lblDrawCount_Set(0);
-			SetStatuslbl();
+			SetStatuslbl("");
 			SetTotalMem(DEF_STR);
 
 			this.tsProgress_Visible(false);
@@ -763,9 +814,9 @@ namespace PointPickViewer
 
 			clsGuiUtil.lblFileNum_SetText(this.lblFileNum, this.dgvFileList, 0);
 
-			this.lblH_Q_SetText();
+			this.lblH_Q_SetText(m_emOutputType);
 
-			this.SetDetailInfo();
+			this.SetDetailInfo(-1);
 
 			this.lblMainPrev.Cursor = Cursors.Hand;
 			this.lblMainNext.Cursor = Cursors.Hand;
