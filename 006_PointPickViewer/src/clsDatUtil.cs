@@ -69,9 +69,8 @@ namespace PointPickViewer
         /// </summary>
         public static void LoadAverageDataToSAngler(string[] arrContents, ref clsPlotData retAverage)
         {
-            // Stays -1 when no line starts with a digit, so the header loop below never runs and
-            // the data loop starts at -1.
-            int iStartRow = -1;
+            // When no line starts with a digit, every line is header and no row is read.
+            int iStartRow = arrContents.Length;
             for (int ii = 0; ii < arrContents.Length; ii++)
             {
                 if (System.Text.RegularExpressions.Regex.IsMatch(arrContents[ii], @"^\d"))
