@@ -104,8 +104,8 @@ namespace PointPickViewer
             outputPointPickDataToolStripMenuItem.Click += new EventHandler(mnOutputPointPickDataToolStripMenuItem_Click);
             output3dPlotDataToolStripMenuItem.Click += new EventHandler(mnOutput3dPlotDataToolStripMenuItem_Click);
             closeToolStripMenuItem.Click += new EventHandler(mnCloseToolStripMenuItem_Click);
-            // The extra menu items are wired only when the configuration lists menu entries.
-            if (CLS_CONFPRC.SYSTEM_INFO.PointPickViewerMenu.Count > 0)
+            // The extra menu items are wired only when a configuration was loaded and lists menu entries.
+            if ((CLS_CONFPRC != null) && (CLS_CONFPRC.SYSTEM_INFO.PointPickViewerMenu.Count > 0))
             {
                 for (var i = 0; i < this.MenuItem.Length; i++)
                 {
