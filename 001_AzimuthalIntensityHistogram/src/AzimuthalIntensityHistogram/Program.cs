@@ -1,0 +1,19 @@
+using System;
+using System.Windows.Forms;
+
+namespace AzimuthalIntensityHistogram
+{
+    static class Program
+    {
+        /// <summary>
+        /// アプリケーションのメイン エントリ ポイントです。
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new fmMain(args));
+        }
+    }
+}
