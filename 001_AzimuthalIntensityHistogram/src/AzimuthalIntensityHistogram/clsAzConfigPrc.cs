@@ -33,7 +33,8 @@ namespace AzimuthalIntensityHistogram
 
         public clsAzConfigPrc()
         {
-
+            // 設定ファイルが無いときの既定値
+            AzConf = new clsAzConfig();
         }
         /// <summary>
         /// 設定ファイル確認関数
@@ -95,7 +96,7 @@ namespace AzimuthalIntensityHistogram
                 // 逆シリアル化して、オブジェクト化する
                 XmlSerializer serializer1 = new XmlSerializer(typeof(clsAzConfig));
 
-                // On any failure AzConf keeps its earlier value, which is null before the first
+                // On any failure AzConf keeps its earlier value, the defaults before the first
                 // successful load.
                 AzConf = (clsAzConfig)serializer1.Deserialize(xr);
 

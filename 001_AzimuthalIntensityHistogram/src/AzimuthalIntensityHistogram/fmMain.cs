@@ -69,7 +69,7 @@ namespace AzimuthalIntensityHistogram
 		// JOBä÷òA
 
 		// è¡ãééËíiÅiãNìÆéûÇ…éÊìæÇ≈Ç´ÇÈÇÊÇ§Ç…ÇµÇΩÇÊÇ§Ç»ÉèÅ[ÉLÉìÉOÉfÉBÉåÉNÉgÉäÅj
-		private const string WORKING_FOLDER = "AihTmp\\";
+		private static readonly string WORKING_FOLDER = "AihTmp" + Path.DirectorySeparatorChar;
 		/// <summary>
 		/// Stays empty unless SetWorkingSetting enables working images. It then ends in
 		/// WORKING_FOLDER under the executable folder.
