@@ -237,7 +237,7 @@ namespace AzimuthalIntensityHistogram
 			_arrThresholdCoord = new List<Point>();
 
 			_sCurrentPath = Application.StartupPath;
-			_sCurrentPath = clsCommonUtil.chkPathEnd(_sCurrentPath);
+			_sCurrentPath += Path.DirectorySeparatorChar;
 			// Only the id is kept, for the debug title. The Process object is disposed at once.
 			Process pMyself = Process.GetCurrentProcess();
 
@@ -542,8 +542,8 @@ namespace AzimuthalIntensityHistogram
 		/// </summary>
 		private void SetWorkingSetting()
 		{
-			string sSAngler = clsCommonUtil.chkPathEnd(_sCurrentPath) + "SAngler.exe";
-			string sFlounder = clsCommonUtil.chkPathEnd(_sCurrentPath) + "Flounder.exe";
+			string sSAngler = _sCurrentPath + "SAngler.exe";
+			string sFlounder = _sCurrentPath + "Flounder.exe";
 
 			if (clsCommonUtil.chkFileExists(sSAngler))
 			{
@@ -561,7 +561,7 @@ namespace AzimuthalIntensityHistogram
 
 			if (_bWorkingImage)
 			{
-				_sWorkingPath = clsCommonUtil.chkPathEnd(_sCurrentPath) + WORKING_FOLDER;
+				_sWorkingPath = _sCurrentPath + WORKING_FOLDER;
 			}
 		}
 		// ÉOÉâÉtÇÃèâä˙âª
@@ -4437,7 +4437,8 @@ namespace AzimuthalIntensityHistogram
 
 			string sTitle = "mask file(*.mask)|*.mask";
 			string sGetExt = "mask";
-			string sPlacePath = clsCommonUtil.getDirectoryName(_sMaskFile);
+			// No mask yet: the dialog opens without a folder (GetDirectoryName throws on "").
+			string sPlacePath = _sMaskFile.Length > 0 ? clsCommonUtil.getDirectoryName(_sMaskFile) : "";
 			sFile = clsGuiUtil.getSaveFile(sTitle, sGetExt, "Save mask file", sPlacePath, _sMaskFile);
 
 			bool bOutput = false;
