@@ -1,13 +1,16 @@
 namespace clsImgAggrPrj
 {
     /// <summary>
-    /// 差分処理に使う dat ファイルと、その濃度・倍率 (設定に保存する)。
+    /// A data file of a subtraction with its concentration and multiplier (user config).
     /// </summary>
     public class clsSubtractFile
     {
+        /// <summary>File</summary>
         public string File { get; set; } = "";
-        public double Conc { get; set; }
-        public double Multi { get; set; } = 1.0;
+        /// <summary>Concentration</summary>
+        public double Conc { get; set; } = 0;
+        /// <summary>Multiplier</summary>
+        public double Multi { get; set; } = 1;
 
         public clsSubtractFile()
         {

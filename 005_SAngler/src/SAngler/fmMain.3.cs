@@ -1,29 +1,11 @@
 using clsImgAggrPrj;
-using clsSAnglerCore;
-using DataAccess;
-using EnumPr;
-using InterFace;
-using SAngler.CLS_FUNC;
-using SAngler.CLS_FUNC.AVERAGING;
-using SAngler.CLS_FUNC.INTEGRATION;
-using SAngler.CLS_FUNC.CALIBRATION;
-using SAngler.CLS_FUNC.MASK;
-using SAngler.CLS_SETUP;
-using SAngler.CLS_UTIL;
-using SAngler.CLS_UTIL.GUI;
-using SAngler.CONTROL;
-using clsDetecterGapCreater;
-using SAnglerCore;
-using CLS_COMMON.CLS;
 using System;
 using System.IO.Pipes;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using System.Windows.Threading;
 using System.Net.NetworkInformation;
 using static System.Net.Mime.MediaTypeNames;
 using System.Diagnostics.Eventing.Reader;
-using CLS_COMMON.CLS.TIFFLIB;
 
 namespace SAngler
 {
@@ -44,9 +26,9 @@ namespace SAngler
             eigerHdfConverterToolStripMenuItem.Click += new System.EventHandler(eigerHdfConverterToolStripMenuItem_Click);
             // With an empty CustomFunc list the for loop would not run anyway. The guard only
             // skips the loop setup.
-            if (CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count > 0)
+            if (CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count > 0)
             {
-                for (int i = 0; i < CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count; i++)
+                for (int i = 0; i < CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count; i++)
                 {
                     // This indexes toolsMenuItem by position for every entry in
                     // CLS_CONF_PRC.SYSTEM_INFO.CustomFunc, so toolsMenuItem must hold at least

@@ -182,7 +182,7 @@ namespace SAngler
 
             // Buttons are locked while the rings are drawn and unlocked afterwards.
             LockBtn(false, false, false);
-            uclPict.ShowRefineRing();
+            uclPict.ShowRefineRing(Color.Empty);
             LockBtn(true, false, false);
         }
         #endregion
@@ -300,14 +300,14 @@ namespace SAngler
         /// コンボボックス設定関数
         /// </summary>
         /// <param name="emSelect">選択タブ</param>
-        private void InitDetectorName(emSelectTab emSelect)
+        private void InitDetectorName(emTabMainIndex emSelect)
         {
             ComboBox cmbName = null;
             ComboBox cmbModel = null;
 
             switch (emSelect)
             {
-                case emSelectTab.Config:
+                case emTabMainIndex.Detector:
                     cmbName = cmbDetcName;
                     cmbModel = cmbDetcModel;
                     break;
@@ -847,7 +847,7 @@ namespace SAngler
             CLS_SETUP.CLS_IMG_OPE.ImageObjectList = null;
             if (cImg.SetSumImageData(cEiger))
             {
-                CLS_SETUP.CLS_IMG_OPE.ImageObjectList = new object[1];
+                CLS_SETUP.CLS_IMG_OPE.ImageObjectList = new clsImgAggrPrj.clsImgData[1];
                 ((object[])CLS_SETUP.CLS_IMG_OPE.ImageObjectList)[0] = cImg.SumImageData;
                 bRet = true;
             }

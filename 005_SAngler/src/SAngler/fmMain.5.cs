@@ -783,7 +783,7 @@ namespace SAngler
 
             for (int i = 0; i < ARR_REFINE_CALI_D.Count; i++)
             {
-                RefineCalibration item = ARR_REFINE_CALI_D[i];
+                stRefineCalibrantInfo item = ARR_REFINE_CALI_D[i];
                 if (item.bEnable)
                 {
                     // This is Bragg's law. q = 2π/d, θ = asin(λq/4π), and the radius on the
@@ -806,7 +806,7 @@ namespace SAngler
                                                                                , (float)(bcY))
                                                                     , DIST, PIXEL_X, PIXEL_Y, 1, SIZEX, SIZEY);
                     double dTmpSita = slope.GetTwoTheta(HOKAN_RADI);
-                    Point[] arrPt = slope.GetCoordinateArr(dr, dTmpSita / 2, this.CALIBRATION_SECTOR_DEF);
+                    Point[] arrPt = slope.GetCoordinateArr(dr, dTmpSita / 2, CALIBRATION_SECTOR_DEF);
 
                     uclPict.SetRangeRingInfo(DBX, DBY, dr, ringY, ringX, SIZEX, SIZEY, arrPt);
                 }

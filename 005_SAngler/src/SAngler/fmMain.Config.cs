@@ -7,18 +7,13 @@ using Al = System.Windows.Forms.AnchorStyles;
 namespace SAngler
 {
   using clsImgAggrPrj;
-  using clsImgAggrPrj.Scripting;
   using System.Drawing.Drawing2D;
   using System.Linq;
   using System.Drawing.Imaging;
   using System.Runtime.InteropServices;
   using System.Diagnostics;
   using System.IO;
-  using clsTools;
   using static clsImgAggrPrj.clsCommonUtil;
-  using clsImgAggrPrj.Scripting.PyAccess;
-  using SyncLib;
-  using clsLogWriter;
 
   partial class fmMain
   {
@@ -115,7 +110,7 @@ namespace SAngler
     /// flg enables or disables the detector, mask, calibration and averaging controls. auto=true
     /// leaves btnAveAuto as it is. other=true always refreshes the averaging category data.
     /// </summary>
-    public void LockBtn(bool flg, bool auto, bool other)
+    public void LockBtn(bool flg = true, bool auto = false, bool other = false)
     {
       // btnMskSave is set here only when an image is loaded, but the block below sets it again
       // without that check.
@@ -735,7 +730,7 @@ namespace SAngler
             retErr += "- Please select the [Facility].\r\n";
             info = false;
           }
-          else if (!CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(cmbFacility.SelectedItem.ToString(), emFacilitySearch.ID, out facility))
+          else if (!CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(cmbFacility.SelectedItem.ToString(), emFacilitySearch.Name, ref facility))
           {
             retErr += "- Failed to get the configuration file. [Facility].\r\n";
             info = false;
@@ -970,7 +965,7 @@ namespace SAngler
             double dCount = 0.0d;
             // CounterFile[0] is indexed without a check, so the facility must define at least one
             // counter file.
-            if (cCounterFileInfo.GetCounterInfoPlus(sCheckFileName, cFacility.CounterFile[0].Id, out dCount))
+            if (cCounterFileInfo.GetCounterInfoPlus(sCheckFileName, cFacility.CounterFile[0].Id, ref dCount))
             {
               b = true;
             }
