@@ -830,6 +830,8 @@ namespace AzimuthalIntensityHistogram
                 bRet = false;
             }
 
+            // retImage is handed back to the caller, so clsImgAggr must not dispose it.
+            cimg.ImageObjectList = null;
             cimg.Dispose();
             cimg = null;
 

@@ -16,6 +16,8 @@ namespace SAngler.Tests
         /// </summary>
         public static int Main(string[] args)
         {
+            // `mono SAngler.Tests.exe azimuthal Class Method`: a form test of AzimuthalIntensityHistogram (AzHarness)
+            if (args[0] == "azimuthal") { return AzHarness.Child(args); }
             clsRemoteClient client = new clsRemoteClient(args[1], args[2]);
             if (!client.StartClient())
             {
