@@ -13,8 +13,8 @@ using clsImgAggrPrj;
 namespace SAngler.Tests
 {
     /// <summary>
-    /// Runs fmMain of AzimuthalIntensityHistogram on its own UI thread and answers its modal dialogs
-    /// (message boxes, file dialogs, About, Setting) from a queue, the way a user would.
+    /// Runs fmMain of AzimuthalIntensityHistogram (each test in its own process) and answers its modal
+    /// dialogs (message boxes, file dialogs, About, Setting) from a queue, the way a user would.
     /// </summary>
     internal sealed class AzHarness
     {
