@@ -13,12 +13,12 @@ namespace clsImgAggrPrj
 
         /// <summary>
         /// Converts a radius on the detector into the x value of the output type (the order of
-        /// clsConfigProcess.CONFIG_OUTPUT_TYPE: Q [1/nm], Q [1/A], 2Theta [deg]). The radius and the
-        /// distance share one length scale, and the wavelength is in Angstrom.
+        /// clsConfigProcess.CONFIG_OUTPUT_TYPE: Q [1/nm], Q [1/A], 2Theta [deg]). The radius is in mm
+        /// scaled by 10^7 (Angstrom), the distance in mm as the config holds it, the wavelength in Angstrom.
         /// </summary>
         public static double getOutputTypeValueToR(emOutputType emType, double dRadius, double dDistance, double dWaveLength)
         {
-            double dTwoTheta = System.Math.Atan(dRadius / dDistance);
+            double dTwoTheta = System.Math.Atan(dRadius / (dDistance * System.Math.Pow(10, 7)));
             switch ((int)emType)
             {
                 case 0:

@@ -107,11 +107,11 @@ namespace SAngler.Tests
         [Fact]
         public void RingRadiusIsWrittenAsQOrTwoThetaOfTheOutputType()
         {
-            // Radius equal to the distance: 2θ = 45°, q = 4π sin(22.5°) / λ with λ = 1.5 Å.
+            // Radius (mm × 10^7) equal to the distance (mm): 2θ = 45°, q = 4π sin(22.5°) / λ with λ = 1.5 Å.
             double dQ = 4 * Math.PI * Math.Sin(Math.PI / 8) / 1.5;
-            Assert.Equal(dQ * 10, clsSettingUtil.getOutputTypeValueToR((emOutputType)0, 2e7, 2e7, 1.5), 9);
-            Assert.Equal(dQ, clsSettingUtil.getOutputTypeValueToR((emOutputType)1, 2e7, 2e7, 1.5), 9);
-            Assert.Equal(45.0, clsSettingUtil.getOutputTypeValueToR((emOutputType)2, 2e7, 2e7, 1.5), 9);
+            Assert.Equal(dQ * 10, clsSettingUtil.getOutputTypeValueToR((emOutputType)0, 2e7, 2, 1.5), 9);
+            Assert.Equal(dQ, clsSettingUtil.getOutputTypeValueToR((emOutputType)1, 2e7, 2, 1.5), 9);
+            Assert.Equal(45.0, clsSettingUtil.getOutputTypeValueToR((emOutputType)2, 2e7, 2, 1.5), 9);
         }
     }
 }
