@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 
 using clsImgAggrPrj;
+using emDataType = SAngler.emAutoDataType;
 
 namespace SAngler
 {
@@ -2482,7 +2483,7 @@ namespace SAngler
                         else if (CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.LinkageAutorg == 1)
                         {
                             // Autorgファイルの作成
-                            bAutorg = cAutorg.Autorg_kek(cResultAna.sFileName);
+                            bAutorg = cAutorg.Autorg_talvitec(cResultAna.sFileName);
                             cResultGui.emAutorg = emAutorgAppIndex.Autorg_kek;
                         }
                         

@@ -213,7 +213,7 @@ namespace SAngler
                 }
 
                 // 選択画像情報欄を更新
-                this.lblDetector_SetText(emSelectTab.Mask, m_stCalibrationDetector);
+                this.lblDetector_SetText(emTabMainIndex.Mask, m_stCalibrationDetector);
 
                 // Maskの有効範囲に関するラジオボタンのチェックを更新
                 this.SetEnableMskModRange();
@@ -321,7 +321,7 @@ namespace SAngler
             try
             {
                 // 選択画像情報欄を更新
-                this.lblDetector_SetText(emSelectTab.Calibration, m_stCalibrationDetector);
+                this.lblDetector_SetText(emTabMainIndex.Calibration, m_stCalibrationDetector);
 
                 // Calibrantデータを取得
                 iIdx = -1;
@@ -798,7 +798,7 @@ namespace SAngler
             {
                 header = "Item";
             }
-            this.dgvAveRangeList.Columns[(int)EMColumnIndexRangeListAve.FILE].HeaderText = header;
+            this.dgvAveRangeList.Columns[(int)emAveRangeListColumn.File].HeaderText = header;
 
             grpPrcEigerAll.Visible = IsHdfData;
             grpPrcEigerAll.Enabled = IsHdfData;
@@ -872,7 +872,7 @@ namespace SAngler
             try
             {
                 // 検出器
-                lblDetector_SetText(emSelectTab.Averaging, m_stCalibrationDetector);
+                lblDetector_SetText(emTabMainIndex.Averaging, m_stCalibrationDetector);
 
                 string s置換 = "",
                     sType = "",
@@ -935,7 +935,7 @@ namespace SAngler
                     int iIdx = GetCmbIdxFileType(CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.FileType);
                     if (iIdx >= 0)
                     {
-                        CATEGORY_DEVICE_INFO cDevice
+                        clsFileType cDevice
                                             = CLS_SETUP.CLS_CONF_PRC.DETECTOR_INFO.FileType[iIdx];
 
                         // 機種を表示

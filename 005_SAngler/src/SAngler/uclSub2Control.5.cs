@@ -1,10 +1,5 @@
-using clsCounterToDat;
-using clsCounterToDatDalreria;
 using clsImgAggrPrj;
-using Ixronor.Image;
 using Python.Runtime;
-using SAngler.gymEiger;
-using SAngler.SubtractModule;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -679,7 +674,7 @@ namespace SAngler
                     }
 
                     /* ファイル数をセットする */
-                    lblFileNum_SetText(lblImageFileNum, lstImageFile, cData.Files.Length);
+                    lblFileNum_SetText(lblImageFileNum, lstImageFile, cData.Files.Length, false);
                 }
 
                 if (cData != null)
