@@ -362,7 +362,7 @@ namespace SAngler
 			// image entry is the file path.
 			if (IsHdfData)
 			{
-				conv_items = ConvStringToEigerEntryFile(eigerSavePath, items);
+				conv_items = new List<string>(items);
 				_MskCalImageFile = conv_items[0].Split('\t')[0];
 				_MskCalMaskFile = conv_items[1];
 			}
@@ -373,8 +373,8 @@ namespace SAngler
 
 			if (_MskCalMaskFile.Length > 0)
 			{
-				int width = Convert.ToInt32(txtWidth.Text);
-				int height = Convert.ToInt32(txtHeight.Text);
+				int width = (int)m_stCalibrationDetector.lWidth;
+				int height = (int)m_stCalibrationDetector.lHeight;
 				int start_x = (int)CLS_SETUP.CLS_CONF_PRC.m_stImageRegion.dX;
 				int start_y = (int)CLS_SETUP.CLS_CONF_PRC.m_stImageRegion.dY;
 				// The allowed range is the region origin plus half the region size. For example, a

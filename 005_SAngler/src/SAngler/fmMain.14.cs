@@ -708,12 +708,12 @@ namespace SAngler
                 case emLinkageStatus.FileLoad:
                     if (CLS_AUTO.CheckFileList(CLS_AUTO.ImgPath, true))
                     {
-                        // Once the files are found the timeout is stopped. If averaging returns
-                        // Error, polling stops too.
+                        // Once the files are found the timeout is stopped. When averaging reports
+                        // End (no more files), polling stops and the linkage run goes on.
                         tmLinkageTimeout.Enabled = false;
                         m_bLinkageTimeoutEnabled = false;
 
-                        if (CLS_AUTO.procAutoAve() == (int)emErrorStatus.Error)
+                        if (CLS_AUTO.procAutoAve() == (int)emErrorStatus.End)
                         {
                             tmLinkageInterval.Enabled = false;
                             m_bLinkageIntervalEnabled = false;

@@ -24,9 +24,9 @@ namespace SAngler
             toolsToolStripMenuItem.Click += new System.EventHandler(toolsToolStripMenuItem_Click);
             pointPickViewerToolStripMenuItem.Click += new System.EventHandler(pointPickViewerToolStripMenuItem_Click);
             eigerHdfConverterToolStripMenuItem.Click += new System.EventHandler(eigerHdfConverterToolStripMenuItem_Click);
-            // With an empty CustomFunc list the for loop would not run anyway. The guard only
-            // skips the loop setup.
-            if (CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count > 0)
+            // The custom items exist only once InitControlMenu has built them (after the settings
+            // are read; never in linkage mode).
+            if (toolsMenuItem != null)
             {
                 for (int i = 0; i < CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.CustomFunc.Count; i++)
                 {

@@ -99,7 +99,7 @@ namespace SAngler
                 //
                 for (long lY = 0; lY < lHeight; lY++)
                 {
-                    if (!CheckRunProcCancel(worker, e))
+                    if (!clsImgAggrPrj.clsGuiUtil.checkRunProcCancel(worker, e))
                     {
                         return (bRet);
                     }
@@ -459,7 +459,7 @@ namespace SAngler
                 {
                     // Cancelling throws so that the shared catch records "Interrupted" in retErr
                     // and returns false.
-                    if (!CheckRunProcCancel(bw, e))
+                    if (!clsImgAggrPrj.clsGuiUtil.checkRunProcCancel(bw, e))
                     {
                         bRet = false;
                         throw new Exception("[Survey] Interrupted.");

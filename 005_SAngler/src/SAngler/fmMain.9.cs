@@ -34,7 +34,7 @@ namespace SAngler {
 
             // This checks for cancel before any work starts, so a cancel that is already pending
             // returns false without sending a progress report.
-            if (!CheckRunProcCancel(bw, e)) {
+            if (!clsImgAggrPrj.clsGuiUtil.checkRunProcCancel(bw, e)) {
                 return rstStatus;
             }
 
@@ -177,7 +177,7 @@ namespace SAngler {
 
                     // 探索実行(校正中心・距離・波長)
                     for (int iBeg = 0; iBeg < 5; iBeg++) {
-                        if (!CheckRunProcCancel(bw, e)) {
+                        if (!clsImgAggrPrj.clsGuiUtil.checkRunProcCancel(bw, e)) {
                             rstStatus = false;
                             throw new Exception("[Refine] Interrupted.");
                         }
@@ -257,7 +257,7 @@ namespace SAngler {
                                 arrMatchCaliResult = new List<clsImgAggrPrj.stCalibrationParam>(GetDataEnabledNum(cRefCali));
                             }
 
-                            if (!CheckRunProcCancel(bw, e)) {
+                            if (!clsImgAggrPrj.clsGuiUtil.checkRunProcCancel(bw, e)) {
                                 rstStatus = false;
                                 throw new Exception("[Refine] Interrupted.");
                             }
@@ -391,7 +391,7 @@ namespace SAngler {
                             pstCurrent.WaveLength = gcEvI;
                             pstCurrent.Distance = gcEvS;
 
-                            if (!CheckRunProcCancel(bw, e)) {
+                            if (!clsImgAggrPrj.clsGuiUtil.checkRunProcCancel(bw, e)) {
                                 rstStatus = false;
                                 throw new Exception("[Refine] Interrupted.");
                             }

@@ -749,7 +749,7 @@ namespace SAngler
             List<string> File_S = new List<string>();
             // GetCounterFile returns an empty path on failure and gives its error message through
             // file.
-            sCountFile = GetCounterFile(sSel, out file);
+            sCountFile = GetCounterFile(sSel, ref file);
             if (sCountFile.Length == 0)
             {
               info = false;

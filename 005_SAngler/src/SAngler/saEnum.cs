@@ -179,6 +179,8 @@ namespace SAngler
     public enum emErrorStatus
     {
         Error = -1,
+        /// <summary>ファイルが来なくなり平均化を終えた</summary>
+        End = 9,
     }
 
     /// <summary>ステータス表示の種類（SetStatus の数値引数）</summary>
