@@ -56,7 +56,7 @@ namespace SAngler
         private clsSetup      CLS_SETUP;  // 初期設定管理クラス
         private clsLog        CLS_LOG;    // Log管理クラス
         private clsAnalysisOutput CLS_OUTPUT; // Analysis結果Output
-        private clsProcessUnitFunc _ProcessUnit;
+        private clsProcessUnitFunc _ProcessUnit = new clsProcessUnitFunc();
         private clsEigerHdfPythonFunc _EigerPython;
         private clsSubtractCondition1Info m_cSubCond = null;
         public List<stConcItem> ARR_CONC_INFO;

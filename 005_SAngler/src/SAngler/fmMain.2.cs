@@ -231,6 +231,8 @@ namespace SAngler
       if (m_bLinkage)
       {
         InitAuto(sPath);
+        // A refused start returns before InitEvent; fmMain_Shown then closes the program.
+        if (m_bAutoStartNg) Shown += new EventHandler(fmMain_Shown);
       }
       else
       {
