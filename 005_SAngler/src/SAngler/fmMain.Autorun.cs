@@ -80,7 +80,7 @@ namespace SAngler
         private void StartPointPickViewer()
         {
             int iInterval = Math.Max(1, CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.AutoCycle / 1000);
-            m_cRemote.StartServerExe(APP_POINTPICKVIEWER, true, new Point(Right, Top), POINTPICKVIEWER_PROCESS, POINTPICKVIEWER_MARSHAL, iInterval, m_bDebug);
+            m_cRemote.StartServerExe(APP_POINTPICKVIEWER, true, Location, POINTPICKVIEWER_PROCESS, POINTPICKVIEWER_MARSHAL, iInterval, m_bDebug);
             if (m_cRemote.StartClientChannel(POINTPICKVIEWER_PROCESS, POINTPICKVIEWER_MARSHAL))
             {
                 lblAutoUri.Text = m_cRemote.Client.ProcessUri;
