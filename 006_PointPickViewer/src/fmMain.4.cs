@@ -8,7 +8,6 @@ using System.Diagnostics;
 
 
 using System.Windows.Forms.DataVisualization.Charting;
-using CommonDef;
 using System.Runtime.CompilerServices;
 using System.Collections.Concurrent;
 using clsImgAggrPrj;
