@@ -869,7 +869,8 @@ namespace SAngler
             // The file is written only after the graphics are disposed, so the drawing is complete
             // when saved. A failure here throws to the caller, because this method catches no
             // exceptions.
-            bmpWrite.Save(file, ifm);
+            // GDI+ opens the name as it stands, so folders joined with '\' get this system's separator.
+            bmpWrite.Save(file.Replace('\\', Path.DirectorySeparatorChar), ifm);
 
             bmpCtrl.Dispose();
             bmpWrite.Dispose();
