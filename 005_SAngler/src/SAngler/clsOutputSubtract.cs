@@ -15,7 +15,7 @@ namespace SAngler
         //拡張子
         private const string FILE_EXTENSION = "_sub.dat";
         //出力DATクラス名
-        private const string SUBTRACT_CLASS = "Subtact_1";
+        private const string SUBTRACT_CLASS = "Subtract_1";
 
         #endregion
 
