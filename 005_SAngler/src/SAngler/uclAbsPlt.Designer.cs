@@ -1,4 +1,4 @@
-namespace SAngler
+﻿namespace SAngler
 {
     partial class uclAbsPlt
     {
@@ -58,7 +58,7 @@ namespace SAngler
             | System.Windows.Forms.AnchorStyles.Right)));
             this.chtAbs.Location = new System.Drawing.Point(3, 3);
             this.chtAbs.Name = "chtAbs";
-            this.chtAbs.Size = new System.Drawing.Size(544, 472);
+            this.chtAbs.Size = new System.Drawing.Size(625, 510);
             this.chtAbs.TabIndex = 1;
             // 
             // grpResult
@@ -80,9 +80,9 @@ namespace SAngler
             this.grpResult.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
             this.grpResult.Font = new System.Drawing.Font("MS UI Gothic", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.grpResult.Location = new System.Drawing.Point(3, 481);
+            this.grpResult.Location = new System.Drawing.Point(3, 520);
             this.grpResult.Name = "grpResult";
-            this.grpResult.Size = new System.Drawing.Size(544, 130);
+            this.grpResult.Size = new System.Drawing.Size(625, 130);
             this.grpResult.TabIndex = 0;
             this.grpResult.TabStop = false;
             this.grpResult.Text = "Result";
@@ -92,7 +92,7 @@ namespace SAngler
             // btnSetAverage
             // 
             this.btnSetAverage.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.btnSetAverage.Location = new System.Drawing.Point(475, 98);
+            this.btnSetAverage.Location = new System.Drawing.Point(480, 98);
             this.btnSetAverage.Name = "btnSetAverage";
             this.btnSetAverage.Size = new System.Drawing.Size(55, 23);
             this.btnSetAverage.TabIndex = 31;
@@ -242,7 +242,7 @@ namespace SAngler
             this.Controls.Add(this.chtAbs);
             this.Controls.Add(this.grpResult);
             this.Name = "uclAbsPlt";
-            this.Size = new System.Drawing.Size(791, 636);
+            this.Size = new System.Drawing.Size(635, 660);
             this.grpResult.ResumeLayout(false);
             this.grpResult.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.chtAbs)).EndInit();
