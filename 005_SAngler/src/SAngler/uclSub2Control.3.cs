@@ -47,13 +47,12 @@ namespace SAngler
             string sColI0 = "";
             string sColI1 = "";
 
-            // Index 0 of the column combos is a leading item and counts as "not selected". Only an
-            // index above 0 yields a column name.
-            if (cmbColI0.SelectedIndex > 0)
+            // Only a selected column yields a column name.
+            if (cmbColI0.SelectedIndex >= 0)
             {
                 sColI0 = cmbColI0.SelectedItem.ToString();
             }
-            if (cmbColI1.SelectedIndex > 0)
+            if (cmbColI1.SelectedIndex >= 0)
             {
                 sColI1 = cmbColI1.SelectedItem.ToString();
             }

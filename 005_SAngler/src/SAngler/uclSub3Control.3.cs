@@ -618,13 +618,12 @@ namespace SAngler
             int iIdx1 = -1;
             if (bDef == false)
             {
-                // Index 0 in these combo boxes is not a column choice, so a value is computed only
-                // when both combos select a real column.
-                if (cmbColI0.SelectedIndex > 0)
+                // A value is computed only when both combos select a column.
+                if (cmbColI0.SelectedIndex >= 0)
                 {
                     iIdx0 = CategoryData.GetIndexToFacilityColName(cmbColI0.SelectedItem.ToString());
                 }
-                if (cmbColI1.SelectedIndex > 0)
+                if (cmbColI1.SelectedIndex >= 0)
                 {
                     iIdx1 = CategoryData.GetIndexToFacilityColName(cmbColI1.SelectedItem.ToString());
                 }
