@@ -77,7 +77,7 @@ namespace SAngler
             retArrLog.Add(" - I0ID: " + m_stCategoryAverage.sCol0Id + " I1ID:" + m_stCategoryAverage.sCol1Id);
 
             //Dark
-            if (CategoryData.DarkData != null && CategoryData.DarkData.Files.Length > 0)
+            if (CategoryData.DarkData != null && CategoryData.DarkData.FileCount > 0)
             {
                 info = " - " + CategoryData.DarkData.GetIdAlphabetStr(true) + " "
                     + CategoryData.DarkData.GetCategoryStr(false, false);
@@ -85,7 +85,7 @@ namespace SAngler
                 retArrLog.Add(info);
             }
             //Air
-            if (CategoryData.AirData != null && CategoryData.AirData.Files.Length > 0)
+            if (CategoryData.AirData != null && CategoryData.AirData.FileCount > 0)
             {
                 info = " - " + CategoryData.AirData.GetIdAlphabetStr(true) + " "
                     + CategoryData.AirData.GetCategoryStr(false, false);
@@ -93,7 +93,7 @@ namespace SAngler
                 retArrLog.Add(info);
             }
             //Cell
-            if (CategoryData.CellData != null && CategoryData.CellData.Files.Length > 0)
+            if (CategoryData.CellData != null && CategoryData.CellData.FileCount > 0)
             {
                 info = " - " + CategoryData.CellData.GetIdAlphabetStr(true) + " "
                     + CategoryData.CellData.GetCategoryStr(false, false);
@@ -101,7 +101,7 @@ namespace SAngler
                 retArrLog.Add(info);
             }
             //Background
-            if (CategoryData.BackgroundData != null && CategoryData.BackgroundData.Files.Length > 0)
+            if (CategoryData.BackgroundData != null && CategoryData.BackgroundData.FileCount > 0)
             {
                 info = " - " + CategoryData.BackgroundData.GetIdAlphabetStr(true) + " "
                     + CategoryData.BackgroundData.GetCategoryStr(false, false);
@@ -112,7 +112,7 @@ namespace SAngler
             if (m_cCategorySample != null)
             {
                 clsCategoryDataInfo cSample = m_cCategorySample;
-                if (cSample.Files.Length > 0)
+                if (cSample.FileCount > 0)
                 {
                     info = " - " + cSample.GetIdAlphabetStr(true) + " "
                         + cSample.GetCategoryStr(false, false);
@@ -423,6 +423,9 @@ namespace SAngler
 
             string typeMsg2 = clsCommonUtil.getDate(@"yyyy/MM/dd", @"HH:mm:ss.fff")
                     + " <<-- Subtract_2 Averaging End.";
+
+            // The averaged rows show their I1/I0 and transmittance; the cell row only when a cell is used.
+            m_arrDgvRowResultVisible = new bool[] { true, true, bCell, true, true };
 
             sendMsg = "<cap>All Complete !\t<vis>";
             // 5 matches iMax in funcCategoryAverageData, so the bar ends full.
