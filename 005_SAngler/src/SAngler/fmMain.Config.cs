@@ -7,18 +7,13 @@ using Al = System.Windows.Forms.AnchorStyles;
 namespace SAngler
 {
   using clsImgAggrPrj;
-  using clsImgAggrPrj.Scripting;
   using System.Drawing.Drawing2D;
   using System.Linq;
   using System.Drawing.Imaging;
   using System.Runtime.InteropServices;
   using System.Diagnostics;
   using System.IO;
-  using clsTools;
   using static clsImgAggrPrj.clsCommonUtil;
-  using clsImgAggrPrj.Scripting.PyAccess;
-  using SyncLib;
-  using clsLogWriter;
 
   partial class fmMain
   {
