@@ -210,13 +210,6 @@ namespace SAngler
             return txt;
         }
 
-        #region Analysis methods.
-        public void UpdateAnaPltList()
-        {
-
-        }
-        #endregion
-
         #region Calibration methods.
 
         /// <summary>
