@@ -1,47 +1,162 @@
 using System;
 using System.Collections.Generic;
+using clsImgAggrPrj;
 
 namespace SAngler
 {
     /// <summary>
-    /// The open analysis plot windows (fmAnaPlt), shared by fmMain, its analysis controls and the windows
-    /// themselves, and the names used for plot kinds, scaling states and output units.
+    /// 解析グラフ画面 1 枚分の情報
+    /// </summary>
+    public class clsAnaFrmInfo : ICloneable
+    {
+        /// <summary>識別番号</summary>
+        public int iId;
+        /// <summary>一覧での名称</summary>
+        public string sName = "";
+        /// <summary>グラフの種類</summary>
+        public emAnaPltMode emClass = emAnaPltMode.None;
+        /// <summary>換算状態</summary>
+        public emStdState emState = emStdState.None;
+        /// <summary>画面のハンドル</summary>
+        public IntPtr hwndFrm = IntPtr.Zero;
+        /// <summary>表示する dat ファイル</summary>
+        public List<string> arrFile = new List<string>();
+
+        /// <summary>
+        /// クローン
+        /// </summary>
+        public clsAnaFrmInfo Clone()
+        {
+            clsAnaFrmInfo ret = (clsAnaFrmInfo)MemberwiseClone();
+            ret.arrFile = new List<string>(arrFile);
+            return ret;
+        }
+
+        object ICloneable.Clone()
+        {
+            return Clone();
+        }
+    }
+
+    /// <summary>
+    /// 解析結果の出力内容
+    /// </summary>
+    public class clsAnaOutput
+    {
+        /// <summary>出力フォルダ</summary>
+        public string sPath = "";
+        /// <summary>まとめて出力するファイル名</summary>
+        public string sCollectFile = "";
+        /// <summary>まとめて出力するか</summary>
+        public bool bCollect;
+        /// <summary>ファイルごとに出力するか</summary>
+        public bool bIndiv;
+        /// <summary>解析データ</summary>
+        public List<clsAnalysisInfo> arrList = new List<clsAnalysisInfo>();
+        /// <summary>ギニエ解析の結果（arrList と同じ順）</summary>
+        public List<clsAnaGuiResult> arrResult = new List<clsAnaGuiResult>();
+    }
+
+    /// <summary>
+    /// 開いている解析グラフ画面の一覧
     /// </summary>
     public class clsAnalysisPlot
     {
-        private readonly string[] CLASS_NAME = { "Log", "Guinier", "Kratky", "N_Kratky" };
-        private readonly string[] CLASS_NAME_SHORT = { "Log", "Gui", "Kra", "NKra" };
-
-        private List<clsAnaFrmInfo> m_arrAnaInfo = new List<clsAnaFrmInfo>();
-        private int m_iLastId = 0;
-        private int m_iNameCount = 0;
-
-        #region Names
+        /// <summary>画面の一覧</summary>
+        private List<clsAnaFrmInfo> m_arrAnaListInfo = new List<clsAnaFrmInfo>();
+        /// <summary>次に振る番号</summary>
+        private int m_iNextId = 1;
 
         /// <summary>
-        /// Name of a new window of the kind: the kind and a running number, e.g. "Guinier_03".
+        /// 画面の登録（番号を振る）
         /// </summary>
-        public string GetListName(emAnaPltMode emCls)
+        public void AddArrAnaListInfo(clsAnaFrmInfo cAna)
         {
-            m_iNameCount++;
-            return GetClassName(emCls, false) + "_" + m_iNameCount.ToString("00");
+            cAna.iId = m_iNextId++;
+            m_arrAnaListInfo.Add(cAna);
         }
 
         /// <summary>
-        /// Name of the plot kind ("" for None); bShort gives the short form.
+        /// 画面情報の更新（同じハンドルの画面を置き換える）
         /// </summary>
-        public string GetClassName(emAnaPltMode emCls, bool bShort)
+        public void UpdateArrAnaListInfo(clsAnaFrmInfo cAna)
         {
-            int idx = (int)emCls;
-            if (idx < 0 || idx >= CLASS_NAME.Length)
-            {
-                return "";
-            }
-            return bShort ? CLASS_NAME_SHORT[idx] : CLASS_NAME[idx];
+            int idx = m_arrAnaListInfo.FindIndex(c => c.hwndFrm == cAna.hwndFrm);
+            if (idx >= 0) m_arrAnaListInfo[idx] = cAna;
+        }
+
+        /// <summary>登録数</summary>
+        public int GetCountData()
+        {
+            return m_arrAnaListInfo.Count;
+        }
+
+        /// <summary>指定番号の画面情報</summary>
+        public clsAnaFrmInfo GetAnaFrmInfo(int idx)
+        {
+            return m_arrAnaListInfo[idx];
+        }
+
+        /// <summary>指定番号の画面情報の複製</summary>
+        public bool GetFrmInfoData(int idx, out clsAnaFrmInfo retInfo)
+        {
+            retInfo = null;
+            if (idx < 0 || idx >= m_arrAnaListInfo.Count) return false;
+            retInfo = m_arrAnaListInfo[idx].Clone();
+            return true;
+        }
+
+        /// <summary>ハンドルと名称で画面を探す（ないときは -1）</summary>
+        public int GetIdxAnaListInfo(IntPtr hwnd, string sName)
+        {
+            return m_arrAnaListInfo.FindIndex(c => c.hwndFrm == hwnd && c.sName.Equals(sName));
+        }
+
+        /// <summary>画面の削除</summary>
+        public void DelArrAnaListInfo(int idx)
+        {
+            m_arrAnaListInfo.RemoveAt(idx);
+        }
+
+        /// <summary>全画面の削除</summary>
+        public void ClearAllArrAnaListInfo()
+        {
+            m_arrAnaListInfo.Clear();
+        }
+
+        /// <summary>画面にファイルを追加（既にあるときは何もしない）</summary>
+        public void AddFileToFrmInfo(string sFile, ref clsAnaFrmInfo retInfo)
+        {
+            if (!retInfo.arrFile.Contains(sFile)) retInfo.arrFile.Add(sFile);
+        }
+
+        /// <summary>画面からファイルを削除</summary>
+        public void DelFileToFrmInfo(string sFile, ref clsAnaFrmInfo retInfo)
+        {
+            retInfo.arrFile.Remove(sFile);
         }
 
         /// <summary>
-        /// Name of the scaling state shown in the window title ("" when not scaled).
+        /// グラフの種類の名称
+        /// </summary>
+        /// <param name="emClass">グラフの種類</param>
+        /// <param name="bLower">小文字にするか</param>
+        public string GetClassName(emAnaPltMode emClass, bool bLower)
+        {
+            string sRet = emClass.Equals(emAnaPltMode.None) ? "" : emClass.ToString();
+            return bLower ? sRet.ToLower() : sRet;
+        }
+
+        /// <summary>
+        /// 一覧に出す新しい画面の名称（種類と番号、例 "Guinier_003"）
+        /// </summary>
+        public string GetListName(emAnaPltMode emClass)
+        {
+            return GetClassName(emClass, false) + "_" + clsCommonUtil.getDisitNumPadding(m_iNextId.ToString(), "0", 3);
+        }
+
+        /// <summary>
+        /// 換算状態の名称（Scale, CNorm, Factor 以外は ""）
         /// </summary>
         public string GetStateNameStandard(emStdState emState)
         {
@@ -55,106 +170,19 @@ namespace SAngler
         }
 
         /// <summary>
-        /// Index of a .dat file's X-axis unit in the configured output types, -1 when unknown.
+        /// 1列目の種類の番号（設定の出力種類の並び、該当なしは -1）
         /// </summary>
         public int GetOutputType(string sOutputType)
         {
-            return (int)new clsImgAggrPrj.clsConfigProcess().getOutputTypeToString(sOutputType);
+            return (int)new clsConfigProcess().getOutputTypeToString(sOutputType);
         }
 
         /// <summary>
-        /// True when the X-axis unit is one of the configured output types.
+        /// 1列目の種類が設定の出力種類のどれかか
         /// </summary>
         public bool CheckOutputType(string sOutputType)
         {
             return GetOutputType(sOutputType) >= 0;
         }
-
-        #endregion
-
-        #region Window list
-
-        /// <summary>
-        /// Enters a new window with the next number.
-        /// </summary>
-        public void AddArrAnaListInfo(clsAnaFrmInfo cInfo)
-        {
-            cInfo.iId = ++m_iLastId;
-            m_arrAnaInfo.Add(cInfo.Clone());
-        }
-
-        /// <summary>
-        /// Replaces the entry of the same window (by handle) with a copy of cInfo; its number is kept.
-        /// </summary>
-        public void UpdateArrAnaListInfo(clsAnaFrmInfo cInfo)
-        {
-            int idx = m_arrAnaInfo.FindIndex(c => c.hwndFrm == cInfo.hwndFrm);
-            if (idx >= 0)
-            {
-                clsAnaFrmInfo cNew = cInfo.Clone();
-                cNew.iId = m_arrAnaInfo[idx].iId;
-                m_arrAnaInfo[idx] = cNew;
-            }
-        }
-
-        public int GetCountData()
-        {
-            return m_arrAnaInfo.Count;
-        }
-
-        public clsAnaFrmInfo GetAnaFrmInfo(int idx)
-        {
-            return m_arrAnaInfo[idx];
-        }
-
-        /// <summary>
-        /// Copy of the entry at idx; false (and an empty entry) when there is none.
-        /// </summary>
-        public bool GetFrmInfoData(int idx, out clsAnaFrmInfo retInfo)
-        {
-            bool bRet = idx >= 0 && idx < m_arrAnaInfo.Count;
-            retInfo = bRet ? m_arrAnaInfo[idx].Clone() : new clsAnaFrmInfo();
-            return bRet;
-        }
-
-        /// <summary>
-        /// Index of the entry of the window with this handle and name, -1 if none.
-        /// </summary>
-        public int GetIdxAnaListInfo(IntPtr hwndFrm, string sName)
-        {
-            return m_arrAnaInfo.FindIndex(c => c.hwndFrm == hwndFrm && c.sName == sName);
-        }
-
-        public void DelArrAnaListInfo(int idx)
-        {
-            m_arrAnaInfo.RemoveAt(idx);
-        }
-
-        public void ClearAllArrAnaListInfo()
-        {
-            m_arrAnaInfo.Clear();
-        }
-
-        #endregion
-
-        #region Files of a window
-
-        /// <summary>
-        /// Adds the file to the window's list unless it is there already.
-        /// </summary>
-        public void AddFileToFrmInfo(string sFile, ref clsAnaFrmInfo retInfo)
-        {
-            if (!retInfo.arrFile.Contains(sFile))
-            {
-                retInfo.arrFile.Add(sFile);
-            }
-        }
-
-        public void DelFileToFrmInfo(string sFile, ref clsAnaFrmInfo retInfo)
-        {
-            retInfo.arrFile.Remove(sFile);
-        }
-
-        #endregion
     }
 }

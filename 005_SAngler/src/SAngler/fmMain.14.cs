@@ -490,7 +490,7 @@ namespace SAngler
             // closing hangs on the UI thread.
             if (clsCommonUtil.chkProcess(APP_AUTORG_TALVITEC))
             {
-                clsFuncAutorg cFuncAutorg = new clsFuncAutorg(true);
+                clsFuncAutorg cFuncAutorg = new clsFuncAutorg(true, "");
                 cFuncAutorg.CloseAutorg_talvitec_server();
 
                 do
@@ -972,7 +972,7 @@ namespace SAngler
                 return;
             }
 
-            CLS_SETUP.GetDetectorName(sFileTypeId, out sName, out sPxSize);
+            CLS_SETUP.GetDetectorName(sFileTypeId, ref sName, ref sPxSize);
             sFileType = GetDetectorFileType(sImgExtension);
             sModel = CLS_SETUP.GetDetectorModel(sDetectorTypeId, lWidth, lHeight);
 

@@ -10,15 +10,16 @@ namespace SAngler
 
         /// <summary>
         /// Opens an analysis plot window for cAna (kind, name, files), enters it in the window list and draws
-        /// it. The handle is taken before Show so the entry holds it from the start.
+        /// it. The handle is taken before Show and the entry made before SetData, so the window's own copy
+        /// carries the handle and the number the list gave it.
         /// </summary>
         public void AddFrmAnaPlt(clsAnaFrmInfo cAna)
         {
             fmAnaPlt fmP = new fmAnaPlt(CLS_LOG, CLS_SETUP, LINKAGE_EXTERNAL_EXE, this, CLS_ANAPLT, m_bDebug);
             cAna.hwndFrm = fmP.Handle;
+            CLS_ANAPLT.AddArrAnaListInfo(cAna);
             fmP.Show();
             fmP.SetData(cAna);
-            CLS_ANAPLT.AddArrAnaListInfo(cAna);
             UpdateAnaPltList();
             fmP.Load();
         }

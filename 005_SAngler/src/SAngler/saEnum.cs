@@ -130,13 +130,13 @@ namespace SAngler
     }
 
     /// <summary>
-    /// autorg アプリの種類。値は表示名配列 AUTORG_APP（"autorg", "autorg_kek"）の添字。
-    /// autorg_talvitec は autorg_kek の旧名。
+    /// autorg アプリの種類。値は解析画面の表示名配列 AUTORG_APP（"", "autorg", "autorg_kek"）の添字。
+    /// autorg_talvitec と autorg_kek は同じアプリの別名。
     /// </summary>
     public enum emAutorgAppIndex
     {
-        None = -1,
-        Autorg = 0,
+        None = 0,
+        Autorg,
         Autorg_kek,
         Autorg_talvitec = Autorg_kek,
     }
@@ -173,18 +173,6 @@ namespace SAngler
         Add,
         /// <summary>平均</summary>
         Ave,
-    }
-
-    /// <summary>平均化した画像データの形式</summary>
-    public enum emDataImage
-    {
-        None = 0,
-        Tiff,
-        Img,
-        Cbf,
-        D2A,
-        STL,
-        Aggregate,
     }
 
     /// <summary>連携処理の結果（procAutoAve の戻り値 -1:エラー, 0:継続, 9:終了）</summary>
@@ -254,5 +242,21 @@ namespace SAngler
     {
         /// <summary>横</summary>
         Land = 0,
+    }
+    /// <summary>数値を文字列にするときの小数点以下の桁数</summary>
+    public static class FormatNum
+    {
+        public const int Num3 = 3;
+        public const int Num5 = 5;
+        public const int Num7 = 7;
+    }
+
+    /// <summary>区分一覧の値を表示するときの小数点以下の桁数</summary>
+    public enum emScaleData
+    {
+        /// <summary>カウント平均</summary>
+        質量 = 3,
+        /// <summary>透過率・倍率・濃度</summary>
+        透過率 = 5,
     }
 }
