@@ -288,7 +288,7 @@ namespace SAngler
 
             FORM_MAIN = frm;        // Main form
             CLS_ANAPLT = cPlt;
-            CLS_OUTPUT = new clsAnalysisOutput(cSet, FORM_MAIN.AppName, FORM_MAIN.Version, m_bDebug);
+            CLS_OUTPUT = new clsAnalysisOutput(cSet, FORM_MAIN.AppName, FORM_MAIN.AppVersion, m_bDebug);
 
             // Initialize ToolTip control
             ttpBtn.InitialDelay = 1000;

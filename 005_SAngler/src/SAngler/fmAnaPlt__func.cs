@@ -27,7 +27,7 @@ namespace SAngler
             clsDblRange cRange = new clsDblRange( ( double )PLT_ALL_VAL_MIN.X, ( double )PLT_ALL_VAL_MAX.X );
             clsGuinierAnalysis cGui = new clsGuinierAnalysis( cInfo.sId, cInfo.sFileName, cInfo.cOrgData, cRes, CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.GuinierMinPt );
 
-            fmGuiAnalysis fmDlg = new fmGuiAnalysis( bAuto, CLS_LOG, cGui, CLS_SETUP, m_cAnaFrmData, cRange, cInfo.sDate, FORM_MAIN.AppName, FORM_MAIN.Version, cRes.emAutorg, m_bDebug );
+            fmGuiAnalysis fmDlg = new fmGuiAnalysis( bAuto, CLS_LOG, cGui, CLS_SETUP, m_cAnaFrmData, cRange, cInfo.sDate, FORM_MAIN.AppName, FORM_MAIN.AppVersion, cRes.emAutorg, m_bDebug );
             DialogResult emRes = fmDlg.ShowDialog( this );
 
             // The dialog is disposed before its result is used. The fit result is read from cGui,
