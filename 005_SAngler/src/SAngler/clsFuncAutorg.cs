@@ -340,7 +340,8 @@ namespace SAngler
             {
                 sCommand += " --smaxrg " + SmaxRg.ToString();
             }
-            return sCommand;
+            // Mono reads a backslash in the arguments as an escape, so the paths go with the system's separator.
+            return sCommand.Replace('\\', Path.DirectorySeparatorChar);
         }
 
         /// <summary>
@@ -650,7 +651,8 @@ namespace SAngler
             // format or fitting options are passed.
             sCommand += " " + m_sFilePath;
 
-            return sCommand;
+            // Mono reads a backslash in the arguments as an escape, so the paths go with the system's separator.
+            return sCommand.Replace('\\', Path.DirectorySeparatorChar);
         }
         #endregion
         #region Common process for autorg and autorg_talvitec
