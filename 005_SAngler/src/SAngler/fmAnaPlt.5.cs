@@ -554,9 +554,9 @@ namespace SAngler
       {
         m_arrAnalysisList.RemoveAt(idx);
 
-        // In Guinier mode m_arrAnaGuiResult is kept at the same index as m_arrAnalysisList, so the
+        // In Guinier and N-Kratky mode m_arrAnaGuiResult is kept at the same index as m_arrAnalysisList, so the
         // matching result is removed too.
-        if (m_cAnaFrmData.emClass.Equals(emAnaPltMode.Guinier))
+        if (m_cAnaFrmData.emClass.Equals(emAnaPltMode.Guinier) || m_cAnaFrmData.emClass.Equals(emAnaPltMode.N_Kratky))
           m_arrAnaGuiResult.RemoveAt(idx);
 
         UpdateDataRange();
