@@ -97,9 +97,8 @@ namespace SAngler
 			ErrTrace = "";
 
 			FileStream fs = null;
-			// The folder path is joined to the file name without a separator, so callers must pass
-			// it with a trailing backslash; "C:\cfg\" gives "C:\cfg\ana_system.xml".
-			string file = path + SYSTEM_FILE_NAME;
+			// The file is looked for in the folder, passed with or without a trailing separator.
+			string file = System.IO.Path.Combine(path, SYSTEM_FILE_NAME);
 			// A missing file returns false with only ErrMsg set; ErrTrace stays empty.
 			if (!CheckFileExists(file)) {
 				return ret;
