@@ -319,7 +319,7 @@ namespace SAngler
                 {
                     if (m_arrAnaGuiResult[i].LineEnable)
                     {
-                        string sTmp = clsCommonUtil.getFilePathWithoutExtension(m_arrAnaGuiResult[i].FileName);
+                        string sTmp = Path.ChangeExtension(m_arrAnaGuiResult[i].FileName, null);
 
                         int iCheckCnt = 0;
                         // Backslashes in the path are escaped so that the file path can be used as
