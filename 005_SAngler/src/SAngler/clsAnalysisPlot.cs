@@ -124,10 +124,10 @@ namespace SAngler
             m_arrAnaListInfo.Clear();
         }
 
-        /// <summary>画面にファイルを追加</summary>
+        /// <summary>画面にファイルを追加（既にあるときは何もしない）</summary>
         public void AddFileToFrmInfo(string sFile, ref clsAnaFrmInfo retInfo)
         {
-            retInfo.arrFile.Add(sFile);
+            if (!retInfo.arrFile.Contains(sFile)) retInfo.arrFile.Add(sFile);
         }
 
         /// <summary>画面からファイルを削除</summary>
@@ -156,7 +156,7 @@ namespace SAngler
         }
 
         /// <summary>
-        /// 換算状態の名称（Scale, CNorm, Factor 以外は "None"）
+        /// 換算状態の名称（Scale, CNorm, Factor 以外は ""）
         /// </summary>
         public string GetStateNameStandard(emStdState emState)
         {
@@ -165,7 +165,7 @@ namespace SAngler
                 case emStdState.Scale: return "Scale";
                 case emStdState.CNorm: return "Concentration";
                 case emStdState.Factor: return "Factor";
-                default: return "None";
+                default: return "";
             }
         }
 
