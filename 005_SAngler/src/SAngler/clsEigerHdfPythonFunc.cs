@@ -19,7 +19,7 @@ namespace SAngler
         private const string STR_ENV_VAR_PYTHONNET_PYDLL = "PYTHONNET_PYDLL";
         private const string STR_ENV_PATH = "PATH";
 
-        private const string STR_PYTHON_DLL = "python39.dll";
+        private const string STR_PYTHON_DLL = "libpython3.11.so.1.0";
         private Stopwatch _sw = null;
 
         private int _ParallelNum = 0;
@@ -80,8 +80,8 @@ namespace SAngler
 
 
         /// <summary>
-        /// Python must already be initialised here, because the GIL is taken immediately. The
-        /// import directory is appended to sys.path so that "Worker" can be imported later.
+        /// Python is initialised here on first use, then the GIL is taken. The import directory
+        /// is appended to sys.path so that "Worker" can be imported later.
         /// </summary>
         public clsEigerHdfPythonFunc(string sImportPy, int iParallelNum, bool bDebug)
         {
@@ -93,6 +93,8 @@ namespace SAngler
             _ParallelNum = iParallelNum;
 
             _Debug = bDebug;
+
+            ConfirmPythonEngine();
 
             using (Py.GIL())
             {
@@ -298,11 +300,6 @@ namespace SAngler
                 return bDone;
             }
 
-            // The GIL is released and then reacquired around the worker calls, and it is restored
-            // by EndAllowThreads at the end. Any early return added inside this block would skip
-            // that restore.
-            var gil = PythonEngine.BeginAllowThreads();
-
             using (Py.GIL())
             {
                 dynamic script = Py.Import("Worker");
@@ -441,7 +438,6 @@ namespace SAngler
                     }
                 }
             }
-            PythonEngine.EndAllowThreads(gil);
 
             return bDone;
         }
@@ -492,10 +488,6 @@ namespace SAngler
                     }
                 }
 
-                // BeginAllowThreads releases the GIL held by this thread, and Py.GIL() then takes
-                // it again for the call. EndAllowThreads must be paired with it afterwards to
-                // restore the saved thread state.
-                var gil = PythonEngine.BeginAllowThreads();
                 using (Py.GIL())
                 {
                     dynamic script = Py.Import("Worker");
@@ -511,7 +503,6 @@ namespace SAngler
                         script.StartThread(listOrders.ToArray(), arrOrders.Length, iWidth, iHeight, scope, checker.ParallelMax, pyInput_Checker);
                     }
                 }
-                PythonEngine.EndAllowThreads(gil);
             }
         }
 
@@ -939,7 +930,12 @@ namespace SAngler
         {
             if (!PythonEngine.IsInitialized)
             {
+                // libpython は PYTHONNET_PYDLL から（無ければ STR_PYTHON_DLL）
+                string sPyDll = Environment.GetEnvironmentVariable(STR_ENV_VAR_PYTHONNET_PYDLL);
+                Runtime.PythonDLL = string.IsNullOrEmpty(sPyDll) ? STR_PYTHON_DLL : sPyDll;
                 PythonEngine.Initialize();
+                // 初期化したスレッドの GIL を放し、どのスレッドからも Py.GIL() で取れるようにする
+                _threadState = PythonEngine.BeginAllowThreads();
             }
         }
 
