@@ -38,7 +38,7 @@ namespace SAngler
         for(Int32 i = 0; i < _ProcessUnit.EigerProcessUnit.Length; i++)
         {
           // 雑にチェック
-          if((_ProcessUnit.EigerProcessUnit[i].ProcessUnit & emProcessUnit.Individual) <= 0)
+          if((_ProcessUnit.EigerProcessUnit[i].ProcessUnit & (int)emProcessUnit.Individual) <= 0)
           {
             // Only units that carry the Individual flag and hold exactly one file, one datalist
             // and one index produce a category. So in HDF mode the list can be shorter than

@@ -41,7 +41,7 @@ namespace SAngler
 
     private List<stRangePoint> ARR_MASK_RANGE = new List<stRangePoint>();
     private string MSK_SAVE_FILE = STR_EMPTY;
-    private List<clsEigerHdfParameter> _HdfParameter = new List<clsEigerHdfParameter>();
+    private List<clsImgAggrPrj.clsEigerHdfParameter> _HdfParameter = new List<clsImgAggrPrj.clsEigerHdfParameter>();
     private string _CurrentPath = STR_EMPTY;
     private string _HdfTempImageFile = STR_EMPTY;
     private string _MskCalImageFile = STR_EMPTY;

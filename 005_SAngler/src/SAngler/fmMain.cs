@@ -159,7 +159,7 @@ namespace SAngler
 		/// <summary>
 		/// Pythonで読み込むファイルのクラス名
 		/// </summary>
-		private const string STR_IMPORT_PYTHON = "HdfDataFunc";
+		private const string STR_IMPORT_PYTHON = "py";
 
 		/// <summary>
 		/// Hdf変換出力時に処理させる外部プロセス名

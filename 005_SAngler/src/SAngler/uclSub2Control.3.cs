@@ -1151,7 +1151,7 @@ namespace SAngler
             string[] sExt = { m_stCalibrationDetector.sImgExtension };
 
             fmEigerList frmSubEigerList = new fmEigerList(CLS_LOG, CLS_SETUP.CLS_CONF_PRC, 
-                FORM_MAIN.Python, FORM_MAIN.COLOR_BACKGROUND, sExt, emEigerFileType.AbsData,
+                FORM_MAIN.Python, FORM_MAIN.COLOR_BACKGROUND, sExt, (int)emEigerFileType.AbsData,
                 arrItems, sPath, 
                 FORM_MAIN.EigerMasterFilter, bPathChange, null, m_bDebug);
             if (frmSubEigerList.ShowDialog(this).Equals(DialogResult.OK))
