@@ -33,6 +33,17 @@ namespace SAngler
         }
 
         /// <summary>
+        /// 平均化タブ: Eiger の対象ファイルを全てチェック／全て外す。
+        /// </summary>
+        private void chkPrcEigerTargetAllCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            for (int i = 0; i < dgvPrcEigerTargetFile.Rows.Count; i++)
+            {
+                dgvPrcEigerTargetFile_SetCheck(i, chkPrcEigerTargetAllCheck.Checked);
+            }
+        }
+
+        /// <summary>
         /// Tools > EigerHdfConverter: マスク画面の画像 (HDF) を変換させる。
         /// </summary>
         private void eigerHdfConverterToolStripMenuItem_Click(object sender, EventArgs e)
