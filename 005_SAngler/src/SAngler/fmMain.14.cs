@@ -213,6 +213,8 @@ namespace SAngler
                 // redrawn, so the display shows the new average.
                 if (cCat.Category.Equals(emFileCategory.Dark))
                 {
+                    // GetDarkCountAverage reads the dark counter number from this tab's grid.
+                    dgvCategory.Rows[0].Cells[3].Value = cCat.CounterNo;
                     GetDarkCountAverage();
                 }
             }

@@ -35,7 +35,9 @@ namespace SAngler.Tests
                 try
                 {
                     Type t = typeof(AzHarness).Assembly.GetType(args[1]);
-                    t.GetMethod(args[2]).Invoke(Activator.CreateInstance(t), null);
+                    object o = Activator.CreateInstance(t);
+                    try { t.GetMethod(args[2]).Invoke(o, null); }
+                    finally { (o as IDisposable)?.Dispose(); }
                 }
                 catch (TargetInvocationException ex) { err = ex.InnerException; }
                 catch (Exception ex) { err = ex; }

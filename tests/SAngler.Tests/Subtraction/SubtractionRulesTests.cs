@@ -1,7 +1,11 @@
+extern alias sangler;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using clsImgAggrPrj;
+using sangler::SAngler;
+using clsDatFile = sangler::SAngler.clsDatFile;
+using clsDatDataParam = sangler::SAngler.clsDatDataParam;
 using Xunit;
 
 namespace SAngler.Tests

@@ -1,3 +1,4 @@
+extern alias sangler;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -5,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using clsImgAggrPrj;
+using sangler::SAngler;
 using Xunit;
 
 namespace SAngler.Tests
@@ -31,6 +33,7 @@ namespace SAngler.Tests
 
         public SubtractionJobTests()
         {
+            if (!SAnglerHost.InChild) { return; }
             Directory.CreateDirectory(m_sDir);
             m_sOut = Directory.CreateDirectory(Path.Combine(m_sDir, "out")).FullName;
             m_sCounter = SubtractionData.WriteCounter(m_sDir, "counter.txt");
@@ -46,13 +49,13 @@ namespace SAngler.Tests
                 }
             };
             m_tmYes.Start();
-            m_fm = new fmMain(false, new string[0]);
-            m_fm.Show();
+            m_fm = SAnglerHost.Start();
         }
 
         public void Dispose()
         {
             m_tmYes.Dispose();
+            if (m_fm == null) { return; }
             m_fm.Dispose();
             Directory.Delete(m_sDir, true);
         }
@@ -93,11 +96,13 @@ namespace SAngler.Tests
         /// <summary>Facility PF with I0 / I1, the counter file, and the dark image in row 0.</summary>
         private void SetCategory(UserControl u, int iTab)
         {
-            m_fm.SelectTabIndex = iTab;
+            Get<TabControl>(m_fm, "tabMain").SelectedIndex = iTab;
             ComboBox cmbF = Get<ComboBox>(u, "cmbFacility");
             cmbF.SelectedIndex = cmbF.Items.IndexOf("PF");
             Get<ComboBox>(u, "cmbColI0").SelectedIndex = 0;
             Get<ComboBox>(u, "cmbColI1").SelectedIndex = 1;
+            // As the panel's counter-file button does: the main window first, then the panel.
+            m_fm.SendCounterFileToOtherControl(new[] { m_sCounter }, (emTabMainIndex)iTab);
             Call(u, "RecieveCounterFileToOtherControl", new List<string> { m_sCounter });
             Get<clsCategoryDataAll>(m_fm, "m_cCategoryData").SetFile(emFileCategory.Dark, new[] { Path.Combine(m_sDir, "dark.tif") });
             Get<DataGridView>(u, "dgvCategory").Rows[0].Cells[3].Value = "01";
@@ -111,6 +116,7 @@ namespace SAngler.Tests
         [Fact]
         public void Subtraction1WritesSampleMinusBackgroundOverCf()
         {
+            if (SAnglerHost.RanInChild()) { return; }
             uclSub1Control u = Get<uclSub1Control>(m_fm, "uclSub1");
             string sBack = SubtractionData.WriteDat(m_sDir, "bg.dat", null, "0.1\t6\t3\n0.2\t4\t0\n");
             string s1 = SubtractionData.WriteDat(m_sDir, "s1.dat", null, "0.1\t10\t4\n0.2\t8\t1\n");
@@ -131,6 +137,7 @@ namespace SAngler.Tests
         [Fact]
         public void Subtraction2AveragesTransmittancesAndSubtractsWithPhiFromPsv()
         {
+            if (SAnglerHost.RanInChild()) { return; }
             uclSub2Control u = Get<uclSub2Control>(m_fm, "uclSub2");
             SetCategory(u, (int)emTabMainIndex.Subtract_2);
             Drop(u, "dgvAirFile", Dat("air.dat", "air.tif", "0.1\t1\t0.1\n"));
@@ -155,6 +162,7 @@ namespace SAngler.Tests
         [Fact]
         public void Subtraction3SubtractsEachSampleAndListsOneWithoutCounterData()
         {
+            if (SAnglerHost.RanInChild()) { return; }
             uclSub3Control u = Get<uclSub3Control>(m_fm, "uclSub3");
             SetCategory(u, (int)emTabMainIndex.Subtract_3);
             foreach (Tuple<string, emFileCategory> t in new[] { Tuple.Create(Dat("air.dat", "air.tif", "0.1\t1\t0.1\n"), emFileCategory.Air),
@@ -182,6 +190,7 @@ namespace SAngler.Tests
         [Fact]
         public void AbsWaterWritesWaterMinusCellAndSetsTheFactorInTheSubtractionTabs()
         {
+            if (SAnglerHost.RanInChild()) { return; }
             uclAbsControl u = Get<uclAbsControl>(m_fm, "uclCtrlW");
             SetCategory(u, (int)emTabMainIndex.AbsW);
             Get<TextBox>(u, "txtWCalibAir").Text = Dat("air.dat", "air.tif", "0.1\t1\t0.1\n0.2\t1\t0.1\n");
@@ -205,6 +214,7 @@ namespace SAngler.Tests
         [Fact]
         public void AbsGlassyCarbonFactorIsTheMeanRatioToNist()
         {
+            if (SAnglerHost.RanInChild()) { return; }
             uclAbsControl u = Get<uclAbsControl>(m_fm, "uclCtrlGc");
             uclAbsPlt p = Get<uclAbsPlt>(m_fm, "uclAbsGc");
             File.WriteAllText(Path.Combine(m_sDir, "NIST_GC_data.txt"), "0.1\t20\n0.2\t10\n");

@@ -1,0 +1,56 @@
+extern alias sangler;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using sangler::SAngler;
+
+namespace SAngler.Tests
+{
+    /// <summary>
+    /// SAngler reads its settings from Application.StartupPath and makes it the current folder, so its form tests
+    /// run in their own process (`mono SAngler.Tests.exe azimuthal Class Method`), where that is the test folder.
+    /// </summary>
+    internal static class SAnglerHost
+    {
+        private static readonly string s_sDir = Path.GetDirectoryName(new Uri(typeof(SAnglerHost).Assembly.CodeBase).LocalPath);
+
+        /// <summary>True in the test's own process.</summary>
+        public static bool InChild { get { return Application.StartupPath == s_sDir; } }
+
+        /// <summary>In the test host: runs the calling test in its own process, fails with its error, and returns true.</summary>
+        public static bool RanInChild()
+        {
+            if (InChild) { return false; }
+            MethodBase test = new StackTrace().GetFrames().Select(f => f.GetMethod()).First(m => m.IsDefined(typeof(Xunit.FactAttribute), false));
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(s_sDir, "SAngler.Tests.exe") + "\" azimuthal " + test.DeclaringType.FullName + " " + test.Name);
+            psi.UseShellExecute = false;
+            psi.RedirectStandardError = true;
+            using (Process p = Process.Start(psi))
+            {
+                var err = p.StandardError.ReadToEndAsync();
+                if (!p.WaitForExit(300000)) { p.Kill(); throw new TimeoutException(test.Name + " hung"); }
+                Xunit.Assert.True(p.ExitCode == 0, err.Result);
+            }
+            return true;
+        }
+
+        /// <summary>Starts fmMain as Program does and pumps messages until ReflectForm has filled the tabs.</summary>
+        public static fmMain Start(params string[] args)
+        {
+            fmMain fm = new fmMain(args.Length != 0, args);
+            FieldInfo fi = typeof(fmMain).GetField("_bLoadConf", BindingFlags.Instance | BindingFlags.NonPublic);
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!(bool)fi.GetValue(fm) && sw.Elapsed.TotalSeconds < 60)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Xunit.Assert.True((bool)fi.GetValue(fm), "ReflectForm did not run");
+            return fm;
+        }
+    }
+}
