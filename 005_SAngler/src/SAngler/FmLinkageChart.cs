@@ -1414,7 +1414,8 @@ namespace SAngler
                 chtMain.ChartAreas[0].AxisX.TitleFont = chtMain.ChartAreas[0].AxisX.LabelStyle.Font;
                 chtMain.ChartAreas[0].AxisY.TitleFont = chtMain.ChartAreas[0].AxisX.LabelStyle.Font;
 
-                string sPath = clsCommonUtil.chkPathEnd(m_cOutput.sPath) + m_cOutput.sCollectFile;
+                // The image is written by GDI+, which takes no backslash for a folder under Mono: joined with the system's separator.
+                string sPath = System.IO.Path.Combine(m_cOutput.sPath, m_cOutput.sCollectFile);
                 // 画面をキャプチャする
                 CLS_OUTPUT.SaveControlImage(chtMain, bmImage, (int)emPageMode.Land, sPath);
 
