@@ -156,18 +156,20 @@ def GetDataNum(path, datalist):
         return (num, high, low)
 
 
-def _SendOrder(order, width, height, checker):
-    """一つの指示の画像を足し合わせて checker へ渡す。中止の指示があれば何もしない。"""
-    if checker.CancelOn:
-        return
+def _ReadOrder(files, width, height):
+    """
+    一つの指示の画像の和。ワーカースレッドで動くので .NET の値には触れない（Mono に知られていない
+    スレッドから .NET を呼ぶと、GC がそのスレッドを止めに行って全体が止まる）。
+    files は [(ファイル, [(データリスト, [画像番号, ...]), ...]), ...]。
+    """
     image = np.zeros((height, width), dtype=np.int64)
-    for info in order.Files:
-        with h5py.File(info.File, "r") as f:
-            for datalist in info.Datalists:
-                data = f[_DATA][datalist.Datalist]
-                for index in datalist.Indexes:
-                    image += data[int(index)]
-    checker.Recieve(order.Id, width, height, _NetImage(image))
+    for path, datalists in files:
+        with h5py.File(path, "r") as f:
+            for name, indexes in datalists:
+                data = f[_DATA][name]
+                for index in indexes:
+                    image += data[index]
+    return image
 
 
 def StartThread(batches, total, width, height, scope, parallelMax, checker):
@@ -175,15 +177,22 @@ def StartThread(batches, total, width, height, scope, parallelMax, checker):
     指示 (stMainOrder) の組 batches を parallelMax 本のスレッドで読み、指示ごとの画像
     （指示の画像の和）を checker.Recieve で渡す。total 件を渡し終えるか、中止 (checker.CancelOn)
     で止まる。中止・失敗で止まったときは checker.CallbackEnd を立てる。scope は使わない。
+    .NET とのやりとり（指示を読む、Recieve）はこの関数を呼んだスレッドだけで行う。
     """
     sent = 0
     try:
         with ThreadPoolExecutor(max_workers=max(int(parallelMax), 1)) as pool:
             for batch in batches:
-                list(pool.map(lambda order: _SendOrder(order, width, height, checker), batch))
-                sent += len(batch)
                 if checker.CancelOn or sent >= total:
                     break
+                orders = [(order.Id, [(info.File, [(datalist.Datalist, [int(i) for i in datalist.Indexes])
+                                                   for datalist in info.Datalists])
+                                      for info in order.Files])
+                          for order in batch]
+                futures = [(order_id, pool.submit(_ReadOrder, files, width, height)) for order_id, files in orders]
+                for order_id, future in futures:
+                    checker.Recieve(order_id, width, height, _NetImage(future.result()))
+                sent += len(futures)
     except Exception:
         traceback.print_exc(file=sys.stderr)
         checker.CallbackEnd = True
