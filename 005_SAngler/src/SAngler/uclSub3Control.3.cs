@@ -618,13 +618,12 @@ namespace SAngler
             int iIdx1 = -1;
             if (bDef == false)
             {
-                // Index 0 in these combo boxes is not a column choice, so a value is computed only
-                // when both combos select a real column.
-                if (cmbColI0.SelectedIndex > 0)
+                // A value is computed only when both combos select a column.
+                if (cmbColI0.SelectedIndex >= 0)
                 {
                     iIdx0 = CategoryData.GetIndexToFacilityColName(cmbColI0.SelectedItem.ToString());
                 }
-                if (cmbColI1.SelectedIndex > 0)
+                if (cmbColI1.SelectedIndex >= 0)
                 {
                     iIdx1 = CategoryData.GetIndexToFacilityColName(cmbColI1.SelectedItem.ToString());
                 }
@@ -803,13 +802,13 @@ namespace SAngler
             if (e.ColumnIndex == 3 || e.ColumnIndex == 4)
             {
                 double dVal = 0;
-                // The sample list is rewritten only for dgSmplFile, and only when the parsed value
+                // The sample list is rewritten only for dgvSample, and only when the parsed value
                 // differs from the captured one. A NaN capture never compares equal, so any
                 // parsable value counts as a change.
                 if (double.TryParse(dgv[e.ColumnIndex, e.RowIndex].Value.ToString(), out dVal) == true
                     && dVal != m_dBeforeEnter)
                 {
-                    if (dgv.Name.Equals("dgSmplFile") == true)
+                    if (dgv.Name.Equals("dgvSample") == true)
                     {
                         this.SetArrSubSampleList();
                     }
