@@ -1774,6 +1774,11 @@ namespace SAngler
                 bSample = true;
 
             SetUnitRange(ImgPath, bSample, Indiv);
+            // The units are made from the averaging info, so it takes what SetUnitRange set.
+            m_stAveragingInfo.InputPath = ImgPath;
+            m_stAveragingInfo.Ranges = CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.Range.ToArray();
+            m_stAveragingInfo.ProcessAll = CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.ProcessAll;
+            m_stAveragingInfo.PrcAllAveName = CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.ProcessAllName;
 
             clsEigerHdfParameter[] cEigerInfo = null;
             if (!_ProcessUnit.MakeArrProcessUnit(null, CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.ImgExtension, m_stAveragingInfo, null, "", "", ref cEigerInfo))

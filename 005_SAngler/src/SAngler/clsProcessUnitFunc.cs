@@ -23,15 +23,19 @@ namespace SAngler
         /// <summary>エラー内容</summary>
         public string ErrMsg { get; private set; } = "";
 
+        /// <summary>出力フォルダ（処理名の置き場）</summary>
+        private string m_sOutputPath = "";
+
         /// <summary>処理済みのファイル</summary>
         private List<string> m_arrProcessed = new List<string>();
         /// <summary>処理済みのファイル</summary>
         public string[] ProcessedFile { get { return m_arrProcessed.ToArray(); } }
 
         /// <summary>
-        /// 処理単位を作る。範囲ごとに、Process のビット 1 ならファイルごと、ビット 2 なら範囲の平均。
-        /// 「全て平均」のときは全範囲の画像を1つにまとめる。自動実行中は入力フォルダの画像
-        /// （接頭辞があればその名前のもの）のうち、まだ処理していないものをファイルごとに処理する。
+        /// 処理単位を作る。入力フォルダの全画像に ProcessAll、範囲ごとに Process を見て、ビット 1 なら
+        /// ファイルごと、ビット 2 なら平均（全画像の平均は PrcAllAveName）。処理名は出力フォルダの .dat。
+        /// 自動実行中は入力フォルダの画像（接頭辞があればその名前のもの）のうち、まだ処理していないものを
+        /// ファイルごとに処理する。
         /// </summary>
         /// <param name="cPython">Eiger 読み込み（HDF のとき）</param>
         /// <param name="sImgExt">画像の拡張子</param>
@@ -55,8 +59,8 @@ namespace SAngler
 
                 List<stAveragingProcess> arrIndiv = new List<stAveragingProcess>();
                 List<stAveragingProcess> arrCollect = new List<stAveragingProcess>();
-                List<string> arrAll = new List<string>();
                 clsConfigProcess cConf = new clsConfigProcess();
+                m_sOutputPath = stInfo.OutputPath ?? "";
 
                 if (OnAutorun)
                 {
@@ -69,9 +73,25 @@ namespace SAngler
                     }
                     arrIndiv.Sort((a, b) => string.CompareOrdinal(a.Files[0], b.Files[0]));
                 }
-                else if (stInfo.Ranges != null)
+                else
                 {
-                    foreach (clsRangeSpecification cRange in stInfo.Ranges)
+                    if (stInfo.ProcessAll != 0)
+                    {
+                        string[] arrAll = Directory.GetFiles(stInfo.InputPath, "*" + sImgExt);
+                        Array.Sort(arrAll, new LogicalStringComparer());
+                        if (cConf.getPrcIndiv(stInfo.ProcessAll))
+                        {
+                            foreach (string sFile in arrAll)
+                            {
+                                arrIndiv.Add(MakeUnit(Path.GetFileNameWithoutExtension(sFile), new string[] { sFile }, emProcessUnit.Individual));
+                            }
+                        }
+                        if (cConf.getPrcAverage(stInfo.ProcessAll) && arrAll.Length > 0)
+                        {
+                            arrCollect.Add(MakeUnit(stInfo.PrcAllAveName, arrAll, emProcessUnit.AllAverage));
+                        }
+                    }
+                    foreach (clsRangeSpecification cRange in stInfo.Ranges ?? new clsRangeSpecification[0])
                     {
                         List<string> arrFile = new List<string>();
                         foreach (clsFileItem cItem in cRange.RangeItem)
@@ -90,11 +110,6 @@ namespace SAngler
                         {
                             arrCollect.Add(MakeUnit(cRange.Name, arrFile.ToArray(), emProcessUnit.AllAverage));
                         }
-                        arrAll.AddRange(arrFile);
-                    }
-                    if (stInfo.ProcessAll == 1 && arrAll.Count > 0)
-                    {
-                        arrCollect.Add(MakeUnit(Path.GetFileNameWithoutExtension(stInfo.PrcAllAveName), arrAll.ToArray(), emProcessUnit.AllAverage));
                     }
                 }
                 ProcessUnitIndiv = arrIndiv.ToArray();
@@ -111,7 +126,7 @@ namespace SAngler
         private stAveragingProcess MakeUnit(string sName, string[] arrFile, emProcessUnit emUnit)
         {
             stAveragingProcess st = new stAveragingProcess();
-            st.ProcessName = sName;
+            st.ProcessName = Path.Combine(m_sOutputPath, sName + ".dat");
             st.Files = arrFile;
             st.Unit = emUnit;
             return st;

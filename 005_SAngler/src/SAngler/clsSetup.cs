@@ -120,7 +120,7 @@ namespace SAngler
                 object oDark = bSubDark ? (object)cDark : (cCategory == null ? null : cCategory.DarkData);
                 cObj.SetParam(arrFile, sUnitName, bNormalize, emMode, dFactor, iColIndex, dSampleThickness, dMultiplier,
                               bSubDark, bUseDarkCount, dDarkFactor, oDark);
-                bRet = cObj.SumImageFile(arrFile[0], retSample);
+                bRet = cObj.SumImageFile(arrFile[0], retSample ?? new clsCategoryDataInfo[0]);
                 retErr = cObj.ErrItems;
                 if (!bRet)
                 {

@@ -539,7 +539,9 @@ namespace SAngler
                     target = height_rate;
                 }
 
-                w_scale = (int)Math.Round(target * 100, 0, MidpointRounding.AwayFromZero);
+                // The minimum fits the longer image side to the pane width, so a tall image fitted
+                // to the lower pane height stays at that minimum.
+                w_scale = Math.Max(PBX_MAIN_MIN_SCALE, (int)Math.Round(target * 100, 0, MidpointRounding.AwayFromZero));
                 
             }
 
