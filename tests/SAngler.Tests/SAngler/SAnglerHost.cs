@@ -1,5 +1,6 @@
 extern alias sangler;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -21,19 +22,30 @@ namespace SAngler.Tests
         /// <summary>True in the test's own process.</summary>
         public static bool InChild { get { return Application.StartupPath == s_sDir; } }
 
-        /// <summary>In the test host: runs the calling test in its own process, fails with its error, and returns true.</summary>
+        /// <summary>
+        /// In the test host: runs the calling test in its own process, fails with its error, and returns true. The
+        /// settings files the program saves into its folder are put back afterwards.
+        /// </summary>
         public static bool RanInChild()
         {
             if (InChild) { return false; }
+            Dictionary<string, byte[]> dicXml = Directory.GetFiles(s_sDir, "*.xml").ToDictionary(x => x, File.ReadAllBytes);
             MethodBase test = new StackTrace().GetFrames().Select(f => f.GetMethod()).First(m => m.IsDefined(typeof(Xunit.FactAttribute), false));
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(s_sDir, "SAngler.Tests.exe") + "\" azimuthal " + test.DeclaringType.FullName + " " + test.Name);
             psi.UseShellExecute = false;
             psi.RedirectStandardError = true;
-            using (Process p = Process.Start(psi))
+            try
             {
-                var err = p.StandardError.ReadToEndAsync();
-                if (!p.WaitForExit(300000)) { p.Kill(); throw new TimeoutException(test.Name + " hung"); }
-                Xunit.Assert.True(p.ExitCode == 0, err.Result);
+                using (Process p = Process.Start(psi))
+                {
+                    var err = p.StandardError.ReadToEndAsync();
+                    if (!p.WaitForExit(180000)) { p.Kill(); throw new TimeoutException(test.Name + " hung"); }
+                    Xunit.Assert.True(p.ExitCode == 0, err.Result);
+                }
+            }
+            finally
+            {
+                foreach (KeyValuePair<string, byte[]> kv in dicXml) { File.WriteAllBytes(kv.Key, kv.Value); }
             }
             return true;
         }
