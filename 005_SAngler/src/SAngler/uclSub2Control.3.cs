@@ -47,13 +47,12 @@ namespace SAngler
             string sColI0 = "";
             string sColI1 = "";
 
-            // Index 0 of the column combos is a leading item and counts as "not selected". Only an
-            // index above 0 yields a column name.
-            if (cmbColI0.SelectedIndex > 0)
+            // Only a selected column yields a column name.
+            if (cmbColI0.SelectedIndex >= 0)
             {
                 sColI0 = cmbColI0.SelectedItem.ToString();
             }
-            if (cmbColI1.SelectedIndex > 0)
+            if (cmbColI1.SelectedIndex >= 0)
             {
                 sColI1 = cmbColI1.SelectedItem.ToString();
             }
@@ -1151,7 +1150,7 @@ namespace SAngler
             string[] sExt = { m_stCalibrationDetector.sImgExtension };
 
             fmEigerList frmSubEigerList = new fmEigerList(CLS_LOG, CLS_SETUP.CLS_CONF_PRC, 
-                FORM_MAIN.Python, FORM_MAIN.COLOR_BACKGROUND, sExt, emEigerFileType.AbsData,
+                FORM_MAIN.Python, FORM_MAIN.COLOR_BACKGROUND, sExt, 2,
                 arrItems, sPath, 
                 FORM_MAIN.EigerMasterFilter, bPathChange, null, m_bDebug);
             if (frmSubEigerList.ShowDialog(this).Equals(DialogResult.OK))
