@@ -99,6 +99,10 @@ namespace SAngler
                 }
                 ProcessUnitIndiv = arrIndiv.ToArray();
                 ProcessUnitCollect = arrCollect.ToArray();
+                if (stInfo.IsHdfData && cPython != null)
+                {
+                    retParam = MakeEigerProcessUnit(cPython, stInfo);
+                }
             }
             catch (Exception ex)
             {
@@ -160,6 +164,71 @@ namespace SAngler
             ProcessUnitCollect = new stAveragingProcess[0];
             EigerProcessUnit = new clsEigerHdfOrder[0];
             DarkUnit = new stAveragingProcess() { ProcessName = "", Files = new string[0], Unit = emProcessUnit.None };
+        }
+
+        /// <summary>
+        /// Eiger の処理単位: 範囲の画像と、対象ファイル（EigerTargetFile）の全画像を 1 枚ずつ指示にする。
+        /// Process（対象ファイルは ProcessAll）のビット 1 なら画像ごとに出力し、ビット 2 なら組（範囲、
+        /// または対象ファイル全体）の平均に加える。戻り値は使った HDF ファイルのパラメータ。
+        /// </summary>
+        private clsEigerHdfParameter[] MakeEigerProcessUnit(clsEigerHdfPythonFunc cPython, stAveragingInfo stInfo)
+        {
+            List<clsEigerHdfParameter> lstParam = new List<clsEigerHdfParameter>();
+            List<clsEigerHdfOrder> lstOrder = new List<clsEigerHdfOrder>();
+            int iAverageId = 0;
+            foreach (clsEigerEntryList cRange in stInfo.EigerRanges ?? new clsEigerEntryList[0])
+            {
+                foreach (string sItem in cRange.Items)
+                {
+                    string[] arrItem = sItem.Split('\t');
+                    AddEigerOrder(cPython, stInfo, lstParam, lstOrder, cRange.Process, iAverageId, cRange.AveName,
+                        Path.Combine(stInfo.InputPath, arrItem[(int)emEigerEntryFile.file]), arrItem[(int)emEigerEntryFile.datalist],
+                        int.Parse(arrItem[(int)emEigerEntryFile.index]));
+                }
+                iAverageId++;
+            }
+            foreach (string sFile in stInfo.EigerTargetFile ?? new string[0])
+            {
+                foreach (stDatalist stList in GetEigerParameter(cPython, lstParam, sFile).Datalists)
+                {
+                    for (int i = 0; i < stList.Value; i++)
+                    {
+                        AddEigerOrder(cPython, stInfo, lstParam, lstOrder, stInfo.ProcessAll, iAverageId, stInfo.PrcAllAveName, sFile, stList.Name, i);
+                    }
+                }
+            }
+            EigerProcessUnit = lstOrder.ToArray();
+            return lstParam.ToArray();
+        }
+
+        private void AddEigerOrder(clsEigerHdfPythonFunc cPython, stAveragingInfo stInfo, List<clsEigerHdfParameter> lstParam, List<clsEigerHdfOrder> lstOrder,
+                                   int iProcess, int iAverageId, string sAveName, string sFile, string sDatalist, int iIndex)
+        {
+            int iUnit = ((iProcess & 1) > 0 ? (int)emProcessUnit.Individual : 0) | ((iProcess & 2) > 0 ? (int)emProcessUnit.Multi : 0);
+            if (iUnit == 0)
+            {
+                return;
+            }
+            int iDatalist = Array.FindIndex(GetEigerParameter(cPython, lstParam, sFile).Datalists, st => st.Name == sDatalist);
+            int iId = lstOrder.Count;
+            stDatalistInfo stList = new stDatalistInfo(iId, iDatalist, sDatalist, new int[] { iIndex });
+            stMainOrder stOrder = new stMainOrder(iId, new stEigerFileInfo[] { new stEigerFileInfo(iId, sFile, new stDatalistInfo[] { stList }) });
+            lstOrder.Add(new clsEigerHdfOrder(iId, iAverageId, iUnit, stInfo.MaskFlg, stInfo.NormalizeFlg, stInfo.SubtractDark, sAveName, stInfo.FileRuleSerial, stOrder));
+        }
+
+        /// <summary>HDF ファイルのパラメータ（読んでいなければ読んで覚える。読めなければ例外）</summary>
+        private clsEigerHdfParameter GetEigerParameter(clsEigerHdfPythonFunc cPython, List<clsEigerHdfParameter> lstParam, string sFile)
+        {
+            clsEigerHdfParameter cParam = lstParam.Find(c => c.HdfFile == sFile);
+            if (cParam == null)
+            {
+                if (!cPython.GetParameters(sFile, ref cParam))
+                {
+                    throw new Exception(sFile + cPython.ErrMsg);
+                }
+                lstParam.Add(cParam);
+            }
+            return cParam;
         }
     }
 }

@@ -91,8 +91,8 @@ namespace SAngler
         Individual,
         /// <summary>全画像の平均</summary>
         AllAverage,
-        /// <summary>複数画像</summary>
-        Multi,
+        /// <summary>複数画像（Eiger の平均の組。Individual と同じ指示に立つのでビットを分ける）</summary>
+        Multi = 4,
     }
 
     /// <summary>出力データの種類（出力クラスの種別）</summary>
