@@ -75,7 +75,7 @@ namespace SAngler
                 }
                 else
                 {
-                    if (stInfo.ProcessAll != 0)
+                    if (stInfo.ProcessAll != 0 && !stInfo.IsHdfData)
                     {
                         string[] arrAll = Directory.GetFiles(stInfo.InputPath, "*" + sImgExt);
                         Array.Sort(arrAll, new LogicalStringComparer());

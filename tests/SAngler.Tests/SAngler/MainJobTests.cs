@@ -15,6 +15,7 @@ namespace SAngler.Tests
     /// Jobs of the Detector, Mask and Ave tabs through fmMain's own handlers, on Pilatus 300K images (487 x 619,
     /// the shipped default detector) made here. Message boxes are answered Yes / OK and their texts kept.
     /// </summary>
+    [Collection("SAnglerForms")]
     public class MainJobTests : IDisposable
     {
         private const BindingFlags BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;

@@ -7,6 +7,7 @@ using Xunit;
 
 namespace SAngler.Tests
 {
+    [Collection("SAnglerForms")]
     public class StartupTests
     {
         [Fact]

@@ -16,6 +16,7 @@ namespace SAngler.Tests
     /// Counts as in SubtractionRulesTests: T(air) 1, T(cell) 0.5, T(water) 0.4, T(GC) 0.2,
     /// T(back) 0.8, T(s1) 0.6.
     /// </summary>
+    [Collection("SAnglerForms")]
     public class SubtractionJobTests : IDisposable
     {
         private readonly string m_sDir = Path.Combine(Path.GetTempPath(), "saxs_subjob_" + Path.GetRandomFileName());

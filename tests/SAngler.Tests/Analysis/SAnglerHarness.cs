@@ -42,6 +42,8 @@ namespace SAngler.Tests
         /// <summary>Runs body with a loaded fmMain; every window is closed afterwards.</summary>
         public static void Run(Action<SAnglerHarness> body)
         {
+            // In its own process, where the settings are in the program's folder (see SAnglerHost).
+            if (SAnglerHost.RanInChild()) { return; }
             RunUi(h =>
             {
                 string sPath = Environment.GetEnvironmentVariable("PATH");
