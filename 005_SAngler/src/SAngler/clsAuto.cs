@@ -1779,6 +1779,9 @@ namespace SAngler
             m_stAveragingInfo.Ranges = CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.Range.ToArray();
             m_stAveragingInfo.ProcessAll = CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.ProcessAll;
             m_stAveragingInfo.PrcAllAveName = CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.ProcessAllName;
+            // While images are averaged one by one, those already averaged are skipped.
+            _ProcessUnit.OnAutorun = Indiv;
+            _ProcessUnit.SetProcessedFile(CLS_SETUP.AUTORUN_PRCED_FILE.ToArray());
 
             clsEigerHdfParameter[] cEigerInfo = null;
             if (!_ProcessUnit.MakeArrProcessUnit(null, CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.ImgExtension, m_stAveragingInfo, null, "", "", ref cEigerInfo))

@@ -64,7 +64,7 @@ namespace SAngler
 
                 if (OnAutorun)
                 {
-                    foreach (string sFile in Directory.GetFiles(stInfo.InputPath, "*" + sImgExt))
+                    foreach (string sFile in GetImageFiles(cConf, stInfo.InputPath, sImgExt))
                     {
                         string sName = Path.GetFileName(sFile);
                         if (sPrefix != null && sPrefix.Length > 0 && !sName.StartsWith(sPrefix)) continue;
@@ -77,8 +77,7 @@ namespace SAngler
                 {
                     if (stInfo.ProcessAll != 0 && !stInfo.IsHdfData)
                     {
-                        string[] arrAll = Directory.GetFiles(stInfo.InputPath, "*" + sImgExt);
-                        Array.Sort(arrAll, new LogicalStringComparer());
+                        string[] arrAll = GetImageFiles(cConf, stInfo.InputPath, sImgExt);
                         if (cConf.getPrcIndiv(stInfo.ProcessAll))
                         {
                             foreach (string sFile in arrAll)
@@ -125,6 +124,18 @@ namespace SAngler
                 return false;
             }
             return true;
+        }
+
+        /// <summary>フォルダの画像（拡張子はカンマ区切りで複数可）を名前順に</summary>
+        private static string[] GetImageFiles(clsConfigProcess cConf, string sDir, string sImgExt)
+        {
+            List<string> arrFile = new List<string>();
+            foreach (string sExt in cConf.getImgExtension(sImgExt))
+            {
+                arrFile.AddRange(Directory.GetFiles(sDir, "*" + sExt));
+            }
+            arrFile.Sort(new LogicalStringComparer());
+            return arrFile.ToArray();
         }
 
         private stAveragingProcess MakeUnit(string sName, string[] arrFile, emProcessUnit emUnit)

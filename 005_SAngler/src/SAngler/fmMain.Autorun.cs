@@ -95,12 +95,13 @@ namespace SAngler
         }
 
         /// <summary>
-        /// Command-line run after the averaging: sample data are subtracted and, when that succeeds,
+        /// Command-line run after the images stopped coming: a last averaging pass (background: all images into
+        /// background_all; sample: the cumulative ranges), then sample data are subtracted and, when that succeeds,
         /// analysed; then the program closes.
         /// </summary>
         private void LinkageAutorun()
         {
-            if (CLS_AUTO.DataType.Equals(emAutoDataType.Sample) && CLS_AUTO.procAutoSubtract())
+            if (CLS_AUTO.procAutoAve() == 1 && CLS_AUTO.DataType.Equals(emAutoDataType.Sample) && CLS_AUTO.procAutoSubtract())
             {
                 CLS_AUTO.procAutoAnalysis();
             }
