@@ -16,6 +16,7 @@ GetHdfParameters の戻り値（34 項目、C# は番号で読む）:
 文字は UTF-8 のバイト値の配列、配列は .NET の Object[] で返す（C# はそれを object[] として読む）。
 """
 import ctypes
+import os
 import sys
 import traceback
 from concurrent.futures import ThreadPoolExecutor
@@ -32,6 +33,11 @@ _DETECTOR = "/entry/instrument/detector/"
 _SPECIFIC = _DETECTOR + "detectorSpecific/"
 _GONIO = "/entry/sample/goniometer/"
 _COMPRESSION = {"": 0, "none": 0, "lz4": 1, "bslz4": 2}
+
+
+def _Path(path):
+    """SAngler のパス（Windows の区切り "\\" を含むことがある）をこの OS のパスに。"""
+    return path.replace("\\", "/") if os.sep == "/" else path
 
 
 def _Datalists(f):
@@ -91,6 +97,7 @@ def _NetImage(image):
 
 def IsMasterFile(path):
     """マスターファイルなら 1（データリストと検出器の情報がある）、そうでなければ 0。"""
+    path = _Path(path)
     if not h5py.is_hdf5(path):
         return 0
     with h5py.File(path, "r") as f:
@@ -99,7 +106,7 @@ def IsMasterFile(path):
 
 def GetHdfParameters(path):
     """マスターファイルの情報（34 項目、並びはこのモジュールの説明のとおり）。"""
-    with h5py.File(path, "r") as f:
+    with h5py.File(_Path(path), "r") as f:
         names = _Datalists(f)
         nums = [int(f[_DATA][name].shape[0]) for name in names]
         frames = _Value(f, _SPECIFIC + "nimages", 0) * max(_Value(f, _SPECIFIC + "ntrigger", 1), 1) or sum(nums)
@@ -148,7 +155,7 @@ def GetHdfParameters(path):
 
 def GetDataNum(path, datalist):
     """データリストの (画像数, 最後の画像番号 image_nr_high, 最初の画像番号 image_nr_low)。"""
-    with h5py.File(path, "r") as f:
+    with h5py.File(_Path(path), "r") as f:
         data = f[_DATA][datalist]
         num = int(data.shape[0])
         low = int(data.attrs.get("image_nr_low", 1))
@@ -185,7 +192,7 @@ def StartThread(batches, total, width, height, scope, parallelMax, checker):
             for batch in batches:
                 if checker.CancelOn or sent >= total:
                     break
-                orders = [(order.Id, [(info.File, [(datalist.Datalist, [int(i) for i in datalist.Indexes])
+                orders = [(order.Id, [(_Path(info.File), [(datalist.Datalist, [int(i) for i in datalist.Indexes])
                                                    for datalist in info.Datalists])
                                       for info in order.Files])
                           for order in batch]

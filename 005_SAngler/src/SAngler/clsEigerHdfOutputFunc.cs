@@ -205,11 +205,8 @@ namespace SAngler
             clsImgAggrPrj.clsImgData cAggrData = new clsImgData();
             cAggrData.Width = arrData[0].Length;
             cAggrData.Height = arrData.Length;
-            cAggrData.arrData = new double[arrData.Length][];
-            for (int i = 0; i < arrData.Length; i++) {
-                cAggrData.arrData[i] = new double[arrData[i].Length];
-                Array.Copy(arrData[i], cAggrData.arrData[i], arrData[i].Length);
-            }
+            // The setter copies the rows.
+            cAggrData.arrData = arrData;
             cAggrData.setDataMaxMin();
 
             string sMsg = "";

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace SAngler
 {
@@ -19,8 +20,10 @@ namespace SAngler
                 lblCalEhcUri.Text = _EhcServer.ProcessUri;
             }
 
+            // 作業フォルダは末尾の区切りを除く（末尾の \ が閉じる引用符を打ち消さないように）
+            string sWork = WorkPath.Replace('\\', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar);
             string sArgument = string.Format("ParentPID={0} Process={1} Marshal={2} HdfFile=\"{3}\" Output=\"{4}\"",
-                m_iPid, _EhcProcessName, _EhcProcessMarshal, _MskCalImageFile, WorkPath);
+                m_iPid, _EhcProcessName, _EhcProcessMarshal, _MskCalImageFile, sWork);
             string sOut = "";
             string sErr = "";
             if (!clsImgAggrPrj.clsCommonUtil.startProcess(APP_EHC_TOOL, sArgument, false, ref _EhcToolPid, ref sOut, ref sErr))

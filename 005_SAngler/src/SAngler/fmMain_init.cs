@@ -318,13 +318,8 @@ namespace SAngler
             // arrData must not be empty.
             cImgData.Width = arrData[0].Length;
             cImgData.Height = arrData.Length;
-            cImgData.arrData = new double[arrData.Length][];
-
-            // dataデータ 2次配列コピー
-            for (int i = 0; i < arrData.Length; i++) {
-                cImgData.arrData[i] = new double[arrData[i].Length];
-                Array.Copy(arrData[i], cImgData.arrData[i], arrData[i].Length);
-            }
+            // dataデータ 2次配列コピー（arrData の setter が行ごとに写す）
+            cImgData.arrData = arrData;
             // Data最大、最小確認
             cImgData.setDataMaxMin();
 

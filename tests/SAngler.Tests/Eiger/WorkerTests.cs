@@ -17,15 +17,16 @@ namespace SAngler.Tests
     public class WorkerTests
     {
         /// <summary>
-        /// Writes test_master.h5 (4 x 3 pixels) linking data_000001 (3 frames, No.1-3) and data_000002 (2 frames, No.4-5).
-        /// Frame k (0..4 over both files) holds 100 * k + (y * 4 + x); pixel (3, 2) of frame 4 is 0xFFFFFFFF.
+        /// Writes test_master.h5 (iWidth x iHeight pixels, 4 x 3 unless given) linking data_000001 (3 frames, No.1-3) and
+        /// data_000002 (2 frames, No.4-5). Frame k (0..4 over both files) holds 100 * k + (y * iWidth + x); pixel (3, 2) of
+        /// frame 4 is 0xFFFFFFFF.
         /// </summary>
-        internal static string WriteEigerFiles(string sDir)
+        internal static string WriteEigerFiles(string sDir, int iWidth = 4, int iHeight = 3)
         {
             string sScript = @"
 import sys, h5py, numpy as np
-d = sys.argv[1]
-frames = [np.arange(12, dtype=np.uint32).reshape(3, 4) + 100 * k for k in range(5)]
+d, w, h = sys.argv[1], int(sys.argv[2]), int(sys.argv[3])
+frames = [np.arange(w * h, dtype=np.uint32).reshape(h, w) + 100 * k for k in range(5)]
 frames[4][2, 3] = 0xFFFFFFFF
 for n, (lo, hi) in enumerate([(1, 3), (4, 5)], 1):
     with h5py.File('%s/test_data_%06d.h5' % (d, n), 'w') as f:
@@ -47,8 +48,8 @@ with h5py.File(d + '/test_master.h5', 'w') as f:
     det['sensor_material'] = b'Si'
     det['threshold_energy'] = 4000.0
     spec = det.create_group('detectorSpecific')
-    spec['x_pixels_in_detector'] = 4
-    spec['y_pixels_in_detector'] = 3
+    spec['x_pixels_in_detector'] = w
+    spec['y_pixels_in_detector'] = h
     spec['nimages'] = 5
     spec['ntrigger'] = 1
     spec['compression'] = b'bslz4'
@@ -57,7 +58,7 @@ with h5py.File(d + '/test_master.h5', 'w') as f:
             string sPy = Path.Combine(sDir, "write.py");
             File.WriteAllText(sPy, sScript);
             ProcessStartInfo psi = new ProcessStartInfo(File.Exists("/usr/bin/python3") ? "/usr/bin/python3" : "python3",
-                "\"" + sPy + "\" \"" + sDir + "\"");
+                "\"" + sPy + "\" \"" + sDir + "\" " + iWidth + " " + iHeight);
             psi.UseShellExecute = false;
             psi.RedirectStandardError = true;
             using (Process p = Process.Start(psi))
