@@ -79,8 +79,7 @@ namespace SAngler
             m_bTempStart = true;
             m_arrTempOutput = new List<string>();
             m_arrTempOutput.Clear();
-            // WriteLine returns at once while no listener exists, so these lines are not buffered
-            // here; SetPath writes its own open marker instead.
+            // Lines are buffered until SetPath opens the file and writes them out.
             WriteOneLine("", false);
             WriteOneLine("<<SAngler Open.>>");
         }
@@ -166,7 +165,7 @@ namespace SAngler
         /// <param name="bTime">True:時間付きで書き込む</param>
         private void WriteLine(string msg, bool bTime = true)
         {
-            if (LOG_TL is null)
+            if (LOG_TL is null && !m_bTempStart)
             {
                 return;
             }
