@@ -85,10 +85,10 @@ namespace SAngler
 					}
 				}
 				//σ対数
-				if (stOrg.dSigma > 0)
+				if (stOrg.dSigma > 0 && stOrg.dI > 0)
 				{
-					stOrg.dLogSigma = Math.Log10(stOrg.dSigma);
-					stOrg.dLnSigma = Math.Log(stOrg.dSigma);
+					stOrg.dLogSigma = stOrg.dSigma / (stOrg.dI * Math.Log(10.0));
+					stOrg.dLnSigma = stOrg.dSigma / stOrg.dI;
 				}
 				//更新
 				retAna.cShowData.arrData.RemoveAt(i);
@@ -1142,6 +1142,8 @@ namespace SAngler
 			for (int i = 0; i < m_arrAnalysisList.Count; i++)
 			{
 				m_arrAnalysisList[i].cShowData.dFactor = 1d;
+				// The grid too: redrawing reads the factors back from it, as for the other factors.
+				dgPltFileList[(int)emDgPltFileColumn.Factor, i].Value = 1d.ToString(clsImgAggrPrj.clsCommonUtil.getFormatToString(CLS_OUTPUT.DigitConcFactor));
 			}
 			UpdateFactor();
 		}

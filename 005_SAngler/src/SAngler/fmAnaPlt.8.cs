@@ -589,13 +589,13 @@ namespace SAngler
         {
             lblGuiRes_HRng_SetText(m_sChartLabelX + " Range:");
 
-            // Each value starts 10 px after its header; the autorg name 50 px after the aggregation score.
+            // Each value starts 10 px after its header; the autorg name 65 px after the aggregation score.
             Label[] arrHeader = pnlGuiResult_GetHeaders(0);
             for (int i = 0; i < arrHeader.Length; i++)
             {
                 m_arrI_ResultCtrlLeft[i] = arrHeader[i].Left + arrHeader[i].Width + 10;
             }
-            m_arrI_ResultCtrlLeft[(int)emResultCtrlLeftIndex.Autorg] = m_arrI_ResultCtrlLeft[(int)emResultCtrlLeftIndex.Aggregate] + 50;
+            m_arrI_ResultCtrlLeft[(int)emResultCtrlLeftIndex.Autorg] = m_arrI_ResultCtrlLeft[(int)emResultCtrlLeftIndex.Aggregate] + 65;
 
             pnlGuiResult_SetLeft(0, 0);
             pnlGuiResult_SetLeft(1, 0);

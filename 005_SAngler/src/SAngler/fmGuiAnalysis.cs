@@ -116,7 +116,8 @@ namespace SAngler
                 + "Rg: " + CLS_GUI_ANA.GetValStr(cRes, emValueMode.Rg) + "\r\n"
                 + "I0: " + CLS_GUI_ANA.GetValStr(cRes, emValueMode.I0) + "\r\n"
                 + "I0/C: " + CLS_GUI_ANA.GetValStr(cRes, emValueMode.I0PerC) + "\r\n"
-                + "Quality: " + CLS_GUI_ANA.GetValStr(cRes, emValueMode.Quality) + "   " + CLS_GUI_ANA.GetMsgAggregated(cRes);
+                + "Quality: " + CLS_GUI_ANA.GetValStr(cRes, emValueMode.Quality) + "   "
+                + (cRes.emAutorg.Equals(emAutorgAppIndex.None) ? "" : CLS_GUI_ANA.GetMsgAggregated(cRes));
 
             chtGui.Series.Clear();
             Series srsData = new Series("data") { ChartType = SeriesChartType.Point, MarkerStyle = MarkerStyle.Circle, MarkerSize = 4, Color = Color.Gray };

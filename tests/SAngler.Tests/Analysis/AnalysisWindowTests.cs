@@ -115,8 +115,10 @@ namespace SAngler.Tests
                 SAnglerHarness.Field<DataGridView>(fmPlt, "dgPltFileList").Rows[0].Selected = true;
 
                 // Tools > Guinier analysis > Manual: points 1 to 40 (q*Rg up to 1.2), Calc, OK.
+                Label lblResult = null;
                 h.Answer(f =>
                 {
+                    lblResult = SAnglerHarness.Field<Label>(f, "lblResult");
                     SAnglerHarness.Field<NumericUpDown>(f, "nudStart").Value = 1;
                     SAnglerHarness.Field<NumericUpDown>(f, "nudLast").Value = 40;
                     SAnglerHarness.Click(f, "Calc");
@@ -128,6 +130,8 @@ namespace SAngler.Tests
                 Assert.Equal(1000, cRes.I0, 1);
                 Assert.True(cRes.DRg > 0 && cRes.DI0 > 0);
                 Assert.Equal(39, cRes.cRangePt.Max);
+                // Only autorg judges aggregation.
+                Assert.DoesNotContain("aggregated", lblResult.Text);
                 Assert.Contains(SAnglerHarness.Field<Chart>(fmPlt, "chtMain").Series, s => s.Name.EndsWith("_GuiLine"));
 
                 // File > Output > Capture image, saved as PNG.
@@ -146,6 +150,116 @@ namespace SAngler.Tests
                     Assert.True(img.Width > 100 && img.Height > 100);
                 }
             });
+        }
+            /// <summary>I of the Guinier particle that WriteProfile writes.</summary>
+        private static double Guinier(double dRg, double dI0, double dQ)
+        {
+            return dI0 * Math.Exp(-dRg * dRg * dQ * dQ / 3);
+        }
+
+        [Fact]
+        public void LogPlotShowsLogIAndKratkyPlotIQ2()
+        {
+            SAnglerHarness.Run(h =>
+            {
+                string sA = WriteProfile(h.Dir, "a_sub.dat", 30, 1000);
+                h.Main.AddFrmAnaPlt(new clsAnaFrmInfo { emClass = emAnaPltMode.Log, sName = "Log_01", arrFile = new List<string> { sA } });
+                h.Main.AddFrmAnaPlt(new clsAnaFrmInfo { emClass = emAnaPltMode.Kratky, sName = "Kratky_01", arrFile = new List<string> { sA } });
+                fmAnaPlt[] arrPlt = Application.OpenForms.OfType<fmAnaPlt>().ToArray();
+
+                // Log: log10 I against q.
+                DataPoint pt = SAnglerHarness.Field<Chart>(arrPlt[0], "chtMain").Series.Single().Points[49];
+                Assert.Equal(0.05, pt.XValue, 9);
+                Assert.Equal(Math.Log10(Guinier(30, 1000, 0.05)), pt.YValues[0], 6);
+
+                // Kratky: I q^2, top I0 3 / (e Rg^2) at q = sqrt(3) / Rg.
+                DataPoint ptTop = SAnglerHarness.Field<Chart>(arrPlt[1], "chtMain").Series.Single().Points.OrderByDescending(p => p.YValues[0]).First();
+                Assert.Equal(1000 * 3 / (Math.E * 900), ptTop.YValues[0], 2);
+                Assert.Equal(Math.Sqrt(3) / 30, ptTop.XValue, 3);
+            });
+        }
+
+        [Fact]
+        public void ScalingByConcentrationPeakAndRangeSetsEachFactor()
+        {
+            SAnglerHarness.Run(h =>
+            {
+                string sA = WriteProfile(h.Dir, "a_sub.dat", 30, 1000);
+                string sB = WriteProfile(h.Dir, "b_sub.dat", 20, 500);
+                h.Main.AddFrmAnaPlt(new clsAnaFrmInfo { emClass = emAnaPltMode.Log, sName = "Log_01", arrFile = new List<string> { sA, sB } });
+                fmAnaPlt fmPlt = Application.OpenForms.OfType<fmAnaPlt>().Single();
+                List<clsAnalysisInfo> arrAna = SAnglerHarness.Field<List<clsAnalysisInfo>>(fmPlt, "m_arrAnalysisList");
+                Func<double[]> getFactor = () => arrAna.Select(a => a.cShowData.dFactor).ToArray();
+                Action<bool> scale = bPeak =>
+                {
+                    h.Answer(f =>
+                    {
+                        SAnglerHarness.Field<RadioButton>(f, bPeak ? "rdbSclPeak" : "rdbSclRange").Checked = true;
+                        SAnglerHarness.Field<NumericUpDown>(f, "ntbSclRangeSt").Value = 0.05m;
+                        SAnglerHarness.Field<NumericUpDown>(f, "ntbSclRangeLt").Value = 0.06m;
+                        SAnglerHarness.Click(f, "Entry");
+                    });
+                    h.Answer("Yes", "OK");
+                    SAnglerHarness.Field<ToolStripMenuItem>(fmPlt, "scaleToolStripMenuItem").PerformClick();
+                    Assert.True(h.Pending == 0, string.Join(" | ", h.Seen));
+                };
+
+                // Tools > Normalization > Concentration: 1 / conc. each, and the plot follows.
+                SAnglerHarness.Field<ToolStripMenuItem>(fmPlt, "cNormToolStripMenuItem").PerformClick();
+                Assert.Equal(new[] { 0.5, 0.5 }, getFactor());
+                Assert.Equal(Math.Log10(0.5 * Guinier(30, 1000, 0.001)), SAnglerHarness.Field<Chart>(fmPlt, "chtMain").Series[0].Points[0].YValues[0], 6);
+
+                // Scale, peak fit over q 0.05 to 0.06: the highest I there (at 0.05) onto the standard's (the first file).
+                scale(true);
+                Assert.Equal(1, getFactor()[0], 6);
+                Assert.Equal(Guinier(30, 1000, 0.05) / Guinier(20, 500, 0.05), getFactor()[1], 4);
+
+                // Range fit: the mean ratio over the 11 points of the range.
+                scale(false);
+                Assert.Equal(Enumerable.Range(50, 11).Average(i => Guinier(30, 1000, 0.001 * i) / Guinier(20, 500, 0.001 * i)), getFactor()[1], 4);
+
+                SAnglerHarness.Field<ToolStripMenuItem>(fmPlt, "resetToolStripMenuItem").PerformClick();
+                Assert.Equal(new[] { 1.0, 1.0 }, getFactor());
+            });
+        }
+
+        [Fact]
+        public void OutputDataFileWritesTheMeasuredAndNormalisedValues()
+        {
+            SAnglerHarness.Run(h =>
+            {
+                string sA = WriteProfile(h.Dir, "a_sub.dat", 30, 1000);
+                h.Main.AddFrmAnaPlt(new clsAnaFrmInfo { emClass = emAnaPltMode.Guinier, sName = "Guinier_01", arrFile = new List<string> { sA } });
+                fmAnaPlt fmPlt = Application.OpenForms.OfType<fmAnaPlt>().Single();
+                SAnglerHarness.Field<ToolStripMenuItem>(fmPlt, "cNormToolStripMenuItem").PerformClick();
+
+                // File > Output > Output data file, one file per plot.
+                string sOut = Directory.CreateDirectory(Path.Combine(h.Dir, "out")).FullName;
+                h.Answer(f =>
+                {
+                    SAnglerHarness.Field<TextBox>(f, "txtOutput").Text = sOut;
+                    SAnglerHarness.Field<CheckBox>(f, "ckbOutputIndiv").Checked = true;
+                    SAnglerHarness.Click(f, "Save");
+                });
+                h.Answer("Yes", "OK");
+                SAnglerHarness.Field<ToolStripMenuItem>(fmPlt, "outputFileToolStripMenuItem").PerformClick();
+                Assert.True(h.Pending == 0, string.Join(" | ", h.Seen));
+
+                string[] arrLine = File.ReadAllLines(Path.Combine(sOut, "a_sub_gui.dat"));
+                Assert.Contains("# X\tI\tSigI\tX_sqd\tLnI\tLnI_Sig\tX_nm\tI_nm\tSigI_nm\tX_sqd_nm\tLnI_nm\tLnI_Sig_nm", arrLine);
+                double[] arrVal = arrLine.First(s => s.Length > 0 && !s.StartsWith("#")).Split('\t').Select(double.Parse).ToArray();
+                double dI = Guinier(30, 1000, 0.001);
+                Assert.Equal(new[] { 0.001, dI, 0.01 * dI, 1E-6, Math.Log(dI), 0.01, 0.001, 0.5 * dI, 0.005 * dI, 1E-6, Math.Log(0.5 * dI), 0.01 },
+                             arrVal, new PrecisionComparer(1E-5));
+            });
+        }
+
+        private class PrecisionComparer : IEqualityComparer<double>
+        {
+            private readonly double m_dTol;
+            public PrecisionComparer(double dTol) { m_dTol = dTol; }
+            public bool Equals(double a, double b) { return Math.Abs(a - b) <= m_dTol * Math.Max(1, Math.Abs(a)); }
+            public int GetHashCode(double d) { return 0; }
         }
     }
 }
