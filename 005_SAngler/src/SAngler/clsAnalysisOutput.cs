@@ -38,11 +38,11 @@ namespace SAngler
         private const int DIGIT_I0                      = 5;
 
         /// <summary>
-        /// Indexed by getOutputClassIndex: 0 Log, 1 Kratky, 2 Guinier. Keep this order in all three
-        /// arrays.
+        /// Indexed by getOutputClassIndex: 0 Log, 1 Kratky, 2 Guinier, 3 N_Kratky. Keep this order in all
+        /// three arrays.
         /// </summary>
-        private string[] ARR_OUTPUT_FILE_CLASS          = { "_log", "_kra", "_gui" };
-        private string[] ARR_OUTPUT_X_LABEL             = { "X axis", "X squared", "" };
+        private string[] ARR_OUTPUT_FILE_CLASS          = { "_log", "_kra", "_gui", "_nkr" };
+        private string[] ARR_OUTPUT_X_LABEL             = { "X axis", "X squared", "", "X*Rg" };
 
         /// <summary>
         /// Each label has 12 columns. The first 6 are raw values and the last 6 are normalized
@@ -53,7 +53,8 @@ namespace SAngler
         {
             "X, I, SigI, X1, LogI, LogI_Sig, X_nm, I_nm, SigI_nm, X1_nm, LogI_nm, LogI_Sig_nm",
             "X, I, SigI, X1, I*Q2, I*Q2_Sig, X_nm, I_nm, SigI_nm, X1_nm, I*Q2_nm, I*Q2_Sig_nm",
-            "X, I, SigI, X_sqd, LnI, LnI_Sig, X_nm, I_nm, SigI_nm, X_sqd_nm, LnI_nm, LnI_Sig_nm"
+            "X, I, SigI, X_sqd, LnI, LnI_Sig, X_nm, I_nm, SigI_nm, X_sqd_nm, LnI_nm, LnI_Sig_nm",
+            "X, I, SigI, X*Rg, I*(X*Rg)2/I0, I*(X*Rg)2/I0_Sig, X_nm, I_nm, SigI_nm, X*Rg_nm, I*(X*Rg)2/I0_nm, I*(X*Rg)2/I0_Sig_nm"
         };
 
         public int DigitConcFactor
@@ -402,7 +403,7 @@ namespace SAngler
 
                 for(int i=0; i<cData.cShowData.arrData.Count; i++)
                 {
-                    sWriteS = getOutputDataLineOneFile(i, cData.emClass, dF[0], cData.cOrgData, cData.cShowData);
+                    sWriteS = getOutputDataLineOneFile(i, cData.emClass, dF[0], cData.cOrgData, cData.cShowData, cResult);
                     if(cData.emClass.Equals(emAnaPltMode.Guinier) )
                     {
                         string sLineFromX = OUTPUT_GUINIER_NOTLINE;
@@ -484,6 +485,12 @@ namespace SAngler
                 sAppend += "# LnI: The natural logarithm of \"I\".\r\n";
                 sAppend += "# LnI_Sig: Standard deviation value of \"LnI\".\r\n";
                 sAppend += "# Line: The result of Guinier analysis.\r\n";
+            }
+            else if(emCls.Equals(emAnaPltMode.N_Kratky) )
+            {
+                sXArg    = ", X*Rg";
+                sAppend  = "# I*(X*Rg)2/I0: I * (X * Rg)^2 / I0, with Rg and I0 of the Guinier analysis.\r\n";
+                sAppend += "# I*(X*Rg)2/I0_Sig: Standard deviation value of \"I*(X*Rg)2/I0\".\r\n";
             }
 
             sDetail = "# * \"_nm\" means the Normalized values.\r\n";
@@ -569,7 +576,7 @@ namespace SAngler
         /// least as many points as the caller loops over. Normalized values come from cShow only
         /// when dFactor is not 1.0.
         /// </summary>
-        private string getOutputDataLineOneFile(int iIdx, emAnaPltMode emCls, double dFactor, clsAnalysisData cOrg, clsAnalysisData cShow)
+        private string getOutputDataLineOneFile(int iIdx, emAnaPltMode emCls, double dFactor, clsAnalysisData cOrg, clsAnalysisData cShow, clsAnaGuiResult cResult)
         {
             string sStr             = ""; 
 
@@ -622,6 +629,14 @@ namespace SAngler
                     }
                     break;
 
+                case emAnaPltMode.N_Kratky:
+                    sStr    = getOutputNKratky(cOrg.arrData[iIdx], cResult);
+                    if(dFactor != 1.0)
+                    {
+                        sStr   += "\t" +getOutputNKratky(cShow.arrData[iIdx], cResult);
+                    }
+                    break;
+
                 case emAnaPltMode.Guinier:
 
                     sStr    = cOrg.arrData[iIdx].dFirst.ToString()       +"\t";
@@ -648,6 +663,16 @@ namespace SAngler
             }
 
             return sStr;
+        }
+
+        /// <summary>
+        /// One file's N-Kratky columns as fmAnaPlt plots them: X, I, SigI, X*Rg, I*(X*Rg)^2/I0 and its sigma,
+        /// with Rg and I0 of the file's Guinier result.
+        /// </summary>
+        private string getOutputNKratky(stAnalysisData st, clsAnaGuiResult cResult)
+        {
+            double dNorm = cResult.Rg * cResult.Rg / cResult.I0;
+            return st.dFirst +"\t" +st.dI +"\t" +st.dSigma +"\t" +(st.dFirst * cResult.Rg) +"\t" +(st.dIQ2 * dNorm) +"\t" +(st.dIQ2Sigma * dNorm);
         }
 
         /// <summary>
@@ -721,6 +746,17 @@ namespace SAngler
                     break;
 
 
+
+                case emAnaPltMode.N_Kratky:
+                    for(int i=0; i<cDatas.Count; i++)
+                    {
+                        sStr   += (i > 0 ? "\t" : "") +getOutputNKratky(cDatas[i].cOrgData.arrData[iIdx], cResults[i]);
+                        if(cDatas[i].cShowData.dFactor != 1.0)
+                        {
+                            sStr   += "\t" +getOutputNKratky(cDatas[i].cShowData.arrData[iIdx], cResults[i]);
+                        }
+                    }
+                    break;
 
                 case emAnaPltMode.Guinier:
                     for(int i=0; i<cDatas.Count; i++)
@@ -886,7 +922,7 @@ namespace SAngler
         }
 
         /// <summary>
-        /// Returns -99 for any mode other than Log, Kratky or Guinier. Callers check for this
+        /// Returns -99 for any mode other than Log, Kratky, Guinier or N_Kratky. Callers check for this
         /// sentinel before indexing the label arrays.
         /// </summary>
         private int getOutputClassIndex(emAnaPltMode emCls)
@@ -902,6 +938,9 @@ namespace SAngler
                     break;
                 case emAnaPltMode.Guinier:
                     iClassIdx = 2;
+                    break;
+                case emAnaPltMode.N_Kratky:
+                    iClassIdx = 3;
                     break;
             }
 
@@ -924,6 +963,10 @@ namespace SAngler
 
                 case emAnaPltMode.Guinier:
                     sRet = "Guinier";
+                    break;
+
+                case emAnaPltMode.N_Kratky:
+                    sRet = "N_Kratky";
                     break;
             }
 

@@ -50,6 +50,11 @@ namespace SAngler.Tests
                 {
                     Assert.Equal(2, Directory.GetFiles(Path.Combine(sAna, sDir), "s_*").Length);
                 }
+                // N-Kratky data from autorg's Rg and I0: (qRg)^2 exp(-(qRg)^2 / 3) against qRg, the same for every particle.
+                string[] arrRow = File.ReadAllLines(Path.Combine(sAna, "n_kratky", "s_00001_sub_nkr.dat")).Where(s => s.Length > 0 && !s.StartsWith("#")).ToArray();
+                double[] arrVal = arrRow[49].Split('\t').Select(double.Parse).ToArray();
+                Assert.Equal(1.5, arrVal[3], 4);
+                Assert.Equal(2.25 * Math.Exp(-0.75), arrVal[4], 4);
                 Assert.Equal(new[] { "indiv_gui.png", "indiv_kra.png", "indiv_log.png", "multi_gui.png", "multi_kra.png", "multi_log.png" },
                     Directory.GetFiles(sAna, "*.png", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(s => s));
             });
