@@ -94,6 +94,8 @@ namespace SAngler
 
             _Debug = bDebug;
 
+            _BeforeEnvironmentalVariables = Environment.GetEnvironmentVariable(STR_ENV_VAR_PYTHONNET_PYDLL) ?? "";
+            _BeforePath = Environment.GetEnvironmentVariable(STR_ENV_PATH) ?? "";
             ConfirmPythonEngine();
 
             using (Py.GIL())

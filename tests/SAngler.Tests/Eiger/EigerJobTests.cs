@@ -60,14 +60,21 @@ namespace SAngler.Tests
             Assert.True(done(), sWhat);
         }
 
-        /// <summary>The Eiger detector (".h5", 0.075 mm pixels) set as the detector tab's Set button does.</summary>
+        /// <summary>The shipped detector.xml's ".h5" detector, its last (Custom) model, set as the detector tab's Set button does.</summary>
         private static void SetEigerDetector(fmMain fm, int iWidth, int iHeight)
         {
-            stSetDetector st = new stSetDetector("EIGER", "EIGER_CUSTOM", iWidth, iHeight, 0.075, 0.075, ".h5");
+            clsFileType cType = Get<clsSetup>(fm, "CLS_SETUP").CLS_CONF_PRC.DETECTOR_INFO.FileType.Single(t => t.ImgExtension == ".h5");
+            stSetDetector st = new stSetDetector(cType.Id, cType.DetectorType.Last().Id, iWidth, iHeight, cType.PixWidth, cType.PixHeight, ".h5");
             typeof(fmMain).GetField("m_stCalibrationDetector", BF).SetValue(fm, st);
             Call(fm, "SetConfDetector", st);
-            Call(fm, "SetAveDetectorInfo", ".h5", 0.075, 0.075);
+            Call(fm, "SetAveDetectorInfo", ".h5", cType.PixWidth, cType.PixHeight);
             Assert.True(fm.IsHdfData);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void DropBridge()
+        {
+            new clsEigerHdfPythonFunc(PyFolder(), 1, false);
         }
 
         [Fact]
@@ -158,6 +165,10 @@ namespace SAngler.Tests
                 Get<TextBox>(fm, "txtMskImgFile").Text = sMaster;
                 clsSetup cSetup = Get<clsSetup>(fm, "CLS_SETUP");
                 cSetup.CLS_IMG_OPE.ImageObjectList = null;
+                // A Python bridge dropped and collected leaves PATH as it was, so the converter still starts.
+                DropBridge();
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
 
                 Call(fm, "eigerHdfConverterToolStripMenuItem_Click", null, EventArgs.Empty);
 
