@@ -740,9 +740,6 @@ namespace SAngler
             }
             else
             {
-                // DialogResult is set before Close so the caller sees OK; setting it on a modal
-                // form also closes the form.
-                DialogResult = DialogResult.OK;
                 _cLog.WriteOneLine(sLog + @"OK.", true);
 
                 arrLog.Clear();
@@ -758,6 +755,9 @@ namespace SAngler
             {
                 MessageBox.Show("The setting changes will take effect after you restart SAngler.", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
+                // DialogResult is set before Close so the caller sees OK. It is set last: Mono
+                // raises FormClosing (which clears the fields) as soon as it is set.
+                DialogResult = DialogResult.OK;
                 Close();
             }
 
