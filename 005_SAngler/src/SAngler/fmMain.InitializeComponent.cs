@@ -500,6 +500,12 @@ namespace SAngler
 			NewCtl(ref uclCtrlGc, tbpAbsGc, "uclCtrlGc", 0, 0, 867, 605);
 			NewCtl(ref uclAbs, this, "uclAbs", 880, UCL_TOP, UCL_WIDTH, UCL_HEIGHT);
 			NewCtl(ref uclAbsGc, this, "uclAbsGc", 880, UCL_TOP, UCL_WIDTH, UCL_HEIGHT);
+			// These panels were laid out for a 6 x 12 font; scaled to a wider one they outgrow their tab.
+			foreach (ContainerControl ctl in new ContainerControl[] { uclSub2, uclSub3, uclCtrlW, uclCtrlGc })
+			{
+				ctl.Scale(new SizeF(6F / ctl.CurrentAutoScaleDimensions.Width, 12F / ctl.CurrentAutoScaleDimensions.Height));
+				ctl.Size = ctl.Parent.Size;
+			}
 			#endregion
 
 			#region Information / 自動実行パネル / 背景

@@ -41,6 +41,7 @@ namespace SAngler
                     emTabIndex = emTabMainIndex.AbsGc;
                 }
                 FORM_MAIN.SendCounterFileToOtherControl(frame.CounterFiles, emTabIndex);
+                this.RecieveCounterFileToOtherControl(new List<string>(frame.CounterFiles));
             }
             // The dialog is disposed only after its CounterFiles have been read.
             frame.Dispose();

@@ -75,6 +75,8 @@ namespace SAngler
                 //发送信息
                 FORM_MAIN.SendCategoryFileToOtherControl(contentStr, 1, emCata, emIndex);
                 FORM_MAIN.SendCategoryDataToOtherControl(cataData, emIndex);
+                // The grid shows the file's counter number, which the run reads back from it.
+                dgvCategory_SetAll(m_emBaseType, false);
             }
             else
             {

@@ -664,6 +664,7 @@ namespace SAngler
             }
 
             dgvCategory_CounterFileSet();
+            cmbSampleCounter_SetItem();
 
             this.dgvCategory_SetAll(false);
 
