@@ -154,6 +154,8 @@ namespace SAngler.Tests
             DataGridView dgv = Get<DataGridView>(u, "dgvCategory");
             Assert.Equal(new[] { "1.00000", "0.80000", "0.60000" }, new[] { 1, 3, 4 }.Select(i => dgv.Rows[i].Cells[7].Value));
 
+            // The button lies inside the tab, where a user can click it.
+            Assert.True(u.ClientRectangle.Contains(Get<Button>(u, "btnSubtract").Bounds));
             Call(u, "btnSubtract_Click", null, EventArgs.Empty);
             // Phi = 1 - 10 * 0.73 / 1000; (6 / 0.6 - Phi * 4 / 0.8) / 2
             string[] arr = Rows(Path.Combine(m_sOut, "s1_sub.dat"))[0].Split('\t');
@@ -165,6 +167,10 @@ namespace SAngler.Tests
         {
             if (SAnglerHost.RanInChild()) { return; }
             uclSub3Control u = Get<uclSub3Control>(m_fm, "uclSub3");
+            // A counter file entered in another tab is offered for the samples.
+            m_fm.SendCounterFileToOtherControl(new[] { m_sCounter }, emTabMainIndex.Subtract_2);
+            Get<TabControl>(m_fm, "tabMain").SelectedIndex = (int)emTabMainIndex.Subtract_3;
+            Assert.Single(Get<ComboBox>(u, "cmbSampleCounter").Items);
             SetCategory(u, (int)emTabMainIndex.Subtract_3);
             foreach (Tuple<string, emFileCategory> t in new[] { Tuple.Create(Dat("air.dat", "air.tif", "0.1\t1\t0.1\n"), emFileCategory.Air),
                                                                 Tuple.Create(Dat("back.dat", "back.tif", "0.1\t4\t0.2\n"), emFileCategory.Background) })
@@ -196,7 +202,8 @@ namespace SAngler.Tests
             SetCategory(u, (int)emTabMainIndex.AbsW);
             Get<TextBox>(u, "txtWCalibAir").Text = Dat("air.dat", "air.tif", "0.1\t1\t0.1\n0.2\t1\t0.1\n");
             Get<TextBox>(u, "txtWCalibCell").Text = Dat("cell.dat", "cell.tif", "0.1\t1\t0.3\n0.2\t0.5\t0.1\n");
-            Get<TextBox>(u, "txtWCalibWater").Text = Dat("water.dat", "water.tif", "0.1\t2\t0.4\n0.2\t1\t0.2\n");
+            // The water profile carries no Ch: its counts come from the counter file it names.
+            Get<TextBox>(u, "txtWCalibWater").Text = SubtractionData.WriteDat(m_sDir, "water.dat", new[] { "water.tif" }, "0.1\t2\t0.4\n0.2\t1\t0.2\n", m_sCounter);
 
             Call(u, "btnWCalibrationRun_Click", null, EventArgs.Empty);
 
