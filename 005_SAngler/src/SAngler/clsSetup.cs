@@ -117,9 +117,22 @@ namespace SAngler
                 clsImageObject cObj = new clsImageObject(bParallel ? 0 : arrFile.Length, Math.Max(1, iProcessorMax));
                 clsImageObject.emNormalizeMode emMode = bNormalize ? (clsImageObject.emNormalizeMode)m_iNormalizeMode : clsImageObject.emNormalizeMode.None;
                 double dFactor = emMode == clsImageObject.emNormalizeMode.Factor ? m_dNormalizeFactor : dNormalizeFactor;
-                object oDark = bSubDark ? (object)cDark : (cCategory == null ? null : cCategory.DarkData);
+                // The dark image is subtracted while normalising (clsImgData.adjustStdData), only when asked.
                 cObj.SetParam(arrFile, sUnitName, bNormalize, emMode, dFactor, iColIndex, dSampleThickness, dMultiplier,
-                              bSubDark, bUseDarkCount, dDarkFactor, oDark);
+                              bSubDark, bUseDarkCount, dDarkFactor, bSubDark ? cDark : null);
+                // Each image is normalised by its own sample: one per file, named by the file, with
+                // its counter channels (and the dark-corrected ones) from the counter file.
+                if (bNormalize && cCategory != null && retSample != null && retSample.Length > 0)
+                {
+                    clsCategoryDataInfo cTmpl = retSample[0];
+                    retSample = Array.ConvertAll(arrFile, sFile =>
+                    {
+                        clsCategoryDataInfo c = new clsCategoryDataInfo(cTmpl);
+                        c.SetFile(new string[] { sFile });
+                        c.UnitName = clsCommonUtil.getFileNameWithoutExtension(sFile);
+                        return emMode == clsImageObject.emNormalizeMode.Factor ? c : cCategory.SetChCount(c, false);
+                    });
+                }
                 bRet = cObj.SumImageFile(arrFile[0], retSample ?? new clsCategoryDataInfo[0]);
                 retErr = cObj.ErrItems;
                 if (!bRet)

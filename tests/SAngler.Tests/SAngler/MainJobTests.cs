@@ -23,6 +23,8 @@ namespace SAngler.Tests
         private readonly fmMain m_fm;
         private readonly Timer m_tmYes = new Timer { Interval = 200 };
         private readonly List<string> m_arrMsg = new List<string>();
+        /// <summary>The file name typed into the next file dialog (Mono's CommonDialog+DialogForm).</summary>
+        private string m_sFileAnswer;
 
         public MainJobTests()
         {
@@ -30,6 +32,14 @@ namespace SAngler.Tests
             Directory.CreateDirectory(m_sDir);
             m_tmYes.Tick += (s, e) =>
             {
+                Form fd = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "DialogForm" && x.Visible);
+                if (fd != null && m_sFileAnswer != null)
+                {
+                    All(fd).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && !c.GetType().Name.StartsWith("Dir")).Text = m_sFileAnswer;
+                    m_sFileAnswer = null;
+                    Control b = All(fd).First(x => x is Button && (x.Text == "Save" || x.Text == "Open"));
+                    typeof(Control).GetMethod("OnClick", BF).Invoke(b, new object[] { EventArgs.Empty });
+                }
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name.Contains("MessageBox")).ToArray())
                 {
                     FieldInfo fi = f.GetType().GetField("msgbox_text", BF);
@@ -168,6 +178,193 @@ namespace SAngler.Tests
             string[] arrRowAll = arrAll.Where(x => !x.StartsWith("#") && x.Length > 0).ToArray();
             Assert.Equal(double.Parse(arrRowA[5].Split('\t')[1]) + 10, double.Parse(arrRowAll[5].Split('\t')[1]), 6);
             Assert.Contains(m_arrMsg, x => x.Contains("ready"));
+        }
+
+        [Fact]
+        public void MaskFromAThresholdAndARectangleIsSavedAsShiftJisAndReadBack()
+        {
+            if (SAnglerHost.RanInChild()) { return; }
+            Tab(emTabMainIndex.Mask);
+            Get<TextBox>("txtMskImgFile").Text = Tif("img.tif", 10);
+            Click("btnMskDraw", "btnMskDraw_Click");
+            // (x + y) % 50 + 10 above 58: (x + y) % 50 from 49; and the square (2, 3)-(4, 5).
+            Get<CheckBox>("ckbMskGreater").Checked = true;
+            Get<NumericUpDown>("ntbMskGreater").Value = 58;
+            Get<CheckBox>("ckbMskRange").Checked = true;
+            Get<NumericUpDown>("ntbMskLeftX").Value = 2;
+            Get<NumericUpDown>("ntbMskLeftY").Value = 3;
+            Get<NumericUpDown>("ntbMskRightX").Value = 4;
+            Get<NumericUpDown>("ntbMskRightY").Value = 5;
+            Click("btnMskAddRange", "btnMskAddRange_Click");
+            Click("btnMskSet", "btnMskSet_Click");
+            // The mask is named after the image by default; the dialog is answered with a Japanese name.
+            string sMask = Path.Combine(m_sDir, "マスク.mask");
+            m_sFileAnswer = sMask;
+            Click("btnMskSave", "btnMskSave_Click");
+
+            string[] arrLine = File.ReadAllLines(sMask, System.Text.Encoding.GetEncoding("Shift_JIS"));
+            Assert.Equal(new[] { "# ImageFile=" + Path.Combine(m_sDir, "img.tif"), "# Width=487", "# Height=619" }, arrLine.Take(3));
+            HashSet<string> setPt = new HashSet<string>(arrLine.Skip(3).SelectMany(x => x.Split('\t')));
+            HashSet<string> setExpected = new HashSet<string>(Enumerable.Range(0, 619).SelectMany(y => Enumerable.Range(0, 487)
+                .Where(x => (x + y) % 50 == 49 || (x >= 2 && x <= 4 && y >= 3 && y <= 5)).Select(x => x + " " + y)));
+            Assert.True(setExpected.SetEquals(setPt), setPt.Count + " " + setExpected.Count);
+            Assert.Equal(sMask, Get<TextBox>("txtAveMaskFile").Text);
+
+            // Read back as the mask the averaging uses.
+            clsSetup cSetup = new clsSetup();
+            cSetup.initMaskData(487, 619);
+            Assert.True(cSetup.LoadMaskData(sMask, 487, 619), cSetup.ErrMsg);
+            Assert.Equal(setExpected.Count, cSetup.MaskData.Sum(r => r.Count(v => v == 1)));
+            Assert.Equal(1, cSetup.MaskData[4][3]);
+        }
+
+        /// <summary>Plays AzimuthalIntensityHistogram's reply, in its own AppDomain (channels are per domain).</summary>
+        public class AihReply : MarshalByRefObject
+        {
+            public string Send(string sProcess, string sMarshal, double dThreshold, string sMask)
+            {
+                global::SAngler.clsRemoteTraceFunc rtf = new global::SAngler.clsRemoteTraceFunc();
+                return rtf.StartClientChannel(sProcess, sMarshal) && rtf.SendDataCommand(dThreshold, new[] { sMask }) ? "" : rtf.ErrMsg;
+            }
+        }
+
+        [Fact]
+        public void UniformityStartsTheHistogramWithTheMaskAndItsReplyIsApplied()
+        {
+            if (SAnglerHost.RanInChild()) { return; }
+            Tab(emTabMainIndex.Mask);
+            string sImg = Tif("img.tif", 10);
+            string sMask = Path.Combine(m_sDir, "in.mask");
+            File.WriteAllLines(sMask, new[] { "# Width=487", "# Height=619", "1 1" });
+            Get<TextBox>("txtMskImgFile").Text = sImg;
+            Get<TextBox>("txtMskMaskFile").Text = sMask;
+            Click("btnMskUniformity", "btnMskUniformity_Click");
+            int iPid = int.Parse(Get<Label>("lblMskChildPid").Text);
+            try
+            {
+                Assert.Contains("MaskFile=" + sMask, File.ReadAllText("/proc/" + iPid + "/cmdline"));
+                Assert.False(Get<Label>("lblMskReflectUniformity").Visible);
+
+                string sNew = Path.Combine(m_sDir, "uniform.mask");
+                File.WriteAllLines(sNew, new[] { "# Width=487", "# Height=619", "1 1\t7 5" });
+                AppDomain dom = AppDomain.CreateDomain("aih", null, AppDomain.CurrentDomain.SetupInformation);
+                AihReply aih = (AihReply)dom.CreateInstanceAndUnwrap(typeof(AihReply).Assembly.FullName, typeof(AihReply).FullName);
+                // SAngler applies the reply on its UI thread: sent from another thread while this one pumps.
+                System.Threading.Tasks.Task<string> tSend = System.Threading.Tasks.Task.Run(() =>
+                    aih.Send(Get<Label>("lblMskProcessName").Text, Get<Label>("lblMskProcessMarshal").Text, 2.5, sNew));
+                System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+                while (!tSend.IsCompleted && sw.Elapsed.TotalSeconds < 60) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+                Assert.Equal("", tSend.Result);
+                AppDomain.Unload(dom);
+
+                Assert.Equal(sNew, Get<TextBox>("txtMskMaskFile").Text);
+                Assert.Equal(sNew, Get<TextBox>("txtAveMaskFile").Text);
+                Assert.Equal(2.5m, Get<NumericUpDown>("ntbAveSignificant").Value);
+                Assert.True(Get<Label>("lblMskReflectUniformity").Visible);
+            }
+            finally
+            {
+                System.Diagnostics.Process.GetProcessById(iPid).Kill();
+            }
+        }
+
+        /// <summary>Silver behenate rings (λ 1 Å, 1000 mm, 0.172 mm pixels) around (240.3, 312.6) on a 300K image.</summary>
+        private string RingTif(string sName)
+        {
+            double[][] d = new double[619][];
+            for (int y = 0; y < 619; y++)
+            {
+                d[y] = new double[487];
+                for (int x = 0; x < 487; x++)
+                {
+                    double r = Math.Sqrt(Math.Pow(x - 240.3, 2) + Math.Pow(y - 312.6, 2));
+                    d[y][x] = 10 + new[] { 58.38, 29.19, 19.46, 14.595 }.Sum(dd =>
+                        1000 * Math.Exp(-Math.Pow(r - 1000 * Math.Tan(2 * Math.Asin(1 / (2 * dd))) / 0.172, 2) / 4.5));
+                }
+            }
+            string sFile = Path.Combine(m_sDir, sName);
+            File.WriteAllBytes(sFile, new clsPilatusTif().SetImgByteData(487, 619, 4096, "", d));
+            return sFile;
+        }
+
+        [Fact]
+        public void CalibrationIsRefinedOnARingImageSavedAndLoadedBack()
+        {
+            if (SAnglerHost.RanInChild()) { return; }
+            Tab(emTabMainIndex.Calibration);
+            Get<TextBox>("txtCalImgFile").Text = RingTif("agbh.tif");
+            Get<TextBox>("txtCalMaskFile").Text = "";
+            typeof(fmMain).GetMethod("btnMskDraw_Click", BF).Invoke(m_fm, new object[] { Get<Button>("btnCalDraw"), EventArgs.Empty });
+            Assert.Equal("Silver behenate", Get<ComboBox>("cmbCalibrant").Text);
+            Get<NumericUpDown>("ntbCenterX").Value = 243;
+            Get<NumericUpDown>("ntbCenterY").Value = 309;
+            Get<NumericUpDown>("ntbWaveLength").Value = 1;
+            Get<NumericUpDown>("ntbDistance").Value = 1030;
+            Get<CheckBox>("ckbRefBC").Checked = true;
+            Get<CheckBox>("ckbRefWL").Checked = true;
+            Get<RadioButton>("rdbDistance").Checked = true;
+            Click("btnRefine", "btnRefine_Click");
+            Assert.InRange((double)Get<NumericUpDown>("ntbCenterX").Value, 239.8, 240.8);
+            Assert.InRange((double)Get<NumericUpDown>("ntbCenterY").Value, 312.1, 313.1);
+            Assert.InRange((double)Get<NumericUpDown>("ntbDistance").Value, 995, 1005);
+            Assert.Equal(1, Get<DataGridView>("dgvCalParamHistory").Rows.Count);
+
+            // Save registers the refined values and writes the .cal; Load puts them back.
+            string sCal = Path.Combine(m_sDir, "a.cal");
+            m_sFileAnswer = sCal;
+            Click("btnCalSave", "btnCalSave_Click");
+            decimal dX = Get<NumericUpDown>("ntbCenterX").Value;
+            Assert.Equal((double)dX, Get<clsSetup>("CLS_SETUP").CLS_CONF_PRC.CONFIG_INFO.Center.X, 3);
+            Get<NumericUpDown>("ntbCenterX").Value = 200;
+            m_sFileAnswer = sCal;
+            Click("btnCalLoad", "btnCalLoad_Click");
+            Assert.Equal(sCal, Get<TextBox>("txtCalLoadFile").Text);
+            Assert.Equal(dX, Get<NumericUpDown>("ntbCenterX").Value);
+        }
+
+        [Fact]
+        public void NormalisationDividesByTheFactorOrByTheCounterLessTheDarkValue()
+        {
+            if (SAnglerHost.RanInChild()) { return; }
+            string sIn = Directory.CreateDirectory(Path.Combine(m_sDir, "in")).FullName;
+            string sOut = Directory.CreateDirectory(Path.Combine(m_sDir, "out")).FullName;
+            File.Move(Tif("a.tif", 10), Path.Combine(sIn, "a.tif"));
+            string sCounter = Path.Combine(m_sDir, "counter.txt");
+            File.WriteAllText(sCounter, "a.tif\t210\t50\n");
+            Calibrate(Path.Combine(sIn, "a.tif"));
+            Tab(emTabMainIndex.Averaging);
+            Get<TextBox>("txtAveInputPath").Text = sIn;
+            Get<TextBox>("txtAveOutputPath").Text = sOut;
+            Get<CheckBox>("ckbPrcAllIndiv").Checked = true;
+            Func<double> I5 = () =>
+            {
+                File.Delete(Path.Combine(sOut, "a.dat"));
+                Click("btnAveRun", "btnAveRun_Click");
+                Assert.True(File.Exists(Path.Combine(sOut, "a.dat")), string.Join("|", m_arrMsg));
+                return double.Parse(File.ReadAllLines(Path.Combine(sOut, "a.dat")).Where(x => !x.StartsWith("#") && x.Length > 0).ElementAt(5).Split('\t')[1]);
+            };
+            Get<CheckBox>("ckbNormlize").Checked = false;
+            double dRaw = I5();
+
+            Get<CheckBox>("ckbNormlize").Checked = true;
+            Get<RadioButton>("rdbUseFactor").Checked = true;
+            Get<NumericUpDown>("ntbUseFactor").Value = 4;
+            Assert.Equal(dRaw / 4, I5(), 6);
+
+            // I0 of a.tif 210, dark value 10, thickness 0.5, multiplier 2: divided by (210 - 10) * 0.5 * 2.
+            Get<RadioButton>("rdbUseFile").Checked = true;
+            Get<ComboBox>("cmbFacility").SelectedItem = "PF";
+            typeof(fmMain).GetField("m_arrCounterFile", BF).SetValue(m_fm, new List<string> { sCounter });
+            clsFacility cFaci = new clsFacility();
+            Get<clsSetup>("CLS_SETUP").CLS_CONF_PRC.getFacilityInfo("PF", emFacilitySearch.Name, ref cFaci);
+            Call("SetControlAveCounterFile", cFaci);
+            Get<ComboBox>("cmbAveCounterFile").SelectedIndex = 0;
+            Get<ComboBox>("cmbNormCol").SelectedItem = "I0";
+            Get<RadioButton>("rdbNonDark").Checked = true;
+            Get<NumericUpDown>("ntbAveAbsAverage").Value = 10;
+            Get<NumericUpDown>("ntbSampleThickness").Value = 0.5m;
+            Get<NumericUpDown>("ntbMultipleFactor").Value = 2;
+            Assert.Equal(dRaw / 200, I5(), 6);
         }
     }
 }
