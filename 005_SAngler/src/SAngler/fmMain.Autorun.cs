@@ -79,7 +79,8 @@ namespace SAngler
         /// </summary>
         private void StartPointPickViewer()
         {
-            int iInterval = Math.Max(1, CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.AutoCycle / 1000);
+            // StartServerExe takes the drawing interval in milliseconds: the autorun's cycle.
+            int iInterval = CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.AutoCycle;
             m_cRemote.StartServerExe(APP_POINTPICKVIEWER, true, Location, POINTPICKVIEWER_PROCESS, POINTPICKVIEWER_MARSHAL, iInterval, m_bDebug);
             if (m_cRemote.StartClientChannel(POINTPICKVIEWER_PROCESS, POINTPICKVIEWER_MARSHAL))
             {

@@ -192,7 +192,10 @@ namespace SAngler.Tests
             });
             sangler::SAngler.clsRemoteTraceFunc cRemote = Get<sangler::SAngler.clsRemoteTraceFunc>(m_fm, "m_cRemote");
             Process pViewer = Process.GetProcessById(cRemote.ServerPid);
-            Assert.Contains("PointPickViewer.exe", File.ReadAllText("/proc/" + pViewer.Id + "/cmdline"));
+            string[] arrArg = File.ReadAllText("/proc/" + pViewer.Id + "/cmdline").Split('\0');
+            Assert.Contains(arrArg, x => x.EndsWith("PointPickViewer.exe"));
+            // The viewer draws on the autorun's cycle, handed on in milliseconds.
+            Assert.Contains("Interval=" + Get<clsSetup>(m_fm, "CLS_SETUP").CLS_CONF_PRC.SYSTEM_INFO.AutoCycle, arrArg);
 
             Tif(Path.Combine("in", "b.tif"), 30, 0);
             List<string> arrSent = Get<List<string>>(m_fm, "m_arrAutoSendFile");
