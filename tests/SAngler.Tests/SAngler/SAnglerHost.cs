@@ -36,11 +36,25 @@ namespace SAngler.Tests
             psi.RedirectStandardError = true;
             try
             {
-                using (Process p = Process.Start(psi))
+                // Mono's X11 driver now and then stalls a child's windows outright; only then is it run once more.
+                for (int iTry = 1; ; iTry++)
                 {
-                    var err = p.StandardError.ReadToEndAsync();
-                    if (!p.WaitForExit(180000)) { p.Kill(); throw new TimeoutException(test.Name + " hung"); }
-                    Xunit.Assert.True(p.ExitCode == 0, err.Result);
+                    using (Process p = Process.Start(psi))
+                    {
+                        var err = p.StandardError.ReadToEndAsync();
+                        if (!p.WaitForExit(180000))
+                        {
+                            p.Kill();
+                            if (iTry < 2)
+                            {
+                                foreach (KeyValuePair<string, byte[]> kv in dicXml) { File.WriteAllBytes(kv.Key, kv.Value); }
+                                continue;
+                            }
+                            throw new TimeoutException(test.Name + " hung");
+                        }
+                        Xunit.Assert.True(p.ExitCode == 0, err.Result);
+                        break;
+                    }
                 }
             }
             finally
