@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using clsImgAggrPrj;
 using sangler::SAngler;
 using Xunit;
+using static SAngler.Tests.SAnglerHost;
 
 namespace SAngler.Tests
 {
@@ -32,11 +33,6 @@ namespace SAngler.Tests
         public void Dispose()
         {
             Directory.Delete(m_sDir, true);
-        }
-
-        private static T Get<T>(object o, string sName)
-        {
-            return (T)o.GetType().GetField(sName, BF).GetValue(o);
         }
 
         private static object Call(object o, string sName, params object[] arr)

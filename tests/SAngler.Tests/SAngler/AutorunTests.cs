@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using clsImgAggrPrj;
 using sangler::SAngler;
 using Xunit;
+using static SAngler.Tests.SAnglerHost;
 
 namespace SAngler.Tests
 {
@@ -39,8 +40,7 @@ namespace SAngler.Tests
                     string sType = f.GetType().Name;
                     if (sType.Contains("MessageBox"))
                     {
-                        Control b = All(f).FirstOrDefault(x => x is Button && (x.Text.Contains("Yes") || x.Text.Contains("OK"))) ?? All(f).First(x => x is Button);
-                        ((Button)b).PerformClick();
+                        AnswerYes(f);
                     }
                     else if (sType == "fmAutorunSetting" && m_fill != null)
                     {
@@ -71,15 +71,6 @@ namespace SAngler.Tests
             m_fm.Dispose();
             Directory.Delete(m_sDir, true);
         }
-
-        private static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) { yield return y; } }
-        }
-
-        private static T Get<T>(object o, string sName) { return (T)o.GetType().GetField(sName, BF).GetValue(o); }
-
-        private static object Call(object o, string sName, params object[] arr) { return o.GetType().GetMethod(sName, BF).Invoke(o, arr); }
 
         /// <summary>A Pilatus TIFF in the test folder: (x + y) % 50 + iAdd and a Gaussian spot of dSpot at the centre.</summary>
         private string Tif(string sName, int iAdd, double dSpot)

@@ -35,17 +35,14 @@ namespace SAngler.Tests
                 Form fd = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "DialogForm" && x.Visible);
                 if (fd != null && m_sFileAnswer != null)
                 {
-                    All(fd).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && !c.GetType().Name.StartsWith("Dir")).Text = m_sFileAnswer;
+                    SAnglerHost.All(fd).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && !c.GetType().Name.StartsWith("Dir")).Text = m_sFileAnswer;
                     m_sFileAnswer = null;
-                    Control b = All(fd).First(x => x is Button && (x.Text == "Save" || x.Text == "Open"));
+                    Control b = SAnglerHost.All(fd).First(x => x is Button && (x.Text == "Save" || x.Text == "Open"));
                     typeof(Control).GetMethod("OnClick", BF).Invoke(b, new object[] { EventArgs.Empty });
                 }
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name.Contains("MessageBox")).ToArray())
                 {
-                    FieldInfo fi = f.GetType().GetField("msgbox_text", BF);
-                    m_arrMsg.Add(fi == null ? f.Text : (string)fi.GetValue(f));
-                    Control b = All(f).FirstOrDefault(x => x is Button && (x.Text.Contains("Yes") || x.Text.Contains("OK"))) ?? All(f).First(x => x is Button);
-                    ((Button)b).PerformClick();
+                    m_arrMsg.Add(SAnglerHost.AnswerYes(f));
                 }
             };
             m_tmYes.Start();
@@ -58,11 +55,6 @@ namespace SAngler.Tests
             if (m_fm == null) { return; }
             m_fm.Dispose();
             Directory.Delete(m_sDir, true);
-        }
-
-        private static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) { yield return y; } }
         }
 
         private T Get<T>(string sName) { return (T)typeof(fmMain).GetField(sName, BF).GetValue(m_fm); }

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using clsImgAggrPrj;
 using sangler::SAngler;
 using Xunit;
+using static SAngler.Tests.SAnglerHost;
 
 namespace SAngler.Tests
 {
@@ -35,20 +36,17 @@ namespace SAngler.Tests
                     {
                         f.Tag = m_arrMsg;
                         m_arrMsg.Add(f.Text);
-                        Field<NumericUpDown>(f, "ntbAutoCycle").Value = 9;
-                        f.BeginInvoke((Action)Field<Button>(f, "btnSave").PerformClick);
+                        Get<NumericUpDown>(f, "ntbAutoCycle").Value = 9;
+                        f.BeginInvoke((Action)Get<Button>(f, "btnSave").PerformClick);
                     }
                     else if (f is fmAbout)
                     {
-                        m_arrMsg.Add(Field<Label>(f, "lblVersion").Text + "|" + Field<RichTextBox>(f, "rtxtMemo").Text);
-                        Field<Button>(f, "btnClose").PerformClick();
+                        m_arrMsg.Add(Get<Label>(f, "lblVersion").Text + "|" + Get<RichTextBox>(f, "rtxtMemo").Text);
+                        Get<Button>(f, "btnClose").PerformClick();
                     }
                     else if (f.GetType().Name.Contains("MessageBox"))
                     {
-                        FieldInfo fi = f.GetType().GetField("msgbox_text", BF);
-                        m_arrMsg.Add(fi == null ? f.Text : (string)fi.GetValue(f));
-                        Control b = All(f).FirstOrDefault(x => x is Button && (x.Text.Contains("Yes") || x.Text.Contains("OK"))) ?? All(f).First(x => x is Button);
-                        ((Button)b).PerformClick();
+                        m_arrMsg.Add(AnswerYes(f));
                     }
                 }
             };
@@ -63,20 +61,13 @@ namespace SAngler.Tests
             if (m_fm != null) { m_fm.Dispose(); }
         }
 
-        private static T Field<T>(object o, string sName) { return (T)o.GetType().GetField(sName, BF).GetValue(o); }
-
-        private static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) { yield return y; } }
-        }
-
         private void Menu(string sHandler)
         {
             typeof(fmMain).GetMethod(sHandler, BF).Invoke(m_fm, new object[] { null, EventArgs.Empty });
             Application.DoEvents();
         }
 
-        private clsConfigProcess Conf { get { return Field<clsSetup>(m_fm, "CLS_SETUP").CLS_CONF_PRC; } }
+        private clsConfigProcess Conf { get { return Get<clsSetup>(m_fm, "CLS_SETUP").CLS_CONF_PRC; } }
 
         [Fact]
         public void ConfigSettingSavesTheSystemSettingsThatTheNextStartLoads()

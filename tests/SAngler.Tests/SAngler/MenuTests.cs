@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using clsImgAggrPrj;
 using sangler::SAngler;
 using Xunit;
+using static SAngler.Tests.SAnglerHost;
 
 namespace SAngler.Tests
 {
@@ -23,8 +24,6 @@ namespace SAngler.Tests
     {
         private const BindingFlags BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         private static readonly string BIN = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin"));
-
-        private static T Get<T>(fmMain fm, string sName) { return (T)typeof(fmMain).GetField(sName, BF).GetValue(fm); }
 
         /// <summary>Pid and arguments of each running process that runs sPath.</summary>
         private static Dictionary<int, string[]> Running(string sPath)

@@ -64,6 +64,30 @@ namespace SAngler.Tests
             return true;
         }
 
+        private const BindingFlags BF = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>Every control below c.</summary>
+        public static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) { yield return y; } }
+        }
+
+        /// <summary>A field of any visibility.</summary>
+        public static T Get<T>(object o, string sName) { return (T)o.GetType().GetField(sName, BF).GetValue(o); }
+
+        /// <summary>A method of any visibility.</summary>
+        public static object Call(object o, string sName, params object[] arr) { return o.GetType().GetMethod(sName, BF).Invoke(o, arr); }
+
+        /// <summary>Answers a message box Yes (or OK, else its first button) and returns its text.</summary>
+        public static string AnswerYes(Form f)
+        {
+            FieldInfo fi = f.GetType().GetField("msgbox_text", BF);
+            string sText = fi == null ? f.Text : (string)fi.GetValue(f);
+            Control b = All(f).FirstOrDefault(x => x is Button && (x.Text.Contains("Yes") || x.Text.Contains("OK"))) ?? All(f).First(x => x is Button);
+            ((Button)b).PerformClick();
+            return sText;
+        }
+
         /// <summary>Starts fmMain as Program does and pumps messages until ReflectForm has filled the tabs.</summary>
         public static fmMain Start(params string[] args)
         {

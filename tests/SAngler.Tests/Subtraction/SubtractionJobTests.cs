@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using clsImgAggrPrj;
 using sangler::SAngler;
 using Xunit;
+using static SAngler.Tests.SAnglerHost;
 
 namespace SAngler.Tests
 {
@@ -24,7 +25,6 @@ namespace SAngler.Tests
         private readonly string m_sCounter;
         private readonly fmMain m_fm;
         private readonly Timer m_tmYes = new Timer { Interval = 200 };
-        private readonly List<string> m_arrMsg = new List<string>();
 
         private static readonly Dictionary<string, string> CH = new Dictionary<string, string>
         {
@@ -38,15 +38,12 @@ namespace SAngler.Tests
             Directory.CreateDirectory(m_sDir);
             m_sOut = Directory.CreateDirectory(Path.Combine(m_sDir, "out")).FullName;
             m_sCounter = SubtractionData.WriteCounter(m_sDir, "counter.txt");
-            // Message boxes are answered Yes (or OK) and their texts kept.
+            // Message boxes are answered Yes (or OK).
             m_tmYes.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name.Contains("MessageBox")).ToArray())
                 {
-                    m_arrMsg.Add(string.Join("|", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Where(x => x.FieldType == typeof(string)).Select(x => (string)x.GetValue(f))));
-                    Button b = Buttons(f).FirstOrDefault(x => x.Text.Contains("Yes")) ?? Buttons(f).First();
-                    b.PerformClick();
+                    AnswerYes(f);
                 }
             };
             m_tmYes.Start();
@@ -59,25 +56,6 @@ namespace SAngler.Tests
             if (m_fm == null) { return; }
             m_fm.Dispose();
             Directory.Delete(m_sDir, true);
-        }
-
-        private static IEnumerable<Button> Buttons(Control c)
-        {
-            foreach (Control x in c.Controls)
-            {
-                if (x is Button) { yield return (Button)x; }
-                foreach (Button y in Buttons(x)) { yield return y; }
-            }
-        }
-
-        private static T Get<T>(object o, string sName)
-        {
-            return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
-        }
-
-        private static object Call(object o, string sName, params object[] arr)
-        {
-            return o.GetType().GetMethod(sName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(o, arr);
         }
 
         private string Dat(string sName, string sImage, string sRows)
