@@ -10,7 +10,7 @@ namespace SAngler.Tests
         /// <summary>
         /// An R-AXIS file: 1024-byte big-endian header (name, size at 768/772, output ratio at 800), then 16-bit pixels.
         /// </summary>
-        private static string WriteRaxis(ushort[] arrPix, int iW, int iH, float fRatio)
+        internal static string WriteRaxis(ushort[] arrPix, int iW, int iH, float fRatio, string sFile = null)
         {
             byte[] byArr = new byte[1024 + arrPix.Length * 2];
             System.Text.Encoding.ASCII.GetBytes("R-AXIS").CopyTo(byArr, 0);
@@ -22,7 +22,7 @@ namespace SAngler.Tests
             {
                 putBE(BitConverter.GetBytes(arrPix[i]), 1024 + i * 2);
             }
-            string sFile = Path.Combine(Path.GetTempPath(), "saxs_test_" + Path.GetRandomFileName() + ".osc");
+            sFile = sFile ?? Path.Combine(Path.GetTempPath(), "saxs_test_" + Path.GetRandomFileName() + ".osc");
             File.WriteAllBytes(sFile, byArr);
             return sFile;
         }

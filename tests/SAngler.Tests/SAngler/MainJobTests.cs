@@ -173,6 +173,45 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void RaxisOscImagesAreAveragedThroughTheShippedDetectorSettings()
+        {
+            if (SAnglerHost.RanInChild()) { return; }
+            // Detector tab: the shipped R-AXIS entry, its Custom model at 640 x 560, file type osc, Set.
+            Tab(emTabMainIndex.Detector);
+            Get<ComboBox>("cmbDetcName").SelectedIndex = Get<clsSetup>("CLS_SETUP").CLS_CONF_PRC.DETECTOR_INFO.FileType.FindIndex(t => t.Id == "RAXIS");
+            ComboBox cmbModel = Get<ComboBox>("cmbDetcModel");
+            cmbModel.SelectedIndex = cmbModel.Items.Count - 1;
+            Get<NumericUpDown>("ntbDetcWidth").Value = 640;
+            Get<NumericUpDown>("ntbDetcHeight").Value = 560;
+            Get<ComboBox>("cmbDetcFileType").SelectedIndex = Get<ComboBox>("cmbDetcFileType").Items.IndexOf("osc");
+            Click("btnDetcSet", "btnDetcSet_Click");
+
+            // Flat 100 and flat 40000, the latter stored by the overflow rule (32768 + 40000 / 8).
+            string sIn = Directory.CreateDirectory(Path.Combine(m_sDir, "in")).FullName;
+            string sOut = Directory.CreateDirectory(Path.Combine(m_sDir, "out")).FullName;
+            RaxisImgTests.WriteRaxis(Enumerable.Repeat((ushort)100, 640 * 560).ToArray(), 640, 560, 8f, Path.Combine(sIn, "r1.osc"));
+            RaxisImgTests.WriteRaxis(Enumerable.Repeat((ushort)37768, 640 * 560).ToArray(), 640, 560, 8f, Path.Combine(sIn, "r2.osc"));
+            Calibrate(Path.Combine(sIn, "r1.osc"));
+            Tab(emTabMainIndex.Averaging);
+            Get<TextBox>("txtAveInputPath").Text = sIn;
+            Get<TextBox>("txtAveOutputPath").Text = sOut;
+            Get<CheckBox>("ckbPrcAllIndiv").Checked = true;
+            Get<CheckBox>("ckbPrcAllAve").Checked = true;
+            Get<TextBox>("txtPrcAllAve").Text = "all";
+            Get<CheckBox>("ckbNormlize").Checked = false;
+            Click("btnAveRun", "btnAveRun_Click");
+
+            foreach (KeyValuePair<string, double> kv in new Dictionary<string, double> { { "r1", 100 }, { "r2", 40000 }, { "all", 20050 } })
+            {
+                // A bin with no pixels leaves its intensity empty.
+                string[] arrI = File.ReadAllLines(Path.Combine(sOut, kv.Key + ".dat")).Where(x => !x.StartsWith("#") && x.Length > 0)
+                    .Select(x => x.Split('\t')[1]).Where(x => x.Length > 0).ToArray();
+                Assert.True(arrI.Length > 10, kv.Key + " " + string.Join("|", m_arrMsg));
+                Assert.All(arrI, x => Assert.Equal(kv.Value, double.Parse(x), 6));
+            }
+        }
+
+        [Fact]
         public void MaskFromAThresholdAndARectangleIsSavedAsShiftJisAndReadBack()
         {
             if (SAnglerHost.RanInChild()) { return; }
