@@ -1437,7 +1437,7 @@ namespace PointPickViewer
             // fmMain
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(1908, 681);
             this.Controls.Add(this.pnlBack);
             this.Controls.Add(this.sttStatus);

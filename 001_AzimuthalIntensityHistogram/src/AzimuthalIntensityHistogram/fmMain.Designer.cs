@@ -1248,7 +1248,7 @@ namespace AzimuthalIntensityHistogram
 			// fmMain
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.ClientSize = new System.Drawing.Size(1531, 681);
 			this.Controls.Add(this.btnOutput);
 			this.Controls.Add(this.btnReflect);

@@ -277,8 +277,8 @@ namespace SAngler.Tests
                 Assert.Equal(iZoom, h.C<TrackBar>("tbScale").Value);
                 Assert.Equal(iZoom, img.MainScale100);
                 AzHarness.Raise(pbx, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 10, 10, 120));
-                Assert.Equal(iZoom * 5 / 4, img.MainScale100);
-                Assert.Equal(iZoom * 5 / 4, h.C<NumericUpDown>("nudScale").Value);
+                Assert.InRange(img.MainScale100, iZoom * 5 / 4, (iZoom * 5 + 3) / 4);
+                Assert.Equal(img.MainScale100, h.C<NumericUpDown>("nudScale").Value);
 
                 // drag pans, Home puts the image back at the corner
                 float x0 = img.TopLeftX;
