@@ -512,12 +512,13 @@ namespace AzimuthalIntensityHistogram
                 {
                     bMinus = true;
                     bFloor = !bFloor;
+                    dValue = -dValue;
                 }
                 double dLog10 = Math.Log10(dValue);
                 double dW2 = 0;
                 if (bMinus)
                 {
-                    dW2 = Math.Ceiling(dLog10);
+                    dW2 = Math.Floor(dLog10);
                 }
                 else
                 {
