@@ -67,9 +67,12 @@ namespace AzimuthalIntensityHistogram
         //=====================================================================
         public clsShowImg Clone()
         {
-            // MemberwiseClone copies references, so the clone shares _bmpOriginal and _bmpProcess
-            // with this instance. SetBitmap on either one disposes bitmaps the other still holds.
-            return (clsShowImg)MemberwiseClone();
+            // MemberwiseClone copies references, so the clone gets its own copies of _bmpOriginal
+            // and _bmpProcess and neither instance disposes bitmaps the other still holds.
+            clsShowImg clone = (clsShowImg)MemberwiseClone();
+            if (_bmpOriginal != null) clone._bmpOriginal = new Bitmap(_bmpOriginal);
+            if (_bmpProcess != null) clone._bmpProcess = new Bitmap(_bmpProcess);
+            return clone;
         }
 
         //=====================================================================
@@ -424,7 +427,7 @@ namespace AzimuthalIntensityHistogram
 
             //型変換
             pSt = new Point(0, (int)y1_d);
-            pLt = new Point((int)(this.HeightBase * ShowScale), (int)y1_d);
+            pLt = new Point((int)(this.WidthBase * ShowScale), (int)y1_d);
 
             Bitmap bmpTmp = GetBitmap(emBitmap);
             bmpPlus = DrawLineMain(clr, pSt, pLt, bmpTmp);
@@ -451,7 +454,7 @@ namespace AzimuthalIntensityHistogram
 
             //型変換
             pSt = new Point((int)x1_d, 0);
-            pLt = new Point((int)x1_d, (int)(this.WidthBase * ShowScale));
+            pLt = new Point((int)x1_d, (int)(this.HeightBase * ShowScale));
 
             Bitmap bmpTmp = GetBitmap(emBitmap);
             Bitmap bmpPlus = DrawLineMain(clr, pSt, pLt, bmpTmp);
