@@ -1098,7 +1098,7 @@ namespace AzimuthalIntensityHistogram
 				_cPictImage.MainGraphics.Clear(pbxMain.BackColor);
 				_cPictImage.MainGraphics.DrawImage(bmpTmp, 0, 0);
 
-				// pbxMain is refreshed only on the UI thread. When funcSet calls this from a
+				// pbxMain is refreshed only on the UI thread. When this is called from a
 				// worker, the refresh is left to later UI code.
 				if (!InvokeRequired)
 				{
@@ -2206,12 +2206,15 @@ namespace AzimuthalIntensityHistogram
 				{
 					return false;
 				}
+				bRes = true;
 
 
 			}
 			catch (Exception exp)
 			{
 				string sAns = "Err funcStart: " + exp.Message;
+				clsCommonUtil.showMsg(sAns);
+				bRes = false;
 			}
 			bw = null;
 
@@ -2269,10 +2272,12 @@ namespace AzimuthalIntensityHistogram
 				{
 					return false;
 				}
+				bRes = true;
 			}
 			catch (Exception exp)
 			{
 				string sAns = "Err funcStart: " + exp.Message;
+				clsCommonUtil.showMsg(sAns);
 			}
 			bw = null;
 
@@ -2365,7 +2370,7 @@ namespace AzimuthalIntensityHistogram
 				Thread.Sleep(10);
 
 				sw.Start();
-				LoadImage();
+				Invoke((MethodInvoker)delegate { LoadImage(); });
 
 				sw.Stop();
 				sw.Reset();
@@ -2376,9 +2381,9 @@ namespace AzimuthalIntensityHistogram
 
 				// The minimum zoom depends on the new image size, so it must be known before the
 				// first scaled draw.
-				SetMainScaleMin();
+				Invoke((MethodInvoker)delegate { SetMainScaleMin(); });
 				// Å¶èCê≥
-				DrawScaleImage(PBX_MAIN_MIN_SCALE);
+				Invoke((MethodInvoker)delegate { DrawScaleImage(PBX_MAIN_MIN_SCALE); });
 
 				// Updated only here, after every step has completed, so a later cancel rolls back
 				// to this value.
@@ -2390,6 +2395,7 @@ namespace AzimuthalIntensityHistogram
 			catch (Exception ex)
 			{
 				string sAns = "Err funcSet: " + ex.Message;
+				clsCommonUtil.showMsg(sAns);
 				bRes = false;
 			}
 
@@ -2687,10 +2693,13 @@ namespace AzimuthalIntensityHistogram
 				sArg = "<cap>All complete.\t<vis>\t<percent>";
 				bw.ReportProgress(_cIntensity.DataHeight, sArg);
 				Thread.Sleep(250);
+				bRes = true;
 			}
 			catch (Exception ex)
 			{
 				string sAns = "Err SaveMaskData: " + ex.Message;
+				clsCommonUtil.showMsg(sAns);
+				bRes = false;
 			}
 			finally
 			{
@@ -2756,28 +2765,40 @@ namespace AzimuthalIntensityHistogram
 		private void bwSaveMask_DoWork(object sender, DoWorkEventArgs e)
 		{
 			BackgroundWorker bw = (BackgroundWorker)sender;
-			funcSaveMaskData(sender,e);
+			if (!funcSaveMaskData(sender,e))
+			{
+				e.Cancel = true;
+			}
 		}
 
 		// ê›íË
 		private void bwSet_DoWork(object sender, DoWorkEventArgs e)
 		{
 			BackgroundWorker bw = (BackgroundWorker)sender;
-			funcSet(sender,e);
+			if (!funcSet(sender,e))
+			{
+				e.Cancel = true;
+			}
 		}
 
 		// ÇÊÇÍècÇƒíˆÇÈèàóù
 		private void bwStart_DoWork(object sender, DoWorkEventArgs e)
 		{
 			BackgroundWorker bw = (BackgroundWorker)sender;
-			funcStart(sender,e);
+			if (!funcStart(sender,e))
+			{
+				e.Cancel = true;
+			}
 		}
 
 		// â◊êîä÷åWçƒåvéZèàóù
 		private void bwAfterOutput_DoWork(object sender, DoWorkEventArgs e)
 		{
 			BackgroundWorker bw = (BackgroundWorker)sender;
-			funcAfterOutput(sender, e);
+			if (!funcAfterOutput(sender, e))
+			{
+				e.Cancel = true;
+			}
 		}
 
 
@@ -4309,7 +4330,7 @@ namespace AzimuthalIntensityHistogram
 		// ---------------------------------
 		private void dgvImage_DragDrop(object sender, DragEventArgs e)
 		{
-			// Dropped files are sorted and added to earlier drops, and the whole list is sorted
+			// Dropped files are sorted and added to the files in the grid, and the whole list is sorted
 			// again; duplicates are kept. Only the first dropped file is validated.
 			string[] TmpFileName = (string[])e.Data.GetData(DataFormats.FileDrop, false);
 
@@ -4327,6 +4348,7 @@ namespace AzimuthalIntensityHistogram
 			}
 
 			// ëÉêîÇ™ë¨ìxìIÇ…ñ ÇˆÇ¬ÇÃÇ≈èIóπÇ≥ÇπÇƒÇ¸ÇÈ
+			_arrEntryFile = new List<string>(dgvImage_GetFile());
 			_arrEntryFile.AddRange(TmpFileName);
 			string[] sTmp = _arrEntryFile.ToArray();
 			Array.Sort(sTmp);

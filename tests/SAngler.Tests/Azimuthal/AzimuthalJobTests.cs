@@ -32,14 +32,14 @@ namespace SAngler.Tests
                 h.C<Button>("btnImageBrowse").PerformClick();
                 Assert.Equal(new[] { a, b }, Rows(dgv));
 
-                // drops add up and stay sorted; a file of another kind is refused
+                // drops add to the browsed files and stay sorted; a file of another kind is refused
                 h.Drop(dgv, c);
                 h.Drop(dgv, a);
-                Assert.Equal(new[] { a, c }, Rows(dgv));
+                Assert.Equal(new[] { a, a, b, c }, Rows(dgv));
                 File.WriteAllText(Path.Combine(h.Dir, "x.txt"), "");
                 h.Answer("OK");
                 h.Drop(dgv, Path.Combine(h.Dir, "x.txt"));
-                Assert.Equal(2, dgv.Rows.Count);
+                Assert.Equal(4, dgv.Rows.Count);
 
                 h.Answer("Yes");
                 h.C<Button>("btnImageClear").PerformClick();
