@@ -109,8 +109,8 @@ namespace SAngler
             //初期化処理
             if (bmp == null) { return; }
 
-            // Every exception is swallowed here, so a failed construction leaves some fields null
-            // with no error text set.
+            // Every exception is caught here, so a failed construction leaves some fields null;
+            // the error text is kept in ErrMsg and ErrTrace.
             try
             {
                 // The bitmap is copied so the caller can dispose its own instance.
@@ -122,7 +122,7 @@ namespace SAngler
                 MainMatrix = new Matrix();
                 m_bDrawReversal = bReversal;
                 // This assignment is replaced right away by the deep copy below. A null arrDraw
-                // throws at arrDraw.Length, and the catch then hides the error.
+                // throws at arrDraw.Length, and the catch then records the error.
                 m_arrDefMask = arrDraw;
 
                 //マスクのコピー
@@ -146,7 +146,7 @@ namespace SAngler
                     SetThumbImage(iThumbMaxWidth, iThumbMaxHeight);
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { ErrMsg = ex.Message; ErrTrace = ex.StackTrace; }
         }
         /// <summary>
         /// 破棄
@@ -1135,9 +1135,9 @@ namespace SAngler
                     {
                         Pen pen;
                         pen = new Pen(clrDraw, 1);
-                        // Lines are drawn on one shared Graphics from parallel tasks, even though
+                        // Lines are drawn one after another on one shared Graphics, because
                         // GDI+ Graphics objects are not designed for concurrent use.
-                        Parallel.For(0, posArr.Length - 1, i => { g.DrawLine(pen, posArr[i], posArr[i + 1]); });
+                        for (int i = 0; i < posArr.Length - 1; i++) { g.DrawLine(pen, posArr[i], posArr[i + 1]); }
                         pen.Dispose();
                         pen = null;
                     }
@@ -1800,9 +1800,8 @@ namespace SAngler
                 }
                 else
                 {
-                    // A zero-size rectangle sets one pixel using clr, not clrDraw, so erase mode
-                    // does not apply here.
-                    bmp.SetPixel(pos1.X, pos1.Y, clr);
+                    // A zero-size rectangle sets one pixel in clrDraw, the erase colour in erase mode.
+                    bmp.SetPixel(pos1.X, pos1.Y, clrDraw);
                 }
 
                 bmp.MakeTransparent(COLOR_ERASE);
@@ -1908,7 +1907,7 @@ namespace SAngler
                 }
                 else
                 {
-                    bmpRet.SetPixel(pos1.X, pos1.Y, clr);
+                    bmpRet.SetPixel(pos1.X, pos1.Y, clrDraw);
                 }
                 return bmpRet;
             }
@@ -1984,7 +1983,7 @@ namespace SAngler
                 {
                     using (Graphics g = Graphics.FromImage(bmp))
                     {
-                        gp = new GraphicsPath(FillMode.Winding);
+                        gp = new GraphicsPath(bReversal ? FillMode.Alternate : FillMode.Winding);
                         brush = new SolidBrush(clrDraw);
                         if (bReversal)
                         {
@@ -2085,7 +2084,7 @@ namespace SAngler
                 {
                     using (Graphics g = Graphics.FromImage(bmpRet))
                     {
-                        gp = new GraphicsPath(FillMode.Winding);
+                        gp = new GraphicsPath(bReversal ? FillMode.Alternate : FillMode.Winding);
                         brush = new SolidBrush(clrDraw);
                         if (bReversal)
                         {
