@@ -104,6 +104,7 @@ namespace SAngler
 
             //イベントハンドラを追加
             this.Shown += new EventHandler(form_Shown);
+            this.FormClosing += new FormClosingEventHandler(form_FormClosing);
 
             pnlProgress.Visible = false;
             progress.Maximum = 0;
@@ -132,6 +133,23 @@ namespace SAngler
         {
             //バックグラウンドプロセスを開始
             backWorker.RunWorkerAsync(this.workerArgument);
+        }
+
+        /// <summary>
+        /// 処理中に閉じられた場合は中止を要求し、完了を待つ.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        void form_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (backWorker.IsBusy)
+            {
+                e.Cancel = true;
+                if (btnCancel.Enabled)
+                {
+                    btnCancel_Click(sender, e);
+                }
+            }
         }
 
         /// <summary>
