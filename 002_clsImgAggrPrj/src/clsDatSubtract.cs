@@ -509,11 +509,11 @@ namespace clsImgAggrPrj
 		}
 
 		private static int Col1ByID(clsDatDataParamEx a, clsDatDataParamEx b) {
-			int iRet = (int)(a.cDat.dCol1 * Math.Pow(10, 7));
-			int iT = (int)(b.cDat.dCol1 * Math.Pow(10, 7));
+			long lA = (long)(a.cDat.dCol1 * Math.Pow(10, 7));
+			long iT = (long)(b.cDat.dCol1 * Math.Pow(10, 7));
 
-			// The sign of the difference orders a before or after b.
-			iRet = iRet - iT;
+			// The comparison of the scaled values orders a before or after b.
+			int iRet = lA.CompareTo(iT);
 
 			return iRet;
 		}
