@@ -194,14 +194,20 @@ namespace clsImgAggrPrj
         {
             // The condition is "either is set", but the body dereferences both, so it relies on
             // the two fields always being set and cleared as a pair.
-            if(m_Pr != null || m_Sw != null)
+            try
             {
-                m_Sw.Close();
-                m_Sw.Dispose();
-                m_Sw = null;
-                m_Pr.Close();
-                m_Pr.Dispose();
-                m_Pr = null;
+                if(m_Pr != null || m_Sw != null)
+                {
+                    m_Sw.Close();
+                    m_Sw.Dispose();
+                    m_Sw = null;
+                    m_Pr.Close();
+                    m_Pr.Dispose();
+                    m_Pr = null;
+                }
+            }
+            catch (Exception)
+            {
             }
         }
 
