@@ -105,7 +105,8 @@ namespace clsImgAggrPrj
         }
 
         /// <summary>
-        /// Parses the header, then reads every pixel as a little-endian signed 32-bit integer.
+        /// Parses the header, then reads every pixel as a little-endian integer of BitsPerSample
+        /// bits (unsigned for 8 and 16, signed for 32).
         /// Returns false with a reason in retErr when a required tag is missing or the sizes do not
         /// fit.
         /// </summary>
@@ -120,6 +121,8 @@ namespace clsImgAggrPrj
             double dMin = 0;
 
             long iLoadFByte = byArr.Length;
+            // BitsPerSample 値
+            int iBits = 0;
 
             // ヘッダ情報調査
             try
@@ -148,6 +151,20 @@ namespace clsImgAggrPrj
                         if (wData.sTag.Equals("StripOffset"))
                         {
                             lOffset = wData.iData;
+                            // With several strips the value points to the list of strip offsets (two SHORTs
+                            // are stored in the value itself); the first strip's offset is used.
+                            if (wData.iDataType == 3 && wData.iDataNum == 2)
+                            {
+                                lOffset = wData.iData & 0xFFFF;
+                            }
+                            else if (wData.iDataNum > 1)
+                            {
+                                lOffset = wData.iDataType == 3 ? (long)BitConverter.ToUInt16(byArr, wData.iData) : (long)BitConverter.ToUInt32(byArr, wData.iData);
+                            }
+                        }
+                        if (wData.sTag.Equals("BitsPerSample"))
+                        {
+                            iBits = wData.iData;
                         }
                     }
                 }
@@ -187,21 +204,36 @@ namespace clsImgAggrPrj
 
                 // ヘッダ情報確認
                 dDataArr = new double[ulWidth, ulHeight];
-                // The bytes per pixel are derived from the leftover length, not from
-                // BitsPerSample. In the example above this is 9, used as the stride between
-                // pixels.
+                // The bytes per pixel come from BitsPerSample when it is 8, 16 or 32. Otherwise
+                // they are derived from the leftover length; in the example above this is 9, used
+                // as the stride between pixels.
                 iDataByte = (int)((iLoadFByte - lOffset) / ((long)ulWidth * (long)ulHeight));
+                if (iBits == 8 || iBits == 16 || iBits == 32)
+                {
+                    iDataByte = iBits / 8;
+                }
 
                 for (int iFor1 = 0; iFor1 < (int)ulHeight; iFor1++)
                 {
                     for (int iFor2 = 0; iFor2 < (int)ulWidth; iFor2++)
                     {
                         lByteOffset = iFor1 * (long)ulWidth * iDataByte + iFor2 * iDataByte + lOffset;
-                        // Always reads 4 bytes, regardless of iDataByte. With fewer than 4 bytes
-                        // per pixel the last read can run past the array, and the catch then
-                        // returns false.
-                        Byte[] byTemp = new byte[4] { byArr[lByteOffset], byArr[lByteOffset + 1], byArr[lByteOffset + 2], byArr[lByteOffset + 3] };
-                        double iTemp = BitConverter.ToInt32(byTemp, 0);
+                        // Reads 1 or 2 bytes when iDataByte is 1 or 2, and 4 bytes otherwise. A
+                        // read past the array makes the catch return false.
+                        double iTemp;
+                        if (iDataByte == 1)
+                        {
+                            iTemp = byArr[lByteOffset];
+                        }
+                        else if (iDataByte == 2)
+                        {
+                            iTemp = BitConverter.ToUInt16(byArr, (int)lByteOffset);
+                        }
+                        else
+                        {
+                            Byte[] byTemp = new byte[4] { byArr[lByteOffset], byArr[lByteOffset + 1], byArr[lByteOffset + 2], byArr[lByteOffset + 3] };
+                            iTemp = BitConverter.ToInt32(byTemp, 0);
+                        }
                         // Uses += onto a newly allocated array, so each value simply equals the
                         // pixel.
                         dDataArr[iFor2, iFor1] += iTemp;
@@ -275,11 +307,10 @@ namespace clsImgAggrPrj
                 sTemp = iTemp.ToString();
                 sVersion = sTemp;
 
-                // 4～5バイト目を最初のIFD(Image File Directory)のオフセット値として取得
-                byTemp = new Byte[2] { byArr[4], byArr[5] };
-                // Only the low 2 bytes of the 4-byte first-IFD offset are read, so offsets of
-                // 32768 or more come out negative or wrong.
-                lTemp = BitConverter.ToInt16(byTemp, 0);
+                // 4～7バイト目を最初のIFD(Image File Directory)のオフセット値として取得
+                byTemp = new Byte[4] { byArr[4], byArr[5], byArr[6], byArr[7] };
+                // The whole 4-byte first-IFD offset is read as unsigned.
+                lTemp = BitConverter.ToUInt32(byTemp, 0);
 
                 // IFDの先頭2バイトにディレクトリエントリーの個数が格納されています
                 // ディレクトリエントリーのサイズは12バイトで固定されています
