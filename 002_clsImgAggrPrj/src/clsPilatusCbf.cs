@@ -432,8 +432,8 @@ namespace clsImgAggrPrj
         }
 
         /// <summary>
-        /// ErrMsg is overwritten at the end with sErrMsg, which holds only line breaks, so
-        /// exception text set earlier is lost.
+        /// ErrMsg is overwritten at the end with sErrMsg, which collects the failure messages
+        /// set earlier.
         /// </summary>
         public bool SetImageFile(string sFile, emDataType emType = emDataType.None)
         {
@@ -464,7 +464,7 @@ namespace clsImgAggrPrj
                 else
                 {
                     bRet = false;
-                    sErrMsg = sErrMsg + sTemp + "\r\n";
+                    sErrMsg = sErrMsg + this.ErrMsg + "\r\n";
                 }
 
             }
@@ -472,6 +472,7 @@ namespace clsImgAggrPrj
             {
                 this.ErrMsg = e.Message;
                 this.ErrTrace = e.StackTrace;
+                sErrMsg = sErrMsg + e.Message;
                 bRet = false;
             }
 
