@@ -61,10 +61,19 @@ namespace clsImgAggrPrj
                         m_ulHeight = ((UInt64)(stTemp.iData));
                     }
                     // If a tag appears more than once, the later entry wins. Only the first strip
-                    // offset is used, so the pixels are taken as one continuous block.
+                    // offset is used, so the pixels are taken as one continuous block. With several
+                    // strips the value points to the list of offsets (two SHORTs are stored in it).
                     if (stTemp.sTag.Equals("StripOffset"))
                     {
                         m_lOffset = ((Int64)(stTemp.iData));
+                        if (stTemp.iDataType == 3 && stTemp.iDataNum == 2)
+                        {
+                            m_lOffset = stTemp.iData & 0xFFFF;
+                        }
+                        else if (stTemp.iDataNum > 1)
+                        {
+                            m_lOffset = stTemp.iDataType == 3 ? (Int64)BitConverter.ToUInt16(byArr, stTemp.iData) : (Int64)BitConverter.ToUInt32(byArr, stTemp.iData);
+                        }
                     }
                 }
                 //If there is no ImageWidth, ImageLength and StripOffset in tif file
@@ -103,11 +112,9 @@ namespace clsImgAggrPrj
                 }
                 // The array is indexed [x, y], column first.
                 m_dDataArr = new double[m_ulWidth, m_ulHeight];
-                // Bytes per pixel come from the data size, not from BitsPerSample. Example: a
-                // 1,000,000-byte file with offset 4096 and a 100x100 image gives 995904/10000 =
-                // 99, so trailing bytes change the pixel stride.
-                m_iDataByte = ((int)(((Int64)m_ulSize - m_lOffset) / 
-                                       (Int64)(m_ulWidth * m_ulHeight)));
+                // Each pixel takes 4 bytes, as the size check above assumes, so trailing bytes
+                // after the pixel block do not change the pixel stride.
+                m_iDataByte = 4;
 
                 retInt64 = 0;
                 retMax = retMin = 0;
@@ -182,10 +189,10 @@ namespace clsImgAggrPrj
                 m_sVersion = sTemp;
     
                 //4bytes or more, IFD position (it assumes that it is after the header.)
-                byTemp = new byte[2] { byArr[4], byArr[5] };
-                // Only the low 2 bytes of the 4-byte IFD offset are read, as a signed value. An
-                // offset of 32768 or more comes out negative, and the array access then throws.
-                pos = BitConverter.ToInt16(byTemp, 0);        // IFD position
+                byTemp = new byte[4] { byArr[4], byArr[5], byArr[6], byArr[7] };
+                // The whole 4-byte IFD offset is read as unsigned, so an IFD after the pixel block
+                // is found.
+                pos = BitConverter.ToUInt32(byTemp, 0);        // IFD position
 
                 byTemp = new byte[2] { byArr[pos], byArr[pos + 1] };
                 // A negative count skips the loop and still returns true, which gives an empty tag
