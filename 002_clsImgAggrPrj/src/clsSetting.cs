@@ -605,7 +605,7 @@ namespace clsImgAggrPrj
                 // samples' i values rather than list positions. Example: i=5 holds 40, i=4 holds
                 // 60, half value 50, peak at i=0: fraction 0.5, offset -0.5, distance |5-0-0.5| =
                 // 4.5. The absolute value makes the direction of i irrelevant.
-                dDist2 = dHalfValDiff / dValDiff;
+                dDist2 = (dValDiff == 0) ? 0 : dHalfValDiff / dValDiff;
                 dPosDiff = prmR.i - prmL.i;
                 dDist3 = dPosDiff * dDist2;
                 dDist = Math.Abs((prmL.i - def.i) + dDist3);
