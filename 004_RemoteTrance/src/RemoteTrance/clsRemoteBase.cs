@@ -121,16 +121,18 @@ namespace RemoteTrance
             ErrTrace = "";
 
             bool bret = false;
-            // If the name is already registered, the old channel is unregistered before the new
-            // one is registered. A failed unregister skips registration, and the method returns
-            // false.
+            // If the name is already registered by a client channel, that channel is unregistered
+            // before the new one is registered; proxies made through it keep working. A failed
+            // unregister skips registration, and the method returns false. A server channel is not
+            // unregistered, since that would stop it listening: registering then fails.
             bool bRegist = true;
 
             //すでに登録されているかチェック
-            if (System.Runtime.Remoting.Channels.ChannelServices.GetChannel(chn.ChannelName) != null)
+            IChannel chnOld = System.Runtime.Remoting.Channels.ChannelServices.GetChannel(chn.ChannelName);
+            if (chnOld != null && !(chnOld is IChannelReceiver))
             {
                 //すでに登録されていて登録解除に失敗したら、登録失敗扱いとする
-                bRegist = UnregistChannel(chn);
+                bRegist = UnregistChannel(chnOld);
             }
 
             if (bRegist == true)
