@@ -56,7 +56,10 @@ namespace RemoteTrance
             if (m_sProcessName.Length > 0 && m_sProcessMarshal.Length > 0)
             {
                 // IPC通信を使用するサーバー側チャンネルを作成する
-                m_servChannel = new System.Runtime.Remoting.Channels.Ipc.IpcServerChannel(m_sProcessName);
+                System.Collections.Hashtable props = new System.Collections.Hashtable();
+                props["portName"] = m_sProcessName;
+                props["authorizedGroup"] = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
+                m_servChannel = new System.Runtime.Remoting.Channels.Ipc.IpcServerChannel(props, null);
 
                 // REMOTINGシステムにサーバー側のチャンネルを登録する
                 if (registChannel(m_servChannel, true))
