@@ -531,7 +531,7 @@ namespace ImgAggrPrj_2
                     // A negative difference is rejected, so the concentration can never come out
                     // negative.
                     double dTargetVal = dAbsVal - dSubAbsVal;
-                    if (dTargetVal >= 0)
+                    if (dTargetVal >= 0 && m_dConcFactor > 0)
                     {
                         retConc = dTargetVal * (10 / THICKNESS_FACTOR) / m_dConcFactor;
                         bRet = true;
