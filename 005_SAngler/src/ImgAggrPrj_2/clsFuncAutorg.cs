@@ -244,10 +244,10 @@ namespace ImgAggrPrj_2 {
 
             if (lstString.Count >= 2)
             {
-                // Convert.ToChar throws when the separator string is empty, which is the case for
-                // the "table" and "None" rows.
-                string[] arrHeader = lstString[0].Split(Convert.ToChar(OUTPUT_FORMAT[(int)m_emFormat, 2]));
-                string[] arrData = lstString[1].Split(Convert.ToChar(OUTPUT_FORMAT[(int)m_emFormat, 2]));
+                // An empty separator string, as in the "table" and "None" rows, splits on white
+                // space.
+                string[] arrHeader = lstString[0].Split(new string[] { OUTPUT_FORMAT[(int)m_emFormat, 2] }, StringSplitOptions.None);
+                string[] arrData = lstString[1].Split(new string[] { OUTPUT_FORMAT[(int)m_emFormat, 2] }, StringSplitOptions.None);
                 double dVal = 0;
                 int iVal = 0;
 
