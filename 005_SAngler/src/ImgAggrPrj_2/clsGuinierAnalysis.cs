@@ -381,11 +381,11 @@ namespace ImgAggrPrj_2
             {
                 if (!double.IsNaN(dVarSigB))
                 {
-                    dRg = Math.Sqrt(dVarSigB * 3);
+                    dRg = 0.5 * Math.Pow(Math.Abs(dInclination) * 3, -0.5) * (dVarSigB * 3);
                 }
                 if (!double.IsNaN(dVarSigA))
                 {
-                    dI0 = Math.Exp(dVarSigA);
+                    dI0 = m_cGuiAnaResult.dI0 * dVarSigA;
                 }
             }
 
