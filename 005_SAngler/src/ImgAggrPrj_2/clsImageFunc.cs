@@ -1800,7 +1800,7 @@ namespace ImgAggrPrj_2
                         using (Graphics graph = Graphics.FromImage(bmp))
                         {
                             //
-                            path = new GraphicsPath(FillMode.Winding);
+                            path = new GraphicsPath(bReversal ? FillMode.Alternate : FillMode.Winding);
                             brush = new SolidBrush(drawClr);
                             // 背景反転
                             if (bReversal)
