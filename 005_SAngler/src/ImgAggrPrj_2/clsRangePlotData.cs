@@ -67,9 +67,12 @@ namespace ImgAggrPrj_2
 			clsRangePlotData cloneObj = new clsRangePlotData();
 			cloneObj.m_sFileName = this.m_sFileName;
 			// stPlotParam holds only doubles, so Array.Copy yields an independent copy. Edits to
-			// the clone's points do not affect this object. The source array must be non-null.
-			cloneObj.m_stDataArr = new stPlotParam[this.m_stDataArr.Length];
-			Array.Copy(this.m_stDataArr, cloneObj.m_stDataArr, this.m_stDataArr.Length);
+			// the clone's points do not affect this object. A null source array stays null.
+			if (this.m_stDataArr != null)
+			{
+				cloneObj.m_stDataArr = new stPlotParam[this.m_stDataArr.Length];
+				Array.Copy(this.m_stDataArr, cloneObj.m_stDataArr, this.m_stDataArr.Length);
+			}
 
 			//ディープコピーが完了したオブジェクトを返す。
 			return cloneObj;
