@@ -83,9 +83,9 @@ namespace ImgAggrPrj_2
         /// </summary>
         ~clsStandardInfo()
         {
-            // Runs on the finalizer thread; if construction failed before the list was set this
-            // would throw.
-            m_cStandardList.Clear();
+            // Runs on the finalizer thread; the list may be null after a failed load, so it is
+            // cleared only when set.
+            if (m_cStandardList != null) m_cStandardList.Clear();
 
             CLS_CONF_PRC = null;
             CLS_COMMON = null;
@@ -169,7 +169,11 @@ namespace ImgAggrPrj_2
                         Boolean bNumeric = false;
                         for (int i = 0; i < cFacility.CounterFile.Count; i++)
                         {
-                            bNumeric = double.TryParse(data[cFacility.CounterFile[i].Col - 1], out value);
+                            if (!double.TryParse(data[cFacility.CounterFile[i].Col - 1], out value))
+                            {
+                                value = double.NaN;
+                            }
+                            bNumeric = !double.IsNaN(value) || (i > 0);
                             // Only the first counter column decides whether a line is a data row;
                             // a non-numeric value there drops the line, which also filters out a
                             // header row.
@@ -178,15 +182,14 @@ namespace ImgAggrPrj_2
                                 break;
                             }
 
-                            // A later column that fails to parse still stores the last parsed
-                            // value, because TryParse sets value to 0 on failure; the factor
-                            // becomes 0, not NaN.
+                            // A later column that fails to parse stores NaN, so its image
+                            // counts as not found for that column only.
                             cSt.stFactor[i].dFactor = Math.Abs(value);
                             cSt.stFactor[i].sId = cFacility.CounterFile[i].Id;
                             cSt.stFactor[i].sName = cFacility.CounterFile[i].Name;
                         }
-                        // This reflects only the last counter column parsed, so a row whose final
-                        // column is non-numeric is dropped even when the first one parsed.
+                        // This reflects only the first counter column, so a row whose later
+                        // columns are non-numeric is still kept when the first one parsed.
                         if(bNumeric){
                             m_cStandardList.Add(cSt);
                         }
