@@ -66,10 +66,9 @@ namespace ImgAggrPrj_2
 
             if (this.arrSample != null)
             {
-                // Only the list is new: both objects share the same clsSubtractSample instances,
-                // so editing a sample's concentration or factor through one is seen by the other.
-                // Use clsSubtractSample.Clone per item when independent rows are needed.
-                item.arrSample = new List<clsSubtractSample>(this.arrSample);
+                // Each clsSubtractSample is copied with clsSubtractSample.Clone, so editing a
+                // sample's concentration or factor through one object is not seen by the other.
+                item.arrSample = this.arrSample.ConvertAll(s => s == null ? null : s.Clone());
             }
             
             return item;
