@@ -190,9 +190,9 @@ public partial class fmAnaPlt : Form
         {
             fGetPeakLocToRange(cStdInfo, m_cAnaFrmData.emClass, cRange, ref stdPeak);
             // PointF starts at (0,0), and fGetPeakLocToRange leaves it there when no peak is
-            // found, so this NaN test passes in that case too. The NaN can only come from the data
+            // found, so an empty point is treated as no peak. The NaN can only come from the data
             // itself.
-            if (!double.IsNaN(stdPeak.Y))
+            if (!double.IsNaN(stdPeak.Y) && !stdPeak.IsEmpty)
             {
                 // The range collapses to the single X of the reference peak, so every curve is
                 // read at that same X and not at its own peak.
@@ -552,8 +552,8 @@ public partial class fmAnaPlt : Form
         sMsg = "Output the data under the following folder?" + "\r\n\r\n";
         sMsg = sMsg + "[" + m_cOutput.sPath + "]" + "\r\n";
 
-        // Only No stops here. Cancel and Yes both go on with the output.
-        if (CLS_COMMON.showMsg(sMsg, (int)MessageBoxButtons.YesNoCancel) == System.Windows.Forms.DialogResult.No)
+        // Only Yes goes on with the output. No and Cancel both stop here.
+        if (CLS_COMMON.showMsg(sMsg, (int)MessageBoxButtons.YesNoCancel) != System.Windows.Forms.DialogResult.Yes)
         {
             retErr = "Processing was interrupted." + "\r\n";
             return false;
@@ -590,7 +590,7 @@ public partial class fmAnaPlt : Form
         sMsg = "Output the data under the following folder?" + "\r\n\r\n";
         sMsg = sMsg + "[" + m_cOutput.sPath + "]" + "\r\n";
 
-        if (CLS_COMMON.showMsg(sMsg, (int)MessageBoxButtons.YesNoCancel) == System.Windows.Forms.DialogResult.No)
+        if (CLS_COMMON.showMsg(sMsg, (int)MessageBoxButtons.YesNoCancel) != System.Windows.Forms.DialogResult.Yes)
         {
             retErr = "Processing was interrupted." + "\r\n";
             return false;
