@@ -564,8 +564,8 @@ namespace ImgAggrPrj_2
                 if (!CLS_COMMON.sortList(s, ref tl, ref sErr))
                 {
                     CLS_COMMON.showMsg(sErr, 0);
-                    // This return skips fSetCtrl_Enabled(true), so after a sort error the controls
-                    // stay disabled.
+                    // After a sort error the controls are enabled again before returning.
+                    fSetCtrl_Enabled(true);
                     return;
                 }
 
