@@ -977,24 +977,29 @@ namespace ImgAggrPrj_2
                 chtMain.ChartAreas[0].AxisX.TitleFont = chtMain.ChartAreas[0].AxisX.LabelStyle.Font;
                 chtMain.ChartAreas[0].AxisY.TitleFont = chtMain.ChartAreas[0].AxisX.LabelStyle.Font;
 
-                //result_image保存
-                CLS_OUTPUT.saveControlImage(chtMain, dgPltTableImage, iSpace, sFile);
+                try
+                {
+                    //result_image保存
+                    CLS_OUTPUT.saveControlImage(chtMain, dgPltTableImage, iSpace, sFile);
+                }
+                finally
+                {
+                    //コントロールの大きさを元に戻す
+                    chtMain.Width = iOldWidth;
+                    chtMain.Height = iOldHeight;
 
-                //コントロールの大きさを元に戻す
-                chtMain.Width = iOldWidth;
-                chtMain.Height = iOldHeight;
-
-                //軸フォントを元に戻す
-                chtMain.ChartAreas[0].AxisX.LabelStyle.Font = orgLabelFont;
-                chtMain.ChartAreas[0].AxisY.LabelStyle.Font = orgLabelFont;
-                chtMain.ChartAreas[0].AxisX.TitleFont = orgLabelFont;
-                chtMain.ChartAreas[0].AxisY.TitleFont = orgLabelFont;
+                    //軸フォントを元に戻す
+                    chtMain.ChartAreas[0].AxisX.LabelStyle.Font = orgLabelFont;
+                    chtMain.ChartAreas[0].AxisY.LabelStyle.Font = orgLabelFont;
+                    chtMain.ChartAreas[0].AxisX.TitleFont = orgLabelFont;
+                    chtMain.ChartAreas[0].AxisY.TitleFont = orgLabelFont;
 
 
-                chtMain.AntiAliasing = System.Windows.Forms.DataVisualization.Charting.AntiAliasingStyles.None;
-                chtMain.Dock = System.Windows.Forms.DockStyle.Fill;
+                    chtMain.AntiAliasing = System.Windows.Forms.DataVisualization.Charting.AntiAliasingStyles.None;
+                    chtMain.Dock = System.Windows.Forms.DockStyle.Fill;
 
-                EndControlUpdate(chtMain);
+                    EndControlUpdate(chtMain);
+                }
 
                 CLS_LOG.WriteOneLine("<<-- Output capture image End.", true);
 
