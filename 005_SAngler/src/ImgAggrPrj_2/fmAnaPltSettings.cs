@@ -624,7 +624,7 @@ namespace ImgAggrPrj_2
                 return;
             }
             
-            string w_sInfoSpace = cmbCapInfoSpace.SelectedItem.ToString();                   //情報の場所
+            string w_sInfoSpace = (cmbCapInfoSpace.SelectedItem == null) ? DEF_STR : cmbCapInfoSpace.SelectedItem.ToString();                   //情報の場所
             int    w_iImgWidth  = (int)ntbCapImgWidth.Value;                                        //出力サイズ情報  横
             int    w_iImgHeight = (int)ntbCapImgHeight.Value;                                       //出力サイズ情報  縦
 
