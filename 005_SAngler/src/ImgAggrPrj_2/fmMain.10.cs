@@ -677,6 +677,7 @@ namespace ImgAggrPrj_2
             // ntbDetcHeight
             // 
             ntbDetcHeight.Location = new System.Drawing.Point(149, 2);
+            ntbDetcHeight.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             ntbDetcHeight.Name = "ntbDetcHeight";
             ntbDetcHeight.Size = new System.Drawing.Size(55, 19);
             ntbDetcHeight.TabIndex = 2;
