@@ -638,6 +638,7 @@ namespace ImgAggrPrj_2
 				CLS_LOG.WriteOneLine( "<<-- MaskSave End.", true );
 			}catch( Exception e1 ){
 				Console.WriteLine( "Err: " + e1.Message );
+				is_err = true;
 			}finally{
 				if( cls_Write != null ){
 					cls_Write.Close();
