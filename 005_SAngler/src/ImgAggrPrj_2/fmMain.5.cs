@@ -495,6 +495,7 @@ namespace ImgAggrPrj_2
                 this.CLS_LOG.Write(ls.ToArray(), true);
 
                 sAllClearMsg = "[cap]All Complete!\t[notvis]";
+                bRetc = true;
 
             }
             catch (System.Exception xc)
