@@ -524,9 +524,17 @@ namespace ImgAggrPrj_2
                     break;
             }
             string sBuf = "";
-            sBuf = this.m_stCalibrationDetector.sImgExtension.Trim();
-            // The filter is built from a single extension; ".img" gives "img file(*.img)|*.img".
-            sFilter = sBuf.Replace(".","") + " file(*" + sBuf + ")|*" + sBuf;
+            string[] arrExtension = this.CLS_SETUP.CLS_CONF_PRC.getImgExtension(this.m_stCalibrationDetector.sImgExtension);
+            foreach (string ext in arrExtension)
+            {
+                sBuf = ext.Trim();
+                if (sFilter.Length > 0)
+                {
+                    sFilter += "|";
+                }
+                // Each extension adds one pair to the filter; ".img" gives "img file(*.img)|*.img".
+                sFilter = sFilter + sBuf.Replace(".","") + " file(*" + sBuf + ")|*" + sBuf;
+            }
 
             this.fSelectFile(sender, e, sFilter);
             if (tbBuf != null)
