@@ -1293,42 +1293,48 @@ namespace ImgAggrPrj_2
                 // Otherwise the area becomes the full range and the bars are disabled. Assigning a
                 // bar Value outside Minimum..Maximum throws, and the catch below reports the
                 // message.
-                if (PLOT_ZOOM)
+                try
                 {
-                    setMainScrolWidth();
-                    setMainScrolHeight();
+                    if (PLOT_ZOOM)
+                    {
+                        setMainScrolWidth();
+                        setMainScrolHeight();
 
-                    sclhPlot.Value = getMainScrollHorizontalValue(MAIN_SCL_AREA_VL_ST.X);
-                    sclvPlot.Value = getMainScrollVarticalValue(MAIN_SCL_AREA_VL_LT.Y);
+                        sclhPlot.Value = getMainScrollHorizontalValue(MAIN_SCL_AREA_VL_ST.X);
+                        sclvPlot.Value = getMainScrollVarticalValue(MAIN_SCL_AREA_VL_LT.Y);
 
-                    MAIN_SCRL_BEF_VAL_H = sclhPlot.Value;
-                    MAIN_SCRL_BEF_VAL_V = sclvPlot.Value;
+                        MAIN_SCRL_BEF_VAL_H = sclhPlot.Value;
+                        MAIN_SCRL_BEF_VAL_V = sclvPlot.Value;
+                    }
+                    else
+                    {
+                        if (LOG_MODE_FLG)
+                        {
+                            xPlusMin = MAIN_ALL_LOG_MIN.X; //X座標最小値
+                            xPlusMax = MAIN_ALL_LOG_MAX.X; //X座標最大値
+                            yPlusMin = MAIN_ALL_LOG_MIN.Y; //Y座標最小値
+                            yPlusMax = MAIN_ALL_LOG_MAX.Y; //Y座標最大値
+                        }
+
+                        setMainScaleAreaHrizontal(xPlusMin, xPlusMax);
+                        setMainScaleAreaVartical(yPlusMin, yPlusMax);
+                        sclhPlot.Enabled = false;
+                        sclvPlot.Enabled = false;
+
+                        getPlotAreaSize();
+                    }
                 }
-                else
+                finally
                 {
+                    setChartLog(chtMain, LOG_MODE_FLG);
+
+                    // Decade labels are added only after the axes become logarithmic, because their
+                    // positions are exponents.
                     if (LOG_MODE_FLG)
                     {
-                        xPlusMin = MAIN_ALL_LOG_MIN.X; //X座標最小値
-                        xPlusMax = MAIN_ALL_LOG_MAX.X; //X座標最大値
-                        yPlusMin = MAIN_ALL_LOG_MIN.Y; //Y座標最小値
-                        yPlusMax = MAIN_ALL_LOG_MAX.Y; //Y座標最大値
+                        setChtMainLogXLavel(MAIN_ALL_VAL_MIN.X,MAIN_ALL_VAL_MAX.X);
+                        setChtMainLogYLavel(MAIN_ALL_VAL_MIN.Y, MAIN_ALL_VAL_MAX.Y);
                     }
-
-                    setMainScaleAreaHrizontal(xPlusMin, xPlusMax);
-                    setMainScaleAreaVartical(yPlusMin, yPlusMax);
-                    sclhPlot.Enabled = false;
-                    sclvPlot.Enabled = false;
-
-                    getPlotAreaSize();
-                }
-                setChartLog(chtMain, LOG_MODE_FLG);
-
-                // Decade labels are added only after the axes become logarithmic, because their
-                // positions are exponents.
-                if (LOG_MODE_FLG)
-                {
-                    setChtMainLogXLavel(MAIN_ALL_VAL_MIN.X,MAIN_ALL_VAL_MAX.X);
-                    setChtMainLogYLavel(MAIN_ALL_VAL_MIN.Y, MAIN_ALL_VAL_MAX.Y);
                 }
 
                 setMainRangeXY();
@@ -4319,6 +4325,9 @@ namespace ImgAggrPrj_2
                 }
                 else
                 {
+                    setChartLog(chtMain, false);
+                    setChartZoomReset();
+                    chtMain.Series.Clear();
                     initPlotData();
                     initParam();
                     initScale();
@@ -4361,6 +4370,9 @@ namespace ImgAggrPrj_2
                 }
                 else
                 {
+                    setChartLog(chtMain, false);
+                    setChartZoomReset();
+                    chtMain.Series.Clear();
                     initPlotData();
                     initParam();
                     initScale();
