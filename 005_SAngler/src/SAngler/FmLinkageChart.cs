@@ -646,10 +646,10 @@ namespace SAngler
 
                         int wk_s;
                         wk_s = 0;
-                        // The name is used as a regex pattern without escaping. Characters such as
-                        // '.', '(' or '+' in a path act as regex syntax, and IsMatch finds the
+                        // The name is escaped before use as a regex pattern, so characters such as
+                        // '.', '(' or '+' in a path match literally, and IsMatch finds the
                         // pattern anywhere in the name.
-                        string sReg = sStr.Replace("\\", "/") + ".*";
+                        string sReg = System.Text.RegularExpressions.Regex.Escape(sStr.Replace("\\", "/")) + ".*";
                         for (int s = 0; s < this.chtMain.Series.Count; s++)
                         {
                             if (System.Text.RegularExpressions.Regex.IsMatch(this.chtMain.Series[s].Name, sReg))
@@ -704,7 +704,7 @@ namespace SAngler
             string reg = @"\[.+?\]";
             Regex regex = new Regex(reg, RegexOptions.IgnoreCase);
             Match m = regex.Match(sOutputType);
-            string sWk = "";
+            string sWk = sOutputType.Trim();
             if (m.Success)
             {
                 sWk = sOutputType.Replace(m.Value, "");
@@ -1417,16 +1417,21 @@ namespace SAngler
                 // The image is written by GDI+, which takes no backslash for a folder under Mono: joined with the system's separator.
                 string sPath = System.IO.Path.Combine(m_cOutput.sPath, m_cOutput.sCollectFile);
                 // 画面をキャプチャする
-                CLS_OUTPUT.SaveControlImage(chtMain, bmImage, (int)emPageMode.Land, sPath);
+                try
+                {
+                    CLS_OUTPUT.SaveControlImage(chtMain, bmImage, (int)emPageMode.Land, sPath);
+                }
+                finally
+                {
+                    // Antialiasing
+                    chtMain.AntiAliasing = AntiAliasingStyles.None;
 
-                // Antialiasing
-                chtMain.AntiAliasing = AntiAliasingStyles.None;
-
-                // グラフ設定を解析前に戻す
-                chtMain.ChartAreas[0].AxisX.LabelStyle.Font = fTmp;
-                chtMain.ChartAreas[0].AxisY.LabelStyle.Font = fTmp;
-                chtMain.ChartAreas[0].AxisX.TitleFont = fTmp;
-                chtMain.ChartAreas[0].AxisY.TitleFont = fTmp;
+                    // グラフ設定を解析前に戻す
+                    chtMain.ChartAreas[0].AxisX.LabelStyle.Font = fTmp;
+                    chtMain.ChartAreas[0].AxisY.LabelStyle.Font = fTmp;
+                    chtMain.ChartAreas[0].AxisX.TitleFont = fTmp;
+                    chtMain.ChartAreas[0].AxisY.TitleFont = fTmp;
+                }
 
                 bRtn = true;
             }
