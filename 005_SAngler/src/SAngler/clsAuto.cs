@@ -515,9 +515,9 @@ namespace SAngler
                 {
                     double dAbsConc = dAbsApprox - dSubApprox;
 
-                    // A negative absorbance difference is rejected, leaving the concentration at
-                    // 1.0.
-                    if ((dAbsConc >= 0))
+                    // A negative absorbance difference, or a missing or bad concentration factor,
+                    // is rejected, leaving the concentration at 1.0.
+                    if ((dAbsConc >= 0) && m_dConcFactor > 0)
                     {
                         retConc = (dAbsConc * 3.038590094196293) / m_dConcFactor;
                         bRet = true;
@@ -588,8 +588,8 @@ namespace SAngler
                     arrStr.Add(sMsg1);
                     OutputLog(arrStr.ToArray());
 
-                    // bRet is still true here, so a folder creation failure is reported as
-                    // success.
+                    // A folder creation failure is reported to the caller as a failure.
+                    bRet = false;
                     return bRet;
                 }
             }
@@ -605,6 +605,7 @@ namespace SAngler
                 arrStr.Add(sMsg1);
                 OutputLog(arrStr.ToArray());
 
+                bRet = false;
                 return bRet;
             }
 
@@ -650,6 +651,7 @@ namespace SAngler
                     sMsg1 = "Load err: Background file";
                     arrStr.Add(sMsg1);
                     OutputLog(arrStr.ToArray());
+                    bRet = false;
                     return bRet;
                 }
                 // The background is read once, and each sample gets its own clone so one
@@ -659,6 +661,7 @@ namespace SAngler
             cSubBkg = null;
 
             BackgroundFile = BackgroundFile.Replace("/", "\\");
+            bool bSubtractErr = false;
             for (int i = 0; i < m_cSubCond.Samples.Length; i++)
             {
                 clsCommonUtil.getDate("yyyy/MM/dd", "HH:mm:ss");
@@ -694,14 +697,24 @@ namespace SAngler
                         sMsg1 = cOut.ErrMsg;
                         arrStr.Add(sMsg1);
                         OutputLog(arrStr.ToArray());
+                        bRet = false;
                         return bRet;
                     }
                     cOut = null;
                 }
+                else
+                {
+                    arrStr.Clear();
+                    arrStr.Add(sMsg);
+                    arrStr.Add("- Subtract err: " + m_cSubCond.Samples[i].File);
+                    OutputLog(arrStr.ToArray());
+                    arrStr.Clear();
+                    bSubtractErr = true;
+                }
                 cFunc = null;
             }
 
-            bRet = true;
+            bRet = !bSubtractErr;
             OutputSubtractLog();
 
             arrStr.Clear();
