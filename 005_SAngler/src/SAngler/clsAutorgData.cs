@@ -609,6 +609,7 @@ namespace SAngler
             BitDepthReadout = iBitDepthReadout;
             CountTime = dCountTime;
             Description = sDescription;
+            AutoSummation = iAutoSummation;
             Compression = sCompression;
             CountrateCorrectionCountCutoff = lCountrateCorrectionCountCutoff;
             DataCollectionDate = sDataCollectionDate;
