@@ -787,7 +787,7 @@ namespace SAngler
                             }
                             else
                             {
-                                bCounter = this.CheckCounterFileEntry(cCat.CounterFile, sFileName, bIsHdfData);
+                                bCounter = this.CheckCounterFileEntry(cCounter.FileName, sFileName, bIsHdfData);
                             }
                         }
 
@@ -890,7 +890,7 @@ namespace SAngler
                             dCh1 = cChInfo.GetCh(iCol1Index).dCh - dDarkCh1;
                             dTotalCh1 += dCh1;
                         }
-                        else
+                        else if (cCat.ChAve != null)
                         {
                             dCh0 = cCat.ChAve.GetCh(iCol0Index).dCh - dDarkCh0;
                             dTotalCh0 += dCh0;
@@ -899,7 +899,10 @@ namespace SAngler
                         }
                         // Without an average, the ratio is the mean of per-file ratios, while the
                         // I0 and I1 values are plain means of the corrected counts over all files.
-                        dSum += (dCh1 / dCh0);
+                        if (cChInfo.ChCount > 0)
+                        {
+                            dSum += (dCh1 / dCh0);
+                        }
                     }
                     dAve = (dSum / cCat.Files.Length);
 
@@ -1126,7 +1129,7 @@ namespace SAngler
 
         /// <summary>
         /// Stores a copy of the category, so later changes to cCategory do not reach this object.
-        /// Index 1 is read only when the array is not empty, so an array of length one would throw.
+        /// Index 1 is read only when the array has at least two entries.
         /// </summary>
         public void SetCategoryDataInfo(emFileCategory emCat, clsCategoryDataInfo cCategory, int iIndex = 0)
         {
@@ -1136,7 +1139,7 @@ namespace SAngler
             stChCount[] arrChCounter = null;
             // ChAve must not be null here.
             arrChCounter = cCategory.ChAve.GetChAll();
-            if (arrChCounter.Length > 0)
+            if (arrChCounter.Length > 1)
             {
                 dCatCh0Ave = arrChCounter[1].dCh;
             }
@@ -1145,7 +1148,7 @@ namespace SAngler
             {
                 case emFileCategory.Dark:
                     arrChCounter = DarkData.ChAve.GetChAll();
-                    if (arrChCounter.Length > 0)
+                    if (arrChCounter.Length > 1)
                     {
                         dDarkCh0Ave = arrChCounter[1].dCh;
                     }
@@ -1153,7 +1156,7 @@ namespace SAngler
                     break;
                 case emFileCategory.Air:
                     arrChCounter = AirData.ChAve.GetChAll();
-                    if (arrChCounter.Length > 0)
+                    if (arrChCounter.Length > 1)
                     {
                         dDarkCh0Ave = arrChCounter[1].dCh;
                     }
@@ -1161,7 +1164,7 @@ namespace SAngler
                     break;
                 case emFileCategory.Cell:
                     arrChCounter = CellData.ChAve.GetChAll();
-                    if (arrChCounter.Length > 0)
+                    if (arrChCounter.Length > 1)
                     {
                         dDarkCh0Ave = arrChCounter[1].dCh;
                     }
@@ -1169,7 +1172,7 @@ namespace SAngler
                     break;
                 case emFileCategory.Background:
                     arrChCounter = BackgroundData.ChAve.GetChAll();
-                    if (arrChCounter.Length > 0)
+                    if (arrChCounter.Length > 1)
                     {
                         dDarkCh0Ave = arrChCounter[1].dCh;
                     }
