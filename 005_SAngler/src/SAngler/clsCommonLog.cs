@@ -24,6 +24,7 @@ namespace SAngler
 
 
         private const string ExtensionStr = ".log";
+        private const int WriteRetryMax = 10;
 
         /// <summary>
         /// コンストラクタ
@@ -130,9 +131,10 @@ namespace SAngler
             string sTime = string.Format("{0}", clsCommonUtil.getTime("HH:mm:ss.fff"));
 
             bool bFlg = true;
+            int iRetry = 0;
 
-            // Retries every 500 ms until the append succeeds. If the file never becomes writable,
-            // the call never returns and the failure is never reported.
+            // Retries every 500 ms until the append succeeds, up to WriteRetryMax attempts. If the
+            // file never becomes writable, the last error is left in ErrMsg and ErrTrace.
             while(bFlg)
             {
                 try
@@ -148,9 +150,14 @@ namespace SAngler
                         bFlg = false;
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
-                    System.Threading.Thread.Sleep(500);
+                    this.ErrMsg = ex.Message;
+                    this.ErrTrace = ex.StackTrace;
+                    if (++iRetry >= WriteRetryMax)
+                    { bFlg = false; }
+                    else
+                    { System.Threading.Thread.Sleep(500); }
                 }
             }
         }
