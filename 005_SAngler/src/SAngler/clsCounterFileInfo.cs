@@ -197,11 +197,9 @@ namespace SAngler
                     {
                         arrLine = strSplit.Split(cSplit);
                         dValue = 0;
-                        // Lines with fewer fields than iMaxCol are skipped without an error. The
-                        // factor lookup below reads index Col-1, so a line shorter than the
-                        // highest Col by exactly one can still raise an out-of-range exception,
-                        // which the catch handles.
-                        if (arrLine.Length >= iMaxCol)
+                        // Lines with fewer fields than the highest configured Col are skipped
+                        // without an error. The factor lookup below reads index Col-1.
+                        if (arrLine.Length > iMaxCol)
                         {
                             clsCounterItemInfo retInfo = new clsCounterItemInfo();
                             stCounterFactor[] arrFactor = new stCounterFactor[cFacility.CounterFile.Count];
@@ -260,9 +258,9 @@ namespace SAngler
             }
             catch (Exception err)
             {
-                // After an exception the list is set to null. The Items setter and the lookup
-                // methods then throw until LoadFile runs again and recreates it.
-                this.m_arrItem = null;
+                // After an exception the list is emptied, so the lookup methods find no rows
+                // until LoadFile runs again.
+                this.m_arrItem.Clear();
                 ErrMsg = err.Message;
                 ErrStackTrace = err.StackTrace;
                 bRetValue = false;
@@ -508,7 +506,7 @@ namespace SAngler
                 if (bIsHdfData == false)
                 {
                     sKey = clsCommonUtil.getFileNameWithoutExtension(m_arrItem[i].ImgName);
-                    sFind = clsCommonUtil.getFileNameWithoutExtension(sFileName);
+                    sFind = sFileName;
                 }
                 if (bExtension == true)
                 {
