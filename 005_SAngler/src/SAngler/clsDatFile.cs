@@ -410,10 +410,8 @@ namespace SAngler
         // ====================================================
         public static int CompareCol1Data(clsDatDataParam a, clsDatDataParam b)
         {
-            // Orders rows by Col1 scaled by 100000 and truncated to int. Values that differ by
-            // less than 0.00001 compare as equal, for example 1.000001 and 1.000005. Very large
-            // differences can overflow the int cast.
-            return (int)((a.Col1 * 100000) - (b.Col1 * 100000));
+            // Orders rows by Col1 in ascending order.
+            return a.Col1.CompareTo(b.Col1);
         }
 
         #endregion public メソッド
