@@ -405,7 +405,7 @@ namespace SAngler
                     string sParam = "";
                     sParam = sRow.Replace("# Dark:", "").Trim();
 
-                    GetColAverage(sRow, ref dAve0, ref dAve1);
+                    GetColAverage(sParam, ref dAve0, ref dAve1);
 
                     retAverage.SetAverage(emFileCategory.Dark, -1, dAve0, dAve1);
                 }
@@ -588,8 +588,7 @@ namespace SAngler
                     || Regex.IsMatch(sRow, @"^# SampleFile ... ") == true)
                 {
                     // CategoryData is created lazily on the first block; for Subtract_1 it stays
-                    // null here, and SetCategoryDataInfo below is then called on whatever
-                    // CategoryData holds.
+                    // null here, and the block is then stored only when CategoryData exists.
                     if (retSubtract.CategoryData == null && emMode != emCategoryMode.None)
                     {
                         retSubtract.InitCategory();
@@ -631,7 +630,10 @@ namespace SAngler
                     clsInfo.CounterFile = sCounterFile;
                     clsInfo.SetFile(lstImgs.ToArray());
 
-                    retSubtract.CategoryData.SetCategoryDataInfo(emCategory, clsInfo);
+                    if (retSubtract.CategoryData != null)
+                    {
+                        retSubtract.CategoryData.SetCategoryDataInfo(emCategory, clsInfo);
+                    }
                     // Resume after the block so its lines are not parsed again as top-level
                     // headers.
                     iIdx = iEndIndex;
@@ -1248,10 +1250,10 @@ namespace SAngler
                             GetColName(sRow, ref sI0Ch, ref sI1Ch);
                         }
 
-                        else if (Regex.IsMatch(sRow, @"^# Dark") == true
-                            || Regex.IsMatch(sRow, @"^# Air") == true
-                            || Regex.IsMatch(sRow, @"^# Cell") == true
-                            || Regex.IsMatch(sRow, @"^# Water") == true)
+                        else if (Regex.IsMatch(sRow, @"^# Dark(?! I0: )") == true
+                            || Regex.IsMatch(sRow, @"^# Air(?! I1/I0: )") == true
+                            || Regex.IsMatch(sRow, @"^# Cell(?! I1/I0: )") == true
+                            || Regex.IsMatch(sRow, @"^# Water(?! I1/I0: )") == true)
                         {
                             if (retAbs.CategoryData == null)
                             {
@@ -1836,13 +1838,13 @@ namespace SAngler
 
             for (int iIdx = 0; iIdx < arrContents.Length; iIdx++)
             {
-                string sRow = arrContents[iIdx].Trim();
+                string sRow = arrContents[iIdx].TrimEnd();
                 string sVal = "";
 
                 // Before the first "-----" row, a row whose first character is not whitespace
                 // holds sample parameters and one starting with a single whitespace holds
-                // background parameters. These checks run on the trimmed row, so the
-                // leading-whitespace patterns can only match text that whitespace-trimming keeps.
+                // background parameters. These checks run on the row with only trailing
+                // whitespace removed, so leading whitespace is kept for the patterns.
                 if (bSampleData == false)
                 {
                     if (iIdx == 0)
