@@ -165,7 +165,15 @@ namespace SAngler
                             {
                                 stRecieveMainData mainData = arrTemp[i];
 
-                                _cPython.FuncOutput(mainData);
+                                try
+                                {
+                                    _cPython.FuncOutput(mainData);
+                                }
+                                catch (Exception ex)
+                                {
+                                    ErrMsg = ex.Message;
+                                    ErrTrace = ex.StackTrace;
+                                }
                             });
 
                             // The true batch size is added, so a short final batch is counted
@@ -221,6 +229,7 @@ namespace SAngler
                             sStatus += string.Format("[{0}]", sElapsed);
                         }
                         _swTotal.Reset();
+                        StatusMsg = sStatus;
                     }
                     else
                     {
@@ -254,6 +263,7 @@ namespace SAngler
                                 sStatus += string.Format("[{0}]", sElapsed);
                             }
                             _swTotal.Reset();
+                            StatusMsg = sStatus;
                         }
                         else
                         {
