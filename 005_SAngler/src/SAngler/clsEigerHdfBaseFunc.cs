@@ -704,11 +704,10 @@ namespace SAngler
 
                             int maxPara = _cConfPrc.SYSTEM_INFO.MaxParallelism;
                             // While the back end has not reached CallbackEnd, only half the
-                            // configured parallelism is used; with MaxParallelism 1 this gives 0,
-                            // which Parallel.For rejects with an exception.
+                            // configured parallelism is used, but never less than one.
                             if (!_fmMain.Python.CallbackEnd)
                             {
-                                maxPara = _cConfPrc.SYSTEM_INFO.MaxParallelism / 2;
+                                maxPara = Math.Max(1, _cConfPrc.SYSTEM_INFO.MaxParallelism / 2);
                             }
 
                             option.MaxDegreeOfParallelism = maxPara;
