@@ -162,7 +162,15 @@ namespace SAngler
                             {
                                 stRecieveMainData mainData = arrTemp[i];
 
-                                _cPython.FuncOutput(mainData);
+                                try
+                                {
+                                    _cPython.FuncOutput(mainData);
+                                }
+                                catch (Exception ex)
+                                {
+                                    ErrMsg = ex.Message;
+                                    ErrTrace = ex.StackTrace;
+                                }
                             });
 
                             // The count grows by the true batch size, so a shorter final batch is
