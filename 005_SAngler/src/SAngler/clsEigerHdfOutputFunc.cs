@@ -110,9 +110,9 @@ namespace SAngler
             this._cCategoryData = cCat;
             clsCategoryDataInfo cDark = cCat.DarkData;
             _AutorunLog = cAutorunLog;
-            _DarkCh = cDark.ChAve;
-            // The dark file list is copied. cDark.ChAve above already reads DarkData, so a null
-            // DarkData throws there first.
+            _DarkCh = cDark?.ChAve;
+            // The dark file list is copied. A null DarkData leaves the dark channel and the dark
+            // file list unset.
             if ((cCat.DarkData != null) && (cCat.DarkData.Files != null)) {
                 _DarkItems = new string[cCat.DarkData.Files.Length];
                 Array.Copy(cCat.DarkData.Files, _DarkItems, cCat.DarkData.Files.Length);
