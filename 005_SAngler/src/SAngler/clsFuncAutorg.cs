@@ -187,11 +187,16 @@ namespace SAngler
                     {
                         sErrMsg = "";
                         // An old result file is removed so the existence check below cannot pick
-                        // up a previous run's output. A failed delete is not checked here.
+                        // up a previous run's output. If the file is still there, the run stops.
                         clsCommonUtil.deleteFile(m_sDataPath+m_sCsvDir+m_sResultFile, ref sErrMsg);
                         // The pause gives the file system time to finish the delete before the
                         // tool starts writing the same name.
                         System.Threading.Thread.Sleep(1000);
+                        if (clsCommonUtil.chkFileExists(m_sDataPath+m_sCsvDir+m_sResultFile))
+                        {
+                            ErrMsg = sErrMsg;
+                            return false;
+                        }
                     }
 
                     // Edit command
@@ -317,10 +322,9 @@ namespace SAngler
             // format name, then only the options that differ from the defaults.
             string sCommand= "";
 
-            // Paths are not quoted, so a data path containing spaces splits into separate
-            // arguments.
-            sCommand= m_sFilePath;
-            sCommand += " -o " + m_sDataPath + m_sCsvDir + m_sResultFile;
+            // Paths are quoted, so a data path containing spaces stays a single argument.
+            sCommand= "\"" + m_sFilePath + "\"";
+            sCommand += " -o \"" + m_sDataPath + m_sCsvDir + m_sResultFile + "\"";
             // Example: C:\data\s1.dat -o C:\data\autorg_csv\s1_autorg.csv -f csv. If MinInterval
             // is 5, --mininterval 5 is appended.
             sCommand += " -f " + OUTPUT_FORMAT[(int)Format, 0];
@@ -332,13 +336,13 @@ namespace SAngler
             }
             if (SminRg != DEF_SMINRG)
             {
-                // double.ToString uses the current culture, so a locale with a decimal comma
-                // produces 1,2 rather than 1.2.
-                sCommand += " --sminrg " + SminRg.ToString();
+                // Values are formatted with the invariant culture, so the decimal separator is
+                // always a period.
+                sCommand += " --sminrg " + SminRg.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             if (SmaxRg != DEF_SMAXRG)
             {
-                sCommand += " --smaxrg " + SmaxRg.ToString();
+                sCommand += " --smaxrg " + SmaxRg.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             // Mono reads a backslash in the arguments as an escape, so the paths go with the system's separator.
             return sCommand.Replace('\\', Path.DirectorySeparatorChar);
@@ -418,8 +422,16 @@ namespace SAngler
                     // 2023-12-11
                     // autorg 2.3.1, Copyright (C) 1998-2023
 
+                    iIndex = sStr.IndexOf("autorg ");
+                    if (iIndex >= 0)
+                    {
+                        sStr = sStr.Substring(iIndex);
+                    }
                     iIndex = sStr.IndexOf("Copyright ");
-                    sStr = sStr.Substring(0, iIndex);
+                    if (iIndex >= 0)
+                    {
+                        sStr = sStr.Substring(0, iIndex);
+                    }
                     sStr = sStr.Replace("autorg ", "");
                     sStr = sStr.Trim();
                     // After removing "autorg " and trimming, the text is "2.3.1,". Cutting at the
@@ -430,7 +442,10 @@ namespace SAngler
                     {
                         iIndex = sStr.IndexOf(" ");
                     }
-                    sStr = sStr.Substring(0, iIndex);
+                    if (iIndex >= 0)
+                    {
+                        sStr = sStr.Substring(0, iIndex);
+                    }
 
                     sRetVersion = sStr;
                     break;
@@ -550,6 +565,11 @@ namespace SAngler
                         sErrMsg = "";
                         clsCommonUtil.deleteFile(m_sDataPath + m_sCsvDir + m_sResultFile, ref sErrMsg);
                         System.Threading.Thread.Sleep(1000);
+                        if (clsCommonUtil.chkFileExists(m_sDataPath + m_sCsvDir + m_sResultFile))
+                        {
+                            ErrMsg = sErrMsg;
+                            return false;
+                        }
                     }
 
                     bool bChkServerProcess;
@@ -646,10 +666,10 @@ namespace SAngler
             string sCommand = "";
 
             // Target csv file
-            sCommand = "-o " + m_sDataPath + m_sCsvDir + m_sResultFile;
+            sCommand = "-o \"" + m_sDataPath + m_sCsvDir + m_sResultFile + "\"";
             // The argument order differs from GetCommand: -o comes first, then the input file. No
             // format or fitting options are passed.
-            sCommand += " " + m_sFilePath;
+            sCommand += " \"" + m_sFilePath + "\"";
 
             // Mono reads a backslash in the arguments as an escape, so the paths go with the system's separator.
             return sCommand.Replace('\\', Path.DirectorySeparatorChar);
