@@ -216,12 +216,18 @@ namespace SAngler
             {
                 // denominator
                 deBunbo = (deTmpW * deTmpwxx - (decimal)Math.Pow((double)deTmpwx, 2));
+                // One point, or rounding with identical q^2, can leave the denominator at or
+                // below zero instead of exactly zero.
+                if (iCnt < 2 || deBunbo <= 0)
+                {
+                    ErrMsg = "Denominator is zero.";
+                    return false;
+                }
 
                 // Closed-form weighted least squares for ln I = A + B*q^2, where the weights are
                 // 1/ln-sigma^2. A is the intercept and B is the slope. The sums are kept in
                 // decimal to limit cancellation in the denominator. If every selected point has
-                // the same q^2, the denominator is zero and decimal division throws rather than
-                // returning infinity.
+                // the same q^2, the denominator is zero and the method returns false above.
                 retA = (double)((1 / deBunbo * (deTmpwxx * deTmpxinpY - deTmpwxy * deTmpwx)));
                 retB = (double)(1 / deBunbo * (deTmpW * deTmpwxy - deTmpwx * deTmpxinpY));
 
