@@ -1899,9 +1899,9 @@ namespace SAngler
                 }
                 else
                 {
-                    // A zero-size square sets one pixel in the raw color, even in eraser or
-                    // preview mode. pos1 must lie inside the bitmap.
-                    bmpRet.SetPixel(pos1.X, pos1.Y, clr);
+                    // A zero-size square sets one pixel in the chosen color, the eraser color in
+                    // eraser mode. pos1 must lie inside the bitmap.
+                    bmpRet.SetPixel(pos1.X, pos1.Y, clrUse);
                 }
             }
             catch (Exception ex)
@@ -2002,10 +2002,9 @@ namespace SAngler
                         using (Graphics gr = Graphics.FromImage(bmpDraw))
                         {
                             // Winding fill makes a self-intersecting polygon fill solidly. With
-                            // reversal, the outer rectangle and the polygon have to wind in
-                            // opposite directions to leave a hole; if they wind the same way, the
-                            // whole bitmap is filled.
-                            gryDraw = new GraphicsPath(FillMode.Winding);
+                            // reversal, alternate fill is used so the polygon leaves a hole in the
+                            // outer rectangle whichever way it winds.
+                            gryDraw = new GraphicsPath(bReversal ? FillMode.Alternate : FillMode.Winding);
                             brs = new SolidBrush(clrUse);
                             if (bReversal)
                             {
@@ -2118,7 +2117,7 @@ namespace SAngler
                     {
                         using (Graphics gr = Graphics.FromImage(bmpRet))
                         {
-                            gryDraw = new GraphicsPath(FillMode.Winding);
+                            gryDraw = new GraphicsPath(bReversal ? FillMode.Alternate : FillMode.Winding);
                             brs = new SolidBrush(clrUse);
 
                             if (bReversal)
