@@ -337,11 +337,13 @@ namespace SAngler
         {
             string sUnit = clsImgAggrPrj.clsCommonUtil.getFileNameWithoutExtension(sFile);
             // cSample is null when no sample matches this file's unit, and the DarkCount and
-            // DarkFactor branches then dereference it and throw.
+            // DarkFactor modes then return the default factor.
             var cSample = GetCategorySampleToUnit(arrSample, sUnit);
             double dNfactor = 1.0;
             double dSubFactor = 0.0;
             if (arrSample.Length == 0)
+                return dNfactor;
+            if (cSample is null && NormalizeMode != emNormalizeMode.Factor)
                 return dNfactor;
             switch (NormalizeMode)
             {
@@ -403,7 +405,10 @@ namespace SAngler
                                     , UseDarkCount
                                     , DarkFactor
                                     , DarkData);
-                if (cTemp.SumFile(emExt, arrSample))
+                bool bSum = cTemp.SumFile(emExt, arrSample);
+                lock (_syncLock)
+                    _arrErrItems.AddRange(cTemp.ErrItems);
+                if (bSum)
                 {
                     // Each worker writes only its own slot, so no lock is needed on _arrTempSum.
                     _arrTempSum[iIndex] = cTemp.SumImageData;
@@ -559,11 +564,11 @@ namespace SAngler
                                 _arrErrItems.Add(cErr);
                         }
 
-                        // A zero factor stops the loop and keeps the sum of the files read so far,
-                        // reporting success.
-                        if (NormalizeFactor == 0.0)
+                        // A zero factor fails the sum when Normalize is set; otherwise the file is
+                        // still summed.
+                        if (NormalizeFactor == 0.0 && Normalize)
                         {
-                            break;
+                            return bRet;
                         }
 
                         SetNormalizeMode(NormalizeMode, DarkFactor, NormalizeFactor);
@@ -694,7 +699,7 @@ namespace SAngler
                 }
 
                 SumImageData = cSum;
-                bRet = true;
+                bRet = cSum is object;
             }
             catch (Exception ex)
             {
@@ -754,7 +759,7 @@ namespace SAngler
 
         /// <summary>
         /// Matching is case-sensitive on the returned extension; anything else gives None, and
-        /// SumFile then fails with a null cast.
+        /// SumFile then fails.
         /// </summary>
         private emImageExtension GetImageExtension(string sFile)
         {
