@@ -100,6 +100,7 @@ namespace SAngler
 
             ExecDone = false;        // 실행이 끝났음 상태 초기화
             ComplatedCount = 0;
+            _iExecIndex = 0;
             ProcessStop = false;
             OperationStatus = emOperationStatus.InOperation;
 
@@ -137,8 +138,8 @@ namespace SAngler
         }
 
         /// <summary>
-        /// Starts commands iStart to iStart + iCount - 1 in order and stops at the first exception.
-        /// The options object built here is not used.
+        /// Starts commands iStart to iStart + iCount - 1 with at most ParallelMax at once; an
+        /// exception from any run surfaces as an AggregateException.
         /// </summary>
         private bool StartProcessParallel(int iStart, int iCount)
         {
@@ -151,10 +152,12 @@ namespace SAngler
 
             try
             {
-                for (int i = iStart; i < iStart + iCount; i++)
-                {
-                    StartProcessOne(i, _bRedirect, _bNoWindow, _bUseShell);
-                }
+                Parallel.For(iStart, iStart + iCount, opts,
+                        (int i) =>
+                        {
+                            StartProcessOne(i, _bRedirect, _bNoWindow, _bUseShell);
+                        }
+                );
 
                 bOK = true;
             }
@@ -248,7 +251,11 @@ namespace SAngler
 
             // Reads a copy of the entry, so only the command is taken from the list; the stored
             // entry is replaced whole below and never changed in place.
-            clsProcessStatus s = new clsProcessStatus(_arrStatus[iIndex]);
+            clsProcessStatus s;
+            lock (_sys)
+            {
+                s = new clsProcessStatus(_arrStatus[iIndex]);
+            }
             clsProcessOneFunc c = new clsProcessOneFunc(ExePath, s.Command, bRedirect, bNoWindow, bUseShell);
 
             bOK = c.Execute();
@@ -465,9 +472,8 @@ namespace SAngler
                     int start = _iExecIndex;
                     if (start + cnt > _arrStatus.Count) cnt = _arrStatus.Count - start;
 
-                    // StartProcessOne waits on Execute, so these cnt commands run one after
-                    // another on this timer thread; the next tick comes only after all of them
-                    // return.
+                    // StartProcessOne waits on Execute; these cnt commands run in parallel and
+                    // the next tick comes only after all of them return.
                     StartProcessParallel(start, cnt);
 
                     for (int i = 0; i < cnt; i++)
@@ -477,8 +483,8 @@ namespace SAngler
                         // ChangeProcessStatus put in _arrStatus.
                         _arrMonitor.Add(_arrStatus[start + i]);
                     }
-                    // _iExecIndex is never reset in this class, so a second StartProcess in the
-                    // timer mode begins where the last one stopped.
+                    // _iExecIndex is reset by StartProcess, so each run begins at the first
+                    // command.
                     _iExecIndex = start + cnt;
                 }
 
