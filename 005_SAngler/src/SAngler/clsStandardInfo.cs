@@ -115,7 +115,10 @@ namespace SAngler
         /// </summary>
         ~clsStandardInfo()
         {
-            m_cStandardList.Clear();
+            if (m_cStandardList != null)
+            {
+                m_cStandardList.Clear();
+            }
             CLS_CONF_PRC = null;
 
             // This runs on the finalizer thread and forces a full collection each time an instance
