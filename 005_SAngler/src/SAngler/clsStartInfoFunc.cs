@@ -360,8 +360,8 @@ namespace SAngler
                 {
                     int iLogicalProcessors = this.TotalLogicalProcessor;
                     // Integer division. Example: 8 logical processors give 4 threads; 1 processor
-                    // gives 0. TotalLogicalProcessor is 0 if the system step was skipped.
-                    int iParallelism = iLogicalProcessors / LOGICAL_PROCESSOR_DIV;
+                    // gives 1, the minimum. TotalLogicalProcessor is 0 if the system step was skipped.
+                    int iParallelism = Math.Max(1, iLogicalProcessors / LOGICAL_PROCESSOR_DIV);
 
                     // ServiceNotification lets the box show from this non-UI thread without an
                     // owner window.
