@@ -58,8 +58,9 @@ namespace SAngler
         {
             clsSubtractFileInfo result = new clsSubtractFileInfo();
 
-            // Unit is not copied here, so a clone keeps the default Unit.
+            // Unit is copied here, so a clone keeps the Unit of the loaded file.
             result.m_cFile = m_cFile.Clone();
+            result.m_emUnit = m_emUnit;
             result.m_dConc = m_dConc;
             result.m_dMulti = m_dMulti;
 
