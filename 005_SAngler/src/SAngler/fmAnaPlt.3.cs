@@ -322,10 +322,9 @@ namespace SAngler
                         string sTmp = Path.ChangeExtension(m_arrAnaGuiResult[i].FileName, null);
 
                         int iCheckCnt = 0;
-                        // Backslashes in the path are escaped so that the file path can be used as
-                        // a regex prefix. Other regex metacharacters in the path, such as '.', '('
-                        // or '+', are not escaped and are still read as pattern syntax.
-                        string sPattern = sTmp.Replace(@"\", @"\\") + @".*";
+                        // All regex metacharacters in the path are escaped so that the file path can
+                        // be used as a literal regex prefix.
+                        string sPattern = System.Text.RegularExpressions.Regex.Escape(sTmp) + @".*";
                         for (int j = 0; j < chtMain.Series.Count; j++)
                         {
                             if (System.Text.RegularExpressions.Regex.IsMatch(chtMain.Series[j].Name, sPattern))
@@ -420,10 +419,9 @@ namespace SAngler
             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"\[.+?\]", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             System.Text.RegularExpressions.Match ms = regex.Match(strAxisX);
 
-            string strTmp = "";
+            string strTmp = strAxisX.Trim();
             // A bracketed part such as "[1/nm]" is split off as the unit. With no brackets the
-            // unit field keeps its earlier value, and because strTmp stays empty the label falls
-            // back to "Q".
+            // unit field keeps its earlier value and the whole text is the label.
             if (ms.Success)
             {
                 //調整式を変換して取得できた時
