@@ -392,21 +392,27 @@ namespace SAngler
 				chtMain.ChartAreas[0].AxisX.TitleFont = chtMain.ChartAreas[0].AxisX.LabelStyle.Font;
 				chtMain.ChartAreas[0].AxisY.TitleFont = chtMain.ChartAreas[0].AxisX.LabelStyle.Font;
 				//画像キャプチャ
-				CLS_OUTPUT.SaveControlImage(chtMain, bmpSub, iSpace, sFile);
-				//サイズ戻し
-				chtMain.Width = OldWidth;
-				chtMain.Height = OldHeight;
-				//フォントサイズ戻し
-				chtMain.ChartAreas[0].AxisX.LabelStyle.Font = OldFont;
-				chtMain.ChartAreas[0].AxisY.LabelStyle.Font = OldFont;
-				chtMain.ChartAreas[0].AxisX.TitleFont = OldFont;
-				chtMain.ChartAreas[0].AxisY.TitleFont = OldFont;
-				//アンチエイリアシング有効設定戻し
-				chtMain.AntiAliasing = AntiAliasingStyles.None;
-				//Dock戻し
-				chtMain.Dock = DockStyle.Fill;
-				//EndUpdate
-				clsImgAggrPrj.clsGuiUtil.EndUpdate(chtMain);
+				try
+				{
+					CLS_OUTPUT.SaveControlImage(chtMain, bmpSub, iSpace, sFile);
+				}
+				finally
+				{
+					//サイズ戻し
+					chtMain.Width = OldWidth;
+					chtMain.Height = OldHeight;
+					//フォントサイズ戻し
+					chtMain.ChartAreas[0].AxisX.LabelStyle.Font = OldFont;
+					chtMain.ChartAreas[0].AxisY.LabelStyle.Font = OldFont;
+					chtMain.ChartAreas[0].AxisX.TitleFont = OldFont;
+					chtMain.ChartAreas[0].AxisY.TitleFont = OldFont;
+					//アンチエイリアシング有効設定戻し
+					chtMain.AntiAliasing = AntiAliasingStyles.None;
+					//Dock戻し
+					chtMain.Dock = DockStyle.Fill;
+					//EndUpdate
+					clsImgAggrPrj.clsGuiUtil.EndUpdate(chtMain);
+				}
 				CLS_LOG.WriteOneLine("<<-- Output capture image End.", true);
 				bRet = true;
 			}
@@ -1044,7 +1050,7 @@ namespace SAngler
 			try
 			{
 				GetPeakLocToRange(cAna, m_cAnaFrmData.emClass, cRange, ref ptPeak);
-				if (clsImgAggrPrj.clsCommonUtil.checkDoubleValueEnable((double)ptPeak.Y))
+				if (clsImgAggrPrj.clsCommonUtil.checkDoubleValueEnable((double)ptPeak.Y) && !ptPeak.IsEmpty)
 				{
 					// The range collapses to the reference peak's X, so every curve is read at
 					// that single position.
