@@ -201,6 +201,7 @@ namespace SAngler
         if (!clsCommonUtil.sortList(arrFileName, ref newArr, ref sResultData))
         {
           clsCommonUtil.showMsg(sResultData, 0);
+          SetCtrl_Enabled(true);
           return;
         }
         EntryAnaFileList(newArr.ToArray());
