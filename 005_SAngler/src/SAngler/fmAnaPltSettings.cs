@@ -703,7 +703,7 @@ namespace SAngler
             }
 
             // 入力値の確認
-            string sInfoSpaceName   = this.cmbCapInfoSpace.SelectedItem.ToString();
+            string sInfoSpaceName   = (this.cmbCapInfoSpace.SelectedItem != null) ? this.cmbCapInfoSpace.SelectedItem.ToString() : DEF_STR;
             int iWidth              = (int)this.ntbCapImgWidth.Value;
             int iHeight             = (int)this.ntbCapImgHeight.Value;
 
