@@ -637,56 +637,56 @@ namespace SAngler
                 // facility handler set.
                 this.cmbColI0.SelectedIndex = iCol0Index;
                 this.cmbColI1.SelectedIndex = iCol1Index;
+            }
 
-                // カウンターファイルのインデックス
-                if (this.m_arrCounterFile.Count > 0)
+            // カウンターファイルのインデックス
+            if (this.m_arrCounterFile.Count > 0)
+            {
+                // The grid combo items and sample counter items must be built from
+                // m_arrCounterFile before the stored numbers below are selected.
+                this.dgvCategory_CounterFileSet();
+                this.cmbSampleCounter_SetItem();
+                clsImgAggrPrj.clsGuiUtil.lblFileNum_SetText(this.lblCounterFileNum, this.m_arrCounterFile.Count, false);
+                // 用意されたカウンターファイル情報のポップアップ
+                this.SetEntryCounterFile();
+            }
+
+            // ConversionFactor
+            this.ntbConversionFactor.Value = (decimal)this.m_dConversionFactor;
+            clsImgAggrPrj.clsGuiUtil.lblConversionFactorFlg_setText(this.lblConversionFactorFlg, this.m_emConversionFactorType);
+
+            // RefinePrefix
+            this.txtPrefix.Text = this.m_sRefinePrefix;
+
+            // サンプルカウンター情報
+            // カテゴリ情報に関してはinitで読み込んだカテゴリ情報から設定
+            int iSampleCounterIndex = -1;
+            // An unknown or empty counter number leaves the sample counter unselected (index
+            // -1), which CheckEntry reports when Subtract_3 is chosen.
+            if (m_sSampleCounterNo != null)
+            {
+                for (int ii = 0; ii < cmbSampleCounter.Items.Count; ii++)
                 {
-                    // The grid combo items and sample counter items must be built from
-                    // m_arrCounterFile before the stored numbers below are selected.
-                    this.dgvCategory_CounterFileSet();
-                    this.cmbSampleCounter_SetItem();
-                    clsImgAggrPrj.clsGuiUtil.lblFileNum_SetText(this.lblCounterFileNum, this.m_arrCounterFile.Count, false);
-                    // 用意されたカウンターファイル情報のポップアップ
-                    this.SetEntryCounterFile();
-                }
-
-                // ConversionFactor
-                this.ntbConversionFactor.Value = (decimal)this.m_dConversionFactor;
-                clsImgAggrPrj.clsGuiUtil.lblConversionFactorFlg_setText(this.lblConversionFactorFlg, this.m_emConversionFactorType);
-
-                // RefinePrefix
-                this.txtPrefix.Text = this.m_sRefinePrefix;
-
-                // サンプルカウンター情報
-                // カテゴリ情報に関してはinitで読み込んだカテゴリ情報から設定
-                int iSampleCounterIndex = -1;
-                // An unknown or empty counter number leaves the sample counter unselected (index
-                // -1), which CheckEntry reports when Subtract_3 is chosen.
-                if (m_sSampleCounterNo != null)
-                {
-                    for (int ii = 0; ii < cmbSampleCounter.Items.Count; ii++)
+                    if (m_sSampleCounterNo.Equals(cmbSampleCounter.Items[ii].ToString()))
                     {
-                        if (m_sSampleCounterNo.Equals(cmbSampleCounter.Items[ii].ToString()))
-                        {
-                            iSampleCounterIndex = ii;
-                            break;
-                        }
+                        iSampleCounterIndex = ii;
+                        break;
                     }
                 }
-                cmbSampleCounter.SelectedIndex = iSampleCounterIndex;
-
-                // ファイル名・単位情報を設定
-                txtAirFile.Text = this.m_sAirFile;
-                // Assigning Text already raises TextChanged once; the explicit call runs it again,
-                // so the row and unit label are refreshed even when the text did not change.
-                txtFile_TextChanged(txtAirFile, null);
-
-                txtCellFile.Text = this.m_sCellFile;
-                txtFile_TextChanged(txtCellFile, null);
-
-                txtBackgroundFile.Text = this.m_sBackgroundFile;
-                txtFile_TextChanged(txtBackgroundFile, null);
             }
+            cmbSampleCounter.SelectedIndex = iSampleCounterIndex;
+
+            // ファイル名・単位情報を設定
+            txtAirFile.Text = this.m_sAirFile;
+            // Assigning Text already raises TextChanged once; the explicit call runs it again,
+            // so the row and unit label are refreshed even when the text did not change.
+            txtFile_TextChanged(txtAirFile, null);
+
+            txtCellFile.Text = this.m_sCellFile;
+            txtFile_TextChanged(txtCellFile, null);
+
+            txtBackgroundFile.Text = this.m_sBackgroundFile;
+            txtFile_TextChanged(txtBackgroundFile, null);
 
             // CategoryのDgv設定
             this.dgvCategory_SetAll();
@@ -2511,7 +2511,7 @@ namespace SAngler
             {
                 case (int)emCategoryColumn.Button:
                     // Locked rows ignore the button, so their dat-loaded files cannot be replaced.
-                    if (m_arrDgvRowEnable[e.RowIndex])
+                    if (e.RowIndex >= 0 && m_arrDgvRowEnable[e.RowIndex])
                     {
                         string sErr = "";
                         if (CheckAddCategoryFile(ref sErr))
