@@ -273,8 +273,10 @@ namespace SAngler
         private void ShowColorInfo(int iColorIdx)
         {
             // A grid row index is mapped through m_arrTempIndex to a slot in m_arrTempTable, so a
-            // row and a table entry are linked only through this index list.
-            this.m_cMsCapRgb = m_arrTempTable[m_arrTempIndex[iColorIdx]];
+            // row and a table entry are linked only through this index list. A copy is taken, so
+            // ntbRGB_Leave does not change the entry before Edit is pressed.
+            clsColorInfo cCol = m_arrTempTable[m_arrTempIndex[iColorIdx]];
+            this.m_cMsCapRgb = new clsColorInfo(cCol.Alpha, cCol.R, cCol.G, cCol.B);
             this.m_cMsCapHsv = CLS_COLORTABLE.convRgbToHsv(m_cMsCapRgb);
 
             ntbParamAlpha.Value = m_cMsCapRgb.Alpha;
@@ -699,10 +701,9 @@ namespace SAngler
             // new colour goes to slot 5 and its row points to it. The index list and the table
             // must both grow together for this to stay aligned.
             m_arrTempIndex.Add(m_arrTempTable.Count);
-            // Only a reference is stored. m_cMsCapRgb is replaced whenever the HSV values are
-            // converted, but ntbRGB_Leave writes R, G and B into the current object, which is now
-            // the one held in the table.
-            clsColorInfo addCol = m_cMsCapRgb;
+            // A copy is stored, so later writes of R, G and B into the current object by
+            // ntbRGB_Leave do not change the entry held in the table.
+            clsColorInfo addCol = new clsColorInfo(m_cMsCapRgb.Alpha, m_cMsCapRgb.R, m_cMsCapRgb.G, m_cMsCapRgb.B);
             m_arrTempTable.Add(addCol);
             dgColorTable_Set();
             if (m_iDefIndex >= 0 && m_iDefIndex < dgColorTable.Rows.Count)
@@ -741,7 +742,7 @@ namespace SAngler
             // other slot, so the existing index values stay valid.
             int idx = m_arrTempIndex[iRowIdx];
             m_arrTempTable.RemoveAt(idx);
-            m_arrTempTable.Insert(idx, m_cMsCapRgb);
+            m_arrTempTable.Insert(idx, new clsColorInfo(m_cMsCapRgb.Alpha, m_cMsCapRgb.R, m_cMsCapRgb.G, m_cMsCapRgb.B));
             //表示
             dgColorTable_Set();
             if (m_iDefIndex >= 0 && m_iDefIndex < dgColorTable.Rows.Count)
