@@ -95,10 +95,10 @@ namespace SAngler
             chkAutorunProcessLog.Checked = true;
 
 
-            // Zero stands for "no manual limit" when saved; there is no upper bound here, and
-            // values above the processor total only raise the notice.
+            // Zero stands for "no manual limit" when saved; the upper bound is the int range of
+            // the saved count, and values above the processor total only raise the notice.
             ntbThreadNum.Minimum = 0;
-            ntbThreadNum.Maximum = Decimal.MaxValue;
+            ntbThreadNum.Maximum = Int32.MaxValue;
             ntbThreadNum.DecimalPlaces = 0;
             ntbThreadNum.Increment = 1;
             ntbThreadNum.Value = 0;
