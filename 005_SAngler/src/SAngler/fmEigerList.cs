@@ -1444,6 +1444,7 @@ namespace SAngler
             {
                 // リセット
                 this._EntryList.Clear();
+                this.dgvEntryList_SetAll();
 
                 this.LoadFileList(path, this.txtFileFilter.Text);
             }
@@ -1659,7 +1660,7 @@ namespace SAngler
                             {
                                 clsEigerEntryDatalist tmpData = new clsEigerEntryDatalist();
                                 tmpData.Datalist = this._EntryList[i].Datalist;
-                                tmpData.DatalistIndex = retArr[j].Datalists.Count - 1;
+                                tmpData.DatalistIndex = this._EntryList[i].DatalistIndex;
                                 tmpData.Indexes = new List<int>();
                                 tmpData.Indexes.Add(this._EntryList[i].Index);
 
