@@ -288,7 +288,7 @@ namespace SAngler
         try
         {
           // Parallelでやる必要なし
-          int itmpEnd = (int)Math.Round(( end / m_stAveragingInfo.PixPitch ), 0, MidpointRounding.AwayFromZero);
+          int itmpEnd = end;
           for(Int32 i = 0; i < itmpEnd; i++)
           {
             if(!clsGuiUtil.checkRunProcCancel(bw, e))
@@ -311,6 +311,7 @@ namespace SAngler
         catch(Exception Exc)
         {
           Console.WriteLine(Exc.Message + "\r\n" + Exc.StackTrace);
+          return bRet;
         }
 
         CLS_LOG.WriteOneLine("<<-- Preparing[Coordinate] End.", true);
@@ -549,8 +550,6 @@ namespace SAngler
 
       int end = arrProcess.Length;
 
-      int iPrc = 0;
-
       clsCategoryDataInfo[] arCategory = m_arrCategorySample.ToArray();
       List<clsPlotParam> arrPlotParam = new List<clsPlotParam>();
       SynchronizationContext context = SynchronizationContext.Current;
@@ -577,11 +576,17 @@ namespace SAngler
 
         Parallel.For(0, end, para, (i, loopState) =>
         {
-          iPrc = i;
-          stAveragingProcess tmp = arrProcess[iPrc];
+          stAveragingProcess tmp = arrProcess[i];
           // Each unit is averaged with bParallel false, so parallelism stays at the unit level and
           // is not nested.
-          bool b = parallelAverage(iPrc, arrProcess[iPrc], cDarkArr, arCategory[iPrc], false);
+          bool b = parallelAverage(i, arrProcess[i], cDarkArr, arCategory[i], false);
+          if(b)
+          {
+            lock(_syncLock)
+            {
+              _arrProcessedPlot.Add(arrProcess[i].ProcessName);
+            }
+          }
           if(!clsGuiUtil.checkRunProcCancel(bw, e))
           {
             bRet = false;
@@ -616,15 +621,15 @@ namespace SAngler
           sSend = "<cap>Averaging " + sFileCategory + "...\t<vis>";
           bw.ReportProgress(i, sSend);
         } //End of For
-
-        //Plot表示対象ファイルソート
-        string[] processedPlot = _arrProcessedPlot.ToArray();
-        // The logical comparer orders numbered names by value, so "img2" sorts before "img10". The
-        // sorted list then replaces the unsorted one.
-        Array.Sort<string>(processedPlot, new clsImgAggrPrj.LogicalStringComparer());
-        _arrProcessedPlot = new List<string>(processedPlot);
-        _ProcessUnit.SetProcessedFile(_arrProcessedPlot.ToArray());
       }
+
+      //Plot表示対象ファイルソート
+      string[] processedPlot = _arrProcessedPlot.ToArray();
+      // The logical comparer orders numbered names by value, so "img2" sorts before "img10". The
+      // sorted list then replaces the unsorted one.
+      Array.Sort<string>(processedPlot, new clsImgAggrPrj.LogicalStringComparer());
+      _arrProcessedPlot = new List<string>(processedPlot);
+      _ProcessUnit.SetProcessedFile(_arrProcessedPlot.ToArray());
 
       return bRet;
     }
