@@ -288,6 +288,7 @@ namespace SAngler
                     ErrMsg = string.Format("Failed to aggregate Dark information.");
                     e.Cancel = true;
                     boResult = false;
+                    return boResult;
                 }
             }
             sw1.Stop();
