@@ -208,6 +208,7 @@ namespace SAngler
 			{
 				clsImgAggrPrj.clsCommonUtil.showMsg(clsSetup_Temp.ErrMsg, clsImgAggrPrj.clsCommonUtil.MSG_TYPE.ERR);
 				clsSetup_Temp = null;
+				uclPict.pnlAction_Show(false);
 				return;
 			}
 
@@ -364,7 +365,7 @@ namespace SAngler
 
 			#region Control lock
 			// Buttons and calibration controls are locked while the image loads and unlocked at
-			// the end. Any early return after this point leaves them locked.
+			// the end. Any early return after this point unlocks them again.
 			LockBtn(false, false, false);
 			LockCalControl(false);
 			uclPict.LockControl(false);
@@ -385,6 +386,9 @@ namespace SAngler
 			if(!LoadImage(clsImgFile, (int)m_stCalibrationDetector.lWidth, (int)m_stCalibrationDetector.lHeight, _MskCalMaskFile))
 			{
 				clsImgAggrPrj.clsCommonUtil.showMsg(CLS_SETUP.CLS_IMG_OPE.ErrMsg, clsImgAggrPrj.clsCommonUtil.MSG_TYPE.ERR);
+				LockBtn(true, false, false);
+				LockCalControl(true);
+				uclPict.LockControl(true);
 				txtImgFile.Focus();
 				return;
 			}
@@ -422,6 +426,9 @@ namespace SAngler
 				if (!CheckMaskFile(_MskCalMaskFile, width, height, range_x, range_y, ref msg))
 				{
 					clsImgAggrPrj.clsCommonUtil.showMsg(msg, clsImgAggrPrj.clsCommonUtil.MSG_TYPE.ERR);
+					LockBtn(true, false, false);
+					LockCalControl(true);
+					uclPict.LockControl(true);
 					txtImgFile.Focus();
 					return;
 				}
