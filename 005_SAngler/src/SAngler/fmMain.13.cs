@@ -449,7 +449,7 @@ namespace SAngler
 
             List<string> arrLog = new List<string>();
             arrLog.Clear();
-            if (clsImgAggrPrj.clsCommonUtil.showMsg("Run refinement?", MessageBoxButtons.YesNoCancel) == DialogResult.No) return;
+            if (clsImgAggrPrj.clsCommonUtil.showMsg("Run refinement?", MessageBoxButtons.YesNoCancel) != DialogResult.Yes) return;
 
             m_bDebugOmitCalibration = true;
             string sCalImgFile = txtCalImgFile.Text.Trim();
@@ -554,7 +554,7 @@ namespace SAngler
                 return;
             }
 
-            if (clsImgAggrPrj.clsCommonUtil.showMsg("Do you want to register?", MessageBoxButtons.YesNoCancel) == DialogResult.No) return;
+            if (clsImgAggrPrj.clsCommonUtil.showMsg("Do you want to register?", MessageBoxButtons.YesNoCancel) != DialogResult.Yes) return;
 
             RegistCalibrationParam();
         }
