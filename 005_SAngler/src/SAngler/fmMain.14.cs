@@ -393,7 +393,7 @@ namespace SAngler
         /// <summary>
         /// Linkage mode skips the prompts and the config save, and only stops its timers.
         /// Otherwise, an autorun that is waiting is paused while the user is asked to confirm.
-        /// Answering No resumes autorun and cancels the close.
+        /// Answering No or Cancel resumes autorun and cancels the close.
         /// </summary>
         private void fmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -412,7 +412,7 @@ namespace SAngler
                 {
                     tmAuto.Stop();
                     if (clsCommonUtil.showMsg("In autorun mode waiting, quit?",
-                                        MessageBoxButtons.YesNoCancel) == DialogResult.No)
+                                        MessageBoxButtons.YesNoCancel) != DialogResult.Yes)
                     {
                         tmAuto.Start();
 
