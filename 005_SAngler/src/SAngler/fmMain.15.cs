@@ -89,9 +89,9 @@ namespace SAngler {
                 clsCommonUtil.showMsg(sMsg);
                 return;
             }
-            // Only No aborts. Cancel, like Yes, continues and applies the settings.
+            // Only Yes continues and applies the settings. No and Cancel abort.
             if (clsCommonUtil.showMsg("Set as the initial value?", MessageBoxButtons.YesNoCancel)
-                == DialogResult.No) {
+                != DialogResult.Yes) {
                 return;
             }
             // The combo indices must match positions in the detector configuration lists. A
@@ -123,9 +123,9 @@ namespace SAngler {
                 clsCommonUtil.showMsg(sMsg);
                 return;
             }
-            // As with the detector setting, only No stops the output; Cancel proceeds.
+            // As with the detector setting, only Yes proceeds; No and Cancel stop the output.
             if (clsCommonUtil.showMsg("Output the image file?", MessageBoxButtons.YesNoCancel)
-                == DialogResult.No) {
+                != DialogResult.Yes) {
                 return;
             }
             SetStatuslbl("Image data processing...");
