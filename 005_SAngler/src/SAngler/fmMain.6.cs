@@ -811,7 +811,7 @@ namespace SAngler
                     // autorun info, when one is set.
                     if (strVal.Length == 0)
                     {
-                        if (this.m_stAutorunInfo.sSampleCounterNo.Length > 0)
+                        if (!string.IsNullOrEmpty(this.m_stAutorunInfo.sSampleCounterNo))
                         {
                             strVal = this.m_stAutorunInfo.sSampleCounterNo;
                         }
