@@ -147,6 +147,7 @@ namespace SAngler
                 bDebugOut = m_bDebug;
 
                 CLS_LOG.WriteOneLine("<<-- MaskSave End.", true);
+                bRet = true;
 
             }
             catch (Exception ex)
@@ -164,7 +165,6 @@ namespace SAngler
                     sw = null;
                 }
             }
-            // bRet is never set to true here, so even a full save returns false.
             return (bRet);
         }
 
@@ -213,9 +213,8 @@ namespace SAngler
 
                     byte[] bytIMG = clsPil.SetImgByteData();
 
-                    // File.OpenWrite does not truncate, so a longer existing file keeps its
-                    // trailing bytes past the new data.
-                    using (Stream fs = File.OpenWrite(_sDetcOutputPath))
+                    // File.Create truncates any existing file, so only the new data remains.
+                    using (Stream fs = File.Create(_sDetcOutputPath))
                     {
                         using (var bw = new BinaryWriter(fs))
                         {
