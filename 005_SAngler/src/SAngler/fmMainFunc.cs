@@ -221,14 +221,14 @@ namespace SAngler
                 // 試料
                 string sFile = "";
                 // The counter number is one-based text; "3" selects m_arrCounterFile[2].
-                // Non-numeric text leaves iCounterNo at 0 from TryParse, which becomes -1 after
-                // the decrement is skipped? No: TryParse sets 0 on failure and the decrement is
-                // skipped, so index 0 would be used only if the text parses; a failed parse yields
-                // 0 and selects the first file.
+                // TryParse sets 0 on failure, so a failed parse is reset to -1 and selects no
+                // file.
                 m_cAutorunBaseSample.CounterNo = m_stAutorunInfo.sSampleCounterNo;
                 int iCounterNo = -1;
                 if(int.TryParse(m_cAutorunBaseSample.CounterNo, out iCounterNo)) {
                     iCounterNo = iCounterNo - 1;
+                } else {
+                    iCounterNo = -1;
                 }
                 // Numbers outside 1..Count leave sFile empty, so the sample gets no counter file
                 // instead of throwing.
