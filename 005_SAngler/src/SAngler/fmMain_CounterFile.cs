@@ -71,9 +71,9 @@ namespace SAngler
         {
             clsCategoryDataAll cCategControl = null;
 
-            // Only Subtract_2 assigns a category object; for Average, cCategControl stays null
-            // when it is used below.
+            // Average and Subtract_2 both use m_cCategoryData as the category object.
             if (emMode == emCategoryMode.Average) {
+                cCategControl = m_cCategoryData;
             } else if (emMode == emCategoryMode.Subtract_2) {
                 cCategControl = m_cCategoryData;
             }
@@ -99,7 +99,7 @@ namespace SAngler
 
             // カテゴリーに対応した、cmbDataのアドレスを取得
             emFileCategory emCate = GetFileCategoryToDgvRow(0);
-            // This reads m_cCategoryData whatever the mode, unlike the clearing method above.
+            // This reads m_cCategoryData whatever the mode.
             clsCategoryDataInfo cControl = m_cCategoryData.GetCategoryDataInfo(emCate);
             if (cControl.NoFiles.Length > 0) {
                 // 格納
