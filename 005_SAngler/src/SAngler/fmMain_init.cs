@@ -517,7 +517,9 @@ namespace SAngler
                     int.TryParse(sGridID, out iIDgrid);
                     for (int k=0;k<_EigerRangeList.Count;k++) {
                         if (iIDgrid == _EigerRangeList[k].Id) {
-                            list = ConvEigerEntryFileToString(_EigerRangeList[k].Items.ToArray());
+                            if (_EigerRangeList[k].Items != null) {
+                                list = ConvEigerEntryFileToString(_EigerRangeList[k].Items.ToArray());
+                            }
                             break;
                         }
                     }
