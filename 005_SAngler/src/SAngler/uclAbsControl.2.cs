@@ -568,9 +568,9 @@ namespace SAngler
 
                 for (int iCounter = 0; iCounter < this.cmbColI0.Items.Count; iCounter++)
                 {
-                    // The loop reads cColIndex.Name, so it depends on the id lookup above having
-                    // filled cColIndex.
-                    if (cColIndex.Name.Equals(this.cmbColI0.Items[iCounter].ToString()))
+                    // The loop reads cColIndex.Name only when the id lookup above has filled
+                    // cColIndex.
+                    if (cColIndex != null && cColIndex.Name.Equals(this.cmbColI0.Items[iCounter].ToString()))
                     {
                         iIndex = iCounter;
                         break;
@@ -593,7 +593,7 @@ namespace SAngler
 
                 for (int iCounter = 0; iCounter < this.cmbColI1.Items.Count; iCounter++)
                 {
-                    if (cColIndex.Name.Equals(this.cmbColI1.Items[iCounter].ToString()))
+                    if (cColIndex != null && cColIndex.Name.Equals(this.cmbColI1.Items[iCounter].ToString()))
                     {
                         iIndex = iCounter;
                         break;
