@@ -89,8 +89,9 @@ namespace SAngler
                 m_cAbsData.AirFile = clsDat;
             }
 
-            // This load reuses the clsDat instance from the air step, after Clear(). The cell file
-            // is required.
+            // A fresh instance, so CellFile is a different object from the one stored in
+            // AirFile. The cell file is required.
+            clsDat = new clsDatFile();
             sProgMessage = "<cap>Cell file Loading...";
             bw.ReportProgress( 0, sProgMessage );
             clsDat.Clear();
