@@ -164,7 +164,6 @@ namespace SAngler
             UCL_PLOT = null;
             m_cAbsData = null;
             CounterFiles = null;
-            dgvCategory.Dispose();
             dgvCategory = null;
         }
 
