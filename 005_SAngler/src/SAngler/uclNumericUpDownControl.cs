@@ -350,7 +350,7 @@ namespace SAngler
             // The integer box gets the truncated whole part, so -0.5 gives 0; the sign would be
             // lost, hence the "-" prefix when the value is negative and its whole part is zero.
             int iValue_int = (int)dValue;
-            string strValue_double = dValue.ToString(clsCommonUtil.getFormatToString(7));
+            string strValue_double = dValue.ToString(clsCommonUtil.getFormatToString(m_iDigit));
             string strPlus = "";
             if ((dValue < 0) && iValue_int == 0)
             {
