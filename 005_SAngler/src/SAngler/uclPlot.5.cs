@@ -568,10 +568,11 @@ namespace SAngler
             if (clsImgAggrPrj.clsCommonUtil.showMsg(sMsg, MessageBoxButtons.YesNoCancel) == DialogResult.Yes)
             {
 
-                DeleteMainPlotDataType(idx, cPlot.Params[idx].PlotType);
-                if (CheckExcerptValueType(cPlot.Params[idx].PlotType))
+                var plotType = cPlot.Params[idx].PlotType;
+                DeleteMainPlotDataType(idx, plotType);
+                if (CheckExcerptValueType(plotType))
                 {
-                    DeleteExcerptPlotDataType(idx, cPlot.Params[idx].PlotType);
+                    DeleteExcerptPlotDataType(idx, plotType);
                 }               
                 this.DrawPlotFileList(this.tabPlot.SelectedIndex,false);
                 if (cPlot.Params.Length != 0)
