@@ -206,7 +206,7 @@ namespace SAngler
             iColCnt1 = CategoryData.GetIndexToFacilityColName(sColNameCnt1);
 
             clsCategoryDataInfo cData = GetCategoryDataInfo(emFileCategory.Dark);
-            if (cData.CounterFile.Length > 0)
+            if (cData.CounterFile != null && cData.CounterFile.Length > 0)
             {
                 cData.UnitName = "DarkAve";
                 CategoryData.SetCategoryDataInfo(emFileCategory.Dark, cData, 0);
@@ -227,6 +227,7 @@ namespace SAngler
                         stChCount[] arrChCntC = clsC.GetChAll();
                         cData.SetAverageChInfo(arrChCntC);
                     }
+                    CategoryData.SetCategoryDataInfo(emFileCategory.Air, cData, 0);
                 }
                 else
                 {
