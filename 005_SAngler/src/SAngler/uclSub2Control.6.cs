@@ -71,8 +71,9 @@ namespace SAngler
                 }
             }
 
-            // Handled set to true blocks the key.
+            // Handled and SuppressKeyPress set to true block the key.
             e.Handled = bNumFlg;
+            e.SuppressKeyPress = bNumFlg;
         }
         private void dgvSampleFile_CellEnter(object sender, DataGridViewCellEventArgs e)
         {
@@ -86,7 +87,7 @@ namespace SAngler
             // 濃度
             if (e.ColumnIndex == 3)
             {
-                if (!double.TryParse(dgvSampleFile.Rows[0].Cells[3].Value.ToString(), out m_dBeforeEnter))
+                if (!double.TryParse(Convert.ToString(dgvSampleFile.Rows[0].Cells[3].Value), out m_dBeforeEnter))
                     m_dBeforeEnter = -1;
             }
         }
@@ -677,7 +678,7 @@ namespace SAngler
             // which keeps controls on other tabs from bouncing the change back.
             if (FORM_MAIN.SelectTabIndex != (int)emTabMainIndex.Subtract_2) return;
 
-            FORM_MAIN.SendFacilityToOtherControl(cmbFacility.SelectedItem.ToString(),
+            FORM_MAIN.SendFacilityToOtherControl(Convert.ToString(cmbFacility.SelectedItem),
                 emTabMainIndex.Subtract_2);
 
             // Both column selections are cleared before the lists are refilled; if no facility is
