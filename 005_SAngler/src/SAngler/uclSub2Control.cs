@@ -236,16 +236,16 @@ namespace SAngler
             // Builds the designer-created controls; every other member that touches a child
             // control depends on this having run first.
             this.InitializeComponent();
+            this.Disposed += uclSub2Control_Disposed;
         }
 
         /// <summary>
         ///     破棄処理
         /// </summary>
-        ~uclSub2Control()
+        private void uclSub2Control_Disposed(object sender, EventArgs e)
         {
-            // The finalizer runs on the finalizer thread, not the UI thread, and only drops
-            // references and disposes images and grids; it does not go through the control's own
-            // Dispose path.
+            // This handler runs on the disposing thread when the control is disposed, and only
+            // drops references and disposes images and grids.
             FORM_MAIN = null;
             CategoryData = null;
             CounterFiles = null;
