@@ -302,7 +302,7 @@ namespace SAngler
             {
                 double dMulti = 0;
                 // Unparsable text leaves dMulti at 0, and that 0 is stored as the multiplier.
-                double.TryParse(dgv.CurrentCell.Value.ToString(), out dMulti);
+                double.TryParse(dgv[e.ColumnIndex, e.RowIndex].Value.ToString(), out dMulti);
                 string sFile = this.dgvCategoryFile_getData(dgv, 0, 2);
                 switch (dgv.Name)
                 {
