@@ -166,13 +166,14 @@ namespace SAngler
         public uclSub3Control()
         {
             InitializeComponent();
+            this.Disposed += new EventHandler(uclSub3Control_Disposed);
         }
 
         /// <summary>
-        /// The finalizer runs on the garbage collector thread, after the control may already have
-        /// been disposed through the normal form path.
+        /// Runs when the control is disposed, on the thread that disposes it, and releases the
+        /// references and the icon images.
         /// </summary>
-        ~uclSub3Control()
+        private void uclSub3Control_Disposed(object sender, EventArgs e)
         {
             FORM_MAIN = null;
             CLS_SETUP = null;
