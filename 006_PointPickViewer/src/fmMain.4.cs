@@ -577,10 +577,30 @@ namespace PointPickViewer
         {
             if (iIndex >= 0)
             {
-                SetDetailInfo(iIndex);
+                SetDetailInfo(GetPlotPointArrayIndex(iIndex));
                 string strErr = "";
                 SelectPoint(iIndex, m_bSelectPlotOn, ref strErr);
             }
+        }
+
+        /// <summary>
+        /// Maps an index that counts only entries with PlotFlg set to the arrData index, or -1.
+        /// </summary>
+        private int GetPlotPointArrayIndex(int idx)
+        {
+            int iIndex = 0;
+            for (int iPoint = 0; iPoint < m_cPointData.arrData.Length; iPoint++)
+            {
+                if (m_cPointData.arrData[iPoint].PlotFlg)
+                {
+                    if (idx == iIndex)
+                    {
+                        return iPoint;
+                    }
+                    iIndex++;
+                }
+            }
+            return -1;
         }
 
         #endregion selectIndex
@@ -1179,8 +1199,8 @@ namespace PointPickViewer
                             for (int i = 0; i < m_arrPlotData[iFile].arrData.Length; i++)
                             {
                                 double dWork = 0;
-                                // Only positive Col2 values add to the sum of squares.
-                                if (m_arrPlotData[iFile].arrData[i].Col2 > 0)
+                                // Only positive Col2 values within the X range add to the sum of squares.
+                                if (m_arrPlotData[iFile].arrData[i].Col2 > 0 && m_arrPlotData[iFile].arrData[i].Col1 >= cRangeX.Min && m_arrPlotData[iFile].arrData[i].Col1 <= cRangeX.Max)
                                 {
                                     dWork = m_arrPlotData[iFile].arrData[i].Col2;
                                     dStdDiv += Math.Pow((dAve - dWork), 2);
