@@ -602,7 +602,7 @@ namespace PointPickViewer
             switch ((RemoteTrance.emRemoteTraceCommand)iCommand)
             {
                 case RemoteTrance.emRemoteTraceCommand.ID_SHOW_FORM:
-                    Show();
+                    this.Invoke(new RemoteTraceDelegate(Show));
                     break;
                 case RemoteTrance.emRemoteTraceCommand.ID_CLOSE_FORM:
                     RemoteFormClose();
@@ -972,9 +972,8 @@ namespace PointPickViewer
                 clsGuiUtil.BeginUpdate(chtMain);
                 chtMain.AntiAliasing = AntiAliasingStyles.All;
                 chtMain.Dock = DockStyle.None;
-                // The size and fonts are changed only for the capture and restored below; if
-                // saving throws, this restore does not run and the chart keeps the capture
-                // settings.
+                // The size and fonts are changed only for the capture and restored below, also
+                // when saving throws.
                 int iTempW = chtMain.Size.Width;
                 int iTempH = chtMain.Size.Height;
                 chtMain.Width = pSize.X;
@@ -987,17 +986,22 @@ namespace PointPickViewer
                 chtMain.ChartAreas[0].AxisY.LabelStyle.Font = chtMain.ChartAreas[0].AxisX.LabelStyle.Font;
                 chtMain.ChartAreas[0].AxisX.TitleFont = chtMain.ChartAreas[0].AxisX.LabelStyle.Font;
                 chtMain.ChartAreas[0].AxisY.TitleFont = chtMain.ChartAreas[0].AxisX.LabelStyle.Font;
-                SaveControlImage(chtMain, sFile);
-
-                // 画面を戻して文字サイズ復元
-                chtMain.Width = iTempW;
-                chtMain.Height = iTempH;
-                chtMain.ChartAreas[0].AxisX.LabelStyle.Font = font;
-                chtMain.ChartAreas[0].AxisY.LabelStyle.Font = font;
-                chtMain.ChartAreas[0].AxisX.TitleFont = font;
-                chtMain.ChartAreas[0].AxisY.TitleFont = font;
-                chtMain.AntiAliasing = AntiAliasingStyles.None;
-                clsGuiUtil.EndUpdate(chtMain);
+                try
+                {
+                    SaveControlImage(chtMain, sFile);
+                }
+                finally
+                {
+                    // 画面を戻して文字サイズ復元
+                    chtMain.Width = iTempW;
+                    chtMain.Height = iTempH;
+                    chtMain.ChartAreas[0].AxisX.LabelStyle.Font = font;
+                    chtMain.ChartAreas[0].AxisY.LabelStyle.Font = font;
+                    chtMain.ChartAreas[0].AxisX.TitleFont = font;
+                    chtMain.ChartAreas[0].AxisY.TitleFont = font;
+                    chtMain.AntiAliasing = AntiAliasingStyles.None;
+                    clsGuiUtil.EndUpdate(chtMain);
+                }
 
                 bRet = true;
             }
