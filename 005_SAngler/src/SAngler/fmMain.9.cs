@@ -580,14 +580,14 @@ namespace SAngler {
                 arrLog.Clear();
                 arrLog = new List<string>(SetRefResultLog(this.AFTER_CALI_PARAM));
                 sMsg = "<cap>All Complete!\t<notvis>";
+                rstStatus = true;
             } catch (Exception stError) {
                 sMsg = "Err fRefCalibrationParam: " + stError.Message;
                 this.CLS_LOG.HandleMessage(sMsg, false, true, true);
                 rstStatus = false;
             } finally {
                 // This always sends the final status, whether the run succeeded, failed or was
-                // cancelled. On success rstStatus is never set to true, so the method still
-                // returns false.
+                // cancelled.
                 bw.ReportProgress(0, sMsg);
                 // The debug object is closed and released on every exit path, and the field is
                 // nulled so a later run does not reuse it.
