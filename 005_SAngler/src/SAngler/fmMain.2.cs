@@ -408,10 +408,10 @@ namespace SAngler
       if (CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.MaxParallelism == -1)
       {
         // The thread count is half the logical processors, rounded down by integer division: 12
-        // gives 6, 1 gives 0. It is written back to the system file, so this prompt appears only
-        // while MaxParallelism is still -1.
+        // gives 6, 1 gives 1, the minimum. It is written back to the system file, so this prompt
+        // appears only while MaxParallelism is still -1.
         int ParallelCnt = _cSys.TotalLogicalProcessor;
-        int AlarmCnt = ParallelCnt / 2;
+        int AlarmCnt = Math.Max(1, ParallelCnt / 2);
         clsCommonUtil.showMsg("The number of threads for parallel processing is set to 1/2" +
                               " the number of logical processors in this PC.\r\n\r\n" +
                               " Number of threads for parallel processing: " + AlarmCnt + "\r\n" +
