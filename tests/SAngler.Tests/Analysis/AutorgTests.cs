@@ -62,6 +62,20 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void AutorgAnalysesAProfileInAFolderWhoseNameHasASpace()
+        {
+            string sDir = Path.Combine(m_sDir, "data set");
+            Directory.CreateDirectory(sDir);
+            string sFile = Path.Combine(sDir, "sample_sub.dat");
+            File.Move(WriteProfile(0), sFile);
+
+            clsFuncAutorg cAutorg = new clsFuncAutorg(false, Path.Combine(BIN, "autorg.exe"));
+            cAutorg.Format = emOutputFormat.Csv;
+            Assert.True(cAutorg.Autorg(sFile), cAutorg.ErrMsg);
+            Assert.Equal(30, cAutorg.m_cResultData.dRg, 6);
+        }
+
+        [Fact]
         public void AutorgTalvitecLeavesOutTheAggregatedStartThroughItsServer()
         {
             string sCwd = Environment.CurrentDirectory;
