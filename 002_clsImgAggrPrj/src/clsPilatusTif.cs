@@ -235,6 +235,18 @@ namespace clsImgAggrPrj
                                 break;
                             case "StripOffset":
                                 this.Offset = stData.iData;
+                                // 複数ストリップでは値は位置の表へのオフセット（SHORT 2 個は値そのもの）。先頭ストリップの位置を使う
+                                if (stData.iDataType == 3 && stData.iDataNum == 2)
+                                {
+                                    this.Offset = stData.iData & 0xFFFF;
+                                }
+                                else if (stData.iDataNum > 1)
+                                {
+                                    this.Offset = stData.iDataType == 3 ? (long)BitConverter.ToUInt16(byArr, stData.iData) : (long)BitConverter.ToUInt32(byArr, stData.iData);
+                                }
+                                break;
+                            case "BitsPerSample":
+                                this.DataByte = stData.iData / 8;
                                 break;
                             case "SampleFormat":
                                 this.DataType = this.GetDataType(stData.iData);
@@ -258,7 +270,11 @@ namespace clsImgAggrPrj
 
         private bool SetImgValueData(byte[] byArr,emDataType emType)
         {
-            this.DataByte = (int)(((long)this.Size - this.Offset) / (this.Width * this.Height));
+            // 1画素のバイト数は BitsPerSample (8, 16, 32) から。無ければデータ量から求める
+            if (this.DataByte != 1 && this.DataByte != 2 && this.DataByte != 4)
+            {
+                this.DataByte = (int)(((long)this.Size - this.Offset) / (this.Width * this.Height));
+            }
             Stopwatch sw = new Stopwatch();
 
             sw.Start();
@@ -277,10 +293,11 @@ namespace clsImgAggrPrj
                 {
                     lPos = ((long)y * (long)this.Width * (long)this.DataByte) + ((long)x * (long)this.DataByte) + (long)this.Offset;
                     
+                    // 1, 2 バイトの画素は残りを 0 で埋める
                     byte byData1 = byArr[lPos];
-                    byte byData2 = byArr[lPos + 1];
-                    byte byData3 = byArr[lPos + 2];
-                    byte byData4 = byArr[lPos + 3];
+                    byte byData2 = this.DataByte == 1 ? (byte)0 : byArr[lPos + 1];
+                    byte byData3 = this.DataByte == 1 || this.DataByte == 2 ? (byte)0 : byArr[lPos + 2];
+                    byte byData4 = this.DataByte == 1 || this.DataByte == 2 ? (byte)0 : byArr[lPos + 3];
 
                     byte[] byArr1 = new byte[4] { byData1, byData2, byData3, byData4 };
                     this.m_arrData[y][x] = 0;
@@ -816,8 +833,8 @@ namespace clsImgAggrPrj
                 sByOr = iVer.ToString();
                 this.Version = sByOr;
 
-                byData = new byte[] { byArr[4], byArr[5] };
-                llNext = (long)BitConverter.ToInt16(byData, 0);
+                byData = new byte[] { byArr[4], byArr[5], byArr[6], byArr[7] };
+                llNext = (long)BitConverter.ToUInt32(byData, 0);
 
                 byData = new byte[] { byArr[llNext], byArr[llNext + 1] };
                 iLoop = BitConverter.ToInt16(byData, 0);
