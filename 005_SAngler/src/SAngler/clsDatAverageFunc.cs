@@ -163,11 +163,10 @@ namespace SAngler
         private static int Col1ByID(clsDatDataParamEx a, clsDatDataParamEx b)
         {
             // Col1 is scaled to integers before comparing, so momenta closer than 1e-7 compare
-            // equal; a Col1 above about 214 overflows int and can give the wrong order.
-            int i = (int)(a.DatData.Col1 * Math.Pow(10, 7));
-            int j = (int)(b.DatData.Col1 * Math.Pow(10, 7));
-            // The difference of two ints can overflow for far-apart values and flip the sign.
-            return i - j;
+            // equal.
+            long i = (long)(a.DatData.Col1 * Math.Pow(10, 7));
+            long j = (long)(b.DatData.Col1 * Math.Pow(10, 7));
+            return i.CompareTo(j);
         }
     }
 }
