@@ -59,6 +59,32 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void EachSendThroughANewClientReachesTheServer()
+        {
+            // AzimuthalIntensityHistogram makes a new client for each mask it sends; server and clients each in their own AppDomain
+            string name = "saxs_test_" + Guid.NewGuid().ToString("N");
+            AppDomain domServer = AppDomain.CreateDomain("server", null, AppDomain.CurrentDomain.SetupInformation);
+            AppDomain domClient = AppDomain.CreateDomain("client", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                AzimuthalJobTests.AzParent parent = (AzimuthalJobTests.AzParent)domServer.CreateInstanceAndUnwrap(
+                    typeof(AzimuthalJobTests.AzParent).Assembly.FullName, typeof(AzimuthalJobTests.AzParent).FullName);
+                Assert.True(parent.Start(name));
+                MainJobTests.AihReply aih = (MainJobTests.AihReply)domClient.CreateInstanceAndUnwrap(
+                    typeof(MainJobTests.AihReply).Assembly.FullName, typeof(MainJobTests.AihReply).FullName);
+                Assert.Equal("", aih.Send(name, "marshal", 0.5, "a.mask"));
+                Assert.Equal("", aih.Send(name, "marshal", 1.5, "b.mask"));
+                int iData = (int)emRemoteTraceCommand.TRACE_DATA;
+                Assert.Equal(new[] { iData + " 0.5 a.mask", iData + " 1.5 b.mask" }, parent.Got());
+            }
+            finally
+            {
+                AppDomain.Unload(domClient);
+                AppDomain.Unload(domServer);
+            }
+        }
+
+        [Fact]
         public void CommandNamesOfTheDebugMenuAreKnown()
         {
             clsRemoteBase remote = new clsRemoteBase("", "");
