@@ -82,6 +82,39 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void SixteenBitTiffWithItsDirectoryAfterThePixelsIsRead()
+        {
+            // as common TIFF writers lay it out: 16-bit pixels at 8, the directory after them (past 32767)
+            int iW = 200, iH = 100, iIfd = 8 + iW * iH * 2;
+            int[,] arrEntry = { { 0x100, 3, iW }, { 0x101, 3, iH }, { 0x102, 3, 16 }, { 0x111, 4, 8 } };
+            byte[] byArr = new byte[iIfd + 2 + arrEntry.GetLength(0) * 12 + 4];
+            byArr[0] = byArr[1] = (byte)'I';
+            byArr[2] = 42;
+            BitConverter.GetBytes(iIfd).CopyTo(byArr, 4);
+            for (int i = 0; i < iW * iH; i++)
+            {
+                BitConverter.GetBytes((ushort)(i % 1000)).CopyTo(byArr, 8 + i * 2);
+            }
+            BitConverter.GetBytes((short)arrEntry.GetLength(0)).CopyTo(byArr, iIfd);
+            for (int i = 0; i < arrEntry.GetLength(0); i++)
+            {
+                BitConverter.GetBytes((short)arrEntry[i, 0]).CopyTo(byArr, iIfd + 2 + i * 12);
+                BitConverter.GetBytes((short)arrEntry[i, 1]).CopyTo(byArr, iIfd + 4 + i * 12);
+                BitConverter.GetBytes(1).CopyTo(byArr, iIfd + 6 + i * 12);
+                BitConverter.GetBytes(arrEntry[i, 2]).CopyTo(byArr, iIfd + 10 + i * 12);
+            }
+            string sFile = Path.Combine(m_sDir, "u16.tif");
+            File.WriteAllBytes(sFile, byArr);
+
+            clsPilatusTif cTif = new clsPilatusTif();
+            Assert.True(cTif.SetImageFile(sFile), cTif.ErrMsg);
+            Assert.Equal(iW, cTif.Width);
+            Assert.Equal(3.0, cTif.arrData[5][3]);
+            Assert.Equal(999.0, cTif.arrData[iH - 1][iW - 1]);
+            Assert.Equal(999.0, cTif.DataMax);
+        }
+
+        [Fact]
         public void TiffWrittenInBothFormsIsReadBack()
         {
             double[][] arrData = { new[] { 0.0, 1, 2, 3 }, new[] { 10.0, 11, 12, 13 }, new[] { 20.0, 21, 22, 23 } };
