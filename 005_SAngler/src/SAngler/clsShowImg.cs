@@ -138,9 +138,12 @@ namespace SAngler
         /// </summary>
         public clsShowImg Clone()
         {
-            // This is a shallow copy. Both instances share the same bitmaps, CLS_SETUP and
-            // CLS_DATAINTENSITY.
-            return (clsShowImg) MemberwiseClone();
+            // This is a shallow copy that shares CLS_SETUP and CLS_DATAINTENSITY. The clone gets
+            // its own copies of the bitmaps, which MakeBitmap and the destructor dispose.
+            clsShowImg clone = (clsShowImg) MemberwiseClone();
+            if (bmpOriginal != null) clone.bmpOriginal = new Bitmap(bmpOriginal);
+            if (bmpProcess != null) clone.bmpProcess = new Bitmap(bmpProcess);
+            return clone;
         }
         // <summary> ICloneableインタフェースで継承したメソッドを定義。内部は上記Cloneメソッドと同じです </summary>
         object ICloneable.Clone()
@@ -344,8 +347,8 @@ namespace SAngler
         {
             double tempY1 = ((y * ShowScale) - (StartY * ShowScale));
             Point pSt = new Point(0, (int)tempY1);
-            // The line always starts at display x 0. Its end x is HeightBase scaled.
-            Point pLt = new Point((int)(HeightBase * ShowScale), (int)tempY1);
+            // The line always starts at display x 0. Its end x is WidthBase scaled.
+            Point pLt = new Point((int)(WidthBase * ShowScale), (int)tempY1);
             Bitmap bmp = getBitmapKind(iBitmap);
             Bitmap bmpLineX = drawLineMain(clr, pSt, pLt, bmp);
 
@@ -359,10 +362,10 @@ namespace SAngler
         /// </summary>
         public Bitmap DrawLineY(Color clr, int x, int iBitmap)
         {
-            // The line always starts at display y 0. Its end y is WidthBase scaled.
+            // The line always starts at display y 0. Its end y is HeightBase scaled.
             double tempX1 = ((x * ShowScale) - (StartY * ShowScale));
             Point pSt = new Point((int)tempX1, 0);
-            Point pLt = new Point((int)tempX1, (int)(WidthBase * ShowScale));
+            Point pLt = new Point((int)tempX1, (int)(HeightBase * ShowScale));
             Bitmap bmp = getBitmapKind(iBitmap);
             Bitmap bmplineY = drawLineMain(clr, pSt, pLt, bmp);
 
