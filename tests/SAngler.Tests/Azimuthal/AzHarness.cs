@@ -210,6 +210,14 @@ namespace SAngler.Tests
         /// <summary>Enters the geometry (centre 30,25; 1 m; 0.1 nm; 0.172 mm pixels; pitch 1/1) and the files, then Start.</summary>
         public void Start(params string[] files)
         {
+            Enter(files);
+            Answer("Yes");
+            C<Button>("btnStart").PerformClick();
+        }
+
+        /// <summary>Enters the files and the geometry of Start without starting.</summary>
+        public void Enter(params string[] files)
+        {
             Drop(C<Control>("dgvImage"), files);
             C<NumericUpDown>("nudCenterX").Value = 30;
             C<NumericUpDown>("nudCenterY").Value = 25;
@@ -217,8 +225,6 @@ namespace SAngler.Tests
             C<NumericUpDown>("nudWavelength").Value = 0.1m;
             C<NumericUpDown>("nudPixWidth").Value = 0.172m;
             C<NumericUpDown>("nudPixHeight").Value = 0.172m;
-            Answer("Yes");
-            C<Button>("btnStart").PerformClick();
         }
 
         public List<System.Drawing.Point> Flagged { get { return Get<List<System.Drawing.Point>>("_arrThresholdCoord"); } }

@@ -131,6 +131,23 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void Job4_AStartWhoseImagesDoNotLoadIsNotTakenAsDone()
+        {
+            AzHarness.Run(new string[0], h =>
+            {
+                // the second image is cut short: the load fails, its message is shown and the run is interrupted
+                string b = h.Tif("b.tif", AzHarness.Image());
+                File.WriteAllBytes(b, File.ReadAllBytes(b).Take(100).ToArray());
+                h.Enter(h.Tif("a.tif", AzHarness.Image()), b);
+                h.Answer("Yes", "OK");
+                h.C<Button>("btnStart").PerformClick();
+                Assert.Equal(0, h.Pending);
+                Assert.EndsWith("interrupted.", h.Get<ToolStripStatusLabel>("tsStatus").Text);
+                Assert.False(h.C<Button>("btnSet").Enabled);
+            });
+        }
+
+        [Fact]
         public void Job5_RingBrowsingShowsTheRingItsStatisticsAndRedBars()
         {
             AzHarness.Run(new string[0], h =>
