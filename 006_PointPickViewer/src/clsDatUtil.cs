@@ -674,7 +674,7 @@ namespace PointPickViewer
             while (ii < arrContents.Length)
             {
                 string sVal = "";
-                string sLine = arrContents[ii].Trim();
+                string sLine = arrContents[ii].TrimEnd();
                 if (!bDataArea)
                 {
                     // #ファイル名
