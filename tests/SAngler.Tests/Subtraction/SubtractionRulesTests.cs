@@ -73,6 +73,15 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void CounterFileStillBeingWrittenKeepsItsCompleteRows()
+        {
+            // The last row is cut short: I1 of s3.tif is not written yet.
+            File.AppendAllText(m_sCounter, "s3.tif\t1100");
+            clsCategoryDataAll cAll = NewCategoryData();
+            Assert.Equal(0.5, cAll.GetTransmittance(emFileCategory.Cell, 0, 1), 9);
+        }
+
+        [Fact]
         public void WaterCalibrationSubtractsCellEachOverItsTransmittance()
         {
             clsCategoryDataAll cAll = NewCategoryData();
