@@ -82,6 +82,22 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void FixedLayoutSubtractFileIsReadForPlotting()
+        {
+            string[] arrRow = { " 12-Jan-2024 10:00:00", "sample_00001  Conc = 2.0  Mult = 1.5", " back_000001  Conc = 0.0  Mult = 0.9",
+                                "  0.1000  2.000  0.100", "  0.2000  1.000  0.050", "----- sample.dat", "----- back.dat", "# OutputType: Q [1/nm]" };
+            clsPlotParam cParam = new clsPlotParam();
+            string sErr = "";
+            Assert.True(clsDatUtil.LoadSubtractDataToAxis(arrRow, ref cParam, ref sErr), sErr);
+            Assert.Equal("12-Jan-2024", cParam.Date);
+            Assert.Equal(2.0, cParam.SampleConc);
+            Assert.Equal(0.9, cParam.BackgroundMulti);
+            Assert.Equal(2, cParam.Datas.Length);
+            Assert.Equal(1.0, cParam.Datas[1].Col2);
+            Assert.Equal("Q [1/nm]", cParam.Col1st);
+        }
+
+        [Fact]
         public void WaterCalibrationSubtractsCellEachOverItsTransmittance()
         {
             clsCategoryDataAll cAll = NewCategoryData();
