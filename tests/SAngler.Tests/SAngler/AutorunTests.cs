@@ -151,6 +151,28 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void AutorunLogHeldByAnotherWriterGivesUpWithItsError()
+        {
+            string sDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "saxs_log_" + Path.GetRandomFileName())).FullName;
+            try
+            {
+                clsCommonLog cLog = new clsCommonLog("sag_autorun", false);
+                Assert.True(cLog.SetPath(sDir));
+                using (new FileStream(cLog.FilePath, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+                {
+                    Thread t = new Thread(() => cLog.WriteLines(new[] { "line" })) { IsBackground = true };
+                    t.Start();
+                    Assert.True(t.Join(30000), "WriteLines did not return");
+                }
+                Assert.NotEqual("", cLog.ErrMsg);
+            }
+            finally
+            {
+                Directory.Delete(sDir, true);
+            }
+        }
+
+        [Fact]
         public void AverageOnlyAveragesEachNewImageOnTheNextTickAndLogsIt()
         {
             if (SAnglerHost.RanInChild()) { return; }
