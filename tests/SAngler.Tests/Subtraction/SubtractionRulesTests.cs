@@ -98,6 +98,18 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void CounterNumberIsCheckedAgainstTheFileItNames()
+        {
+            clsCategoryDataAll cAll = NewCategoryData();
+            // Counter file 02 has no row for the cell image.
+            string sOther = Path.Combine(m_sDir, "counter2.txt");
+            File.WriteAllText(sOther, "dark.tif\t100\t10\nair.tif\t1100\t510\n");
+            Assert.True(cAll.SetCounterFileInfo(new[] { m_sCounter, sOther }, false));
+            Assert.Equal(0, cAll.CheckCounterFile(cAll.CellData, "01", false));
+            Assert.Equal(3, cAll.CheckCounterFile(cAll.CellData, "02", false));
+        }
+
+        [Fact]
         public void WaterCalibrationSubtractsCellEachOverItsTransmittance()
         {
             clsCategoryDataAll cAll = NewCategoryData();
