@@ -116,6 +116,26 @@ namespace SAngler.Tests
                 Assert.Equal(32.0, cTif.getImgData(7, 5));
             }
         }
+
+        [Fact]
+        public void DetectorOutputOverALongerFileLeavesOnlyTheNewImage()
+        {
+            if (SAnglerHost.RanInChild()) { return; }
+            string sIn = Directory.CreateDirectory(Path.Combine(m_sDir, "in")).FullName;
+            File.Move(Tif("a.tif", 10), Path.Combine(sIn, "a.tif"));
+            Get<TextBox>("txtDetcInput").Text = sIn;
+            Get<ComboBox>("cmbDetcOutputFileType").SelectedIndex = 0;
+            Get<RadioButton>("rdbDetcAve").Checked = true;
+            string sNew = Path.Combine(m_sDir, "new.tif");
+            Get<TextBox>("txtDetcOutput").Text = sNew;
+            Click("btnDetcOutput", "btnDetcOutput_Click");
+            // The same output over a file from an earlier run that is longer than the image.
+            string sOld = Path.Combine(m_sDir, "old.tif");
+            File.WriteAllBytes(sOld, new byte[new FileInfo(sNew).Length * 2]);
+            Get<TextBox>("txtDetcOutput").Text = sOld;
+            Click("btnDetcOutput", "btnDetcOutput_Click");
+            Assert.Equal(new FileInfo(sNew).Length, new FileInfo(sOld).Length);
+        }
             private void Click(string sButton, string sHandler)
         {
             typeof(fmMain).GetMethod(sHandler, BF).Invoke(m_fm, new object[] { Get<Button>(sButton), EventArgs.Empty });
