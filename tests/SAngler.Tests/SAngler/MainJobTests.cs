@@ -193,6 +193,34 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void AveragingAtHalfPixelPitchGivesTwiceTheRings()
+        {
+            if (SAnglerHost.RanInChild()) { return; }
+            string sIn = Directory.CreateDirectory(Path.Combine(m_sDir, "in")).FullName;
+            string sOut = Directory.CreateDirectory(Path.Combine(m_sDir, "out")).FullName;
+            File.Move(Tif("a.tif", 10), Path.Combine(sIn, "a.tif"));
+            Calibrate(Path.Combine(sIn, "a.tif"));
+            Tab(emTabMainIndex.Averaging);
+            Get<TextBox>("txtAveInputPath").Text = sIn;
+            Get<TextBox>("txtAveOutputPath").Text = sOut;
+            Get<CheckBox>("ckbPrcAllIndiv").Checked = true;
+            Get<CheckBox>("ckbNormlize").Checked = false;
+            Func<int> Rows = () =>
+            {
+                File.Delete(Path.Combine(sOut, "a.dat"));
+                Click("btnAveRun", "btnAveRun_Click");
+                Assert.True(File.Exists(Path.Combine(sOut, "a.dat")), string.Join("|", m_arrMsg));
+                return File.ReadAllLines(Path.Combine(sOut, "a.dat")).Count(x => !x.StartsWith("#") && x.Length > 0);
+            };
+            // "1 / 1", then "1 / 2" of a pixel per ring.
+            Get<ComboBox>("cmbAveMulti").SelectedIndex = 0;
+            int iRows = Rows();
+            Assert.True(iRows > 10);
+            Get<ComboBox>("cmbAveMulti").SelectedIndex = 1;
+            Assert.InRange(Rows(), 2 * iRows - 2, 2 * iRows + 2);
+        }
+
+        [Fact]
         public void RaxisOscImagesAreAveragedThroughTheShippedDetectorSettings()
         {
             if (SAnglerHost.RanInChild()) { return; }
