@@ -94,6 +94,22 @@ namespace SAngler.Tests
             Assert.True(ntb.Value >= ntb.Minimum && ntb.Value <= ntb.Maximum && ntb.Value > 0, ntb.Minimum + " " + ntb.Value + " " + string.Join("|", m_arrMsg));
             Assert.Empty(m_arrMsg);
         }
+
+        [Fact]
+        public void DrawRefusedForItsMaskLeavesTheControlsUnlocked()
+        {
+            if (SAnglerHost.RanInChild()) { return; }
+            Tab(emTabMainIndex.Calibration);
+            string sMask = Path.Combine(m_sDir, "small.mask");
+            File.WriteAllLines(sMask, new[] { "# Width=100", "# Height=100", "1 1" });
+            Get<TextBox>("txtCalImgFile").Text = Tif("img.tif", 10);
+            Get<TextBox>("txtCalMaskFile").Text = sMask;
+            Click("btnCalDraw", "btnMskDraw_Click");
+            Assert.Contains(m_arrMsg, x => x.Contains("[MaskFile]"));
+            Assert.True(Get<GroupBox>("grpCalFile").Enabled);
+            Assert.True(Get<GroupBox>("grpCalBC").Enabled);
+            Assert.True(Get<Button>("btnDetcSet").Enabled);
+        }
             [Fact]
         public void DetectorAveragesAFolderOfImagesIntoOneTiff()
         {
