@@ -946,7 +946,7 @@ namespace SAngler
                 return;
             }
 
-            FORM_MAIN.SendFacilityToOtherControl(this.cmbFacility.SelectedItem.ToString(), emTabIndex);
+            FORM_MAIN.SendFacilityToOtherControl(Convert.ToString(this.cmbFacility.SelectedItem), emTabIndex);
 
             // Both channel selections are cleared before the lists are refilled, then the first
             // column is selected when a facility is chosen.
