@@ -377,7 +377,7 @@ namespace SAngler
                 double dMulti = 0;
                 // If the text does not parse, dMulti stays 0 and that value is compared and
                 // stored.
-                double.TryParse(dgv.CurrentCell.Value.ToString(), out dMulti);
+                double.TryParse(dgv[e.ColumnIndex, e.RowIndex].Value.ToString(), out dMulti);
 
 
                 string sFile = dgv.Rows[e.RowIndex].Cells[2].Value.ToString();
