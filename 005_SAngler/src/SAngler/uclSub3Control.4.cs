@@ -904,7 +904,7 @@ namespace SAngler
             }
 
             // 他のコントロールに通知
-            FORM_MAIN.SendFacilityToOtherControl(cmbFacility.SelectedItem.ToString(), emTabMainIndex.Subtract_3);
+            FORM_MAIN.SendFacilityToOtherControl(Convert.ToString(cmbFacility.SelectedItem), emTabMainIndex.Subtract_3);
 
             // Both column choices are cleared first, so a facility change never leaves columns
             // from the old facility chosen.
