@@ -375,10 +375,10 @@ namespace SAngler
       PLOT_EXCERPT_AREA.Y = chtExcerpt.Height;
 
       FORM_MAIN = (fmMain)frm;
-      
+      this.Disposed += uclPlot_Disposed;
     }
 
-    ~uclPlot() {
+    private void uclPlot_Disposed(object sender, EventArgs e) {
       if (pbxColorLine.Image != null) {
         pbxColorLine.Image.Dispose();
         pbxColorLine.Image = null;
