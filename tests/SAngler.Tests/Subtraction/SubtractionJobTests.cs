@@ -173,6 +173,21 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void Subtraction2KeepsTheAirMultiplierWhenAnotherAirFileIsDroppedWithTheFileCellCurrent()
+        {
+            if (SAnglerHost.RanInChild()) { return; }
+            uclSub2Control u = Get<uclSub2Control>(m_fm, "uclSub2");
+            SetCategory(u, (int)emTabMainIndex.Subtract_2);
+            Drop(u, "dgvAirFile", Dat("air.dat", "air.tif", "0.1\t1\t0.1\n"));
+            DataGridView dgv = Get<DataGridView>(u, "dgvAirFile");
+            dgv.CurrentCell = dgv[2, 0];
+
+            Drop(u, "dgvAirFile", Dat("air2.dat", "air.tif", "0.1\t1\t0.1\n"));
+
+            Assert.Equal(1.0, Get<clsSubtractCondition2Info>(u, "m_cSubtraction").Air.Multi);
+        }
+
+        [Fact]
         public void Subtraction3KeepsTheAirMultiplierWhenAnotherAirFileIsDroppedWithTheFileCellCurrent()
         {
             if (SAnglerHost.RanInChild()) { return; }
