@@ -728,7 +728,7 @@ namespace SAngler
             CategoryData.SetCounterFileInfo(arrCounterFile, FORM_MAIN.IsHdfData);
 
             clsCategoryDataInfo cData = CategoryData.GetCategoryDataInfo(emFileCategory.Dark);
-            if (cData.CounterFile.Length > 0)
+            if (cData.CounterFile != null && cData.CounterFile.Length > 0)
             {
                 cData.UnitName = "DarkAve";
                 CategoryData.SetCategoryDataInfo(emFileCategory.Dark, cData, 0);
