@@ -1,7 +1,7 @@
 namespace SAngler
 {
     /// <summary>
-    /// Subtraction3 のカテゴリ一覧（dgvCategory）の列。値は uclSub3Control.5.cs の列の並び順と一致する。
+    /// Subtraction3 のカテゴリ一覧（dgvCategory）の列。値は uclSub3Control.Designer.cs の列の並び順と一致する。
     /// </summary>
     public enum emSubCategoryTaskDataCategory
     {

@@ -7,7 +7,7 @@ namespace SAngler.Tests
 {
     public class ImgAggrTests
     {
-        // Units as SAngler's fmMain.10 passes them: config lengths (mm) × 10^7 (Å), tilts in degrees.
+        // Units as SAngler's fmMain.Averaging.cs passes them: config lengths (mm) × 10^7 (Å), tilts in degrees.
         private static clsSlopeCoordinate Slope(PointF pfCenter, double dDistCm, double dPixCm, double dPitch, double dH, double dV)
         {
             return new clsSlopeCoordinate(pfCenter, dDistCm * 1e7, dPixCm * 1e7, dPixCm * 1e7, dPitch, dH, dV);
