@@ -55,7 +55,7 @@ namespace ImgAggrPrj_2
     /// <returns></returns>
     public DialogResult showMsg(string msg, int kind = 0)
     {
-      string canptiom = "";         //キャプション
+      string sCaption = "";         //キャプション
       MessageBoxButtons button = MessageBoxButtons.OK;
       MessageBoxIcon icon = MessageBoxIcon.Exclamation;
 
@@ -84,7 +84,7 @@ namespace ImgAggrPrj_2
       }
 
       // The caption is always empty.
-      return System.Windows.Forms.MessageBox.Show(msg, canptiom, button, icon);
+      return System.Windows.Forms.MessageBox.Show(msg, sCaption, button, icon);
     }
 
 

@@ -227,7 +227,7 @@ namespace PointPickViewer
         /// <summary>
         /// A null argument keeps the setting that is already stored.
         /// </summary>
-        public string[] GetFlieList(string[] arrExtension, string[] arrPrefix)
+        public string[] GetFileList(string[] arrExtension, string[] arrPrefix)
         {
             if (arrExtension != null)
             {

@@ -120,8 +120,8 @@ namespace PointPickViewer
             ckbSwitchTransmittance.CheckedChanged += new EventHandler(ckbGraphSwitch_CheckedChanged);
             ckbRotAssist.CheckedChanged += new EventHandler(ckbRotAssist_CheckedChanged);
 
-            rdbDisplayAll.CheckedChanged += new EventHandler(rdbDisplay_ChecedChanged);
-            rdbDisplayRange.CheckedChanged += new EventHandler(rdbDisplay_ChecedChanged);
+            rdbDisplayAll.CheckedChanged += new EventHandler(rdbDisplay_CheckedChanged);
+            rdbDisplayRange.CheckedChanged += new EventHandler(rdbDisplay_CheckedChanged);
 
             dgvFileList.DragDrop += new DragEventHandler(dgvFileList_DragDrop);
             dgvFileList.DragEnter += new DragEventHandler(dgv_DragEnter);
@@ -173,7 +173,7 @@ namespace PointPickViewer
             if (cht.ChartAreas.Count > 0) cht.ChartAreas.Clear();
             cht.ChartAreas.Add(CA);
 
-            Action<System.Windows.Forms.DataVisualization.Charting.Axis> setAsisInfo = new Action<System.Windows.Forms.DataVisualization.Charting.Axis>((axisInfo) =>
+            Action<System.Windows.Forms.DataVisualization.Charting.Axis> setAxisInfo = new Action<System.Windows.Forms.DataVisualization.Charting.Axis>((axisInfo) =>
             {
                 axisInfo.IsLabelAutoFit = true;
                 axisInfo.IsLogarithmic = false;
@@ -200,8 +200,8 @@ namespace PointPickViewer
                 axisInfo.ScaleView.Position = Double.NaN;
                 axisInfo.ScaleView.Size = Double.NaN;
             });
-            setAsisInfo(cht.ChartAreas[0].AxisY);
-            setAsisInfo(cht.ChartAreas[0].AxisX);
+            setAxisInfo(cht.ChartAreas[0].AxisY);
+            setAxisInfo(cht.ChartAreas[0].AxisX);
         }
 
         private void InitChartPointPick()

@@ -984,7 +984,7 @@ namespace PointPickViewer
         // rdb Control
         //--------------------------------
         //Display Range
-        private void rdbDisplay_ChecedChanged(object sender, EventArgs e)
+        private void rdbDisplay_CheckedChanged(object sender, EventArgs e)
         {
             pnlDisplayRange.Enabled = rdbDisplayRange.Checked;
         }

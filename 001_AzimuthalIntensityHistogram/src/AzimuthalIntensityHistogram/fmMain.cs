@@ -1253,7 +1253,7 @@ namespace AzimuthalIntensityHistogram
 			}
 			lblString_SetText(lblFile, sFile,bDef);
 			lblString_SetText(lblMask, sMask, bDef);
-			lblSize_SeteText(iWidth, iHeight, bDef);
+			lblSize_SetText(iWidth, iHeight, bDef);
 			lblCenter_SetText(pfCenter, bDef);
 
 			lblDataLength_SetText(iLength, _iIndexStart, _iIndexLast, bDef);
@@ -3839,7 +3839,7 @@ namespace AzimuthalIntensityHistogram
 			lblCenter.Text = sAns;
 		}
 
-		private void lblSize_SeteText(int iWidth, int iHeight, bool bDef = false)
+		private void lblSize_SetText(int iWidth, int iHeight, bool bDef = false)
 		{
 			string sAns = DEF_STR;
 

@@ -106,15 +106,15 @@ namespace ImgAggrPrj_2
             }
 
             // ピクセルの取得
-            IntPtr fpi = _img.Scan0;
+            IntPtr pScan0 = _img.Scan0;
             // Stride is the padded byte length of one row, not width * 3. For example, a
             // 5-pixel-wide 24bpp row holds 15 bytes but is padded to 16. Each pixel is 3 bytes.
             int loc = x * 3 + _img.Stride * y;
             // In a locked 24bpp buffer the bytes of a pixel are stored in the order blue, green,
             // red. That is why offset 0 is read as blue.
-            byte b = System.Runtime.InteropServices.Marshal.ReadByte(fpi, loc);
-            byte g = System.Runtime.InteropServices.Marshal.ReadByte(fpi, loc + 1);
-            byte r = System.Runtime.InteropServices.Marshal.ReadByte(fpi, loc + 2);
+            byte b = System.Runtime.InteropServices.Marshal.ReadByte(pScan0, loc);
+            byte g = System.Runtime.InteropServices.Marshal.ReadByte(pScan0, loc + 1);
+            byte r = System.Runtime.InteropServices.Marshal.ReadByte(pScan0, loc + 2);
 
             // The buffer has no alpha byte, so the colour returned here is always opaque.
             return System.Drawing.Color.FromArgb(r, g, b);
@@ -131,13 +131,13 @@ namespace ImgAggrPrj_2
             }
 
             // ピクセルの取得
-            IntPtr fpi = _img.Scan0;
+            IntPtr pScan0 = _img.Scan0;
             int loc = x * 3 + _img.Stride * y;
 
             // ピクセルのセット
-            System.Runtime.InteropServices.Marshal.WriteByte(fpi, loc, col.B);
-            System.Runtime.InteropServices.Marshal.WriteByte(fpi, loc + 1, col.G);
-            System.Runtime.InteropServices.Marshal.WriteByte(fpi, loc + 2, col.R);
+            System.Runtime.InteropServices.Marshal.WriteByte(pScan0, loc, col.B);
+            System.Runtime.InteropServices.Marshal.WriteByte(pScan0, loc + 1, col.G);
+            System.Runtime.InteropServices.Marshal.WriteByte(pScan0, loc + 2, col.R);
         }
     }
 

@@ -25,7 +25,7 @@ namespace ImgAggrPrj_2
         /// <summary>
         /// Set from the constructor but never read by the code here.
         /// </summary>
-        private bool m_bLikage;
+        private bool m_bLinkage;
 
         //ログ出力処理を行うかのフラグ
         private bool m_bLogMode = true;
@@ -86,7 +86,7 @@ namespace ImgAggrPrj_2
 
             // The date and file name are fixed at construction, so a run that passes midnight
             // keeps writing to the first day's file.
-            m_bLikage = bLinkage;
+            m_bLinkage = bLinkage;
 
         }
 

@@ -266,31 +266,31 @@ namespace ImgAggrPrj_2
         {
             BeginControlUpdate(this);
 
-            int nPlin = 0;
-            int nPtin = 0;
+            int nPanelLeft = 0;
+            int nPanelTop = 0;
             int nLinQua = LAST_MOUSE_POS.X - START_MS_CAP_POS.X;
             int nPtinQua = LAST_MOUSE_POS.Y - START_MS_CAP_POS.Y;
             if (nLinQua >= 0)
             {
-                nPlin = LAST_MOUSE_POS.X;
+                nPanelLeft = LAST_MOUSE_POS.X;
             }
             else
             {
-                nPlin = LAST_MOUSE_POS.X - pnlMsCap.Width;
+                nPanelLeft = LAST_MOUSE_POS.X - pnlMsCap.Width;
             }
             if (nPtinQua >= 0)
             {
-                nPtin = LAST_MOUSE_POS.Y;
+                nPanelTop = LAST_MOUSE_POS.Y;
             }
             else
             {
-                nPtin = LAST_MOUSE_POS.Y - pnlMsCap.Height;
+                nPanelTop = LAST_MOUSE_POS.Y - pnlMsCap.Height;
             }
 
             // The mouse position is relative to the chart, but the panel is laid out in the form,
             // so the split container and panel offsets are added.
-            pnlMsCap.Left = spcnBkHorizontal.Left + spcnBkHorizontal.Panel1.Left + nPlin;
-            pnlMsCap.Top = spcnBkHorizontal.Top + spcnBkHorizontal.Panel1.Top + nPtin;
+            pnlMsCap.Left = spcnBkHorizontal.Left + spcnBkHorizontal.Panel1.Left + nPanelLeft;
+            pnlMsCap.Top = spcnBkHorizontal.Top + spcnBkHorizontal.Panel1.Top + nPanelTop;
 
             // If the panel would leave the form on the left or top, it falls back to the drag
             // start point.

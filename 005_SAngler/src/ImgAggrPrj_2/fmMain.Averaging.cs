@@ -760,9 +760,9 @@ namespace ImgAggrPrj_2
                 return;
             }
 
-            clsFacility cfilty = new clsFacility();
-            bool bGetFilty = CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(cmbFacility.SelectedItem.ToString(), 1, ref cfilty);
-            if (!bGetFilty)
+            clsFacility cFacility = new clsFacility();
+            bool bGetFacility = CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(cmbFacility.SelectedItem.ToString(), 1, ref cFacility);
+            if (!bGetFacility)
             {
                 return;
             }
@@ -770,9 +770,9 @@ namespace ImgAggrPrj_2
             // The filter is built from the facility's extension. For example, ".cnt" gives
             // "counter file(*.cnt)|*.cnt".
             sFilter = "counter file(*";
-            sFilter += cfilty.Extension;
+            sFilter += cFacility.Extension;
             sFilter += ")|*";
-            sFilter += cfilty.Extension;
+            sFilter += cFacility.Extension;
             //ファイル選択
             fSelectFile(sender, e, sFilter);
 

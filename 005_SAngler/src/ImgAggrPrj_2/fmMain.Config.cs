@@ -234,44 +234,44 @@ namespace ImgAggrPrj_2
 		}
 		/// <param name="active">activation flag</param>
 		private void fLockPnlAverage( bool active ){
-			Color acv = Color.Empty;
+			Color cBackColor = Color.Empty;
 			Color stv = Color.Empty;
 			if( active ){
-				acv = BTN_ACTIVE;
+				cBackColor = BTN_ACTIVE;
 				stv = BTN_ACTIVE_STR;
 			}else{
-				acv = BTN_PASSIVE;
+				cBackColor = BTN_PASSIVE;
 				stv = BTN_PASSIVE_STR;
 			}
-			btnAddRange.BackColor = acv;
+			btnAddRange.BackColor = cBackColor;
 			btnAddRange.ForeColor = stv;
 		}
 		/// <param name="active">activation flag</param>
 		private void fLockPnlSubAverage( bool active ){
-			Color acv = Color.Empty;
+			Color cBackColor = Color.Empty;
 			Color stv = Color.Empty;
 			if( active ){
-				acv = BTN_ACTIVE;
+				cBackColor = BTN_ACTIVE;
 				stv = BTN_ACTIVE_STR;
 			}else{
-				acv = BTN_PASSIVE;
+				cBackColor = BTN_PASSIVE;
 				stv = BTN_PASSIVE_STR;
 			}
-			btnSubAveAdd.BackColor = acv;
+			btnSubAveAdd.BackColor = cBackColor;
 			btnSubAveAdd.ForeColor = stv;
 		}
 		/// <param name="active">activation flag</param>
 		private void fLockPnlSubSample( bool active ){
-			Color acv = Color.Empty;
+			Color cBackColor = Color.Empty;
 			Color stv = Color.Empty;
 			if( active ){
-				acv = BTN_ACTIVE;
+				cBackColor = BTN_ACTIVE;
 				stv = BTN_ACTIVE_STR;
 			}else{
-				acv = BTN_PASSIVE;
+				cBackColor = BTN_PASSIVE;
 				stv = BTN_PASSIVE_STR;
 			}
-			btnSubSmplAdd.BackColor = acv;
+			btnSubSmplAdd.BackColor = cBackColor;
 			btnSubSmplAdd.ForeColor = stv;
 		}
 		private bool fChkRegistCalibration( ref string retErr ){

@@ -795,14 +795,14 @@ namespace ImgAggrPrj_2
                 return;
             }
             ARR_MASK_RANGE.Add(stRange);
-            string sLeftTop, sRightButem;
+            string sLeftTop, sRightBottom;
             sLeftTop = "(" + stRange.pStart.X.ToString() + "," + stRange.pStart.Y.ToString() + ")";
-            sRightButem = "(" + stRange.pLast.X.ToString() + "," + stRange.pLast.Y.ToString() + ")";
+            sRightBottom = "(" + stRange.pLast.X.ToString() + "," + stRange.pLast.Y.ToString() + ")";
             ListViewItem lvi = new ListViewItem();
             lvi.Checked = true;
             lvi.SubItems.Add(sLeftTop);
             lvi.SubItems.Add("-");
-            lvi.SubItems.Add(sRightButem);
+            lvi.SubItems.Add(sRightBottom);
             this.lstvMskRange.Items.Add(lvi);
             // The corner inputs are reset to 0 after each add, ready for the next range.
             this.ntbMskLeftX.Value = 0;

@@ -120,9 +120,9 @@ namespace ImgAggrPrj_2
                         CLS_SETUP.CLS_CONF_PRC.getFacilityIdToCount(
                         CLS_SETUP.CLS_CONF_PRC.CONFIG_INFO.ColumnNo);
 
-                    clsImgAggrPrj.clsFacility cFcly = new clsImgAggrPrj.clsFacility();
+                    clsImgAggrPrj.clsFacility cFacility = new clsImgAggrPrj.clsFacility();
                     if (!CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(
-                        sFacilityId, (int)clsImgAggrPrj.emColumnHeader.Id, ref cFcly))
+                        sFacilityId, (int)clsImgAggrPrj.emColumnHeader.Id, ref cFacility))
                     {
                         e.Cancel = true;
                         return fRet;
@@ -130,7 +130,7 @@ namespace ImgAggrPrj_2
 
                     if (!CLS_SETUP.loadStandardInfo(
                         pathToStandardFile,
-                        cFcly))
+                        cFacility))
                     {
                         e.Cancel = true;
                         return fRet;
@@ -550,9 +550,9 @@ namespace ImgAggrPrj_2
             sMsg = "[cap]CounterFile load...";
             bw.ReportProgress(0, sMsg);
 
-            clsImgAggrPrj.clsFacility cFcly = new clsImgAggrPrj.clsFacility();
+            clsImgAggrPrj.clsFacility cFacility = new clsImgAggrPrj.clsFacility();
             if (!CLS_SETUP.CLS_CONF_PRC.getFacilityInfo(
-                m_stAbsAverage.sFacilityId, (int)clsImgAggrPrj.emColumnHeader.Id, ref cFcly))
+                m_stAbsAverage.sFacilityId, (int)clsImgAggrPrj.emColumnHeader.Id, ref cFacility))
             {
                 e.Cancel = true;
                 return fRet;
@@ -560,7 +560,7 @@ namespace ImgAggrPrj_2
 
             if (!cStandardInfo.loadStandardInfo(
                 m_stAbsAverage.sCounterFile,
-                cFcly))
+                cFacility))
             {
                 e.Cancel = true;
                 return fRet;

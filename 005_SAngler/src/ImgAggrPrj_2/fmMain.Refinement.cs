@@ -46,7 +46,7 @@ namespace ImgAggrPrj_2
             PointF pf_Center = new PointF(BEFORE_CALI_PARAM.pfCenter.X, BEFORE_CALI_PARAM.pfCenter.Y);
 
             //キャリブセクター数（解析で実際に分割する分割数
-            AGGREGATE_AMGLE = 360d / REFINE_CALI_SECTOR;
+            AGGREGATE_ANGLE = 360d / REFINE_CALI_SECTOR;
 
             System.Collections.ArrayList alPt_Cf = new ArrayList();
             System.Collections.ArrayList alPt_Ch = new ArrayList();

@@ -447,12 +447,12 @@ namespace ImgAggrPrj_2
         /// </summary>
         private void setMainRange(bool flgX, double start,double last)
         {
-            double dStaet = start;
+            double dStart = start;
             double dLast = last;
 
             if (LOG_MODE_FLG)
             {
-                dStaet = Math.Pow(10, dStaet);
+                dStart = Math.Pow(10, dStart);
                 dLast = Math.Pow(10, dLast);
             }
 
@@ -474,7 +474,7 @@ namespace ImgAggrPrj_2
 
             if (!Double.IsNaN(start) && !Double.IsNaN(last))
             {
-                val = getStrMainPlotValue(flgX, dStaet) + " - " + getStrMainPlotValue(flgX, dLast);
+                val = getStrMainPlotValue(flgX, dStart) + " - " + getStrMainPlotValue(flgX, dLast);
             }
 
             lblRange.Text = val;
@@ -1651,8 +1651,8 @@ namespace ImgAggrPrj_2
             retNum = 0; //数
             bool retBln = false;
 
-            clsPlot cPlotPamra = getPlotDataParam(PLOT_MODE);
-            if (cPlotPamra == null)
+            clsPlot cPlot = getPlotDataParam(PLOT_MODE);
+            if (cPlot == null)
             {
                 return false;
             }
@@ -1664,7 +1664,7 @@ namespace ImgAggrPrj_2
             {
                 retStart = start;
                 retLast = last;
-                retNum = cPlotPamra.arrParam[0].arrData.Count;
+                retNum = cPlot.arrParam[0].arrData.Count;
                 return bDatRange;
             }
 
@@ -1764,10 +1764,10 @@ namespace ImgAggrPrj_2
             return retVal;
         }
 
-        private void getDecimalPlase(string val, ref bool retDecimal, ref int retDicit)
+        private void getDecimalPlaces(string val, ref bool retDecimal, ref int retDigit)
         {
             retDecimal = false;
-            retDicit = 0;
+            retDigit = 0;
 
             int iIndex = val.IndexOf(".");
             int iDigit = 0;
@@ -1783,7 +1783,7 @@ namespace ImgAggrPrj_2
                         {
                             retDecimal = true;
                         }
-                        retDicit = Math.Abs(i - iIndex);
+                        retDigit = Math.Abs(i - iIndex);
                         break;
                     }
                 }
@@ -1867,14 +1867,14 @@ namespace ImgAggrPrj_2
         /// </summary>
         private void getDataClosest(double dExceprt, int idx, ref clsPlotData retData)
         {
-            clsPlot cPlotPamra = getPlotDataParam(PLOT_MODE);
-            if (cPlotPamra == null)
+            clsPlot cPlot = getPlotDataParam(PLOT_MODE);
+            if (cPlot == null)
             {
                 return;
             }
 
-            clsPlotParam cPlotParam = cPlotPamra.arrParam[idx];
-            clsPlotData cClostData = new clsPlotData();
+            clsPlotParam cPlotParam = cPlot.arrParam[idx];
+            clsPlotData cClosestData = new clsPlotData();
 
             double dMin = 99;
             double pltVal = 0;
@@ -1883,13 +1883,13 @@ namespace ImgAggrPrj_2
                 pltVal = Math.Abs(cPlotParam.arrData[i].d1Col - dExceprt);
                 if (dMin > pltVal)
                 {
-                    cClostData.d1Col = cPlotParam.arrData[i].d1Col;
-                    cClostData.d2Col = cPlotParam.arrData[i].d2Col;
+                    cClosestData.d1Col = cPlotParam.arrData[i].d1Col;
+                    cClosestData.d2Col = cPlotParam.arrData[i].d2Col;
                     dMin = pltVal;
                 }
             }
 
-            retData = cClostData.Clone();
+            retData = cClosestData.Clone();
 
         }
         /// <summary>
@@ -2305,10 +2305,10 @@ namespace ImgAggrPrj_2
 
             color1 = getPlotColor(color);
             Bitmap image = new Bitmap(pbxColorLine.Width, pbxColorLine.Height);
-            using (Graphics graohics = Graphics.FromImage(image))
+            using (Graphics graphics = Graphics.FromImage(image))
             {
                 SolidBrush solidBrush = new SolidBrush(color1);
-                graohics.FillRectangle(solidBrush, 0, 0, pbxColorLine.Width, pbxColorLine.Height);
+                graphics.FillRectangle(solidBrush, 0, 0, pbxColorLine.Width, pbxColorLine.Height);
                 solidBrush.Dispose();
                 solidBrush = null;
             }

@@ -1636,7 +1636,7 @@ namespace SAngler
         {
             Bitmap bmpRet = new Bitmap(bmp);
             Pen pn = null;
-            float fwk = 2;
+            float fLineWidth = 2;
             SolidBrush brs = null;
             GraphicsPath gryDraw = null; ;
 
@@ -1663,7 +1663,7 @@ namespace SAngler
                         // The frame pen is 2 divided by the zoom, so it stays about two screen
                         // pixels wide, but it is never under one image pixel. For example, at zoom
                         // 4 the result is 0.5, which is raised to 1.
-                        float iWidth = fwk / fScale;
+                        float iWidth = fLineWidth / fScale;
                         if(iWidth < 1)
                         {
                             iWidth = 1;
@@ -1811,7 +1811,7 @@ namespace SAngler
         {
             Bitmap bmpRet = new Bitmap(bmp);
             Pen pn = null;
-            float fwk = 2;
+            float fLineWidth = 2;
             SolidBrush brs = null;
             GraphicsPath gryDraw = null;
 
@@ -1848,7 +1848,7 @@ namespace SAngler
                     {
                         gryDraw = new GraphicsPath();
                         brs = new SolidBrush(clrUse);
-                        float iWidth = fwk / fScale;
+                        float iWidth = fLineWidth / fScale;
                         if (iWidth < 1)
                         {
                             iWidth = 1;

@@ -119,10 +119,10 @@ namespace SAngler
             else if (ParallelMax > 1)
             {
                 // 진행중 관리 모니터 설정
-                SetTimerMoniteor();
+                SetTimerMonitor();
 
                 // 각 작업의 시작 후 종료를 모니터 링하기 위한 처리
-                SetTimerMoniteorStatus();
+                SetTimerMonitorStatus();
 
                 // 실행 여부를 확인해서,
                 // 최대 실행 가능 개수를 넘지 않는 경우 추가 실행을 한다.
@@ -363,7 +363,7 @@ namespace SAngler
         }
 
         // 1초마다 진행상황 확인
-        private void SetTimerMoniteor()
+        private void SetTimerMonitor()
         {
             _Timer = new System.Timers.Timer(TIMER_MONITOR);
             _Timer.Elapsed += new ElapsedEventHandler(OnTimeProcessMonitor);
@@ -372,7 +372,7 @@ namespace SAngler
             _Timer.Enabled = true;
         }
 
-        private void SetTimerMoniteorStatus()
+        private void SetTimerMonitorStatus()
         {
             _Monitor = new System.Timers.Timer(TIMER_MONITOR);
             _Monitor.Elapsed += new ElapsedEventHandler(OnTimerMonitorStatus);

@@ -83,7 +83,7 @@ namespace SAngler
         }
         
         /// <summary>DataIntensityのインスタンス</summary>
-        public clsImagcsDataDispIntensitye CLS_DATAINTENSITY;
+        public clsImageDispIntensity CLS_DATAINTENSITY;
 
         /// <summary>コンストラクタ</summary>
         public clsShowImg(int iMarginWidth, int iMarginHeight)
@@ -166,7 +166,7 @@ namespace SAngler
         {
             // Replaces the whole intensity object. The values passed here become the defaults that
             // resetInfo returns to.
-            CLS_DATAINTENSITY = new clsImagcsDataDispIntensitye(CLS_SETUP, lMinValue, lMaxValue, lAveValue, dBrightScale, bReversal);
+            CLS_DATAINTENSITY = new clsImageDispIntensity(CLS_SETUP, lMinValue, lMaxValue, lAveValue, dBrightScale, bReversal);
         }
 
         /// <summary>clsShowImg bitmapを作る</summary>
@@ -748,7 +748,7 @@ namespace SAngler
     }
 
     /// <summary> 表示する CImgData の Intensity値を調整する</summary>
-    public class clsImagcsDataDispIntensitye : ICloneable
+    public class clsImageDispIntensity : ICloneable
     {
         // PilatusのMaxの値を定義
         private const long PILATUS_MAX_VAL = 1048576;
@@ -791,7 +791,7 @@ namespace SAngler
         /// <param name="lAveValue">表示するIntensityの基準値</param>
         /// <param name="dBrightScale">表示の明るさ</param>
         /// <param name="bReversal">反転表示</param>
-        public clsImagcsDataDispIntensitye(clsSetup cSet, long lMinValue = 0, long lMaxValue = 0,
+        public clsImageDispIntensity(clsSetup cSet, long lMinValue = 0, long lMaxValue = 0,
             long lAveValue = 0, double dBrightScale = 0, bool bReversal = false)
         {
             CLS_SETUP = cSet;
@@ -805,36 +805,36 @@ namespace SAngler
             m_bReversal = bReversal;
         }
         /// <summary>デストラクタ</summary>
-        ~clsImagcsDataDispIntensitye()
+        ~clsImageDispIntensity()
         {
             CLS_SETUP = null;
         }
 
-        /// <summary>clsImagcsDataDispIntensitye clsの諸value(下方参照)取得property</summary>
+        /// <summary>clsImageDispIntensity clsの諸value(下方参照)取得property</summary>
         public long MinValue
         {
             get { return m_lMinValue; }
             set { m_lMinValue = value; }
         }
-        /// <summary>clsImagcsDataDispIntensitye clsの諸value(下方参照)取得property</summary>
+        /// <summary>clsImageDispIntensity clsの諸value(下方参照)取得property</summary>
         public long MaxValue
         {
             get { return m_lMaxValue; }
             set { m_lMaxValue = value; }
         }
-        /// <summary>clsImagcsDataDispIntensitye clsの諸value(下方参照)取得property</summary>
+        /// <summary>clsImageDispIntensity clsの諸value(下方参照)取得property</summary>
         public long AveValue
         {
             get { return m_lAveValue; }
             set { m_lAveValue = value; }
         }
-        /// <summary>clsImagcsDataDispIntensitye clsの諸value(下方参照)取得property</summary>
+        /// <summary>clsImageDispIntensity clsの諸value(下方参照)取得property</summary>
         public double BrightScale
         {
             get { return m_dBrightScale; }
             set { m_dBrightScale = value; }
         }
-        /// <summary>clsImagcsDataDispIntensitye clsの諸value(下方参照)取得property</summary>
+        /// <summary>clsImageDispIntensity clsの諸value(下方参照)取得property</summary>
         public bool Reversal
         {
             get { return m_bReversal; }
@@ -853,10 +853,10 @@ namespace SAngler
         /// _clsIntensity = objList.Clone()
         /// </example>
         /// </summary>
-        public clsImagcsDataDispIntensitye Clone()
+        public clsImageDispIntensity Clone()
         {
             // This is a shallow copy. CLS_SETUP is shared with the source.
-            return (clsImagcsDataDispIntensitye)MemberwiseClone();
+            return (clsImageDispIntensity)MemberwiseClone();
         }
         // <summary> ICloneableインタフェースで継承したメソッドを定義。内部は上記Cloneメソッドと同じです </summary>
         object ICloneable.Clone()

@@ -1042,7 +1042,7 @@ namespace SAngler
         /// change ontopButton
         /// </summary>
         /// <returns></returns>
-        private string GetMsgOnttpBtn()
+        private string GetHideButtonToolTip()
         {
             string cTmp = "";
             if (m_bShowRight)

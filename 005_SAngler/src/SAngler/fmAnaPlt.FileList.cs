@@ -622,7 +622,7 @@ namespace SAngler
       // move on the next click.
       spcnBkHorizontal.Panel2Collapsed = !m_bShowRight;
 
-      ttpBtn.SetToolTip(btnAnaHideR, GetMsgOnttpBtn());
+      ttpBtn.SetToolTip(btnAnaHideR, GetHideButtonToolTip());
     }
     /// <summary>
     /// dgPltFileList check state에 따라 D.T chart Draw.

@@ -298,7 +298,7 @@ namespace SAngler
             // Set ToolTip
             ttpBtn.SetToolTip(btnChecked, "All checked");
             ttpBtn.SetToolTip(btnUnChecked, "All unchecked");
-            ttpBtn.SetToolTip(btnAnaHideR, GetMsgOnttpBtn());
+            ttpBtn.SetToolTip(btnAnaHideR, GetHideButtonToolTip());
             //--------
 
             Init();

@@ -32,18 +32,18 @@ namespace SAngler
             // The picker lists only files with the calibration detector's image extension.
             string[] arrExtentions = new string[1] { m_stCalibrationDetector.sImgExtension };
 
-            fmFileList fbf = new fmFileList(CLS_LOG, emDatType.Abs, COLOR_BACKGROUND, sPath, arrExtentions, m_bDebug, bPathChange);
+            fmFileList fmFiles = new fmFileList(CLS_LOG, emDatType.Abs, COLOR_BACKGROUND, sPath, arrExtentions, m_bDebug, bPathChange);
             string sFormTitle = emCat.ToString();
-            fbf.Text = sFormTitle + " image file select";
-            fbf.SetInitOther(retFiles);
+            fmFiles.Text = sFormTitle + " image file select";
+            fmFiles.SetInitOther(retFiles);
 
-            if (fbf.ShowDialog(this) == DialogResult.OK)
+            if (fmFiles.ShowDialog(this) == DialogResult.OK)
             {
-                retFiles = new List<string>(fbf.ListEntry);
+                retFiles = new List<string>(fmFiles.ListEntry);
                 bRet = true;
             }
-            fbf.Dispose();
-            fbf = null;
+            fmFiles.Dispose();
+            fmFiles = null;
 
             return bRet;
         }

@@ -657,11 +657,11 @@ namespace SAngler {
         /// 分散比較処理
         private bool CompareDispersion(double dBefore, double dCurrent) {
             bool blRtn = true;
-            double dwk = dCurrent - dBefore;
+            double dElapsed = dCurrent - dBefore;
             // Only the true branch assigns blRtn, and it starts true, so this always returns true
             // whatever the two dispersions are; the revert paths that test its result never fire
             // through it.
-            if (!(dwk > 100)) {
+            if (!(dElapsed > 100)) {
                 blRtn = true;
             }
             return blRtn;

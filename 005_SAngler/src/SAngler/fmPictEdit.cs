@@ -20,7 +20,7 @@ namespace SAngler
         private readonly PictureBox pbxMain = new PictureBox();
         private readonly NumericUpDown ntbBrush = new NumericUpDown();
 
-        public fmPictEdit(clsLog cLog, clsConfigProcess cPrc, clsImgData cImg, clsImagcsDataDispIntensitye cIntensity,
+        public fmPictEdit(clsLog cLog, clsConfigProcess cPrc, clsImgData cImg, clsImageDispIntensity cIntensity,
                           Bitmap bmpOriginal, int iWidth, int iHeight, clsMaskData cMask, bool bDebug)
         {
             m_cMask = cMask;

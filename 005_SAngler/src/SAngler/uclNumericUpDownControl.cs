@@ -76,12 +76,12 @@ namespace SAngler
             // Box 0 holds the signed whole part, box 1 the "." and boxes 2.. one decimal digit
             // each. For iDigit 3 there are 5 boxes, and with widths of 50 + 4×20 the control is
             // 130 px wide.
-            int iArryaCount_txt = iDigit + 2;
+            int iTextBoxCount = iDigit + 2;
 
             bool bTab = true;
             bool bFix = true;
-            my_txt = new TextBox[iArryaCount_txt];
-            for (int i = 0; i < iArryaCount_txt; i++)
+            my_txt = new TextBox[iTextBoxCount];
+            for (int i = 0; i < iTextBoxCount; i++)
             {
                 int iNameId = i + 1;
                 my_txt[i] = new TextBox();

@@ -1045,10 +1045,10 @@ namespace SAngler
             return pow;
         }
 
-        private void GetDecimalPlase(string val, ref bool retDecimal, ref int retDicit)
+        private void GetDecimalPlaces(string val, ref bool retDecimal, ref int retDigit)
         {
             retDecimal = false;
-            retDicit = 0;
+            retDigit = 0;
 
             int posDot = val.IndexOf(".");
 
@@ -1067,7 +1067,7 @@ namespace SAngler
                         // The distance is counted from the dot. For "0.05" the nonzero digit is at
                         // index 3 and the dot at 1, giving 2 with retDecimal true. Without a dot,
                         // posDot is -1.
-                        retDicit = Math.Abs(i - posDot);
+                        retDigit = Math.Abs(i - posDot);
                         break;
                     }
                 }

@@ -83,16 +83,16 @@ namespace SAngler
                     return;
                 }
 
-                double dhl = 0d;
-                double dvl = 0d;
+                double dHalfRangeX = 0d;
+                double dHalfRangeY = 0d;
                 // A quarter of the current span on each side of the centre halves the span. For
                 // example, a view from 0 to 100 with the cursor at 30 becomes 5 to 55.
-                dhl = (dLastNowX - dStartNowX) / 4d;
-                dvl = (dLastNowY - dStartNowY) / 4d;
-                dStartX = pCenter.X - dhl;
-                dLastX = pCenter.X + dhl;
-                dStartY = pCenter.Y - dvl;
-                dLastY = pCenter.Y + dvl;
+                dHalfRangeX = (dLastNowX - dStartNowX) / 4d;
+                dHalfRangeY = (dLastNowY - dStartNowY) / 4d;
+                dStartX = pCenter.X - dHalfRangeX;
+                dLastX = pCenter.X + dHalfRangeX;
+                dStartY = pCenter.Y - dHalfRangeY;
+                dLastY = pCenter.Y + dHalfRangeY;
 
                 double dofstXVal = 0d;
                 double dofstYVal = 0d;

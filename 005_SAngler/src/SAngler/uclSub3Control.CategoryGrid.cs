@@ -380,7 +380,7 @@ namespace SAngler
             string sCategoryCounterID = "";
 
             int iAliveColcap = (int)DataGridViewContentAlignment.MiddleCenter;             
-            int iAliveColcap0 = (int)DataGridViewContentAlignment.MiddleCenter;             
+            int iI0AveAlignment = (int)DataGridViewContentAlignment.MiddleCenter;             
             int iAliveColcap1 = (int)DataGridViewContentAlignment.MiddleCenter;   
             int iTrance = (int)DataGridViewContentAlignment.MiddleCenter;   
 
@@ -444,7 +444,7 @@ namespace SAngler
                         {
                             stChCount cCh = cCategory.ChAve.GetCh(iIntB0);
                             sCategoryAliveMean0 = cCh.dCh.ToString( "#0.#####");
-                            iAliveColcap0 = (int)DataGridViewContentAlignment.MiddleRight;
+                            iI0AveAlignment = (int)DataGridViewContentAlignment.MiddleRight;
                         }
 
                         // I1
@@ -456,7 +456,7 @@ namespace SAngler
                             {
                                 stChCount cCh = cCategory.ChAve.GetCh(iIntB1);
                                 sCategoryAliveMean0 = cCh.dCh.ToString( "#0.#####");
-                                iAliveColcap0 = (int)DataGridViewContentAlignment.MiddleRight;
+                                iI0AveAlignment = (int)DataGridViewContentAlignment.MiddleRight;
                             }
                             else
                             {
@@ -517,7 +517,7 @@ namespace SAngler
             dgvCategory.Rows[iRowIdx].Cells[(int)emSubCategoryTaskDataCategory.Num].ReadOnly = true;
 
             dgvCategory.Rows[iRowIdx].Cells[(int)emSubCategoryTaskDataCategory.I0Ave].Value = sCategoryAliveMean0;
-            dgvCategory.Rows[iRowIdx].Cells[(int)emSubCategoryTaskDataCategory.I0Ave].Style.Alignment = (DataGridViewContentAlignment)iAliveColcap0;
+            dgvCategory.Rows[iRowIdx].Cells[(int)emSubCategoryTaskDataCategory.I0Ave].Style.Alignment = (DataGridViewContentAlignment)iI0AveAlignment;
             dgvCategory.Rows[iRowIdx].Cells[(int)emSubCategoryTaskDataCategory.I0Ave].ReadOnly = true;
 
             dgvCategory.Rows[iRowIdx].Cells[(int)emSubCategoryTaskDataCategory.I1Ave].Value = sCategoryAliveMean1;

@@ -107,9 +107,9 @@ namespace GraphMove
         /// <summary>
         /// Multiplies by 180/π, so π gives 180 and 0.5 gives about 28.648.
         /// </summary>
-        private double GetDegreeToRadian(double dRagian)
+        private double GetDegreeToRadian(double dRadian)
         {
-            return (dRagian * 180.0f) / Math.PI;
+            return (dRadian * 180.0f) / Math.PI;
         }
 
         #region PictureBox マウスイベント処理
@@ -279,7 +279,7 @@ namespace GraphMove
             private List<int> m_ColorStdVar = new List<int>();
             private List<int> m_ColorStdSurfase = new List<int>();
 
-            public int mGourp_num;
+            public int mGroup_num;
             public Vertex m_Center = new Vertex();
 
             /// <summary>
@@ -314,7 +314,7 @@ namespace GraphMove
                 int Y = 0;
                 int Z = 0;
 
-                this.mGourp_num = 0;
+                this.mGroup_num = 0;
 
                 // A cube 100 units on a side, centred on the origin; indices 0 to 3 form the z =
                 // +50 face and 4 to 7 form the z = -50 face.
