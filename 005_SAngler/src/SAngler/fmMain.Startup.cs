@@ -82,7 +82,7 @@ namespace SAngler
 //****************************************************************
 #region Linkage Dark
 //---------------------------------------------------------------
-// No.42 Add for Linkage Dark.
+// For Linkage Dark.
     private bool m_bLinkageTimeoutEnabled = true;       // Timer for averaging light process timeout
     private bool m_bLinkageIntervalEnabled = true;      // Timer for Procedure confirmation
     private List<string> m_arrDarkFile = new List<string>();
@@ -107,7 +107,7 @@ namespace SAngler
 //****************************************************************
 #region Counter file
 //---------------------------------------------------------------
-// No.12 exclusion control.
+// Exclusion control.
     private clsCategoryDataAll m_cCategoryData = new clsCategoryDataAll();   // Category compound data
     private List<string> m_arrCounterFile = new List<string>();        // Counter file
     private string _sDefAveDarkCounterNo = string.Empty;
@@ -404,7 +404,7 @@ namespace SAngler
       //--------------------------------------------
       // Number of threads during parallel processing [No zero setting or hardware value specified]
       //--------------------------------------------
-      // No.44-3 Add: For Standalone
+      // For Standalone
       if (CLS_SETUP.CLS_CONF_PRC.SYSTEM_INFO.MaxParallelism == -1)
       {
         // The thread count is half the logical processors, rounded down by integer division: 12
@@ -444,7 +444,7 @@ namespace SAngler
         CLS_LOG.HandleMessage(sErrMsg, true, true, m_bDebug);
       }
       //-----------------------------------------------
-      // No.43-3 Calibrant NIST data load
+      // Calibrant NIST data load
       //-----------------------------------------------
       NistData = new clsStandardNistData();
       sErrMsg = "";
@@ -453,7 +453,7 @@ namespace SAngler
         sErrMsg = "Err Standard NIST Data Load: " + sErrMsg;
         // When the NIST data fails to load, NistData is left null, so any later use must check for
         // null.
-        NistData = null;  // No.43-3 Release
+        NistData = null;  // Release
         CLS_LOG.HandleMessage(sErrMsg, true, true, m_bDebug);
       }
 
@@ -552,7 +552,7 @@ namespace SAngler
       }
 
       //--------------------------------------------
-      //  Class data acquisition [No.30 add]
+      //  Class data acquisition
       //--------------------------------------------
       CLS_SETUP.AUTORUN_ON = true;
       CLS_SETUP.AUTORUN_PRC_FLG = false;
@@ -804,7 +804,7 @@ namespace SAngler
       InitAbsGc(false);
 
       //--------------------------------------------
-      // Memory amount reading timer start [No.1]
+      // Memory amount reading timer start
       //--------------------------------------------
       tmMemory.Interval = TOTALMEMORY_UPDATE;
       tmMemory.Enabled = true;
