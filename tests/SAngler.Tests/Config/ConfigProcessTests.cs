@@ -8,10 +8,10 @@ namespace SAngler.Tests
 {
     public class ConfigProcessTests
     {
-        /// <summary>The folder of the shipped config files (005_SAngler/config).</summary>
+        /// <summary>The folder of the shipped config files (SAngler/config).</summary>
         private static string ShippedFolder([CallerFilePath] string sSource = "")
         {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sSource), "..", "..", "..", "005_SAngler", "config"));
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sSource), "..", "..", "..", "SAngler", "config"));
         }
 
         private static string NewFolder()

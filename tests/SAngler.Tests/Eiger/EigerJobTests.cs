@@ -42,7 +42,7 @@ namespace SAngler.Tests
 
         private static string PyFolder([CallerFilePath] string sSource = "")
         {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sSource), "..", "..", "..", "005_SAngler", "py"));
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sSource), "..", "..", "..", "SAngler", "py"));
         }
 
         private static void Pump(Func<bool> done, string sWhat)

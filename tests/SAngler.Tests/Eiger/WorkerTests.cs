@@ -11,7 +11,7 @@ using Xunit;
 namespace SAngler.Tests
 {
     /// <summary>
-    /// The Python module Worker (005_SAngler/py) read through pythonnet the way clsEigerHdfPythonFunc calls it,
+    /// The Python module Worker (SAngler/py) read through pythonnet the way clsEigerHdfPythonFunc calls it,
     /// on a small Eiger-like master file with two data files written by h5py.
     /// </summary>
     public class WorkerTests
@@ -87,7 +87,7 @@ with h5py.File(d + '/test_master.h5', 'w') as f:
 
         private static string PyFolder([CallerFilePath] string sSource = "")
         {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sSource), "..", "..", "..", "005_SAngler", "py"));
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sSource), "..", "..", "..", "SAngler", "py"));
         }
 
         private static dynamic ImportWorker()
