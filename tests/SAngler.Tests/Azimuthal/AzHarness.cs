@@ -63,11 +63,21 @@ namespace SAngler.Tests
                 ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" azimuthal " + test.DeclaringType.FullName + " " + test.Name);
                 psi.UseShellExecute = false;
                 psi.RedirectStandardError = true;
-                using (Process p = Process.Start(psi))
+                // A HOME of its own: Mono's file dialog remembers its last folder there and stops on a message box
+                // when that folder has since been deleted.
+                psi.EnvironmentVariables["HOME"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "saxs_home_" + Path.GetRandomFileName())).FullName;
+                try
                 {
-                    var err = p.StandardError.ReadToEndAsync();
-                    if (!p.WaitForExit(240000)) { p.Kill(); throw new TimeoutException(test.Name + " hung"); }
-                    Xunit.Assert.True(p.ExitCode == 0, err.Result);
+                    using (Process p = Process.Start(psi))
+                    {
+                        var err = p.StandardError.ReadToEndAsync();
+                        if (!p.WaitForExit(240000)) { p.Kill(); throw new TimeoutException(test.Name + " hung"); }
+                        Xunit.Assert.True(p.ExitCode == 0, err.Result);
+                    }
+                }
+                finally
+                {
+                    Directory.Delete(psi.EnvironmentVariables["HOME"], true);
                 }
                 return;
             }

@@ -34,6 +34,9 @@ namespace SAngler.Tests
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(s_sDir, "SAngler.Tests.exe") + "\" azimuthal " + test.DeclaringType.FullName + " " + test.Name);
             psi.UseShellExecute = false;
             psi.RedirectStandardError = true;
+            // A HOME of its own: Mono's file dialog remembers its last folder there and stops on a message box when
+            // that folder has since been deleted.
+            psi.EnvironmentVariables["HOME"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "saxs_home_" + Path.GetRandomFileName())).FullName;
             try
             {
                 // Mono's X11 driver now and then stalls a child's windows outright; only then is it run once more.
@@ -60,6 +63,7 @@ namespace SAngler.Tests
             finally
             {
                 foreach (KeyValuePair<string, byte[]> kv in dicXml) { File.WriteAllBytes(kv.Key, kv.Value); }
+                Directory.Delete(psi.EnvironmentVariables["HOME"], true);
             }
             return true;
         }
