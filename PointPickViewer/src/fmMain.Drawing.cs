@@ -458,21 +458,13 @@ namespace PointPickViewer
             retCol2 = 0;
             retTransmittance = 0;
 
-            int iIndex = 0;
-            for (int iPoint = 0; iPoint < m_cPointData.arrData.Length; iPoint++)
+            int iPoint = GetPlotPointArrayIndex(idx);
+            if (iPoint >= 0)
             {
-                if (m_cPointData.arrData[iPoint].PlotFlg)
-                {
-                    if (idx == iIndex)
-                    {
-                        retId = m_cPointData.arrData[iPoint].Id;
-                        retCol1 = m_cPointData.arrData[iPoint].Data.Col1;
-                        retCol2 = m_cPointData.arrData[iPoint].Data.Col2;
-                        retTransmittance = m_cPointData.arrData[iPoint].Transmittance;
-                        break;
-                    }
-                    iIndex++;
-                }
+                retId = m_cPointData.arrData[iPoint].Id;
+                retCol1 = m_cPointData.arrData[iPoint].Data.Col1;
+                retCol2 = m_cPointData.arrData[iPoint].Data.Col2;
+                retTransmittance = m_cPointData.arrData[iPoint].Transmittance;
             }
         }
 
