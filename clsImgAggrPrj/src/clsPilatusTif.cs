@@ -242,7 +242,7 @@ namespace clsImgAggrPrj
                                 }
                                 else if (stData.iDataNum > 1)
                                 {
-                                    this.Offset = stData.iDataType == 3 ? (long)BitConverter.ToUInt16(byArr, stData.iData) : (long)BitConverter.ToUInt32(byArr, stData.iData);
+                                    this.Offset = stData.iDataType == 3 ? (long)BitConverter.ToUInt16(GetOrderBytes(byArr, stData.iData, 2), 0) : (long)BitConverter.ToUInt32(GetOrderBytes(byArr, stData.iData, 4), 0);
                                 }
                                 break;
                             case "BitsPerSample":
@@ -300,6 +300,10 @@ namespace clsImgAggrPrj
                     byte byData4 = this.DataByte == 1 || this.DataByte == 2 ? (byte)0 : byArr[lPos + 3];
 
                     byte[] byArr1 = new byte[4] { byData1, byData2, byData3, byData4 };
+                    if ((this.ByteOrder == 1) == BitConverter.IsLittleEndian)
+                    {
+                        Array.Reverse(byArr1, 0, Math.Min(this.DataByte, 4));
+                    }
                     this.m_arrData[y][x] = 0;
                     dPixData = this.GetPixelData(emType, byArr1);
 
@@ -563,7 +567,7 @@ namespace clsImgAggrPrj
             stTmp.stTag = new stIFDTag();
             stTmp.stTag.iId = IFD_TAG[IFD_TAG_INDEX_SAMPLEFORMAT].iId;
             stTmp.stTag.sTag = IFD_TAG[IFD_TAG_INDEX_SAMPLEFORMAT].sTag;
-            stTmp.iDataType = 2;
+            stTmp.iDataType = 3;
             stTmp.iDataNum = 1;
             stTmp.iData = 3;
             m_arrIFDInfo.Add(stTmp);
@@ -694,7 +698,8 @@ namespace clsImgAggrPrj
             {
                 string sErr = string.Format("SetImgByteData Err: {0}", e.Message);
                 sErr += string.Format(" --: {0}", e.StackTrace);
-                
+                this.ErrMsg = sErr;
+                byArr = null;
             }
 
             return byArr;
@@ -829,15 +834,15 @@ namespace clsImgAggrPrj
                         break;
                 }
                 byData = new byte[] { byArr[2], byArr[3] };
-                iVer = BitConverter.ToInt16(byData, 0);
+                iVer = BitConverter.ToInt16(GetOrderBytes(byData, 0, 2), 0);
                 sByOr = iVer.ToString();
                 this.Version = sByOr;
 
                 byData = new byte[] { byArr[4], byArr[5], byArr[6], byArr[7] };
-                llNext = (long)BitConverter.ToUInt32(byData, 0);
+                llNext = (long)BitConverter.ToUInt32(GetOrderBytes(byData, 0, 4), 0);
 
                 byData = new byte[] { byArr[llNext], byArr[llNext + 1] };
-                iLoop = BitConverter.ToInt16(byData, 0);
+                iLoop = BitConverter.ToInt16(GetOrderBytes(byData, 0, 2), 0);
                 long sPos = llNext + 2;
                 long ePos = 0;
                 for (int i = 0; i < iLoop; i++)
@@ -961,7 +966,8 @@ namespace clsImgAggrPrj
             stTmp.stTag.sTag = IFD_TAG[27].sTag;
             stTmp.iDataType = 2;
             stTmp.iDataNum = 20;
-            stTmp.iData = 0x6E;
+            // Texts are written from 0x100, past the directory entries that start at 8.
+            stTmp.iData = 0x140;
             stTmp.sData = sArtist;
             m_arrIFDInfo.Add(stTmp);
 
@@ -972,7 +978,7 @@ namespace clsImgAggrPrj
             stTmp.stTag.sTag = IFD_TAG[28].sTag;
             stTmp.iDataType = 2;
             stTmp.iDataNum = 32;
-            stTmp.iData = 0x1E;
+            stTmp.iData = 0x160;
             stTmp.sData = sArtist;
             m_arrIFDInfo.Add(stTmp);
         }
@@ -991,7 +997,7 @@ namespace clsImgAggrPrj
             try
             {
                 byData = new byte[] { byArr[startPos], byArr[startPos + 1] };
-                iId = BitConverter.ToInt16(byData, 0);
+                iId = BitConverter.ToInt16(GetOrderBytes(byData, 0, 2), 0);
                 stData.stTag = new stIFDTag();
                 stData.stTag.iId = iId;
                 for (int i = 0; i < IFD_TAG.Length; i++)
@@ -1005,13 +1011,18 @@ namespace clsImgAggrPrj
                 }
 
                 byData = new byte[] { byArr[(startPos + 2)], byArr[(startPos + 3)] };
-                stData.iDataType = BitConverter.ToInt16(byData, 0);
+                stData.iDataType = BitConverter.ToInt16(GetOrderBytes(byData, 0, 2), 0);
 
                 byData = new byte[] { byArr[(startPos + 4)], byArr[(startPos + 5)], byArr[(startPos + 6)], byArr[(startPos + 7)] };
-                stData.iDataNum = BitConverter.ToInt32(byData, 0);
+                stData.iDataNum = BitConverter.ToInt32(GetOrderBytes(byData, 0, 4), 0);
 
                 byData = new byte[] { byArr[(startPos + 8)], byArr[(startPos + 9)], byArr[(startPos + 10)], byArr[(startPos + 11)] };
-                stData.iData = BitConverter.ToInt32(byData, 0);
+                stData.iData = BitConverter.ToInt32(GetOrderBytes(byData, 0, 4), 0);
+                // A Motorola file keeps one or two SHORT values in the first bytes of the field.
+                if (this.ByteOrder == 1 && stData.iDataType == 3 && stData.iDataNum <= 2)
+                {
+                    stData.iData = (int)((uint)stData.iData >> 16);
+                }
                 if (bFlag && stData.iDataType == 2)
                 {
                     byData = new byte[stData.iDataNum];
@@ -1032,6 +1043,20 @@ namespace clsImgAggrPrj
 
         }
         
+        /// <summary>
+        /// iLen bytes from lPos, turned into the machine's order when the file's order differs.
+        /// </summary>
+        private byte[] GetOrderBytes(byte[] byArr, long lPos, int iLen)
+        {
+            byte[] byRes = new byte[iLen];
+            Array.Copy(byArr, lPos, byRes, 0, iLen);
+            if ((this.ByteOrder == 1) == BitConverter.IsLittleEndian)
+            {
+                Array.Reverse(byRes);
+            }
+            return byRes;
+        }
+
         private void SetSumDotData(int x,int y,clsPilatusTif cImgData)
         {
             double val = 0;
@@ -1223,7 +1248,7 @@ namespace clsImgAggrPrj
                 stNew.stTag.sTag = IFD_TAG[19].sTag;
                 stNew.iDataType = 2;
                 stNew.iDataNum = sModel.Length;
-                stNew.iData = 0x3E;
+                stNew.iData = 0x100;
                 stNew.sData = sModel;
                 m_arrIFDInfo.Add(stNew);
                 return;
@@ -1233,7 +1258,7 @@ namespace clsImgAggrPrj
             stNew = m_arrIFDInfo[iPos];
             stNew.iDataType = 2;
             stNew.iDataNum = sModel.Length;
-            stNew.iData = 0x3E;
+            stNew.iData = 0x100;
             stNew.sData = sModel;
             m_arrIFDInfo.RemoveAt(iPos);
             m_arrIFDInfo.Insert(iPos, stNew);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using clsImgAggrPrj;
 using Xunit;
 
@@ -115,6 +116,52 @@ namespace SAngler.Tests
         }
 
         [Fact]
+        public void MotorolaOrderTiffIsReadInItsOwnByteOrder()
+        {
+            // "MM": every number is big-endian, and a SHORT value sits in the first two bytes of its field.
+            int iW = 3, iH = 2;
+            byte[] byArr = new byte[256 + iW * iH * 2];
+            Action<int, int, int> put = (iVal, iLen, iPos) =>
+            {
+                for (int i = 0; i < iLen; i++)
+                {
+                    byArr[iPos + i] = (byte)(iVal >> (8 * (iLen - 1 - i)));
+                }
+            };
+            byArr[0] = byArr[1] = (byte)'M';
+            put(42, 2, 2);
+            put(8, 4, 4);
+            int[,] arrEntry = { { 0x100, 3, iW }, { 0x101, 3, iH }, { 0x102, 3, 16 }, { 0x111, 4, 256 } };
+            put(arrEntry.GetLength(0), 2, 8);
+            for (int i = 0; i < arrEntry.GetLength(0); i++)
+            {
+                put(arrEntry[i, 0], 2, 10 + i * 12);
+                put(arrEntry[i, 1], 2, 12 + i * 12);
+                put(1, 4, 14 + i * 12);
+                put(arrEntry[i, 2], arrEntry[i, 1] == 3 ? 2 : 4, 18 + i * 12);
+            }
+            for (int i = 0; i < iW * iH; i++)
+            {
+                put(300 + i, 2, 256 + i * 2);
+            }
+            string sFile = Path.Combine(m_sDir, "mm.tif");
+            File.WriteAllBytes(sFile, byArr);
+
+            clsPilatusTif cTif = new clsPilatusTif();
+            Assert.True(cTif.SetImageFile(sFile), cTif.ErrMsg);
+            Assert.Equal(iW, cTif.Width);
+            Assert.Equal(iH, cTif.Height);
+            Assert.Equal(304.0, cTif.arrData[1][1]);
+
+            clsImgInfoData cInfo = new clsImgInfoData();
+            string sErr = "";
+            Assert.True(cInfo.setImgData(byArr, ref sErr), sErr);
+            Assert.Equal((ulong)iW, cInfo.ulWidth);
+            Assert.Equal(304.0, cInfo.getImgData(1, 1));
+            Assert.Equal(305.0, cInfo.dMax);
+        }
+
+        [Fact]
         public void TiffWrittenInBothFormsIsReadBack()
         {
             double[][] arrData = { new[] { 0.0, 1, 2, 3 }, new[] { 10.0, 11, 12, 13 }, new[] { 20.0, 21, 22, 23 } };
@@ -130,16 +177,31 @@ namespace SAngler.Tests
             Assert.Equal(21.0, cImg.arrData[2][1]);
             Assert.Equal(23.0, cImg.DataMax);
 
+            // a pixel the sample format cannot hold: no image, and the reason
+            clsPilatusTif cBad = new clsPilatusTif(new[] { "a.tif" }, 4, 3, 4 * 3 * 4 + 4096, 23, -1, 4096, 4,
+                emDataType.UnsignedInt, emDataType.UnsignedInt, new[] { new[] { -1.0, 1, 2, 3 }, arrData[1], arrData[2] }, "test");
+            Assert.Null(cBad.SetImgByteData());
+            Assert.StartsWith("SetImgByteData Err", cBad.ErrMsg);
+
             // AzimuthalIntensityHistogram: an image converted through clsImgData, written by the 5-argument form
             clsPilatusTif cConv = new clsPilatusTif((clsImgData)cImg) { DataType = emDataType.Float };
             cConv.SetOutputModel("AzimuthalIntensityHistogram");
             cConv.setImgData(1, 2, 0.5);
+            // the model text is written past the directory
+            string sFile1 = Path.Combine(m_sDir, "w1m.tif");
+            File.WriteAllBytes(sFile1, cConv.SetImgByteData());
+            clsPilatusTif cModel = new clsPilatusTif();
+            Assert.True(cModel.SetImageFile(sFile1), cModel.ErrMsg);
+            Assert.Equal(0.5, cModel.arrData[2][1]);
+            Assert.Equal("AzimuthalIntensityHistogram", cModel.IFDInfoDatas.Single(d => d.stTag.sTag == "Model").sData);
             string sFile2 = Path.Combine(m_sDir, "w2.tif");
             File.WriteAllBytes(sFile2, cConv.SetImgByteData(cConv.Width, cConv.Height, (int)cConv.Offset, "", cConv.arrData));
 
             clsPilatusTif cBack = new clsPilatusTif();
             Assert.True(cBack.SetImageFile(sFile2), cBack.ErrMsg);
             Assert.Equal(emDataType.Float, cBack.DataType);
+            // SampleFormat is a SHORT
+            Assert.Equal(3, cBack.IFDInfoDatas.Single(d => d.stTag.sTag == "SampleFormat").iDataType);
             Assert.Equal(4, cBack.Width);
             Assert.Equal(0.5, cBack.arrData[2][1]);
             Assert.Equal(13.0, cBack.arrData[1][3]);
