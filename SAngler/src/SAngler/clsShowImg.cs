@@ -363,7 +363,7 @@ namespace SAngler
         public Bitmap DrawLineY(Color clr, int x, int iBitmap)
         {
             // The line always starts at display y 0. Its end y is HeightBase scaled.
-            double tempX1 = ((x * ShowScale) - (StartY * ShowScale));
+            double tempX1 = ((x * ShowScale) - (StartX * ShowScale));
             Point pSt = new Point((int)tempX1, 0);
             Point pLt = new Point((int)tempX1, (int)(HeightBase * ShowScale));
             Bitmap bmp = getBitmapKind(iBitmap);
@@ -1021,14 +1021,14 @@ namespace SAngler
             }
             catch (Exception ex)
             {
+                if (bmpplus != null)
+                {
+                    bmpplus.EndAccess();
+                }
                 if (retBmp != null)
                 {
                     retBmp.Dispose();
                     retBmp = null;
-                }
-                if (bmpplus != null)
-                {
-                    bmpplus.EndAccess();
                 }
                 m_sErrMsg = ex.Message;
                 ret = false;
