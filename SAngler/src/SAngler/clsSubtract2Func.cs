@@ -161,9 +161,8 @@ namespace SAngler
 
                             double dPhi_sq = Math.Pow(m_dPhi, 2);
 
-                            // Variance: s² + Phi²·b² + (1 + Phi²)·c². The cell term weight is 1 +
-                            // Phi², not the (Phi - 1)² implied by the Col2 formula.
-                            dSubCol3 = dSampCol3Org_sq + dPhi_sq * dBkgSub + (1 + dPhi_sq) * dCellSub;
+                            // Variance: s² + Phi²·b² + (Phi - 1)²·c², the weights of the Col2 formula squared.
+                            dSubCol3 = dSampCol3Org_sq + dPhi_sq * dBkgSub + Math.Pow(m_dPhi - 1, 2) * dCellSub;
                             dSubCol3 = Math.Sqrt(dSubCol3);
                             dSubCol3 = dNE_c * dSubCol3;
 

@@ -167,6 +167,24 @@ namespace SAngler.Tests
             // (1 / 2) * [(1 * 2 / 0.5)^2 + (1 / 0.8)^2 + 2 * (1 / 0.5)^2]^(1/2)
             Assert.Equal(0.5 * Math.Sqrt(16 + 1.5625 + 8), cFunc.Data[0].Col3, 9);
         }
+
+        [Fact]
+        public void Subtraction2WeightsTheCellByPhiMinusOneAndItsErrorByTheSquare()
+        {
+            string sSample = SubtractionData.WriteDat(m_sDir, "s.dat", null, "0.1\t10\t1\n");
+            clsSubtract2Func cFunc = new clsSubtract2Func(emAbsBaseType.MANUAL, emOutputType.None, 2.0, false, 0, 0.5);
+            cFunc.SetBackgroundInfo(SubtractionData.WriteDat(m_sDir, "b.dat", null, "0.1\t4\t1\n"), 1.0);
+            cFunc.SetCellInfo(SubtractionData.WriteDat(m_sDir, "c.dat", null, "0.1\t3\t1\n"), 1.0);
+            cFunc.UseCell = true;
+            cFunc.TransmittanceBack = 0.8;
+            cFunc.TransmittanceCell = 0.5;
+
+            Assert.True(cFunc.SubtractSample(sSample, 1.0, 2.0, 0.5), cFunc.ErrMsg);
+            // (1 / 2) * [10 * 2 / 0.5 - 0.5 * 4 / 0.8 + (0.5 - 1) * 3 / 0.5]
+            Assert.Equal(0.5 * (40 - 2.5 - 3), cFunc.Data[0].Col2, 9);
+            // (1 / 2) * [(1 * 2 / 0.5)^2 + 0.5^2 * (1 / 0.8)^2 + (0.5 - 1)^2 * (1 / 0.5)^2]^(1/2)
+            Assert.Equal(0.5 * Math.Sqrt(16 + 0.25 * 1.5625 + 0.25 * 4), cFunc.Data[0].Col3, 9);
+        }
     }
 
     /// <summary>Files of the subtraction tests: counter file and averaged .dat profiles.</summary>
