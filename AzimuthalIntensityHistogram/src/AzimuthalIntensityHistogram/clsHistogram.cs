@@ -296,12 +296,10 @@ namespace AzimuthalIntensityHistogram
             }
             if (dCount > 0)
             {
-                // This is the population variance, its square root, then a division by
-                // sqrt(count). Example: data 1 and 3 give average 2, variance 1 and a result of
-                // 1/√2 ≈ 0.707.
+                // This is the population variance and its square root. Example: data 1 and 3
+                // give average 2, variance 1 and a result of 1.
                 dRet = dSum / dCount;
                 dRet = Math.Sqrt(dRet);
-                dRet = dRet / Math.Sqrt(dCount);
             }
 
 

@@ -14,13 +14,13 @@ namespace SAngler.Tests
     public class AzimuthalRuleTests
     {
         [Fact]
-        public void RingStatisticsAreTheMeanTheStandardErrorAndTheRelativeDeviation()
+        public void RingStatisticsAreTheMeanTheStandardDeviationAndTheRelativeDeviation()
         {
             clsHistogram cHist = new clsHistogram();
             cHist.SetData(new double[] { 100, 300, 200, 200 });
             Assert.Equal(200, cHist.Average);
-            // population S.D. (70.71) over the square root of the count
-            Assert.Equal(Math.Sqrt(5000) / 2, cHist.StdDev, 9);
+            // population S.D. (70.71), shown as "S.D."
+            Assert.Equal(Math.Sqrt(5000), cHist.StdDev, 9);
             Assert.Equal(new[] { 0.5, 0.5, 0, 0 }, cHist.Fluctuation);
             Assert.Equal(new[] { 2, 3 }, cHist.GetDataIndex(200));
             Assert.Equal(100, cHist.MinData);
