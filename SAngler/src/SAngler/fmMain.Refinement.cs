@@ -239,6 +239,8 @@ namespace SAngler {
                                 if (!this.RefineCenter(pstBefore, cRefCali, out gwEvR2, out mcurCenter)) {
                                     bRefineOk = false;
                                     sInfo = "Refine Center Err!";
+                                    pstCurrent = pstBefore; // no centre found: back to the parameters this step started from
+                                    bRevert = true;
                                     break;
                                 }
                                 pstBefore.Center = new PointF(mcurCenter.X, mcurCenter.Y);
@@ -502,9 +504,8 @@ namespace SAngler {
                             EvCaliSigma = EvCaliSigmaSum / iEnableNum;
                             sInfo = "[" + iBeg.ToString() + "] Disp Def=" + dMinCaliSigma.ToString() + " Bef=" + EvCaliSigmaBef.ToString() + " Aft=" + EvCaliSigma.ToString();
 
-                            // Because CompareDispersion always returns true, this branch always
-                            // runs: the lower of the two dispersions becomes the new baseline and
-                            // the loop never breaks here.
+                            // While the dispersion has not grown by more than 100, the lower of the
+                            // two becomes the new baseline; a larger growth reverts and ends the loop.
                             if (this.CompareDispersion(EvCaliSigmaBef, EvCaliSigma)) {
                                 if (EvCaliSigmaBef > EvCaliSigma) {
                                     EvCaliSigmaBef = EvCaliSigma;
@@ -553,8 +554,7 @@ namespace SAngler {
                     // iEnableNum is reset just above, so this average counts only the rings judged
                     // in this final pass.
                     EvCaliSigma = EvCaliSigmaSum / iEnableNum;
-                    // CompareDispersion always returns true, so this check never restores
-                    // pstBefore after the final dispersion pass.
+                    // A dispersion grown by more than 100 in this final pass restores pstBefore.
                     if (!CompareDispersion(EvCaliSigmaBef, EvCaliSigma)) {
                         pstCurrent = pstBefore;
                     }
@@ -656,11 +656,9 @@ namespace SAngler {
         //--- Private --------------------------------------------------------
         /// 分散比較処理
         private bool CompareDispersion(double dBefore, double dCurrent) {
-            bool blRtn = true;
+            bool blRtn = false;
             double dElapsed = dCurrent - dBefore;
-            // Only the true branch assigns blRtn, and it starts true, so this always returns true
-            // whatever the two dispersions are; the revert paths that test its result never fire
-            // through it.
+            // True unless the dispersion grew by more than 100; the revert paths test this.
             if (!(dElapsed > 100)) {
                 blRtn = true;
             }
