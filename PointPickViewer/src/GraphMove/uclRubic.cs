@@ -779,10 +779,10 @@ namespace GraphMove
             /// <param name="dInclination">傾き角の変化量</param>
             public void TurnPolar(ref Polar new_polar, Polar old_polar, double dRotation, double dInclination)
             {
-                // old_polar is updated in place to the unclamped sum; only new_polar is limited
+                // old_polar is the view at the press and stays as it is; only new_polar is limited
                 // below.
-                new_polar.rotation = old_polar.rotation = old_polar.rotation + dRotation;
-                new_polar.inclination = old_polar.inclination = old_polar.inclination + dInclination;
+                new_polar.rotation = old_polar.rotation + dRotation;
+                new_polar.inclination = old_polar.inclination + dInclination;
 
                 // A maximum of -2π or lower turns off clamping for that angle, so any value is
                 // accepted.

@@ -520,7 +520,7 @@ namespace ImgAggrPrj_2
 					else if ( Regex.IsMatch(str, "^# WaterFile:") )
 					{
 						sVal = str.Replace("# WaterFile:", "").Trim();
-						retAbs.cCellFile.sFileName = sVal;
+						retAbs.cWaterFile.sFileName = sVal;
 					}
 					else if( Regex.IsMatch(str, "^# a\\[Dark\\]:") )
 					{

@@ -711,9 +711,7 @@ namespace SAngler
 
                     double.TryParse(sParam, out dValue);
 
-                    // The Sample ratio is also stored under the Water category, so when both rows
-                    // exist the later one in the file is kept.
-                    retSubtract.SetAverage(emFileCategory.Water, dValue, -1, -1);
+                    retSubtract.SetAverage(emFileCategory.Sample, dValue, -1, -1);
                 }
                 else if (Regex.IsMatch(sRow, @"^# File: ") == true)
                 {
@@ -1232,14 +1230,12 @@ namespace SAngler
                         else if (Regex.IsMatch(sRow, @"^# CellFile: ") == true)
                         {
                             sValue = sRow.Replace("# CellFile: ", "").Trim();
-                            // Both CellFile and WaterFile write the same property, so the later
-                            // row in the file wins.
                             retAbs.CellFile.FileName = sValue;
                         }
                         else if (Regex.IsMatch(sRow, @"^# WaterFile: ") == true)
                         {
                             sValue = sRow.Replace("# WaterFile: ", "").Trim();
-                            retAbs.CellFile.FileName = sValue;
+                            retAbs.WaterFile.FileName = sValue;
                         }
                         else if (Regex.IsMatch(sRow, @"^# Facility: ") == true)
                         {

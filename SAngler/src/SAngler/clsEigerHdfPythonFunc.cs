@@ -252,6 +252,7 @@ namespace SAngler
 
                 stEigerInfo.Id = cOrder.Id;
                 stEigerInfo.File = cOrder.Order.Files[i].File;
+                listDatalists.Clear();
 
                 for (int t = 0; t < cOrder.Order.Files[i].Datalists.Length; t++)
                 {

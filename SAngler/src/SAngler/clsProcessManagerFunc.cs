@@ -474,14 +474,25 @@ namespace SAngler
 
                     // StartProcessOne waits on Execute; these cnt commands run in parallel and
                     // the next tick comes only after all of them return.
-                    StartProcessParallel(start, cnt);
+                    bool bOK = StartProcessParallel(start, cnt);
 
                     for (int i = 0; i < cnt; i++)
                     {
                         // The entries are added after the runs finished and their Pid was written,
                         // so SetMonitorStatus sees the real pid. These are the objects that
-                        // ChangeProcessStatus put in _arrStatus.
-                        _arrMonitor.Add(_arrStatus[start + i]);
+                        // ChangeProcessStatus put in _arrStatus; a run that failed was never
+                        // processed and is not monitored.
+                        if (_arrStatus[start + i].Processed)
+                        {
+                            _arrMonitor.Add(_arrStatus[start + i]);
+                        }
+                    }
+                    // A run that threw stops the batch with its error kept in ErrMsg, as in the
+                    // other modes.
+                    if (!bOK)
+                    {
+                        OperationStatus = emOperationStatus.Stop;
+                        return;
                     }
                     // _iExecIndex is reset by StartProcess, so each run begins at the first
                     // command.

@@ -133,12 +133,12 @@ namespace SAngler
         /// <param name="id">編集対象ID</param>
         /// <param name="avename">平均名</param>
         /// <param name="arrItems">登録アイテム情報</param>
-        public fmEigerList(clsLog cLog,clsConfigProcess cConf, clsEigerHdfPythonFunc cPython, Color clrBack, string[] arrFileExt, int iStartup, int id, int process, string avename, string[] arrItems, string path, string filter, bool pathchange, string[] arrExist,bool bDebug)
+        public fmEigerList(clsLog cLog,clsConfigProcess cConf, clsEigerHdfPythonFunc cPython, Color clrBack, string[] arrFileExt, int iStartup, int id, int process, string avename, string[] arrItems, string path, string filter, bool pathchange, clsEigerEntryList[] arrExist,bool bDebug)
         {
             InitForm(cLog, cConf, cPython, clrBack, arrFileExt, iStartup, id, process, avename, arrItems, path, filter, pathchange, arrExist, bDebug);
         }
 
-        public fmEigerList(clsLog cLog, clsConfigProcess cConf, clsEigerHdfPythonFunc cPython, Color clrBack, string[] arrFileExt, int iStartup, string[] arrItems, string path, string filter, bool pathchange, string[] arrExist,bool bDebug)
+        public fmEigerList(clsLog cLog, clsConfigProcess cConf, clsEigerHdfPythonFunc cPython, Color clrBack, string[] arrFileExt, int iStartup, string[] arrItems, string path, string filter, bool pathchange, clsEigerEntryList[] arrExist,bool bDebug)
         {
             InitForm(cLog, cConf, cPython, clrBack, arrFileExt, iStartup, -1, 0, "", arrItems, path, filter, pathchange, arrExist,bDebug);
         }
@@ -157,7 +157,7 @@ namespace SAngler
             string path, 
             string filter, 
             bool pathchange, 
-            string[] arrExist,
+            clsEigerEntryList[] arrExist,
             bool bDebug)
         {
             InitializeComponent();

@@ -28,6 +28,9 @@ namespace SAngler
 
             if (emMode == emCategoryMode.Average) {
                 arrCounterFile = m_arrCounterFile.ToArray();
+                dgvSetting = dgvCategory;
+                iColumnIndexAdd = dgAveColCounter.Index;
+                iWidth = dgAveColCounter.Width;
             }
 
             // エラーチェック
@@ -48,8 +51,7 @@ namespace SAngler
 
             // プロパティ設定
             retColumn.Name = dgvSetting.Columns[iColumnIndexAdd].Name;
-            // Width stays 0 unless set, and the column is not displayed when the width is left
-            // unset.
+            // The width is the grid column's own.
             retColumn.Width = iWidth;
             retColumn.HeaderText = dgvSetting.Columns[iColumnIndexAdd].HeaderText;
             retColumn.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
