@@ -1389,6 +1389,21 @@ namespace clsImgAggrPrj
         {
             clsGuiUtil.activeForm(hWnd);
         }
+
+        /// <summary>
+        /// iLen bytes from lPos of an image file, turned into the machine's order when the file's
+        /// order differs (iByteOrder 1: Motorola, "MM").
+        /// </summary>
+        public static byte[] getOrderBytes(byte[] byArr, long lPos, int iLen, int iByteOrder)
+        {
+            byte[] byRet = new byte[iLen];
+            Array.Copy(byArr, lPos, byRet, 0, iLen);
+            if ((iByteOrder == 1) == BitConverter.IsLittleEndian)
+            {
+                Array.Reverse(byRet);
+            }
+            return byRet;
+        }
     }
 
     

@@ -159,7 +159,7 @@ namespace clsImgAggrPrj
                             }
                             else if (wData.iDataNum > 1)
                             {
-                                lOffset = wData.iDataType == 3 ? (long)BitConverter.ToUInt16(getOrderBytes(byArr, wData.iData, 2), 0) : (long)BitConverter.ToUInt32(getOrderBytes(byArr, wData.iData, 4), 0);
+                                lOffset = wData.iDataType == 3 ? (long)BitConverter.ToUInt16(clsCommonUtil.getOrderBytes(byArr, wData.iData, 2, iByteOrder), 0) : (long)BitConverter.ToUInt32(clsCommonUtil.getOrderBytes(byArr, wData.iData, 4, iByteOrder), 0);
                             }
                         }
                         if (wData.sTag.Equals("BitsPerSample"))
@@ -227,12 +227,12 @@ namespace clsImgAggrPrj
                         }
                         else if (iDataByte == 2)
                         {
-                            iTemp = BitConverter.ToUInt16(getOrderBytes(byArr, lByteOffset, 2), 0);
+                            iTemp = BitConverter.ToUInt16(clsCommonUtil.getOrderBytes(byArr, lByteOffset, 2, iByteOrder), 0);
                         }
                         else
                         {
                             Byte[] byTemp = new byte[4] { byArr[lByteOffset], byArr[lByteOffset + 1], byArr[lByteOffset + 2], byArr[lByteOffset + 3] };
-                            iTemp = BitConverter.ToInt32(getOrderBytes(byTemp, 0, 4), 0);
+                            iTemp = BitConverter.ToInt32(clsCommonUtil.getOrderBytes(byTemp, 0, 4, iByteOrder), 0);
                         }
                         // Uses += onto a newly allocated array, so each value simply equals the
                         // pixel.
@@ -302,19 +302,19 @@ namespace clsImgAggrPrj
                 // 規格のバージョンを判定
                 byTemp = new Byte[2] { byArr[2], byArr[3] };
                 // Every number from here on is read in the byte order just found.
-                iTemp = BitConverter.ToInt16(getOrderBytes(byTemp, 0, 2), 0);
+                iTemp = BitConverter.ToInt16(clsCommonUtil.getOrderBytes(byTemp, 0, 2, iByteOrder), 0);
                 sTemp = iTemp.ToString();
                 sVersion = sTemp;
 
                 // 4～7バイト目を最初のIFD(Image File Directory)のオフセット値として取得
                 byTemp = new Byte[4] { byArr[4], byArr[5], byArr[6], byArr[7] };
                 // The whole 4-byte first-IFD offset is read as unsigned.
-                lTemp = BitConverter.ToUInt32(getOrderBytes(byTemp, 0, 4), 0);
+                lTemp = BitConverter.ToUInt32(clsCommonUtil.getOrderBytes(byTemp, 0, 4, iByteOrder), 0);
 
                 // IFDの先頭2バイトにディレクトリエントリーの個数が格納されています
                 // ディレクトリエントリーのサイズは12バイトで固定されています
                 byTemp = new Byte[2] { byArr[lTemp], byArr[lTemp + 1] };
-                iNum = BitConverter.ToInt16(getOrderBytes(byTemp, 0, 2), 0);
+                iNum = BitConverter.ToInt16(clsCommonUtil.getOrderBytes(byTemp, 0, 2, iByteOrder), 0);
 
                 // 2バイトずらした位置からディレクトリエントリーの個数ごとにデータを取得
                 lNextFile = lTemp + 2;
@@ -349,7 +349,7 @@ namespace clsImgAggrPrj
             {
                 // 0-1 2バイト目にタグ
                 byTemp = new Byte[2] { byArr[startPos], byArr[startPos + 1] };
-                cData.iTag = BitConverter.ToInt16(getOrderBytes(byTemp, 0, 2), 0);
+                cData.iTag = BitConverter.ToInt16(clsCommonUtil.getOrderBytes(byTemp, 0, 2, iByteOrder), 0);
 
                 // The name given to each tag is what setImgData matches on, so renaming
                 // ImageWidth, ImageLength or StripOffset breaks the size and offset lookup.
@@ -522,18 +522,18 @@ namespace clsImgAggrPrj
 
                 byTemp = new Byte[2] { byArr[startPos + 2], byArr[startPos + 3] };
                 // 2-3 2バイト目にフィールドタイプ
-                cData.iDataType = BitConverter.ToInt16(getOrderBytes(byTemp, 0, 2), 0);
+                cData.iDataType = BitConverter.ToInt16(clsCommonUtil.getOrderBytes(byTemp, 0, 2, iByteOrder), 0);
 
                 // 4-7 4バイト目にフィールド長
                 byTemp = new Byte[4] { byArr[startPos + 4], byArr[startPos + 5], byArr[startPos + 6], byArr[startPos + 7] };
-                cData.iDataNum = BitConverter.ToInt32(getOrderBytes(byTemp, 0, 4), 0);
+                cData.iDataNum = BitConverter.ToInt32(clsCommonUtil.getOrderBytes(byTemp, 0, 4, iByteOrder), 0);
 
                 // バイト 8-11 はフィールド タイプおよびフィールド長の値に応じて、値までのポインタか、
                 // 値自体が含まれています。フィールド値が 4 バイト以下の場合、値は、ここに左よせで格納されて
                 // います。フィールド値が 4 バイトを超える場合は、値へのオフセットがここに格納されています。
 
                 byTemp = new Byte[4] { byArr[startPos + 8], byArr[startPos + 9], byArr[startPos + 10], byArr[startPos + 11] };
-                cData.iData = BitConverter.ToInt32(getOrderBytes(byTemp, 0, 4), 0);
+                cData.iData = BitConverter.ToInt32(clsCommonUtil.getOrderBytes(byTemp, 0, 4, iByteOrder), 0);
                 // A Motorola file keeps one or two SHORT values in the first bytes of the field.
                 if (iByteOrder == 1 && cData.iDataType == 3 && cData.iDataNum <= 2)
                 {
@@ -573,20 +573,6 @@ namespace clsImgAggrPrj
             return bRet;
         }
 
-
-        /// <summary>
-        /// iLen bytes from lPos, turned into the machine's order when the file's order differs.
-        /// </summary>
-        private Byte[] getOrderBytes(Byte[] byArr, long lPos, int iLen)
-        {
-            Byte[] byRet = new Byte[iLen];
-            Array.Copy(byArr, lPos, byRet, 0, iLen);
-            if ((iByteOrder == 1) == BitConverter.IsLittleEndian)
-            {
-                Array.Reverse(byRet);
-            }
-            return byRet;
-        }
 
         public double getImgData(int x, int y)
         {

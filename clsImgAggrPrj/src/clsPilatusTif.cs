@@ -242,7 +242,7 @@ namespace clsImgAggrPrj
                                 }
                                 else if (stData.iDataNum > 1)
                                 {
-                                    this.Offset = stData.iDataType == 3 ? (long)BitConverter.ToUInt16(GetOrderBytes(byArr, stData.iData, 2), 0) : (long)BitConverter.ToUInt32(GetOrderBytes(byArr, stData.iData, 4), 0);
+                                    this.Offset = stData.iDataType == 3 ? (long)BitConverter.ToUInt16(clsCommonUtil.getOrderBytes(byArr, stData.iData, 2, this.ByteOrder), 0) : (long)BitConverter.ToUInt32(clsCommonUtil.getOrderBytes(byArr, stData.iData, 4, this.ByteOrder), 0);
                                 }
                                 break;
                             case "BitsPerSample":
@@ -834,15 +834,15 @@ namespace clsImgAggrPrj
                         break;
                 }
                 byData = new byte[] { byArr[2], byArr[3] };
-                iVer = BitConverter.ToInt16(GetOrderBytes(byData, 0, 2), 0);
+                iVer = BitConverter.ToInt16(clsCommonUtil.getOrderBytes(byData, 0, 2, this.ByteOrder), 0);
                 sByOr = iVer.ToString();
                 this.Version = sByOr;
 
                 byData = new byte[] { byArr[4], byArr[5], byArr[6], byArr[7] };
-                llNext = (long)BitConverter.ToUInt32(GetOrderBytes(byData, 0, 4), 0);
+                llNext = (long)BitConverter.ToUInt32(clsCommonUtil.getOrderBytes(byData, 0, 4, this.ByteOrder), 0);
 
                 byData = new byte[] { byArr[llNext], byArr[llNext + 1] };
-                iLoop = BitConverter.ToInt16(GetOrderBytes(byData, 0, 2), 0);
+                iLoop = BitConverter.ToInt16(clsCommonUtil.getOrderBytes(byData, 0, 2, this.ByteOrder), 0);
                 long sPos = llNext + 2;
                 long ePos = 0;
                 for (int i = 0; i < iLoop; i++)
@@ -997,7 +997,7 @@ namespace clsImgAggrPrj
             try
             {
                 byData = new byte[] { byArr[startPos], byArr[startPos + 1] };
-                iId = BitConverter.ToInt16(GetOrderBytes(byData, 0, 2), 0);
+                iId = BitConverter.ToInt16(clsCommonUtil.getOrderBytes(byData, 0, 2, this.ByteOrder), 0);
                 stData.stTag = new stIFDTag();
                 stData.stTag.iId = iId;
                 for (int i = 0; i < IFD_TAG.Length; i++)
@@ -1011,13 +1011,13 @@ namespace clsImgAggrPrj
                 }
 
                 byData = new byte[] { byArr[(startPos + 2)], byArr[(startPos + 3)] };
-                stData.iDataType = BitConverter.ToInt16(GetOrderBytes(byData, 0, 2), 0);
+                stData.iDataType = BitConverter.ToInt16(clsCommonUtil.getOrderBytes(byData, 0, 2, this.ByteOrder), 0);
 
                 byData = new byte[] { byArr[(startPos + 4)], byArr[(startPos + 5)], byArr[(startPos + 6)], byArr[(startPos + 7)] };
-                stData.iDataNum = BitConverter.ToInt32(GetOrderBytes(byData, 0, 4), 0);
+                stData.iDataNum = BitConverter.ToInt32(clsCommonUtil.getOrderBytes(byData, 0, 4, this.ByteOrder), 0);
 
                 byData = new byte[] { byArr[(startPos + 8)], byArr[(startPos + 9)], byArr[(startPos + 10)], byArr[(startPos + 11)] };
-                stData.iData = BitConverter.ToInt32(GetOrderBytes(byData, 0, 4), 0);
+                stData.iData = BitConverter.ToInt32(clsCommonUtil.getOrderBytes(byData, 0, 4, this.ByteOrder), 0);
                 // A Motorola file keeps one or two SHORT values in the first bytes of the field.
                 if (this.ByteOrder == 1 && stData.iDataType == 3 && stData.iDataNum <= 2)
                 {
@@ -1043,20 +1043,6 @@ namespace clsImgAggrPrj
 
         }
         
-        /// <summary>
-        /// iLen bytes from lPos, turned into the machine's order when the file's order differs.
-        /// </summary>
-        private byte[] GetOrderBytes(byte[] byArr, long lPos, int iLen)
-        {
-            byte[] byRes = new byte[iLen];
-            Array.Copy(byArr, lPos, byRes, 0, iLen);
-            if ((this.ByteOrder == 1) == BitConverter.IsLittleEndian)
-            {
-                Array.Reverse(byRes);
-            }
-            return byRes;
-        }
-
         private void SetSumDotData(int x,int y,clsPilatusTif cImgData)
         {
             double val = 0;
